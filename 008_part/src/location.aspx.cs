@@ -1,0 +1,15 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using LS.Enums;
+using LS.Utility;
+
+public partial class AssetExchange : LS.NoViewStatePage
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        LS.User.Current().CheckRoleRedirect(Permission.assets);
+    }
+    public new LS.License License = (LS.License)LS.Controllers.CacheController.GetFromCache(CacheItem.license);
+}
