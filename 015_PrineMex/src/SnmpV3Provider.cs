@@ -9,6 +9,7 @@ using PrineMex.Domain;
 using PrineMex.Logging;
 using PrineMex.Utilities.SNMP;
 using SnmpSharpNet;
+using Oid = SnmpSharpNet.Oid;
 
 /// <summary>
 /// Represents an snmp v3 provider
@@ -139,10 +140,10 @@ internal sealed class SnmpV3Provider : SnmpProvider
         // empty result rather than partial data.
         if (errorStatus > 1)
         {
-            // ErrorIndex is used directly as a position in VbList, so the logged oid depends on
-            // how the library indexes that list.
+            // ErrorIndex is 1-based (0 names no binding); VbList is 0-based.
+            var failedVb = result.Pdu.ErrorIndex > 0 && result.Pdu.ErrorIndex <= result.Pdu.VbList.Count ? result.Pdu.VbList[result.Pdu.ErrorIndex - 1] : null;
             var message =
-                $"SNMP target {this.host} has returned error code {SnmpError.ErrorMessage(result.Pdu.ErrorStatus)} on index {result.Pdu.ErrorIndex}: oid {(result.Pdu.VbList[result.Pdu.ErrorIndex] != null ? result.Pdu.VbList[result.Pdu.ErrorIndex].ToString() : string.Empty)}";
+                $"SNMP target {this.host} has returned error code {SnmpError.ErrorMessage(result.Pdu.ErrorStatus)} on index {result.Pdu.ErrorIndex}: oid {(failedVb != null ? failedVb.ToString() : string.Empty)}";
             Logger.LogSection(LogSection.SnmpDeviceResponse, LogLevel.Max, message);
 
             // empty placeholder return

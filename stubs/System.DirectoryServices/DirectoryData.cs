@@ -1,0 +1,266 @@
+// Stand-in for ADSI (System.DirectoryServices): no domain controller can be had here, so the
+// directory is read from a JSON data file named by the environment variable ADSI_DATA_FILE: an
+// array of objects, each a map of attribute name to a value or an array of values, with at least
+// "distinguishedName" (and usually "objectClass"); "objectGUID" is a GUID string. This file reads
+// that data and evaluates LDAP search filters (RFC 4515) over it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+
+namespace System.DirectoryServices
+{
+    internal sealed class DirectoryObject
+    {
+        internal string Dn;
+        internal Guid Guid;
+        internal Dictionary<string, object[]> Attributes = new Dictionary<string, object[]>(StringComparer.OrdinalIgnoreCase);
+
+        internal object[] Get(string name) => Attributes.TryGetValue(name, out var values) ? values : Array.Empty<object>();
+    }
+
+    internal static class DirectoryData
+    {
+        internal const string DataFileVariable = "ADSI_DATA_FILE";
+        private static readonly object Sync = new object();
+        private static string _loadedPath;
+        private static DateTime _loadedTime;
+        private static List<DirectoryObject> _objects;
+
+        internal static List<DirectoryObject> Objects
+        {
+            get
+            {
+                var path = Environment.GetEnvironmentVariable(DataFileVariable);
+                if (string.IsNullOrEmpty(path) || !File.Exists(path))
+                    throw new COMException("The server is not operational.", unchecked((int)0x8007203A));
+                lock (Sync)
+                {
+                    var time = File.GetLastWriteTimeUtc(path);
+                    if (_objects == null || path != _loadedPath || time != _loadedTime)
+                    {
+                        _objects = Load(path);
+                        _loadedPath = path;
+                        _loadedTime = time;
+                    }
+                    return _objects;
+                }
+            }
+        }
+
+        private static List<DirectoryObject> Load(string path)
+        {
+            using var document = JsonDocument.Parse(File.ReadAllText(path));
+            var objects = new List<DirectoryObject>();
+            foreach (var item in document.RootElement.EnumerateArray())
+            {
+                var obj = new DirectoryObject();
+                foreach (var property in item.EnumerateObject())
+                {
+                    var values = property.Value.ValueKind == JsonValueKind.Array
+                        ? property.Value.EnumerateArray().Select(ToValue).ToArray()
+                        : new[] { ToValue(property.Value) };
+                    if (property.Name.Equals("objectGUID", StringComparison.OrdinalIgnoreCase))
+                    {
+                        obj.Guid = Guid.Parse(values[0].ToString());
+                        values = new object[] { obj.Guid.ToByteArray() };
+                    }
+                    obj.Attributes[property.Name] = values;
+                }
+                obj.Dn = obj.Get("distinguishedName").FirstOrDefault()?.ToString()
+                    ?? throw new InvalidDataException($"An object in {path} has no distinguishedName.");
+                if (obj.Guid == Guid.Empty)
+                {
+                    // A stable id for objects that the file gives none.
+                    obj.Guid = new Guid(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(Normalize(obj.Dn))));
+                    obj.Attributes["objectGUID"] = new object[] { obj.Guid.ToByteArray() };
+                }
+                objects.Add(obj);
+            }
+            return objects;
+        }
+
+        private static object ToValue(JsonElement value)
+        {
+            switch (value.ValueKind)
+            {
+                case JsonValueKind.Number:
+                    return value.TryGetInt32(out var i) ? i : value.TryGetInt64(out var l) ? l : (object)value.GetDouble();
+                case JsonValueKind.True:
+                    return true;
+                case JsonValueKind.False:
+                    return false;
+                default:
+                    return value.ToString();
+            }
+        }
+
+        internal static string Normalize(string dn)
+        {
+            return Regex.Replace(dn ?? string.Empty, @"\s*([,=])\s*", "$1").Trim().ToLowerInvariant();
+        }
+
+        /// <summary>The DN of the domain: the first object whose DN has only DC= parts.</summary>
+        internal static string DefaultNamingContext()
+        {
+            var domain = Objects.FirstOrDefault(o => Normalize(o.Dn).Split(',').All(rdn => rdn.StartsWith("dc=")));
+            return domain?.Dn ?? string.Empty;
+        }
+
+        /// <summary>The DN in an ADsPath: LDAP://[server/]DN, LDAP://domain.dns.name or LDAP://RootDSE.</summary>
+        internal static string DnFromPath(string path)
+        {
+            var rest = Regex.Replace(path ?? string.Empty, "^[A-Za-z]+://", string.Empty);
+            int slash = rest.IndexOf('/');
+            if (slash >= 0 && (rest.IndexOf('=') < 0 || rest.IndexOf('=') > slash))
+                return rest.Substring(slash + 1);
+            if (rest.Length > 0 && !rest.Contains('=') && !rest.Equals("RootDSE", StringComparison.OrdinalIgnoreCase) && rest.Contains('.'))
+                return string.Join(",", rest.Split('.').Select(part => "DC=" + part));
+            return rest;
+        }
+
+        internal static string ParentDn(string dn)
+        {
+            for (int i = 0; i < dn.Length; i++)
+            {
+                if (dn[i] == '\\')
+                    i++;
+                else if (dn[i] == ',')
+                    return dn.Substring(i + 1).Trim();
+            }
+            return string.Empty;
+        }
+
+        internal static DirectoryObject Find(string dn)
+        {
+            var key = Normalize(dn);
+            return Objects.FirstOrDefault(o => Normalize(o.Dn) == key)
+                ?? throw new COMException("There is no such object on the server.", unchecked((int)0x80072030));
+        }
+
+        internal static IEnumerable<DirectoryObject> Search(string rootDn, SearchScope scope, string filter)
+        {
+            var root = Normalize(Find(rootDn).Dn);
+            var match = Filter.Parse(string.IsNullOrWhiteSpace(filter) ? "(objectClass=*)" : filter);
+            return Objects.Where(o =>
+            {
+                var dn = Normalize(o.Dn);
+                switch (scope)
+                {
+                    case SearchScope.Base: return dn == root;
+                    case SearchScope.OneLevel: return Normalize(ParentDn(o.Dn)) == root;
+                    default: return dn == root || dn.EndsWith("," + root);
+                }
+            }).Where(match).ToList();
+        }
+    }
+
+    /// <summary>LDAP search filters: and, or, not, equality, presence, substrings, &lt;=, &gt;= and the AD bit rules.</summary>
+    internal static class Filter
+    {
+        private const string BitAnd = "1.2.840.113556.1.4.803", BitOr = "1.2.840.113556.1.4.804";
+
+        internal static Func<DirectoryObject, bool> Parse(string filter)
+        {
+            int position = 0;
+            var text = filter.Trim();
+            if (!text.StartsWith("("))
+                text = "(" + text + ")";
+            var result = ParseFilter(text, ref position);
+            if (position != text.Length)
+                throw new ArgumentException($"The search filter {filter} is invalid.");
+            return result;
+        }
+
+        private static Func<DirectoryObject, bool> ParseFilter(string text, ref int position)
+        {
+            if (position >= text.Length || text[position] != '(')
+                throw new ArgumentException($"The search filter {text} is invalid.");
+            position++;
+            Func<DirectoryObject, bool> result;
+            char kind = text[position];
+            if (kind == '&' || kind == '|' || kind == '!')
+            {
+                position++;
+                var parts = new List<Func<DirectoryObject, bool>>();
+                while (position < text.Length && text[position] == '(')
+                    parts.Add(ParseFilter(text, ref position));
+                if (kind == '&')
+                    result = o => parts.All(p => p(o));
+                else if (kind == '|')
+                    result = o => parts.Any(p => p(o));
+                else
+                    result = o => !parts.Single()(o);
+            }
+            else
+            {
+                int end = text.IndexOf(')', position);
+                if (end < 0)
+                    throw new ArgumentException($"The search filter {text} is invalid.");
+                result = ParseItem(text.Substring(position, end - position));
+                position = end;
+            }
+            if (position >= text.Length || text[position] != ')')
+                throw new ArgumentException($"The search filter {text} is invalid.");
+            position++;
+            return result;
+        }
+
+        private static Func<DirectoryObject, bool> ParseItem(string item)
+        {
+            var m = Regex.Match(item, @"^([^:=<>~]+)(?::([0-9.]+):)?(=|>=|<=|~=|:=)(.*)$");
+            if (!m.Success)
+                throw new ArgumentException($"The search filter item {item} is invalid.");
+            string attribute = m.Groups[1].Value.Trim(), rule = m.Groups[2].Value, op = m.Groups[3].Value, raw = m.Groups[4].Value;
+            if (op == "=" && raw == "*")
+                return o => Values(o, attribute).Length > 0;
+            if (op == ":=" || rule.Length > 0)
+            {
+                long bits = long.Parse(Unescape(raw));
+                return o => Values(o, attribute).Any(v => long.TryParse(Text(v), out var n)
+                    && (rule == BitAnd ? (n & bits) == bits : rule == BitOr && (n & bits) != 0));
+            }
+            if (op == ">=" || op == "<=")
+            {
+                var bound = Unescape(raw);
+                return o => Values(o, attribute).Any(v =>
+                {
+                    int c = long.TryParse(Text(v), out var a) && long.TryParse(bound, out var b)
+                        ? a.CompareTo(b)
+                        : string.Compare(Text(v), bound, StringComparison.OrdinalIgnoreCase);
+                    return op == ">=" ? c >= 0 : c <= 0;
+                });
+            }
+            if (raw.Contains('*'))
+            {
+                var pattern = new Regex("^" + string.Join(".*", raw.Split('*').Select(p => Regex.Escape(Unescape(p)))) + "$",
+                    RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                return o => Values(o, attribute).Any(v => pattern.IsMatch(Text(v)));
+            }
+            var value = Unescape(raw);
+            return o => Values(o, attribute).Any(v => string.Equals(Text(v), value, StringComparison.OrdinalIgnoreCase)
+                || attribute.Equals("objectCategory", StringComparison.OrdinalIgnoreCase) && Text(v).StartsWith("CN=" + value + ",", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The values of an attribute; objectCategory falls back to objectClass when the file gives none.</summary>
+        private static object[] Values(DirectoryObject o, string attribute)
+        {
+            var values = o.Get(attribute);
+            return values.Length == 0 && attribute.Equals("objectCategory", StringComparison.OrdinalIgnoreCase) ? o.Get("objectClass") : values;
+        }
+
+        private static string Text(object value)
+        {
+            return value is bool b ? (b ? "TRUE" : "FALSE") : Convert.ToString(value, Globalization.CultureInfo.InvariantCulture);
+        }
+
+        private static string Unescape(string value)
+        {
+            return Regex.Replace(value, @"\\([0-9A-Fa-f]{2})", m => ((char)Convert.ToByte(m.Groups[1].Value, 16)).ToString());
+        }
+    }
+}
