@@ -145,7 +145,7 @@ namespace System.DirectoryServices
         internal static IEnumerable<DirectoryObject> Search(string rootDn, SearchScope scope, string filter)
         {
             var root = Normalize(Find(rootDn).Dn);
-            var match = Filter.Parse(string.IsNullOrWhiteSpace(filter) ? "(objectClass=*)" : filter);
+            var match = LdapFilter.Parse(string.IsNullOrWhiteSpace(filter) ? "(objectClass=*)" : filter);
             return Objects.Where(o =>
             {
                 var dn = Normalize(o.Dn);
@@ -160,7 +160,7 @@ namespace System.DirectoryServices
     }
 
     /// <summary>LDAP search filters: and, or, not, equality, presence, substrings, &lt;=, &gt;= and the AD bit rules.</summary>
-    internal static class Filter
+    internal static class LdapFilter
     {
         private const string BitAnd = "1.2.840.113556.1.4.803", BitOr = "1.2.840.113556.1.4.804";
 
