@@ -24,7 +24,7 @@ public class PrineMex : IPrineMex
 		// so it is found wherever the host starts.
 		log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Log4Net.config")));
 		_Log.Info("Logging initialized");
-		PrineMex.Logging.Logger.Initialize();
+		global::PrineMex.Logging.Logger.Initialize();
 	}
 
 	private void OnUnhandledException(object sender, UnhandledExceptionEventArgs args)
@@ -63,7 +63,7 @@ public class PrineMex : IPrineMex
 
 	public void Stop()
 	{
-		_serviceStart?.StopSweeper();
+		_serviceStart?.StopSweeper().Wait();
 		_serviceStart = null;
 	}
 }

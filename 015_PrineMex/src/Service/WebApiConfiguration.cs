@@ -20,7 +20,7 @@ namespace Service
     /// <summary>
     ///     Contains functions related to the configuration of the web api services.
     /// </summary>
-    public static class WebApiConfiguration
+    public static partial class WebApiConfiguration
     {
         /// <summary>
         ///     Build the web application.

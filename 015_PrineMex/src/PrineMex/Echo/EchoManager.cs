@@ -109,9 +109,9 @@ namespace PrineMex.Echo
             this._scannedAssetRecognitionManager = scannedAssetRecognitionManager;
         }
 
-        public byte[] GetInstallerFile(PrineMex.BL.Echo.Enums.OperatingSystemFamily operatingSystem)
+        public byte[] GetInstallerFile(global::PrineMex.BL.Echo.Enums.OperatingSystemFamily operatingSystem)
         {
-            if (operatingSystem == PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows)
+            if (operatingSystem == global::PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows)
                 return ZippingUtils.Compress(GetFileBytes(Path.Combine(EchoClientPath, WindowsClientName)));
             else
                 return new byte[0];
@@ -361,7 +361,7 @@ namespace PrineMex.Echo
                     }
                 }
 
-                scannedCredentialsManager.SaveCustomScannedCredential(scanningAsset, PrineMex.Domain.Constants.LsAgentUser, conn);
+                scannedCredentialsManager.SaveCustomScannedCredential(scanningAsset, global::PrineMex.Domain.Constants.LsAgentUser, conn);
                 RunRecognitionBasedOnAgentVersion(scanningAsset, conn, computerScanResult.ScanResultType);
             }
         }
@@ -475,7 +475,7 @@ namespace PrineMex.Echo
                     string operatingSystemOrd = GetStringFromRequest<string>(parser, RequestParam.OperatingSystem);
                     // The operating system field is parsed by enum name or number and is
                     // case-sensitive; when the field is missing Windows is assumed.
-                    vars.OperatingSystem = operatingSystemOrd != null ? (PrineMex.BL.Echo.Enums.OperatingSystemFamily)(System.Enum.Parse(typeof(PrineMex.BL.Echo.Enums.OperatingSystemFamily), operatingSystemOrd)) : PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows;
+                    vars.OperatingSystem = operatingSystemOrd != null ? (global::PrineMex.BL.Echo.Enums.OperatingSystemFamily)(System.Enum.Parse(typeof(global::PrineMex.BL.Echo.Enums.OperatingSystemFamily), operatingSystemOrd)) : global::PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows;
                     // Only the file part named after RequestFile.FileData is taken as the scan;
                     // without it ScanFile stays unset.
                     if (parser.Files.FindIndex(p => p.Name == RequestFile.FileData.ToString()) >= 0)
@@ -528,7 +528,7 @@ namespace PrineMex.Echo
         /// Builds the agent configuration from the relay agent key, the asset's group (or the
         /// default group) and the client version.
         /// </summary>
-        public LsAgentConfig GetEchoConfig(Guid assetKey, PrineMex.BL.Echo.Enums.OperatingSystemFamily operatingSystem) // Get EchoGroup and LsAgentKey
+        public LsAgentConfig GetEchoConfig(Guid assetKey, global::PrineMex.BL.Echo.Enums.OperatingSystemFamily operatingSystem) // Get EchoGroup and LsAgentKey
         {
             using (DatabaseContext dbContext = new DatabaseContext())
             {
@@ -548,7 +548,7 @@ namespace PrineMex.Echo
                 // installer file is absent.
                 var clientVersion = "7.0.20.1";
                 string clientPath = Path.Combine(EchoClientPath, WindowsClientName);
-                if (operatingSystem == PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows && File.Exists(clientPath))
+                if (operatingSystem == global::PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows && File.Exists(clientPath))
                     clientVersion = FileVersionInfo.GetVersionInfo(clientPath).ProductVersion;
 
                 return lsAgentConfigManager.CreateConfig(relayConfig.AgentKey, groupKey, clientVersion);

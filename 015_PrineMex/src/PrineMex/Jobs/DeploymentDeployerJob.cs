@@ -68,7 +68,7 @@ namespace PrineMex.Jobs
                 {
                     // Logged once per minute at most while unlicensed, since the interval below
                     // drops to one minute.
-                    PrineMex.Logging.Logger.Info("Trying to deploy with invalid license");
+                    global::PrineMex.Logging.Logger.Info("Trying to deploy with invalid license");
                 }
       
                 SetInterval(e, deploymentDeployerJobInvalidLicenseTimeSpan); 

@@ -433,7 +433,7 @@ namespace PrineMex.Recognition
             using (var dbCtx = dbCtxFactory.Create())
             {
                 // A new row starts with empty strings for the fields recognition cannot supply.
-                var chromeInfo = chromeOsRepository.FirstOrDefault(x => x.AssetId == assetId, dbCtx) ?? new PrineMex.Domain.ChromeOs.ChromeOs
+                var chromeInfo = chromeOsRepository.FirstOrDefault(x => x.AssetId == assetId, dbCtx) ?? new global::PrineMex.Domain.ChromeOs.ChromeOs
                                                                                                        {
                                                                                                            AssetId = assetId.Value,
                                                                                                            DeviceId = string.Empty,
@@ -451,7 +451,7 @@ namespace PrineMex.Recognition
             }
         }
 
-        private bool UpdateChromeOsVersion(PrineMex.Domain.ChromeOs.ChromeOs chromeInfo, DeviceRecognition recognise, IHasLoggingDescription toLog)
+        private bool UpdateChromeOsVersion(global::PrineMex.Domain.ChromeOs.ChromeOs chromeInfo, DeviceRecognition recognise, IHasLoggingDescription toLog)
         {
             var result = false;
 
@@ -475,7 +475,7 @@ namespace PrineMex.Recognition
             return result;
         }
 
-        private bool UpdateChromeOsModel(PrineMex.Domain.ChromeOs.ChromeOs chromeInfo, DeviceRecognition recognise, IHasLoggingDescription toLog)
+        private bool UpdateChromeOsModel(global::PrineMex.Domain.ChromeOs.ChromeOs chromeInfo, DeviceRecognition recognise, IHasLoggingDescription toLog)
         {
             var result = false;
 

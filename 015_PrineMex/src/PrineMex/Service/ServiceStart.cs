@@ -13,6 +13,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
 using System.ServiceProcess;
+using Service;
 using PrineMex.BaseClasses;
 using PrineMex.Config;
 using PrineMex.Helper;
@@ -766,7 +767,7 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
 
         if (ConfigurationManager.AppSettings["SoftwareAndSoftwareHistoryCleanUpDisabled"] == "0")
         {
-            yield return provider.GetService<Jobs.DuplicateCleanupJob>();
+            yield return provider.GetService<global::Service.Jobs.DuplicateCleanupJob>();
         }
 
         if (ConfigurationManager.AppSettings["RunAutoUpdateJobs"] == null ||
@@ -1131,7 +1132,7 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
         }
         catch (Exception ex)
         {
-            Logger.DBG(ex, "Error during import of " + PrineMex.Domain.Constants.CloudAbbreviation + " connection details");
+            Logger.DBG(ex, "Error during import of " + global::PrineMex.Domain.Constants.CloudAbbreviation + " connection details");
         }
     }
 

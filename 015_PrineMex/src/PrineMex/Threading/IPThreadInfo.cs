@@ -4,7 +4,7 @@ namespace PrineMex.Threading
 {
     public class IPThreadInfo
     {
-        public PrineMex.Utilities.BaseClasses.IpAddressToScan NewScanIp { get; set; }
+        public global::PrineMex.Utilities.BaseClasses.IpAddressToScan NewScanIp { get; set; }
 
         public int ThreadId { get; set; }
 

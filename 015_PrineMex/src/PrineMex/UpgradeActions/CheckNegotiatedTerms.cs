@@ -9,9 +9,9 @@ using PrineMex.Utilities.Data;
 
 namespace PrineMex.UpgradeActions
 {
-    using static PrineMex.Logging.LogSection;
-    using static PrineMex.Logging.LogLevel;
-    using static PrineMex.Logging.LoggingType;
+    using static global::PrineMex.Logging.LogSection;
+    using static global::PrineMex.Logging.LogLevel;
+    using static global::PrineMex.Logging.LoggingType;
 
     public class CheckNegotiatedTerms : ICheckNegotiatedTerms, IUpgradeAction
     {

@@ -11,9 +11,9 @@ using PrineMex.Logging;
 
 namespace PrineMex.UpgradeActions
 {
-    using static PrineMex.Logging.LogSection;
-    using static PrineMex.Logging.LogLevel;
-    using static PrineMex.Logging.LoggingType;
+    using static global::PrineMex.Logging.LogSection;
+    using static global::PrineMex.Logging.LogLevel;
+    using static global::PrineMex.Logging.LoggingType;
 
     public class CreateAssetChangeLog : ICreateAssetChangeLog, IUpgradeAction
     {
@@ -112,9 +112,9 @@ namespace PrineMex.UpgradeActions
         /// and 500, and an empty list gives no batches. loopSize must be positive, or the loop
         /// never ends.
         /// </summary>
-        private static List<List<PrineMex.Domain.Asset>> SubSetAsset(List<PrineMex.Domain.Asset> source, int loopSize)
+        private static List<List<global::PrineMex.Domain.Asset>> SubSetAsset(List<global::PrineMex.Domain.Asset> source, int loopSize)
         {
-            var result = new List<List<PrineMex.Domain.Asset>>();
+            var result = new List<List<global::PrineMex.Domain.Asset>>();
             while (source.Count > 0)
             {
                 var range = source.Count > loopSize ? loopSize : source.Count;

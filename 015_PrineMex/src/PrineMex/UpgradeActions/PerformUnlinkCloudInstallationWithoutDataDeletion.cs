@@ -7,7 +7,7 @@ namespace PrineMex.UpgradeActions
 {
     using static LogSection;
     using static LogLevel;
-    using static PrineMex.Logging.LoggingType;
+    using static global::PrineMex.Logging.LoggingType;
 
     public class PerformUnlinkCloudInstallationWithoutDataDeletion : IPerformUnlinkCloudInstallationWithoutDataDeletion, IUpgradeAction
     {

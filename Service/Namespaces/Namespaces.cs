@@ -1,0 +1,12 @@
+// Namespaces that first-commit files import and that hold nothing yet.
+namespace PrineMex.BaseClasses { }
+namespace PrineMex.BL.Helper { }
+namespace PrineMex.BL.Deployment { }
+namespace PrineMex.BL.Jobs { }
+namespace PrineMex.BL.LsAgent { }
+namespace PrineMex.BL.LsPush { }
+namespace PrineMex.IBL.OT { }
+namespace PrineMex.Utilities.Monitoring { }
+namespace PrineMex.Utilities.License.LicenseFactories { }
+namespace Ralvorix.Scanning.Linux.JSON { }
+namespace Ralvorix.VCenterScanning.Domain { }

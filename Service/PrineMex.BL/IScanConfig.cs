@@ -1,0 +1,23 @@
+using PrineMex.Config;
+using PrineMex.Deployment;
+using PrineMex.Utilities.License;
+
+namespace PrineMex.BL;
+
+/// <summary>The scanning configuration as the jobs and managers get it (implemented by <c>ScanConfiguration</c>).</summary>
+public interface IScanConfig
+{
+    string ServiceVersion { get; }
+
+    string ThisServer { get; }
+
+    string SiteId { get; }
+
+    string ConnectionString { get; }
+
+    LicenseCache LicenseCache { get; }
+
+    PackageDeploymentQueues PackageDeploymentQueues { get; }
+
+    TsysAsServersCache TsysAsServersCache { get; }
+}

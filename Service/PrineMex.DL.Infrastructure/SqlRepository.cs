@@ -1,0 +1,25 @@
+using System.Data;
+using PrineMex.Utilities.Data;
+
+namespace PrineMex.DL.Infrastructure;
+
+public interface ISqlRepository
+{
+    void TruncateDeviceRecognition(IDB db, IDbConnection conn);
+
+    void TruncateRecognitionQueue(IDB db, IDbConnection conn);
+}
+
+/// <summary>SQL pieces that differ between SQL Server and the database stand-in.</summary>
+public class SqlRepository : ISqlRepository
+{
+    /// <summary>The SQL for today's date moved by <paramref name="days"/> days.</summary>
+    public string GetCurrentDateCondition(int days) =>
+        DB.Instance.IsSqlServer ? $"DATEADD(day, {days}, GETDATE())" : $"datetime('now', 'localtime', '{days} days')";
+
+    public void TruncateDeviceRecognition(IDB db, IDbConnection conn) =>
+        db.ExecuteNonQuery(conn, "DELETE FROM DeviceRecognition");
+
+    public void TruncateRecognitionQueue(IDB db, IDbConnection conn) =>
+        db.ExecuteNonQuery(conn, "DELETE FROM RecognitionQueue");
+}

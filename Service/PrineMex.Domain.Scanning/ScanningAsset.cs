@@ -1,0 +1,112 @@
+using System.Data;
+using PrineMex.Domain.Enums;
+using System.Data;
+using PrineMex.Logging;
+using PrineMex.Utilities;
+using PrineMex.Utilities.BaseClasses;
+
+namespace PrineMex.Domain.Scanning;
+
+public interface IScanningAsset : IHasLoggingDescription
+{
+    string AssetID { get; }
+
+    int AssetIdNumeric { get; }
+
+    string AssetUnique { get; }
+
+    string AssetName { get; }
+
+    string Domain { get; }
+
+    string DNSName { get; }
+
+    string IpAddress { get; }
+
+    string Mac { get; }
+
+    IList<string> MacAddresses { get; }
+
+    AssetTypes AssetType { get; set; }
+
+    string Model { get; set; }
+
+    string Manufacturer { get; set; }
+
+    string SerialNumber { get; set; }
+}
+
+/// <summary>An asset as a scan sees it, before and while it is written to the database.</summary>
+public class ScanningAsset : IScanningAsset
+{
+    public string AssetID { get; set; }
+
+    public int AssetIdNumeric => int.TryParse(AssetID, out var id) ? id : 0;
+
+    public string AssetUnique { get; set; }
+
+    public string AssetName { get; set; }
+
+    public string Domain { get; set; }
+
+    public string DNSName { get; set; }
+
+    public string IpAddress { get; set; }
+
+    public string Mac { get; set; }
+
+    public IList<string> MacAddresses { get; set; } = new List<string>();
+
+    public AssetTypes AssetType { get; set; }
+
+    public string Model { get; set; }
+
+    public string Manufacturer { get; set; }
+
+    public string SerialNumber { get; set; }
+
+    public ScanMethod ScanMethod { get; set; }
+
+    public string ScanMethodDescription { get; set; }
+
+    public DateTime LoggedOn { get; set; }
+
+    public ScannedBy ScannedBy { get; set; }
+
+    public bool ForceFullRescan { get; set; }
+
+    public string LsAgentVersion { get; set; }
+
+    public string LsAgentVersionThroughRelay { get; set; }
+
+    public string LsAgentVersionDirect { get; set; }
+
+    public bool LoginSucceeded { get; set; }
+
+    public bool NoSsh { get; set; }
+
+    public global::PrineMex.Domain.Echo.LsAgentScanSource LsAgentScanSource { get; set; }
+
+    public string LoggingDescription => $"{AssetUnique} ({IpAddress})";
+
+    /// <summary>Linux agents from version 10 on send the new JSON scan format.</summary>
+    public bool IsNewLinuxAgentWhichSupportsNewJSON() =>
+        Version.TryParse(LsAgentVersion, out var version) && version.Major >= 10;
+
+    /// <summary>The asset name that an agent scan gets: the scanned name, else the DNS name, else the IP address.</summary>
+    public string AssignAgentAssetName() =>
+        !string.IsNullOrWhiteSpace(AssetName) ? AssetName :
+        !string.IsNullOrWhiteSpace(DNSName) ? DNSName.Split('.')[0] : IpAddress;
+
+    /// <summary>Writes the asset to the database (the scanners' import, issues 8 and 9).</summary>
+    public ScanningAsset SaveAssetInDatabase(IDbConnection conn, IDateTimeService dateTimeService, bool isWindows, bool fromAgent) =>
+        throw new NotImplementedException("Saving a scanned asset joins the build with the scanners (issues 8 and 9)");
+
+    public override string ToString() => LoggingDescription;
+}
+
+/// <summary>Makes the asset objects that the scans fill.</summary>
+public class AssetFactory : Ralvorix.Scanning.IAssetFactory
+{
+    public ScanningAsset Create() => new ScanningAsset();
+}

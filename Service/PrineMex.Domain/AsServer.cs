@@ -1,0 +1,48 @@
+using PrineMex.Domain.AutoUpdater;
+
+namespace PrineMex.Domain;
+
+/// <summary>A scanning server (a row of tsysASServers).</summary>
+public class AsServer
+{
+    public string Servername { get; set; }
+
+    public int Listenport { get; set; }
+
+    public int Threads { get; set; }
+
+    public int IPThreads { get; set; }
+
+    public bool EnableAssetRecognition { get; set; }
+
+    public AutoUpdateType AutoUpdateType { get; set; }
+
+    public bool IsAutoUpdateTriggeredByUser { get; set; }
+
+    public bool IsAutoUpdateInstalling { get; set; }
+
+    public string Version { get; set; }
+
+    public int? NumberOfDevicesToSetInterfaceAsUplink { get; set; }
+}
+
+public static class Constants
+{
+    public const string CloudAbbreviation = "Cloud";
+
+    public const string LsAgentUser = "LsAgent";
+}
+
+/// <summary>The installation's configuration row (tsysConfig).</summary>
+public class SystemConfig
+{
+    public string AssetState { get; set; }
+
+    public bool FirstRun { get; set; }
+
+    public Enums.InstallationMode InstallationMode { get; set; }
+
+    public Enums.InstallStatus InstallStatus { get; set; }
+
+    public string ServiceVersion { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace PrineMex.IBL.DatabaseCache;
+
+/// <summary>This scanning server's settings (its row of tsysASServers).</summary>
+public interface ITsysASServersCachedRow
+{
+    string Servername { get; }
+
+    bool EnableAssetRecognition { get; }
+}

@@ -1,0 +1,23 @@
+using PrineMex.Domain;
+using PrineMex.Domain.Enums;
+using PrineMex.Domain.Recognition;
+using PrineMex.Domain.Scanning;
+using Ralvorix.EF.Toolkit;
+
+namespace PrineMex.IBL.Recognition;
+
+public interface IRecognitionManager
+{
+    DeviceRecognition GetRecognizedDevice(string mac);
+
+    void AddAssetAsFingerPrintIfNotExists(Asset asset);
+}
+
+public interface INegotiatedTermsManager
+{
+    bool HasNegotiatedTerms(IDbContext context);
+
+    void UpdateNegotiatedTermsIfNotSet(IDbContext context);
+
+    void DisableDeviceRecognitionForAllScanServers(IDbContext context);
+}

@@ -1,0 +1,7 @@
+using PrineMex.Domain.Linux;
+
+namespace PrineMex.IDL.Linux;
+
+public interface ILinuxSystemRepository : IAssetDetailRepository<LinuxSystem>
+{
+}

@@ -1,0 +1,9 @@
+using PrineMex.Domain.Recognition;
+using Ralvorix.EF.Toolkit;
+
+namespace PrineMex.IDL.Recognition;
+
+public interface IDeviceRecognitionRepository
+{
+    IList<DeviceRecognition> FindByMacAddresses(List<string> macAddresses, IDbContext context);
+}

@@ -1,0 +1,23 @@
+namespace PrineMex.Logging;
+
+public enum LogLevel
+{
+    Debug,
+    Info,
+    Information = Info,
+    Warning,
+    Error,
+    Always,
+    Verbose,
+}
+
+public enum LoggingType
+{
+    Standard,
+}
+
+/// <summary>Something that can describe itself in a log line (a scanned asset, for one).</summary>
+public interface IHasLoggingDescription
+{
+    string LoggingDescription { get; }
+}

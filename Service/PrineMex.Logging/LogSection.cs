@@ -1,0 +1,16 @@
+namespace PrineMex.Logging;
+
+/// <summary>The part of the service that writes a log line.</summary>
+public enum LogSection
+{
+    App,
+    Application = App,
+    AutoUpdate,
+    LSAgent,
+    DeviceRecognition,
+    Recognition,
+    AssetChangeLog,
+    CloudApi,
+    Jobs,
+    Database,
+}

@@ -1,0 +1,6 @@
+namespace PrineMex.Utilities.License.Permissions;
+
+public interface IDeploymentPermission
+{
+    bool IsDeploymentAllowed();
+}

@@ -1,0 +1,21 @@
+namespace PrineMex.Utilities.Sql;
+
+public static class SqlUtils
+{
+    /// <summary>The SQL Server release name of a product version, e.g. "15.0.2000.5" gives "SQL Server 2019".</summary>
+    public static string GetSqlServerVersion(string productVersion)
+    {
+        var major = int.TryParse(productVersion?.Split('.')[0], out var number) ? number : 0;
+        return major switch
+        {
+            10 => "SQL Server 2008",
+            11 => "SQL Server 2012",
+            12 => "SQL Server 2014",
+            13 => "SQL Server 2016",
+            14 => "SQL Server 2017",
+            15 => "SQL Server 2019",
+            16 => "SQL Server 2022",
+            _ => "SQL Server",
+        };
+    }
+}

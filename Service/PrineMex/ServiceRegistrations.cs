@@ -1,0 +1,90 @@
+using Microsoft.Extensions.DependencyInjection;
+using PrineMex.BL;
+using PrineMex.Deployment;
+using PrineMex.BL.Jobs;
+using PrineMex.Config;
+using PrineMex.DL;
+using PrineMex.DL.Infrastructure;
+using PrineMex.Domain.Scanning;
+using PrineMex.IBL;
+using PrineMex.IBL.AutoUpdater;
+using PrineMex.IBL.DatabaseCleaning;
+using PrineMex.IBL.Echo;
+using PrineMex.IBL.Helper;
+using PrineMex.IBL.Privacy;
+using PrineMex.IBL.ResourceApi;
+using PrineMex.IDL;
+using PrineMex.Interfaces;
+using PrineMex.Jobs;
+using PrineMex.LECServiceAgent.BL;
+using PrineMex.LECServiceAgent.BL.Jobs;
+using PrineMex.LECServiceAgent.Interfaces.IBL;
+using PrineMex.Service;
+using PrineMex.Threading;
+using PrineMex.UpgradeActions;
+using PrineMex.Utilities;
+using PrineMex.Utilities.Data;
+using PrineMex.Utilities.DateSources;
+using PrineMex.Utilities.Jobs;
+using Ralvorix.EF.Toolkit;
+using Ralvorix.Scanning;
+
+namespace PrineMex;
+
+/// <summary>What the service's container holds.</summary>
+internal static class ServiceRegistrations
+{
+    public static void Register(IServiceCollection services)
+    {
+        services.AddSingleton<ScanConfiguration>();
+        services.AddSingleton<IScanConfig>(p => p.GetRequiredService<ScanConfiguration>());
+        services.AddSingleton<IDB>(DB.Instance);
+        services.AddSingleton<ISqlRepository, SqlRepository>();
+        services.AddSingleton<IDbContextFactory, DbContextFactory>();
+        services.AddSingleton<IDateTimeService, DateTimeService>();
+        services.AddSingleton<ISystemConfig, SystemConfigSettings>();
+        services.AddSingleton<ISystemConfigRepository, SystemConfigRepository>();
+        services.AddSingleton<IAsServerManager, AsServerManager>();
+        services.AddSingleton<DatabaseSchemaUpdater>();
+        services.AddSingleton<IThreadListManager, ThreadListManager>();
+        services.AddSingleton<IThreadFactory, ThreadFactory>();
+        services.AddSingleton<IScanProgressManager, ScanProgressManager>();
+        services.AddSingleton<IActiveDirectory, ActiveDirectory>();
+        services.AddSingleton<IWmiScanningManager, WmiScanningManager>();
+        services.AddSingleton<CredentialUpgrader>();
+        services.AddSingleton<IEchoRelayConfigManagerFactory, EchoRelayConfigManagerFactory>();
+        services.AddSingleton<IEchoGroupManager, EchoGroupManager>();
+        services.AddSingleton<IJobRunner, JobRunner>();
+        services.AddSingleton<IFirstRunManager, FirstRunManager>();
+        services.AddSingleton<IPrivacyManager, PrivacyManager>();
+        services.AddSingleton<VerifyAndUpdateAgentVersions>();
+        services.AddSingleton<IAssetFactory, AssetFactory>();
+        services.AddSingleton<IAssetRadarManager, AssetRadarManager>();
+        services.AddSingleton<IInitialPushManager, InitialPushManager>();
+        services.AddSingleton<IComputerScanning, ComputerScanningPending>();
+        services.AddSingleton<UpgradeActionManager>();
+        services.AddSingleton<IFirstRunHelper, FirstRunHelper>();
+        services.AddSingleton<IDuplicatesCleanup, global::Service.DatabaseCleaning.DuplicatesCleanup>();
+        services.AddTransient<IServiceStart, ServiceStart>();
+
+        // Stand-ins (stubs/Cloud): the cloud, resource API and auto-update services.
+        services.AddSingleton<ICloudApiManager, CloudApiManager>();
+        services.AddSingleton<ICloudSyncStatusManager, CloudSyncStatusManager>();
+        services.AddSingleton<ICloudUnlinkingManager, CloudUnlinkingManager>();
+        services.AddSingleton<ILecConnectionManager, LecConnectionManager>();
+        services.AddSingleton<IResourceApiManager, ResourceApiManager>();
+        services.AddSingleton<IAutoUpdateHistoryManager, AutoUpdateHistoryManager>();
+        services.AddSingleton<IAutoUpdateDownloadManager, AutoUpdateDownloadManager>();
+
+        // Deployment
+        services.AddSingleton<PackageDeployer>();
+        services.AddSingleton<IFolderConnecter, FolderConnecter>();
+
+        // Jobs: every job of ServiceStart.GetScanServiceJobs / GetOncePerDayScanServiceStartJobs.
+        foreach (var job in typeof(ServiceRegistrations).Assembly.GetTypes()
+                     .Where(t => t.IsSubclassOf(typeof(JobDefinition)) && !t.IsAbstract))
+        {
+            services.AddTransient(job);
+        }
+    }
+}

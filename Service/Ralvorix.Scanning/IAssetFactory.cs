@@ -1,0 +1,8 @@
+using PrineMex.Domain.Scanning;
+
+namespace Ralvorix.Scanning;
+
+public interface IAssetFactory
+{
+    ScanningAsset Create();
+}

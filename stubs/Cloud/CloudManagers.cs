@@ -1,0 +1,66 @@
+// Stand-ins for the cloud services (the vendor's cloud link, the resource API and the auto-update
+// servers): none can be reached here, so this installation is linked to no cloud, has fetched no
+// resource file and has no auto-update to record.
+using PrineMex.Domain.AutoUpdater;
+using PrineMex.Domain.ResourceApi;
+using PrineMex.IBL.AutoUpdater;
+using PrineMex.IBL.ResourceApi;
+using PrineMex.LECServiceAgent.Interfaces.IBL;
+using PrineMex.Logging;
+
+namespace PrineMex.LECServiceAgent.BL;
+
+public class CloudApiManager : ICloudApiManager
+{
+    public CloudConfiguration GetCloudConfiguration(string servername) => null;
+
+    public void CheckIfNewCredentialsAreAvailableAndSaveOrUpdate(CloudConfiguration configuration)
+    {
+    }
+}
+
+public class CloudSyncStatusManager : ICloudSyncStatusManager
+{
+    public void AlignJournalSyncSettings(CloudConfiguration configuration)
+    {
+    }
+
+    public void AlignInstallationDetails(CloudConfiguration configuration)
+    {
+    }
+}
+
+public class CloudUnlinkingManager : ICloudUnlinkingManager
+{
+    public bool Unlink(string servername) => false;
+}
+
+public class LecConnectionManager : ILecConnectionManager
+{
+    public void ImportLecConnectionDetails(string path)
+    {
+        if (File.Exists(path))
+        {
+            Logger.LogSection(LogSection.CloudApi, LogLevel.Warning, "Cloud connection details not imported: no cloud can be reached");
+        }
+    }
+}
+
+public class ResourceApiManager : IResourceApiManager
+{
+    public int? GetIdByResourceTypeIfResourceFileExist(ResourceType resourceType) => null;
+
+    public ExternalResource GetResourceFileByResourceType(ResourceType resourceType) => null;
+}
+
+public class AutoUpdateHistoryManager : IAutoUpdateHistoryManager
+{
+    public AutoUpdateHistory CreateAndSaveAutoUpdateHistoryEntry(string json, string servername, string osVersion) => null;
+}
+
+public class AutoUpdateDownloadManager : IAutoUpdateDownloadManager
+{
+    public void CreateAndSaveAutoUpdateErrorEntry(AutoUpdate autoUpdate, string previousVersion, string message)
+    {
+    }
+}
