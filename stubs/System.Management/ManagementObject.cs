@@ -262,7 +262,8 @@ internal static class MethodSchema
 
     private static void Registry(StandInComputer computer, string method, ManagementBaseObject input, ManagementBaseObject output)
     {
-        var hive = Convert.ToUInt32(input?.Properties.Find("hDefKey")?.Value ?? Hklm, CultureInfo.InvariantCulture);
+        // WMI takes the hive as uint32; an enum or int holding 0x8000000x is taken by its bits.
+        var hive = unchecked((uint)Convert.ToInt64(input?.Properties.Find("hDefKey")?.Value ?? Hklm, CultureInfo.InvariantCulture));
         var key = input?.Properties.Find("sSubKeyName")?.Value as string;
         var valueName = input?.Properties.Find("sValueName")?.Value as string;
         uint rc = 0;
