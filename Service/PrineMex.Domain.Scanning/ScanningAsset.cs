@@ -1,4 +1,3 @@
-using System.Data;
 using PrineMex.Domain.Enums;
 using System.Data;
 using PrineMex.Logging;

@@ -1,0 +1,85 @@
+using log4net;
+using log4net.Appender;
+using log4net.Repository.Hierarchy;
+using Microsoft.Data.Sqlite;
+using PrineMex.Config;
+using PrineMex.Jobs;
+using PrineMex.Utilities.Jobs;
+using Xunit;
+
+namespace Tests.Service;
+
+/// <summary>The scanning service's own start path (PrineMex.Start → ServiceStart) on a new database.</summary>
+public class StartTests
+{
+    private static MemoryAppender CaptureLog()
+    {
+        var appender = new MemoryAppender();
+        appender.ActivateOptions();
+        ((Hierarchy)LogManager.GetRepository(typeof(PrineMex.PrineMex).Assembly)).Root.AddAppender(appender);
+        return appender;
+    }
+
+    private static string Log(MemoryAppender appender) =>
+        string.Join("\n", appender.GetEvents().Select(e => e.RenderedMessage));
+
+    private static object Scalar(string db, string sql)
+    {
+        using var conn = new SqliteConnection("Data Source=" + db);
+        conn.Open();
+        using var cmd = conn.CreateCommand();
+        cmd.CommandText = sql;
+        return cmd.ExecuteScalar();
+    }
+
+    [Fact]
+    public async Task StartsOnANewDatabaseThenAgainWithoutRecreatingIt()
+    {
+        var db = Path.Combine(Directory.CreateTempSubdirectory("prinemex").FullName, "prinemex.db");
+        PrineMex.DiContainer.GetInstance<ScanConfiguration>().ConnectionString = "Data Source=" + db;
+        var server = Environment.MachineName.ToLowerInvariant();
+
+        var service = new PrineMex.PrineMex();
+        var log = CaptureLog();
+        await service.Start();
+
+        Assert.Contains("New database: creating the schema", Log(log));
+        Assert.Contains("Service started successfully", Log(log));
+        Assert.Equal(server, Scalar(db, "SELECT Servername FROM tsysASServers"));
+        Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
+        var installKey = Scalar(db, "SELECT AssetState FROM tsysConfig");
+
+        // The stop path frees this server's scan slots.
+        Scalar(db, $"INSERT INTO tsysCurrentScans (AssetUnique, ScanServer) VALUES ('a', '{server}')");
+        service.Stop();
+        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCurrentScans"));
+        Assert.Contains("Stopping service", Log(log));
+
+        var again = new PrineMex.PrineMex();
+        log = CaptureLog();
+        await again.Start();
+        Assert.Contains("Service started successfully", Log(log));
+        Assert.DoesNotContain("creating the schema", Log(log));
+        Assert.Equal(installKey, Scalar(db, "SELECT AssetState FROM tsysConfig"));
+        Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysASServers"));
+        Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
+    }
+
+    [Fact]
+    public void DeploymentIsRefusedWithoutALicence()
+    {
+        var scanConfig = new ScanConfiguration();
+        var job = new DeploymentDeployerJob(scanConfig, PrineMex.DL.Infrastructure.DB.Instance,
+            new PrineMex.Deployment.FolderConnecter(), new PrineMex.Utilities.DateSources.DateTimeService(),
+            new PrineMex.Deployment.PackageDeployer());
+        scanConfig.PackageDeploymentQueues.PackageScheduleList.Add(new object());
+        var log = CaptureLog();
+        var args = new JobExecutionResultEventArgs(job);
+
+        job.Execute(args);
+
+        Assert.Equal(TimeSpan.FromMinutes(1), job.Interval);
+        Assert.Equal(JobReturnStatus.Success, args.ReturnStatus);
+        Assert.Contains("Trying to deploy with invalid license", Log(log));
+    }
+}
