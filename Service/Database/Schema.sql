@@ -11,7 +11,9 @@ CREATE TABLE IF NOT EXISTS tsysConfig (
     ServiceVersion NVARCHAR(50) NULL,
     AllowMetrics BIT NOT NULL DEFAULT 0,
     LicenseKey NVARCHAR(4000) NULL,
-    IsExtendedDisplayScanningEnabled BIT NOT NULL DEFAULT 0
+    IsExtendedDisplayScanningEnabled BIT NOT NULL DEFAULT 0,
+    NegotiatedTerms NVARCHAR(4000) NULL,
+    NegotiatedTermsSet DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS tsysASServers (
@@ -57,4 +59,53 @@ CREATE TABLE IF NOT EXISTS tsysEchoGroups (
     Status INT NOT NULL DEFAULT 0,
     Servername NVARCHAR(150) NULL,
     Created DATETIME NOT NULL
+);
+
+-- Assets (the columns that the service's jobs read or write so far).
+CREATE TABLE IF NOT EXISTS tblAssets (
+    AssetID INTEGER PRIMARY KEY AUTOINCREMENT,
+    AssetUnique NVARCHAR(300) NOT NULL,
+    AssetName NVARCHAR(150) NULL,
+    Domain NVARCHAR(150) NULL,
+    Assettype INT NOT NULL DEFAULT -1,
+    IPAddress NVARCHAR(100) NULL,
+    Mac NVARCHAR(100) NULL,
+    FQDN NVARCHAR(300) NULL,
+    OScode NVARCHAR(100) NULL,
+    Version NVARCHAR(100) NULL,
+    BuildNumber NVARCHAR(100) NULL,
+    Description NVARCHAR(300) NULL,
+    Scanserver NVARCHAR(150) NULL,
+    LocationID INT NULL,
+    Lastseen DATETIME NULL,
+    LastIPScan DATETIME NULL,
+    LastActiveScan DATETIME NULL,
+    Lastchanged DATETIME NULL
+);
+
+-- Device recognition: what was recognised per MAC address, and the MAC addresses waiting for it.
+CREATE TABLE IF NOT EXISTS DeviceRecognition (
+    MacAddress NVARCHAR(100) NOT NULL PRIMARY KEY,
+    Type INT NOT NULL DEFAULT 0,
+    Brand NVARCHAR(150) NULL,
+    Model NVARCHAR(150) NULL,
+    Serial NVARCHAR(150) NULL,
+    OsName NVARCHAR(150) NULL,
+    OsVersion NVARCHAR(150) NULL,
+    OsBuild NVARCHAR(150) NULL,
+    OsId INT NULL
+);
+
+CREATE TABLE IF NOT EXISTS RecognitionQueue (
+    MacAddress NVARCHAR(100) NOT NULL,
+    Added DATETIME NOT NULL
+);
+
+-- Which source (scan, user, recognition) last changed a field of an asset.
+CREATE TABLE IF NOT EXISTS tblAssetChangeLog (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AssetID INT NOT NULL,
+    Field INT NOT NULL,
+    Source INT NOT NULL,
+    Changed DATETIME NOT NULL
 );

@@ -47,6 +47,7 @@ public class StartTests
         Assert.Contains("Service started successfully", Log(log));
         Assert.Equal(server, Scalar(db, "SELECT Servername FROM tsysASServers"));
         Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
+        Assert.DoesNotContain("going to check negotiated terms", Log(log));
         var installKey = Scalar(db, "SELECT AssetState FROM tsysConfig");
 
         // The stop path frees this server's scan slots.
@@ -55,6 +56,10 @@ public class StartTests
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCurrentScans"));
         Assert.Contains("Stopping service", Log(log));
 
+        // The next start comes after an upgrade, on an installation with negotiated terms.
+        Scalar(db, "UPDATE tsysConfig SET ServiceVersion = '0.9', NegotiatedTerms = 'terms'");
+        Scalar(db, "UPDATE tsysASServers SET EnableAssetRecognition = 1");
+        Scalar(db, "INSERT INTO DeviceRecognition (MacAddress) VALUES ('00:11:22:33:44:55')");
         var again = new PrineMex.PrineMex();
         log = CaptureLog();
         await again.Start();
@@ -63,6 +68,10 @@ public class StartTests
         Assert.Equal(installKey, Scalar(db, "SELECT AssetState FROM tsysConfig"));
         Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysASServers"));
         Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
+        Assert.Equal(0L, Scalar(db, "SELECT EnableAssetRecognition FROM tsysASServers"));
+        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM DeviceRecognition"));
+        Assert.Contains("License does not allow recognition", Log(log));
+        Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
     }
 
     [Fact]

@@ -1,0 +1,177 @@
+using System.Data;
+using PrineMex.DL.Infrastructure;
+using PrineMex.Domain;
+using PrineMex.Domain.Enums;
+using PrineMex.Domain.Recognition;
+using PrineMex.IBL.AssetChangeLog;
+using PrineMex.IBL.Recognition;
+using PrineMex.IDL;
+using PrineMex.IDL.Recognition;
+using PrineMex.Utilities;
+using Ralvorix.EF.Toolkit;
+
+namespace PrineMex.DL;
+
+public class AssetRepository : IAssetRepository
+{
+    private const string Columns =
+        "AssetID, AssetName, Domain, Assettype, IPAddress, Mac, FQDN, OScode, Version, BuildNumber, Lastseen, Lastchanged";
+
+    public List<Asset> GetAssetsWithDeviceRecognition(IDbContext context) =>
+        Read(context.Connection, $"SELECT {Columns} FROM tblAssets WHERE Mac IN (SELECT MacAddress FROM DeviceRecognition)");
+
+    public Asset GetAssetByAssetUnique(string assetUnique)
+    {
+        using var context = new DatabaseContext();
+        return Read(context.Connection, $"SELECT {Columns} FROM tblAssets WHERE AssetUnique = @unique",
+            DB.Instance.NewDBParameter("@unique", assetUnique)).FirstOrDefault();
+    }
+
+    public Asset UpdateAndSave(Asset asset)
+    {
+        using var context = new DatabaseContext();
+        DB.Instance.ExecuteNonQuery(context.Connection,
+            "UPDATE tblAssets SET Assettype = @type, OScode = @os, Version = @version, BuildNumber = @build, Lastchanged = @changed WHERE AssetID = @id",
+            DB.Instance.NewDBParameter("@type", (int)asset.Assettype),
+            DB.Instance.NewDBParameter("@os", asset.OScode),
+            DB.Instance.NewDBParameter("@version", asset.Version),
+            DB.Instance.NewDBParameter("@build", asset.BuildNumber),
+            DB.Instance.NewDBParameter("@changed", asset.LastChanged),
+            DB.Instance.NewDBParameter("@id", asset.Id));
+        return asset;
+    }
+
+    private static List<Asset> Read(IDbConnection conn, string sql, params IDbDataParameter[] parameters)
+    {
+        using var table = DB.Instance.ExecuteDataset(conn, sql, parameters);
+        return table.Rows.Cast<DataRow>().Select(row => new Asset
+        {
+            Id = Utils.FixDbNull<int>(row["AssetID"]),
+            AssetName = Utils.FixDbNull<string>(row["AssetName"]),
+            Domain = Utils.FixDbNull<string>(row["Domain"]),
+            Assettype = (AssetTypes)Utils.FixDbNull<int>(row["Assettype"]),
+            IPAddress = Utils.FixDbNull<string>(row["IPAddress"]),
+            Mac = Utils.FixDbNull<string>(row["Mac"]),
+            FQDN = Utils.FixDbNull<string>(row["FQDN"]),
+            OScode = Utils.FixDbNull<string>(row["OScode"]),
+            Version = Utils.FixDbNull<string>(row["Version"]),
+            BuildNumber = Utils.FixDbNull<string>(row["BuildNumber"]),
+            Lastseen = Utils.FixDbNull<DateTime>(row["Lastseen"]),
+            LastChanged = Utils.FixDbNull<DateTime>(row["Lastchanged"]),
+        }).ToList();
+    }
+}
+
+public class DeviceRecognitionRepository : IDeviceRecognitionRepository
+{
+    public IList<DeviceRecognition> FindByMacAddresses(List<string> macAddresses, IDbContext context)
+    {
+        if (macAddresses.Count == 0)
+        {
+            return new List<DeviceRecognition>();
+        }
+
+        var names = macAddresses.Select((_, i) => "@mac" + i).ToList();
+        using var table = DB.Instance.ExecuteDataset(context.Connection,
+            $"SELECT MacAddress, Type, Brand, Model, Serial, OsName, OsVersion, OsBuild, OsId FROM DeviceRecognition WHERE MacAddress IN ({string.Join(", ", names)})",
+            macAddresses.Select((mac, i) => DB.Instance.NewDBParameter(names[i], mac)).ToArray());
+        return table.Rows.Cast<DataRow>().Select(row => new DeviceRecognition
+        {
+            MacAddress = Utils.FixDbNull<string>(row["MacAddress"]),
+            Type = (AssetTypes)Utils.FixDbNull<int>(row["Type"]),
+            Brand = Utils.FixDbNull<string>(row["Brand"]),
+            Model = Utils.FixDbNull<string>(row["Model"]),
+            Serial = Utils.FixDbNull<string>(row["Serial"]),
+            OsName = Utils.FixDbNull<string>(row["OsName"]),
+            OsVersion = Utils.FixDbNull<string>(row["OsVersion"]),
+            OsBuild = Utils.FixDbNull<string>(row["OsBuild"]),
+            OsId = Utils.FixDbNull<int?>(row["OsId"]),
+        }).ToList();
+    }
+}
+
+/// <summary>Records which source changed which field of an asset (tblAssetChangeLog).</summary>
+public class AssetChangeTracker : IAssetChangeTracker
+{
+    private readonly IDateTimeService _dateTimeService;
+
+    public AssetChangeTracker(IDateTimeService dateTimeService)
+    {
+        _dateTimeService = dateTimeService;
+    }
+
+    /// <summary>The fields that the recognition of an existing asset stands for are logged as set by recognition.</summary>
+    public void CreateChangeLogsForExistingAsset(Asset asset, DeviceRecognition recognition, IDbContext context)
+    {
+        var fields = new Dictionary<AssetField, AssetChangeSource> { [AssetField.AssetType] = AssetChangeSource.Recognition };
+        if (!string.IsNullOrEmpty(recognition.OsName))
+        {
+            fields[AssetField.Os] = AssetChangeSource.Recognition;
+        }
+
+        if (!string.IsNullOrEmpty(recognition.OsVersion))
+        {
+            fields[AssetField.OsVersion] = AssetChangeSource.Recognition;
+        }
+
+        Log(context.Connection, asset.Id, fields);
+    }
+
+    public void AddChangeLogForChangedAsset(int assetId, AssetChangeSource source, Func<Asset> save,
+        Dictionary<AssetField, AssetChangeSource> fieldChanges)
+    {
+        save();
+        using var context = new DatabaseContext();
+        Log(context.Connection, assetId, fieldChanges);
+    }
+
+    public void AddChangeLogForChangedAssetCustom(int assetId, AssetChangeSource source, Func<AssetCustom> save,
+        Dictionary<AssetField, AssetChangeSource> fieldChanges)
+    {
+        save();
+        using var context = new DatabaseContext();
+        Log(context.Connection, assetId, fieldChanges);
+    }
+
+    /// <summary>True when the last change of the field came from <paramref name="source"/>.</summary>
+    public bool IsAssetFieldUpdatedBySource(int assetId, AssetField field, AssetChangeSource source)
+    {
+        using var context = new DatabaseContext();
+        var last = DB.Instance.ExecuteScalar(context.Connection,
+            "SELECT Source FROM tblAssetChangeLog WHERE AssetID = @id AND Field = @field ORDER BY Id DESC LIMIT 1",
+            DB.Instance.NewDBParameter("@id", assetId), DB.Instance.NewDBParameter("@field", (int)field));
+        return last != null && last != DBNull.Value && Convert.ToInt32(last) == (int)source;
+    }
+
+    private void Log(IDbConnection conn, int assetId, Dictionary<AssetField, AssetChangeSource> fields)
+    {
+        foreach (var field in fields ?? new Dictionary<AssetField, AssetChangeSource>())
+        {
+            DB.Instance.ExecuteNonQuery(conn,
+                "INSERT INTO tblAssetChangeLog (AssetID, Field, Source, Changed) VALUES (@id, @field, @source, @changed)",
+                DB.Instance.NewDBParameter("@id", assetId),
+                DB.Instance.NewDBParameter("@field", (int)field.Key),
+                DB.Instance.NewDBParameter("@source", (int)field.Value),
+                DB.Instance.NewDBParameter("@changed", _dateTimeService.GetDatabaseDateTime()));
+        }
+    }
+}
+
+/// <summary>
+/// Negotiated terms (tsysConfig.NegotiatedTerms): an installation under negotiated terms has
+/// device recognition switched off on every scanning server.
+/// </summary>
+public class NegotiatedTermsManager : INegotiatedTermsManager
+{
+    public bool HasNegotiatedTerms(IDbContext context) =>
+        !string.IsNullOrWhiteSpace(Utils.FixDbNull<string>(
+            DB.Instance.ExecuteScalar(context.Connection, "SELECT NegotiatedTerms FROM tsysConfig")));
+
+    public void UpdateNegotiatedTermsIfNotSet(IDbContext context) =>
+        DB.Instance.ExecuteNonQuery(context.Connection,
+            "UPDATE tsysConfig SET NegotiatedTermsSet = @now WHERE NegotiatedTermsSet IS NULL",
+            DB.Instance.NewDBParameter("@now", DateTime.Now));
+
+    public void DisableDeviceRecognitionForAllScanServers(IDbContext context) =>
+        DB.Instance.ExecuteNonQuery(context.Connection, "UPDATE tsysASServers SET EnableAssetRecognition = 0");
+}
