@@ -246,7 +246,7 @@ internal static class MethodSchema
             }
             else
             {
-                output.Properties.Add("ProcessId", computer.StartProcess(commandLine), "uint32");
+                output.Properties.Add("ProcessId", computer.StartProcess(commandLine).ProcessId, "uint32");
                 output.Properties.Add("ReturnValue", 0u, "uint32");
             }
         }

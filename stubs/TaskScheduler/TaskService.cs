@@ -100,13 +100,15 @@ public class Task : IDisposable
 
     public int LastTaskResult => task.LastTaskResult;
 
-    /// <summary>Starts the task's command on the computer (it shows in Win32_Process).</summary>
+    /// <summary>
+    /// Starts the task's command on the computer. The last result is the program's exit code
+    /// once it has ended, SCHED_S_TASK_RUNNING while it runs.
+    /// </summary>
     public void Run(params string[] parameters)
     {
-        if (!string.IsNullOrWhiteSpace(task.Command))
-            computer.StartProcess(task.Command);
+        var exitCode = string.IsNullOrWhiteSpace(task.Command) ? 0 : computer.StartProcess(task.Command).ExitCode;
         task.LastRunTime = DateTime.Now;
-        task.LastTaskResult = 0;
+        task.LastTaskResult = exitCode ?? 0x41301;
     }
 
     public void Dispose()

@@ -3,7 +3,8 @@
 // environment variable WINDOWS_STANDIN_DIR; the file is picked by the host in the scope path
 // (<host>.json, or a file whose "names" list holds the host). No data file: the host is
 // unreachable. The file is read again whenever it changes; processes and tasks that the service
-// starts live in memory for the life of the process. README "Stand-ins" gives the file format.
+// starts, and registry values that started programs write ("programs"), live in memory for the
+// life of the process. README "Stand-ins" gives the file format.
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Net;
@@ -36,6 +37,14 @@ internal sealed class StandInTask
     public int LastTaskResult = 0x41303; // SCHED_S_TASK_HAS_NOT_RUN
 }
 
+/// <summary>What a program does when it is started on the computer ("programs" in the data file).</summary>
+internal sealed class StandInProgram
+{
+    public bool Exits;
+    public int ExitCode;
+    public List<(string Key, string Name, RegValue Value)> Writes = new();
+}
+
 /// <summary>A Windows computer as its data file describes it, plus what was started on it at run time.</summary>
 internal sealed class StandInComputer
 {
@@ -45,20 +54,25 @@ internal sealed class StandInComputer
     private static int nextProcessId = 4000;
 
     private readonly string file;
-    private DateTime loadedStamp;
     private readonly object sync = new();
 
     // From the data file
     private List<(string User, string Password)>? credentials;
     private Dictionary<string, List<Dictionary<string, CimValue>>> classes = new(StringComparer.OrdinalIgnoreCase);
     private HashSet<string> namespaces = new(StringComparer.OrdinalIgnoreCase);
-    private Dictionary<string, Dictionary<string, RegValue>> registry = new(StringComparer.OrdinalIgnoreCase);
+    private Dictionary<string, Dictionary<string, RegValue>> fileRegistry = new(StringComparer.OrdinalIgnoreCase);
     private Dictionary<string, StandInTask> fileTasks = new(StringComparer.OrdinalIgnoreCase);
+    private Dictionary<string, StandInProgram> programs = new(StringComparer.OrdinalIgnoreCase);
+    private DateTime fileStamp;
+
+    // The registry as read: the data file's keys with what started programs wrote over them
+    private Dictionary<string, Dictionary<string, RegValue>> registry = new(StringComparer.OrdinalIgnoreCase);
 
     // Run time
     private readonly List<StandInProcess> startedProcesses = new();
     private readonly HashSet<uint> endedProcesses = new();
     private readonly Dictionary<string, StandInTask?> runtimeTasks = new(StringComparer.OrdinalIgnoreCase);
+    private readonly List<(string Key, string Name, RegValue Value)> written = new();
 
     private StandInComputer(string file) { this.file = file; }
 
@@ -214,11 +228,23 @@ internal sealed class StandInComputer
         ["ExecutablePath"] = new(p.ExecutablePath, "string"),
     };
 
-    /// <summary>Win32_Process.Create: the process is listed in Win32_Process until it is terminated.</summary>
-    public uint StartProcess(string commandLine)
+    /// <summary>
+    /// Win32_Process.Create (and a task's run): "cmd /c X" runs X. A program that the data file's
+    /// "programs" describes writes its registry values ({1}, {2}, ... are its arguments) and,
+    /// if it "exits", ends at once with its exit code; any other process stays in Win32_Process
+    /// until it is terminated. Returns the process id and the exit code (null while it runs).
+    /// </summary>
+    public (uint ProcessId, int? ExitCode) StartProcess(string commandLine)
     {
-        var exe = commandLine.TrimStart();
-        exe = exe.StartsWith('"') ? exe.Substring(1, Math.Max(0, exe.IndexOf('"', 1) - 1)) : exe.Split(' ')[0];
+        var args = SplitCommandLine(commandLine);
+        if (args.Count > 1 && Path.GetFileNameWithoutExtension(args[0].Replace('\\', '/')).Equals("cmd", StringComparison.OrdinalIgnoreCase) &&
+            args[1] is "/c" or "/C" or "/k" or "/K")
+        {
+            var at = commandLine.IndexOf(args[1], StringComparison.Ordinal) + 2;
+            commandLine = commandLine.Substring(at).Trim();
+            args = SplitCommandLine(commandLine);
+        }
+        var exe = args.Count > 0 ? args[0] : "";
         var name = exe.Substring(exe.LastIndexOf('\\') + 1);
         if (!name.Contains('.'))
             name += ".exe";
@@ -230,8 +256,30 @@ internal sealed class StandInComputer
             ExecutablePath = exe.Contains('\\') ? exe : @"C:\Windows\System32\" + name,
         };
         lock (sync)
+        {
+            programs.TryGetValue(name, out var program);
+            if (program != null && program.Writes.Count > 0)
+            {
+                string Fill(string t) => System.Text.RegularExpressions.Regex.Replace(t, @"\{(\d+)\}",
+                    m => int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) is var i && i < args.Count ? args[i] : "");
+                foreach (var w in program.Writes)
+                    written.Add((NormalizeKey(Fill(w.Key)), w.Name, w.Value.Data is string text ? w.Value with { Data = Fill(text) } : w.Value));
+                MergeRegistry();
+            }
+            if (program is { Exits: true })
+                return (p.ProcessId, program.ExitCode);
             startedProcesses.Add(p);
-        return p.ProcessId;
+        }
+        return (p.ProcessId, null);
+    }
+
+    private static List<string> SplitCommandLine(string commandLine)
+    {
+        var list = new List<string>();
+        var m = System.Text.RegularExpressions.Regex.Matches(commandLine ?? "", "\"([^\"]*)\"|(\\S+)");
+        foreach (System.Text.RegularExpressions.Match x in m)
+            list.Add(x.Groups[1].Success ? x.Groups[1].Value : x.Groups[2].Value);
+        return list;
     }
 
     /// <summary>Win32_Process.Terminate: 0 when the process was running, 2 (not found) otherwise.</summary>
@@ -375,7 +423,7 @@ internal sealed class StandInComputer
         }
         lock (sync)
         {
-            if (stamp == loadedStamp)
+            if (stamp == fileStamp)
                 return true;
             JsonDocument doc;
             try
@@ -387,19 +435,32 @@ internal sealed class StandInComputer
                 return false;
             }
             using (doc)
-                Load(doc.RootElement);
-            loadedStamp = stamp;
+                Load(doc.RootElement, stamp);
+            MergeRegistry();
+            fileStamp = stamp;
             return true;
         }
     }
 
-    private void Load(JsonElement root)
+    private void MergeRegistry()
+    {
+        registry = fileRegistry.ToDictionary(kv => kv.Key, kv => new Dictionary<string, RegValue>(kv.Value, StringComparer.OrdinalIgnoreCase), StringComparer.OrdinalIgnoreCase);
+        foreach (var w in written)
+        {
+            if (!registry.TryGetValue(w.Key, out var values))
+                registry[w.Key] = values = new Dictionary<string, RegValue>(StringComparer.OrdinalIgnoreCase);
+            values[w.Name] = w.Value;
+        }
+    }
+
+    private void Load(JsonElement root, DateTime stamp)
     {
         credentials = null;
         classes = new(StringComparer.OrdinalIgnoreCase);
         namespaces = new(StringComparer.OrdinalIgnoreCase) { @"root\cimv2", @"root\default" };
-        registry = new(StringComparer.OrdinalIgnoreCase);
+        fileRegistry = new(StringComparer.OrdinalIgnoreCase);
         fileTasks = new(StringComparer.OrdinalIgnoreCase);
+        programs = new(StringComparer.OrdinalIgnoreCase);
 
         if (root.TryGetProperty("credentials", out var creds) && creds.ValueKind == JsonValueKind.Array)
             credentials = creds.EnumerateArray().Select(c => (Str(c, "user"), Str(c, "password"))).ToList();
@@ -442,22 +503,35 @@ internal sealed class StandInComputer
                 inst.TryAdd("Path", new(dir.ToLowerInvariant(), "string"));
                 inst.TryAdd("FileName", new((dot < 0 ? fileName : fileName.Substring(0, dot)).ToLowerInvariant(), "string"));
                 inst.TryAdd("Extension", new(dot < 0 ? "" : fileName.Substring(dot + 1).ToLowerInvariant(), "string"));
+                // Every file has a size and times; the data file's own time stands in for them.
+                inst.TryAdd("FileSize", new(0UL, "uint64"));
+                foreach (var time in new[] { "CreationDate", "LastAccessed", "LastModified", "InstallDate" })
+                    inst.TryAdd(time, new(Dmtf(stamp), "datetime"));
                 list.Add(inst);
             }
         }
 
         if (root.TryGetProperty("registry", out var reg) && reg.ValueKind == JsonValueKind.Object)
-        {
-            foreach (var k in reg.EnumerateObject())
+            foreach (var (key, name, value) in RegistryEntries(reg))
             {
-                var values = new Dictionary<string, RegValue>(StringComparer.OrdinalIgnoreCase);
-                if (k.Value.ValueKind == JsonValueKind.Object)
-                    foreach (var v in k.Value.EnumerateObject())
-                    {
-                        var (name, type) = SplitType(v.Name);
-                        values[name] = RegistryValue(v.Value, type);
-                    }
-                registry[NormalizeKey(k.Name)] = values;
+                if (!fileRegistry.TryGetValue(key, out var values))
+                    fileRegistry[key] = values = new Dictionary<string, RegValue>(StringComparer.OrdinalIgnoreCase);
+                if (name != null)
+                    values[name] = value;
+            }
+
+        if (root.TryGetProperty("programs", out var progs) && progs.ValueKind == JsonValueKind.Object)
+        {
+            foreach (var p in progs.EnumerateObject())
+            {
+                var program = new StandInProgram();
+                if (p.Value.TryGetProperty("exits", out var exits))
+                    program.Exits = exits.GetBoolean();
+                if (p.Value.TryGetProperty("exitCode", out var code))
+                    program.ExitCode = code.GetInt32();
+                if (p.Value.TryGetProperty("registry", out var writes) && writes.ValueKind == JsonValueKind.Object)
+                    program.Writes = RegistryEntries(writes).Where(w => w.Name != null).Select(w => (w.Key, w.Name!, w.Value!)).ToList();
+                programs[p.Name] = program;
             }
         }
 
@@ -473,6 +547,30 @@ internal sealed class StandInComputer
                 fileTasks[t.Name] = task;
             }
         }
+    }
+
+    /// <summary>{"HKLM\\key": {"value[:type]": data}} as (key, value name, value); an empty key gives one entry with no name.</summary>
+    private static IEnumerable<(string Key, string? Name, RegValue? Value)> RegistryEntries(JsonElement reg)
+    {
+        foreach (var k in reg.EnumerateObject())
+        {
+            var key = NormalizeKey(k.Name);
+            yield return (key, null, null);
+            if (k.Value.ValueKind == JsonValueKind.Object)
+                foreach (var v in k.Value.EnumerateObject())
+                {
+                    var (name, type) = SplitType(v.Name);
+                    yield return (key, name, RegistryValue(v.Value, type));
+                }
+        }
+    }
+
+    /// <summary>A time as WMI writes it: yyyyMMddHHmmss.ffffff+UUU (UTC offset in minutes).</summary>
+    private static string Dmtf(DateTime utc)
+    {
+        var local = utc.ToLocalTime();
+        var offset = (int)TimeZoneInfo.Local.GetUtcOffset(local).TotalMinutes;
+        return local.ToString("yyyyMMddHHmmss.ffffff", CultureInfo.InvariantCulture) + (offset < 0 ? "-" : "+") + Math.Abs(offset).ToString("000", CultureInfo.InvariantCulture);
     }
 
     private static string Str(JsonElement e, string name) =>
