@@ -58,6 +58,7 @@ internal sealed class StandInComputer
 
     // From the data file
     private List<(string User, string Password)>? credentials;
+    private HashSet<string> names = new(StringComparer.OrdinalIgnoreCase);
     private Dictionary<string, List<Dictionary<string, CimValue>>> classes = new(StringComparer.OrdinalIgnoreCase);
     private HashSet<string> namespaces = new(StringComparer.OrdinalIgnoreCase);
     private Dictionary<string, Dictionary<string, RegValue>> fileRegistry = new(StringComparer.OrdinalIgnoreCase);
@@ -109,38 +110,26 @@ internal sealed class StandInComputer
             return null;
         if (host == "." || host.Equals("localhost", StringComparison.OrdinalIgnoreCase))
             host = Dns.GetHostName();
-        string? match = null;
-        foreach (var f in Directory.GetFiles(folder, "*.json"))
+        var files = Directory.GetFiles(folder, "*.json");
+        // A file named after the host first, then a file whose "names" list it.
+        foreach (var byName in new[] { true, false })
         {
-            if (Path.GetFileNameWithoutExtension(f).Equals(host, StringComparison.OrdinalIgnoreCase))
+            foreach (var f in files)
             {
-                match = f;
-                break;
+                if (byName != Path.GetFileNameWithoutExtension(f).Equals(host, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                var computer = Computers.GetOrAdd(Path.GetFullPath(f), x => new StandInComputer(x));
+                if (computer.Reload() && (byName || computer.HasName(host)))
+                    return computer;
             }
         }
-        if (match == null)
-        {
-            foreach (var f in Directory.GetFiles(folder, "*.json"))
-            {
-                try
-                {
-                    using var doc = JsonDocument.Parse(File.ReadAllText(f), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
-                    if (doc.RootElement.TryGetProperty("names", out var names) && names.ValueKind == JsonValueKind.Array &&
-                        names.EnumerateArray().Any(n => string.Equals(n.GetString(), host, StringComparison.OrdinalIgnoreCase)))
-                    {
-                        match = f;
-                        break;
-                    }
-                }
-                catch (JsonException)
-                {
-                }
-            }
-        }
-        if (match == null)
-            return null;
-        var computer = Computers.GetOrAdd(Path.GetFullPath(match), f => new StandInComputer(f));
-        return computer.Reload() ? computer : null;
+        return null;
+    }
+
+    private bool HasName(string host)
+    {
+        lock (sync)
+            return names.Contains(host);
     }
 
     /// <summary>The error a Windows host gives when nothing answers on its RPC port.</summary>
@@ -211,6 +200,9 @@ internal sealed class StandInComputer
             if (ns == @"root\cimv2" && className.Equals("Win32_Process", StringComparison.OrdinalIgnoreCase))
             {
                 list ??= new List<Dictionary<string, CimValue>>();
+                // A process's key, Handle, is its id as text.
+                foreach (var d in list.Where(d => d.ContainsKey("ProcessId")))
+                    d.TryAdd("Handle", new(Convert.ToString(d["ProcessId"].Value, CultureInfo.InvariantCulture)!, "string"));
                 list.RemoveAll(d => d.TryGetValue("ProcessId", out var id) && endedProcesses.Contains(Convert.ToUInt32(id.Value, CultureInfo.InvariantCulture)));
                 list.AddRange(startedProcesses.Select(ProcessInstance));
             }
@@ -461,6 +453,11 @@ internal sealed class StandInComputer
         fileRegistry = new(StringComparer.OrdinalIgnoreCase);
         fileTasks = new(StringComparer.OrdinalIgnoreCase);
         programs = new(StringComparer.OrdinalIgnoreCase);
+
+        names = new(StringComparer.OrdinalIgnoreCase);
+        if (root.TryGetProperty("names", out var nameList) && nameList.ValueKind == JsonValueKind.Array)
+            foreach (var n in nameList.EnumerateArray())
+                names.Add(n.GetString() ?? "");
 
         if (root.TryGetProperty("credentials", out var creds) && creds.ValueKind == JsonValueKind.Array)
             credentials = creds.EnumerateArray().Select(c => (Str(c, "user"), Str(c, "password"))).ToList();
