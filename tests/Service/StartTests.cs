@@ -92,3 +92,34 @@ public class StartTests
         Assert.Contains("Trying to deploy with invalid license", Log(log));
     }
 }
+
+/// <summary>The scanning data API (started behind the IsSyncOtDataToClassicEnabled toggle).</summary>
+public class ScanningDataApiTests
+{
+    [Fact]
+    public async Task RefusesUnsupportedApiVersionsAndStopsListening()
+    {
+        var dir = Directory.CreateTempSubdirectory("prinemex-cert").FullName;
+        var password = await PrineMex.Service.ServiceStart.EnsureCommunicationCertificate(dir, "server");
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+
+        var api = await PrineMex.Service.ServiceStart.StartScanningDataApi(Path.Combine(dir, "server.pfx"), password, port,
+            Array.Empty<string>());
+        using var client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = (_, _, _, _) => true });
+        HttpResponseMessage Get(string version)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, $"https://127.0.0.1:{port}/");
+            request.Headers.Add("api-version", version);
+            return client.Send(request);
+        }
+
+        Assert.Equal(System.Net.HttpStatusCode.BadRequest, Get("2.0.0").StatusCode);
+        Assert.Equal(System.Net.HttpStatusCode.NotFound, Get("1.0.0").StatusCode);
+
+        await api.StopAsync();
+        Assert.ThrowsAny<HttpRequestException>(() => Get("1.0.0"));
+    }
+}

@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
 using log4net;
+using Microsoft.AspNetCore.Builder;
 using PrineMex.IBL;
 using PrineMex.Logging;
 using PrineMex.Interfaces;
@@ -17,6 +18,8 @@ public class PrineMex : IPrineMex
 
 	[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 	private IServiceStart _serviceStart;
+
+	private WebApplication _scanningDataApi;
 
 	public PrineMex()
 	{
@@ -52,7 +55,7 @@ public class PrineMex : IPrineMex
 		}
 		try
 		{
-			await _serviceStart.StartSweeper(Array.Empty<string>());
+			_scanningDataApi = await _serviceStart.StartSweeper(Array.Empty<string>());
 		}
 		catch (Exception ex2)
 		{
@@ -64,6 +67,7 @@ public class PrineMex : IPrineMex
 	public void Stop()
 	{
 		_serviceStart?.StopSweeper().Wait();
+		_scanningDataApi?.StopAsync().Wait();
 		_serviceStart = null;
 	}
 }
