@@ -9,7 +9,12 @@ using Xunit;
 
 namespace Tests.Service;
 
-/// <summary>The scanning service's own start path (PrineMex.Start → ServiceStart) on a new database.</summary>
+/// <summary>
+/// The scanning service's own start path (PrineMex.Start → ServiceStart) on a new database. Tests
+/// that use the service's container or DB.Instance join the collection "ServiceDatabase", so that
+/// they do not run at the same time.
+/// </summary>
+[Collection("ServiceDatabase")]
 public class StartTests
 {
     private static MemoryAppender CaptureLog()
