@@ -9,6 +9,10 @@ public enum LogLevel
     Error,
     Always,
     Verbose,
+    Max,
+    Minimum,
+    Min = Minimum,
+    Details,
 }
 
 public enum LoggingType

@@ -13,4 +13,7 @@ public enum LogSection
     CloudApi,
     Jobs,
     Database,
+    ScanningSnmpv3Configuration,
+    SnmpDeviceResponse,
+    ActiveDirectory,
 }
