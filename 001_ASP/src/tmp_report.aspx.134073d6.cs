@@ -1,9 +1,9 @@
 using System.Data.SqlClient;
-using LS = Lansweeper;
+using LS;
 using Newtonsoft.Json;
 using HtmlAgilityPack;
 using System.Web.UI.HtmlControls;
-using Lansweeper.FeatureToggles;
+using Ralvorix.FeatureToggles;
 
 namespace ASP
 {

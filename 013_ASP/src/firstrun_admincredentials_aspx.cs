@@ -92,10 +92,10 @@ namespace ASP {
                     "\").css(\'visibility\', \'inherit\');\r\n    });\r\n    $(document).on(\'keyup\', \'#admin" +
                     "AccountPassword\', function (e) {\r\n        if ($(this).val() !== \'\') {\r\n          " +
                     "  checkPasswordWhileTyping();\r\n            checkIfValid();\r\n        }\r\n    });\r\n " +
-                    "   $(document).on(\'focusout, keyup\', \'#adminAccountPassword\', function (e) {\r\n  " +
+                    "   $(document).on(\'focusout keyup\', \'#adminAccountPassword\', function (e) {\r\n  " +
                     "          checkPassword();\r\n            checkIfValid();\r\n    });\r\n    $(docume" +
                     "nt).on(\'change\', \'#winUserAsAdminCheckbox\', function(e) {\r\n        setWindowsUser" +
-                    "CheckBox();\r\n    });\r\n    $(document).on(\'focusout, keyup\', \'#winUsername\', func" +
+                    "CheckBox();\r\n    });\r\n    $(document).on(\'focusout keyup\', \'#winUsername\', func" +
                     "tion (e) {\r\n        if ($(\'#winUserAsAdminCheckbox\').is(\':checked\')) {\r\n            " +
                     "checkWinAccount();\r\n            checkIfValid();\r\n        }\r\n    });\r\n\r\n    function " +
                     "setWindowsUserCheckBox() {\r\n        if ($(\'#winUserAsAdminCheckbox\').is(\':checke" +
@@ -117,7 +117,7 @@ namespace ASP {
                     "(\"This field cannot contain special characters.\").show();\r\n            usernameVal" +
                     "id = false;\r\n        } else {\r\n            resetUsernameError();\r\n        }\r\n        " +
                     "return usernameValid;\r\n    }\r\n    function checkPasswordWhileTyping() {\r\n        " +
-                    "var password = $(\'#adminAccountPassword\').val();\r\n        if (password.length > " +
+                    "var password = $(\'#adminAccountPassword\').val();\r\n        if (password.length >= " +
                     "10) {\r\n            setSuccess($(\'#reqLength\'));\r\n        } else {\r\n            set" +
                     "Default($(\'#reqLength\'));\r\n        }\r\n        if (password.match(\'(?=.*?[0-9])\'))" +
                     " {\r\n            setSuccess($(\'#reqNumber\'));\r\n        } else {\r\n            setDef" +
@@ -156,7 +156,7 @@ namespace ASP {
                     "alse;\r\n        } else if (winUser.indexOf(\' \') >= 0) {\r\n            $(\'#winUsername" +
                     "\').addClass(\'inputError\');\r\n            $(\'#winUsernameError\').text(\"This field cann" +
                     "ot contain white spaces.\").show();\r\n            winAccountValid = false;\r\n        } e" +
-                    "lse if (winUser.match(\'^s+$|[<!$#%^&:*()>]\')) {\r\n            $(\'#winUsername\').addCl" +
+                    "lse if (winUser.match(\'^\\\\s+$|[<!$#%^&:*()>]\')) {\r\n            $(\'#winUsername\').addCl" +
                     "ass(\'inputError\');\r\n            $(\'#winUsernameError\').text(\"This field cannot cont" +
                     "ain special characters.\").show();\r\n            winAccountValid = false;\r\n        }els" +
                     "e\r\n        {\r\n            resetWinAccountError();\r\n        }\r\n        return winAccou" +

@@ -1,0 +1,12 @@
+namespace LS.Enums
+{
+    public enum DateTimeFormats
+    {
+        Date,
+        DateFormat = Date,
+        DateTime,
+        DateTimeSec,
+        DateTimeFormatLong = DateTime,
+        TimeSec,
+    }
+}

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Security.Cryptography;
+using System.Web;
+using System.Web.Security;
+using LS.Enums;
+
+namespace LS
+{
+    /// <summary>
+    /// A web console user: the one signed in through forms authentication (login.aspx), with the
+    /// credentials kept in tsysWebUsers (set at first run by Firstrun/FirstRunActions.aspx).
+    /// </summary>
+    public class User
+    {
+        public int UserId { get; private set; }
+        public string UserName { get; private set; }
+        public string UserDomain { get; private set; }
+        public string Displayname => UserName;
+        public bool IsAdmin { get; private set; }
+        /// <summary>Signed in with the console's own credentials rather than a Windows account.</summary>
+        public bool CustomAuth => true;
+        public string DateFormat { get; set; } = "yyyy-MM-dd";
+        public string DateTimeFormat { get; set; } = "yyyy-MM-dd HH:mm";
+
+        private readonly ControlPrincipal principal = new ControlPrincipal();
+
+        /// <summary>Rights limited to parts of the data (e.g. asset groups); none for an administrator.</summary>
+        public class ControlPrincipal
+        {
+            public Dictionary<Permission, List<int>> FilteredRights { get; } = new Dictionary<Permission, List<int>>();
+        }
+
+        public static ControlPrincipal CurrentControlPrincipal => Current().principal;
+
+        /// <summary>
+        /// The signed-in user of this request. A visitor who is not signed in (or whose account is
+        /// gone) is sent to sign in, and the request ends there.
+        /// </summary>
+        public static User Current()
+        {
+            HttpContext context = HttpContext.Current;
+            var user = context.Items[typeof(User)] as User;
+            if (user != null)
+            {
+                return user;
+            }
+            if (context.Request.IsAuthenticated)
+            {
+                user = Load(context.User.Identity.Name);
+            }
+            if (user == null)
+            {
+                FormsAuthentication.SignOut();
+                FormsAuthentication.RedirectToLoginPage();
+                context.Response.End();
+            }
+            context.Items[typeof(User)] = user;
+            return user;
+        }
+
+        public bool IsInRole(Permission permission)
+        {
+            return IsAdmin;
+        }
+
+        /// <summary>Sends a user without the permission to the no-access page.</summary>
+        public void CheckRoleRedirect(Permission permission)
+        {
+            if (!IsInRole(permission))
+            {
+                HttpContext.Current.Response.Redirect(General.PathPrefix() + "noaccess.aspx?failed=1&permissions=" + HttpUtility.UrlEncode(permission.ToString()));
+            }
+        }
+
+        internal static User Load(string username)
+        {
+            DataTable table = DB.ExecuteDataset("SELECT UserId, Username, IsAdmin FROM tsysWebUsers WHERE Username = @name", true, DB.NewDBParameter("@name", username));
+            if (table.Rows.Count == 0)
+            {
+                return null;
+            }
+            DataRow row = table.Rows[0];
+            string name = (string)row["Username"];
+            int slash = name.IndexOf('\\');
+            return new User
+            {
+                UserId = Convert.ToInt32(row["UserId"]),
+                UserName = slash >= 0 ? name.Substring(slash + 1) : name,
+                UserDomain = slash >= 0 ? name.Substring(0, slash) : "",
+                IsAdmin = Convert.ToBoolean(row["IsAdmin"]),
+            };
+        }
+
+        /// <summary>True when the name and password match a user's saved credentials.</summary>
+        public static bool CheckCredentials(string username, string password)
+        {
+            object hash = DB.ExecuteScalar("SELECT PasswordHash FROM tsysWebUsers WHERE Username = @name", DB.NewDBParameter("@name", username ?? ""));
+            return hash is string && !string.IsNullOrEmpty(password) && VerifyPassword(password, (string)hash);
+        }
+
+        // Passwords are stored as PBKDF2 (SHA-256, 10000 rounds): "salt:hash", both in base64.
+        internal static string HashPassword(string password)
+        {
+            byte[] salt = new byte[16];
+            using (var random = RandomNumberGenerator.Create())
+            {
+                random.GetBytes(salt);
+            }
+            return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(Derive(password, salt));
+        }
+
+        private static bool VerifyPassword(string password, string stored)
+        {
+            string[] parts = stored.Split(':');
+            if (parts.Length != 2)
+            {
+                return false;
+            }
+            byte[] expected = Convert.FromBase64String(parts[1]);
+            byte[] actual = Derive(password, Convert.FromBase64String(parts[0]));
+            int diff = expected.Length ^ actual.Length;
+            for (int i = 0; i < Math.Min(expected.Length, actual.Length); i++)
+            {
+                diff |= expected[i] ^ actual[i];
+            }
+            return diff == 0;
+        }
+
+        private static byte[] Derive(string password, byte[] salt)
+        {
+            using (var pbkdf2 = new Rfc2898DeriveBytes(password, salt, 10000, HashAlgorithmName.SHA256))
+            {
+                return pbkdf2.GetBytes(32);
+            }
+        }
+    }
+}

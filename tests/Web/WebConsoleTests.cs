@@ -1,0 +1,153 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Tests.Web;
+
+/// <summary>
+/// The web console behind its host (start-web.sh / stop-web.sh) on a free port, with its own run
+/// folder and a database created from the schema script as the service creates it.
+/// </summary>
+public sealed class WebHost : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    public readonly string RunDir = Path.Combine(Root, "run", "test-" + Guid.NewGuid().ToString("N")[..8]);
+    public readonly Uri Base;
+
+    public WebHost()
+    {
+        Directory.CreateDirectory(RunDir);
+        CreateDatabase(Path.Combine(RunDir, "prinemex.db"));
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Run("start-web.sh", port.ToString());
+        Base = new Uri($"http://127.0.0.1:{port}/");
+        using var client = Client();
+        for (var until = DateTime.Now.AddSeconds(90); ; Thread.Sleep(500))
+        {
+            try
+            {
+                if (client.GetAsync("login.aspx").Result.StatusCode == HttpStatusCode.OK) break;
+            }
+            catch (AggregateException) when (DateTime.Now < until) { }
+            if (DateTime.Now >= until) throw new TimeoutException("the web console did not answer");
+        }
+    }
+
+    // As ScanConfiguration.InitDatabase runs Service/Database/Schema.sql.
+    private static void CreateDatabase(string file)
+    {
+        using var connection = new SqlServerStandIn.SqlServerConnection("Data Source=" + file);
+        connection.Open();
+        foreach (var statement in File.ReadAllText(Path.Combine(Root, "Service", "Database", "Schema.sql")).Split(";\n"))
+        {
+            var sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--"))).Trim();
+            if (sql.Length == 0) continue;
+            using var command = connection.CreateCommand();
+            command.CommandText = sql;
+            command.ExecuteNonQuery();
+        }
+    }
+
+    private void Run(string script, params string[] args)
+    {
+        var start = new ProcessStartInfo("bash") { WorkingDirectory = Root };
+        start.ArgumentList.Add(Path.Combine(Root, script));
+        foreach (var arg in args) start.ArgumentList.Add(arg);
+        start.Environment["WEB_RUN_DIR"] = RunDir;
+        start.Environment["PRINEMEX_DB"] = Path.Combine(RunDir, "prinemex.db");
+        using var process = Process.Start(start)!;
+        process.WaitForExit();
+    }
+
+    public HttpClient Client(CookieContainer? cookies = null) =>
+        new(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = cookies ?? new CookieContainer() }) { BaseAddress = Base };
+
+    public void Dispose()
+    {
+        Run("stop-web.sh");
+        Directory.Delete(RunDir, true);
+    }
+
+    private static string FindRoot()
+    {
+        var dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "start-web.sh"))) dir = Path.GetDirectoryName(dir)!;
+        return dir;
+    }
+}
+
+public class WebConsoleTests : IClassFixture<WebHost>
+{
+    private readonly WebHost host;
+
+    public WebConsoleTests(WebHost host) => this.host = host;
+
+    private static FormUrlEncodedContent Form(params (string, string)[] values) =>
+        new(values.Select(v => new KeyValuePair<string, string>(v.Item1, v.Item2)));
+
+    private static FormUrlEncodedContent Credentials(string username, string password) =>
+        Form(("adminAccountUsername", username), ("adminAccountPassword", password), ("winUsername", ""), ("winUserAsAdminCheckbox", "false"));
+
+    [Fact]
+    public async Task FirstRunCredentialsThenSignInOpensThePages()
+    {
+        using var anonymous = host.Client();
+        const string save = "Firstrun/FirstRunActions.aspx?action=saveadmincredentials";
+        var empty = await (await anonymous.PostAsync(save, Credentials("admin", ""))).Content.ReadAsStringAsync();
+        Assert.Contains("\"passwordError\":\"This field cannot be empty.\"", empty);
+        var saved = await (await anonymous.PostAsync(save, Credentials("admin", "Secret12345"))).Content.ReadAsStringAsync();
+        Assert.Equal("{\"Error\":false,\"Emsg\":\"\",\"ReturnValues\":{\"usernameError\":null,\"passwordError\":null,\"winUserError\":null}}", saved);
+
+        var wrong = await anonymous.PostAsync("login.aspx", Form(("username", "admin"), ("password", "Secret12346")));
+        Assert.Equal(HttpStatusCode.OK, wrong.StatusCode);
+        Assert.Contains("The user name or password is incorrect.", await wrong.Content.ReadAsStringAsync());
+        // Once set, the credentials can't be set again by someone who is not signed in.
+        Assert.Contains("\"Error\":true", await (await anonymous.PostAsync(save, Credentials("other", "Secret12345"))).Content.ReadAsStringAsync());
+
+        using var admin = host.Client();
+        var signIn = await admin.PostAsync("login.aspx?ReturnUrl=%2freport.aspx%3fa%3d1", Form(("username", "admin"), ("password", "Secret12345")));
+        Assert.Equal(HttpStatusCode.Found, signIn.StatusCode);
+        Assert.Equal("/report.aspx?a=1", signIn.Headers.Location!.PathAndQuery);
+
+        var report = await admin.GetAsync("report.aspx?a=1&b=2");
+        Assert.Equal(HttpStatusCode.Found, report.StatusCode);
+        Assert.Equal("/Report/report.aspx?a=1&b=2", report.Headers.Location!.PathAndQuery);
+        var platform = await admin.GetAsync("configuration/ITAssetDataPlatform/Default.aspx");
+        Assert.Equal(HttpStatusCode.Found, platform.StatusCode);
+        Assert.Equal("/configuration/LinkWithCloudSite/Default.aspx", platform.Headers.Location!.PathAndQuery);
+    }
+
+    [Fact]
+    public async Task SignedOutVisitorIsSentToSignIn()
+    {
+        using var client = host.Client();
+        var response = await client.GetAsync("configuration/ITAssetDataPlatform/Default.aspx");
+        Assert.Equal(HttpStatusCode.Found, response.StatusCode);
+        Assert.Equal("/login.aspx?ReturnUrl=%2fconfiguration%2fITAssetDataPlatform%2fDefault.aspx", response.Headers.Location!.PathAndQuery);
+    }
+
+    [Theory]
+    [InlineData("css/style.aspx", "url(/images/")]
+    [InlineData("css/design-tokens.css.aspx", "url(/fonts/Inter-Regular.ttf)")]
+    [InlineData("css/Knowledgebase.css.aspx", "url(\"/images/file.gif\")")]
+    [InlineData("css/firstrun-admincredentials.css.aspx", "url('/images/check-circle.png')")]
+    [InlineData("css/helpdesk.master.css.aspx?aa=1", "#hdcontent")]
+    public async Task CssPagesServeCssWithTheirValuesFilled(string url, string expected)
+    {
+        using var client = host.Client();
+        var response = await client.GetAsync(url);
+        Assert.Equal("text/css", response.Content.Headers.ContentType!.MediaType);
+        var css = await response.Content.ReadAsStringAsync();
+        Assert.Contains(expected, css);
+        var menu = Regex.Match(css, @"#MainContent_hdmenubar\s*\{\s*top: (\d+)px");
+        if (menu.Success)
+        {
+            Assert.Contains($"margin-top: {int.Parse(menu.Groups[1].Value) + 64}px", css);
+        }
+    }
+}
