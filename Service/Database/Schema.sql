@@ -108,4 +108,13 @@ CREATE TABLE IF NOT EXISTS tblAssetChangeLog (
     Field INT NOT NULL,
     Source INT NOT NULL,
     Changed DATETIME NOT NULL
+
+-- Web console users: the built-in admin's credentials saved at first run (PasswordHash: PBKDF2
+-- "salt:hash"), and Windows accounts given access (no password: they don't sign in by form).
+CREATE TABLE IF NOT EXISTS tsysWebUsers (
+    UserId INTEGER PRIMARY KEY AUTOINCREMENT,
+    Username NVARCHAR(150) NOT NULL UNIQUE COLLATE NOCASE,
+    PasswordHash NVARCHAR(200) NULL,
+    IsBuiltIn BIT NOT NULL DEFAULT 0,
+    IsAdmin BIT NOT NULL DEFAULT 0
 );

@@ -38,19 +38,13 @@ public sealed class WebHost : IDisposable
         }
     }
 
-    // As ScanConfiguration.InitDatabase runs Service/Database/Schema.sql.
+    // The service's own start creates the database (ScanConfiguration.InitDatabase, Schema.sql).
     private static void CreateDatabase(string file)
     {
-        using var connection = new SqlServerStandIn.SqlServerConnection("Data Source=" + file);
-        connection.Open();
-        foreach (var statement in File.ReadAllText(Path.Combine(Root, "Service", "Database", "Schema.sql")).Split(";\n"))
-        {
-            var sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--"))).Trim();
-            if (sql.Length == 0) continue;
-            using var command = connection.CreateCommand();
-            command.CommandText = sql;
-            command.ExecuteNonQuery();
-        }
+        var db = new PrineMex.DL.Infrastructure.DB();
+        using var connection = db.NewDbConnection("Data Source=" + file);
+        db.OpenConn(connection);
+        new PrineMex.Config.ScanConfiguration { ThisServer = "localhost" }.InitDatabase(connection, db);
     }
 
     private void Run(string script, params string[] args)
@@ -112,14 +106,14 @@ public class WebConsoleTests : IClassFixture<WebHost>
         using var admin = host.Client();
         var signIn = await admin.PostAsync("login.aspx?ReturnUrl=%2freport.aspx%3fa%3d1", Form(("username", "admin"), ("password", "Secret12345")));
         Assert.Equal(HttpStatusCode.Found, signIn.StatusCode);
-        Assert.Equal("/report.aspx?a=1", signIn.Headers.Location!.PathAndQuery);
+        Assert.Equal("/report.aspx?a=1", signIn.Headers.Location!.OriginalString);
 
         var report = await admin.GetAsync("report.aspx?a=1&b=2");
         Assert.Equal(HttpStatusCode.Found, report.StatusCode);
-        Assert.Equal("/Report/report.aspx?a=1&b=2", report.Headers.Location!.PathAndQuery);
+        Assert.Equal("/Report/report.aspx?a=1&b=2", report.Headers.Location!.OriginalString);
         var platform = await admin.GetAsync("configuration/ITAssetDataPlatform/Default.aspx");
         Assert.Equal(HttpStatusCode.Found, platform.StatusCode);
-        Assert.Equal("/configuration/LinkWithCloudSite/Default.aspx", platform.Headers.Location!.PathAndQuery);
+        Assert.Equal("/configuration/LinkWithCloudSite/Default.aspx", platform.Headers.Location!.OriginalString);
     }
 
     [Fact]
@@ -128,11 +122,11 @@ public class WebConsoleTests : IClassFixture<WebHost>
         using var client = host.Client();
         var response = await client.GetAsync("configuration/ITAssetDataPlatform/Default.aspx");
         Assert.Equal(HttpStatusCode.Found, response.StatusCode);
-        Assert.Equal("/login.aspx?ReturnUrl=%2fconfiguration%2fITAssetDataPlatform%2fDefault.aspx", response.Headers.Location!.PathAndQuery);
+        Assert.Equal("/login.aspx?ReturnUrl=%2fconfiguration%2fITAssetDataPlatform%2fDefault.aspx", response.Headers.Location!.OriginalString);
     }
 
     [Theory]
-    [InlineData("css/style.aspx", "url(/images/")]
+    [InlineData("css/style.aspx", "url(\"/images/Windows16.png\")")]
     [InlineData("css/design-tokens.css.aspx", "url(/fonts/Inter-Regular.ttf)")]
     [InlineData("css/Knowledgebase.css.aspx", "url(\"/images/file.gif\")")]
     [InlineData("css/firstrun-admincredentials.css.aspx", "url('/images/check-circle.png')")]
