@@ -15,11 +15,13 @@ public sealed class WebHost : IDisposable
     public static readonly string Root = FindRoot();
     public readonly string RunDir = Path.Combine(Root, "run", "test-" + Guid.NewGuid().ToString("N")[..8]);
     public readonly Uri Base;
+    /// <summary>The host's database file (the schema made; rows may be added by a test).</summary>
+    public string Database => Path.Combine(RunDir, "prinemex.db");
 
     public WebHost()
     {
         Directory.CreateDirectory(RunDir);
-        CreateDatabase(Path.Combine(RunDir, "prinemex.db"));
+        CreateDatabase(Database);
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -53,13 +55,24 @@ public sealed class WebHost : IDisposable
         start.ArgumentList.Add(Path.Combine(Root, script));
         foreach (var arg in args) start.ArgumentList.Add(arg);
         start.Environment["WEB_RUN_DIR"] = RunDir;
-        start.Environment["PRINEMEX_DB"] = Path.Combine(RunDir, "prinemex.db");
+        start.Environment["PRINEMEX_DB"] = Database;
         using var process = Process.Start(start)!;
         process.WaitForExit();
     }
 
     public HttpClient Client(CookieContainer? cookies = null) =>
         new(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = cookies ?? new CookieContainer() }) { BaseAddress = Base };
+
+    /// <summary>A client signed in as the built-in admin (saved first as at first run, when not yet).</summary>
+    public async Task<HttpClient> AdminClient()
+    {
+        var client = Client();
+        await client.PostAsync("Firstrun/FirstRunActions.aspx?action=saveadmincredentials", new FormUrlEncodedContent(new Dictionary<string, string>
+            { ["adminAccountUsername"] = "admin", ["adminAccountPassword"] = "Secret12345", ["winUsername"] = "", ["winUserAsAdminCheckbox"] = "false" }));
+        var signIn = await client.PostAsync("login.aspx", new FormUrlEncodedContent(new Dictionary<string, string> { ["username"] = "admin", ["password"] = "Secret12345" }));
+        if (signIn.StatusCode != HttpStatusCode.Found) throw new InvalidOperationException("sign-in failed");
+        return client;
+    }
 
     public void Dispose()
     {
