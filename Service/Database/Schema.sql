@@ -108,6 +108,7 @@ CREATE TABLE IF NOT EXISTS tblAssetChangeLog (
     Field INT NOT NULL,
     Source INT NOT NULL,
     Changed DATETIME NOT NULL
+);
 
 -- Web console users: the built-in admin's credentials saved at first run (PasswordHash: PBKDF2
 -- "salt:hash"), and Windows accounts given access (no password: they don't sign in by form).
