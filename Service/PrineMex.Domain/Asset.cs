@@ -56,3 +56,10 @@ public class AssetCustom
 
     public DateTime LastChanged { get; set; }
 }
+
+/// <summary>The State of tblAssetCustom.</summary>
+public enum AssetCustomStateEnum
+{
+    Active = 1,
+    NonActive = 2,
+}

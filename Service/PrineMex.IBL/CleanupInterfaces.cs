@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Data;
+using PrineMex.Domain;
+using PrineMex.Domain.Enums;
+using Ralvorix.EF.Toolkit;
+
+namespace PrineMex.IBL;
+
+/// <summary>The daily cleanup of old and obsolete data (implemented by CleanupService).</summary>
+public interface ICleanup
+{
+    void CleanUp();
+
+    int DeleteByAssetUnique(IDbConnection conn, string assetUnique);
+
+    void DeleteAssetList(IDbConnection conn, IDbContext context, List<int> assetIds);
+
+    void RemoveMachinesNotInAd(IDbConnection conn, Hashtable unavailableDomainsList, bool rmadcomp);
+}
+
+public interface IMemoryHelper
+{
+    void ForceGarbageCollector();
+}
+
+public interface IAssetManager
+{
+    List<Asset> GetAssetRadarAssetsNotLastSeen(DateTime lastSeen, List<AssetTypes> assetTypes, IDbContext context);
+
+    void Remove(List<int> assetIds, IDbContext context);
+
+    void RemoveBy(int assetId, IDbContext context);
+}
+
+public interface IAssetCustomManager
+{
+    void SetAssetCustomState(List<int> assetIds, AssetCustomStateEnum state, IDbContext context);
+}
+
+public interface IAssetUserRelationManager
+{
+    int RemoveByUser(string userName, string userDomain, IDbContext context);
+}
+
+public interface IAdUserManager
+{
+    IEnumerable<string> GetAllUserDomains(IDbContext context);
+}
+
+public interface IAdGroupManager
+{
+    int RemoveGroup(int adGroupId, IDbContext context);
+}
+
+public interface ILocalInstallationNotificationManager
+{
+    void DeleteLocalInstallationNotifications(IDbContext context);
+}
