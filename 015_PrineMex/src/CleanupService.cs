@@ -12,6 +12,7 @@ using Ralvorix.FeatureToggles;
 using Ralvorix.Scanning;
 using PrineMex.BL;
 using PrineMex.BL.Credentials;
+using PrineMex.DL;
 using PrineMex.DL.Toolkit;
 using PrineMex.DL.Repositories.Azure;
 using PrineMex.Domain;
@@ -19,7 +20,6 @@ using PrineMex.Domain.Enums;
 using PrineMex.Domain.HyperV;
 using PrineMex.Domain.WindowsCluster;
 using PrineMex.IBL;
-using PrineMex.IBL.ActiveDirectory;
 using PrineMex.IBL.AzureAd;
 using PrineMex.IBL.DatabaseCache;
 using PrineMex.IBL.ExtendedDisplay;
@@ -35,11 +35,10 @@ using PrineMex.Utilities.Strings;
 using Utils = PrineMex.Utilities.Utils;
 using PrineMex.Logging;
 using PrineMex.Interfaces;
-using PrineMex.Utilities.ManagedScannersIds.Abstraction;
 using PrineMex.IBL.AutoUpdater;
+using PrineMex.Domain.AutoUpdater;
 using PrineMex.IBL.HyperV;
 using PrineMex.IBL.WindowsCluster;
-using PrineMex.Utilities.ManagedScannersIds;
 using PrineMex.AdCleanup;
 
 internal sealed class CleanupService : ICleanup

@@ -6,6 +6,7 @@ using PrineMex.Domain;
 using PrineMex.Domain.AutoUpdater;
 using PrineMex.Domain.Enums;
 using PrineMex.Domain.HyperV;
+using PrineMex.Domain.Recognition;
 using PrineMex.Domain.WindowsCluster;
 using PrineMex.IBL;
 using PrineMex.IBL.AutoUpdater;
@@ -280,6 +281,26 @@ public class DeviceFingerPrintRepository : IDeviceFingerPrintRepository
 
 public class DeviceRecognitionRepository : IDeviceRecognitionRepository
 {
+    public IList<DeviceRecognition> FindByMacAddresses(List<string> macAddresses, IDbContext context)
+    {
+        var parameters = macAddresses.Select((mac, i) => ContextSql.P("@mac" + i, mac)).ToArray();
+        using var table = ContextSql.Query(context,
+            $"SELECT MacAddress, Type, Brand, Model, Serial, OsName, OsVersion, OsBuild, OsId FROM tblDeviceRecognition WHERE MacAddress IN ({string.Join(", ", parameters.Select(p => p.ParameterName))})",
+            parameters);
+        return table.Rows.Cast<DataRow>().Select(row => new DeviceRecognition
+        {
+            MacAddress = Utils.FixDbNull<string>(row["MacAddress"]),
+            Type = (AssetTypes)Utils.FixDbNull<int>(row["Type"]),
+            Brand = Utils.FixDbNull<string>(row["Brand"]),
+            Model = Utils.FixDbNull<string>(row["Model"]),
+            Serial = Utils.FixDbNull<string>(row["Serial"]),
+            OsName = Utils.FixDbNull<string>(row["OsName"]),
+            OsVersion = Utils.FixDbNull<string>(row["OsVersion"]),
+            OsBuild = Utils.FixDbNull<string>(row["OsBuild"]),
+            OsId = row["OsId"] == DBNull.Value ? null : Convert.ToInt32(row["OsId"]),
+        }).ToList();
+    }
+
     public int RemoveOldAndUnlinked(DateTime olderThan, IDbContext context) =>
         ContextSql.Execute(context, "DELETE FROM tblDeviceRecognition WHERE Date < @date AND AssetId IS NULL", ContextSql.P("@date", olderThan));
 }

@@ -1,4 +1,6 @@
+using System.Collections;
 using PrineMex.Config;
+using PrineMex.DL.Infrastructure;
 using PrineMex.Deployment;
 using PrineMex.Utilities.License;
 
@@ -20,4 +22,14 @@ public interface IScanConfig
     PackageDeploymentQueues PackageDeploymentQueues { get; }
 
     TsysAsServersCache TsysAsServersCache { get; }
+
+    TsysConfig TsysConfig { get; }
+
+    SqlRepository SqlRepository { get; }
+
+    bool IsSqlServer { get; }
+
+    object LockNTLogMessageTable { get; }
+
+    Hashtable NTLogMessageTable { get; }
 }

@@ -45,7 +45,7 @@ public class ScanProgressManager : IScanProgressManager
 }
 
 /// <summary>The domain of this server (no domain controller is reached: the machine's own domain name).</summary>
-public class ActiveDirectory : IActiveDirectory
+public partial class ActiveDirectory : IActiveDirectory
 {
     private readonly ScanConfiguration _scanConfig;
 
@@ -115,7 +115,7 @@ public class InitialPushManager : IInitialPushManager
 }
 
 /// <summary>The network interfaces that asset radar listens on.</summary>
-public class AssetRadarManager : IAssetRadarManager
+public partial class AssetRadarManager : IAssetRadarManager
 {
     public void SyncInterfaces(IDbConnection conn, bool isNotFirstRun) =>
         Logger.LogSection(LogSection.App, LogLevel.Debug, "Network interfaces synchronized");

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Configuration;
 using System.Data;
@@ -82,6 +83,11 @@ public class ScanConfiguration : IScanConfig
     public CredentialEncryption CredentialEncryption { get; private set; }
 
     public SqlRepository SqlRepository { get; } = new SqlRepository();
+
+    public object LockNTLogMessageTable { get; } = new object();
+
+    /// <summary>Event log message texts by their MessageID (cleared when the cleanup removes messages).</summary>
+    public Hashtable NTLogMessageTable { get; } = new Hashtable();
 
     public object LockLocalIpAddresses { get; } = new object();
 

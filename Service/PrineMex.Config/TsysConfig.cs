@@ -15,7 +15,7 @@ public class TsysConfig
     public void Update(IDbConnection conn)
     {
         using var table = DB.Instance.ExecuteDataset(conn,
-            "SELECT AssetState, FirstRun, InstallationMode, InstallStatus, ServiceVersion FROM tsysConfig");
+            "SELECT AssetState, FirstRun, InstallationMode, InstallStatus, ServiceVersion, IsExtendedDisplayScanningEnabled FROM tsysConfig");
         if (table.Rows.Count == 0)
         {
             return;
@@ -29,11 +29,12 @@ public class TsysConfig
             InstallationMode = (InstallationMode)Utils.FixDbNull<int>(row["InstallationMode"]),
             InstallStatus = (InstallStatus)Utils.FixDbNull<int>(row["InstallStatus"]),
             ServiceVersion = Utils.FixDbNull<string>(row["ServiceVersion"]),
+            IsExtendedDisplayScanningEnabled = Utils.FixDbNull<bool>(row["IsExtendedDisplayScanningEnabled"]),
         };
     }
 }
 
-public class TsysASServersCachedRow : ITsysASServersCachedRow
+public partial class TsysASServersCachedRow : ITsysASServersCachedRow
 {
     public string Servername { get; set; }
 
@@ -54,7 +55,7 @@ public class TsysAsServersCache
     public void Update(IDbConnection conn, string thisServer)
     {
         using var table = DB.Instance.ExecuteDataset(conn,
-            "SELECT Servername, Listenport, Threads, IPThreads, EnableAssetRecognition FROM tsysASServers WHERE Servername = @server",
+            "SELECT * FROM tsysASServers WHERE Servername = @server",
             DB.Instance.NewDBParameter("@server", thisServer));
         if (table.Rows.Count == 0)
         {
@@ -70,5 +71,6 @@ public class TsysAsServersCache
             IPThreads = Utils.FixDbNull<int>(row["IPThreads"]),
             EnableAssetRecognition = Utils.FixDbNull<bool>(row["EnableAssetRecognition"]),
         };
+        ThisServer.ReadCleanupOptions(row);
     }
 }

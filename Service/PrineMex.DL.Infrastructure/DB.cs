@@ -44,7 +44,7 @@ public class DB : IDB
         }
     }
 
-    public IDbDataParameter NewDBParameter(string name, object value) =>
+    public DbParameter NewDBParameter(string name, object value) =>
         new Microsoft.Data.Sqlite.SqliteParameter(name, value ?? DBNull.Value);
 
     private IDbCommand NewCommand(IDbConnection conn, string sql, IDbDataParameter[] parameters)
@@ -88,7 +88,35 @@ public class DB : IDB
         return table;
     }
 
-    /// <summary>Deletes the rows of <paramref name="table"/> that match <paramref name="where"/>.</summary>
-    public int ExecuteDelete(string table, string keyColumn, string where, IDbConnection conn) =>
-        ExecuteNonQuery(conn, $"DELETE FROM {table} WHERE {where}");
+    /// <summary>
+    /// Deletes the rows of <paramref name="table"/> that match <paramref name="where"/>, which may name
+    /// the columns of the joined tables (each joined on JoinTable.OtherColumn = table's JoinTable.Column).
+    /// </summary>
+    public int ExecuteDelete(string table, string keyColumn, string where, IDbConnection conn, params JoinTable[] joinTables)
+    {
+        if (joinTables == null || joinTables.Length == 0)
+        {
+            return ExecuteNonQuery(conn, $"DELETE FROM {table} WHERE {where}");
+        }
+
+        // A row goes when its row of the first joined table (and of the others, if any) meets the filter;
+        // unqualified columns of the filter are looked up in the joined tables first.
+        var first = joinTables[0];
+        var joins = string.Concat(joinTables.Skip(1).Select(j => $" LEFT OUTER JOIN {j.Table} ON {j.Table}.{j.OtherColumn} = {table}.{j.Column}"));
+        return ExecuteNonQuery(conn,
+            $"DELETE FROM {table} WHERE EXISTS (SELECT 1 FROM {first.Table}{joins} WHERE {first.Table}.{first.OtherColumn} = {table}.{first.Column} AND ({where}))");
+    }
+
+    public DbDataAdapter NewDbDataAdapter() => new DataAdapter();
+
+    public DbCommand NewDbCommand(string sql, IDbConnection conn, params IDbDataParameter[] parameters) =>
+        (DbCommand)NewCommand(conn, sql, parameters);
+
+    public void AddParameterWithValue(DbCommand command, string name, object value) =>
+        command.Parameters.Add(NewDBParameter(name, value));
+
+    /// <summary>Fills tables through its SelectCommand (the provider has no adapter of its own).</summary>
+    private sealed class DataAdapter : DbDataAdapter
+    {
+    }
 }

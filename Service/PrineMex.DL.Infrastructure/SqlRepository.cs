@@ -17,6 +17,9 @@ public class SqlRepository : ISqlRepository
     public string GetCurrentDateCondition(int days) =>
         DB.Instance.IsSqlServer ? $"DATEADD(day, {days}, GETDATE())" : $"datetime('now', 'localtime', '{days} days')";
 
+    public int GetNumberOfServers(IDB db, IDbConnection conn) =>
+        Convert.ToInt32(db.ExecuteScalar(conn, "SELECT COUNT(1) FROM tsysASServers"));
+
     public void TruncateDeviceRecognition(IDB db, IDbConnection conn) =>
         db.ExecuteNonQuery(conn, "DELETE FROM DeviceRecognition");
 

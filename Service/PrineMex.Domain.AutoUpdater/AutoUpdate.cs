@@ -12,6 +12,7 @@ public enum AutoUpdateStatus
     Completed,
     DownloadFailed,
     InstallationFailed,
+    Installed,
 }
 
 public class AutoUpdate

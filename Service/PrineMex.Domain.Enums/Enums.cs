@@ -36,6 +36,7 @@ public enum AssetTypes
 {
     Unknown = 0,
     Windows = -1,
+    NetworkDevice = 6,
     Linux = 11,
     MAC = 13,
     Mac = MAC,

@@ -45,4 +45,8 @@ public class SystemConfig
     public Enums.InstallStatus InstallStatus { get; set; }
 
     public string ServiceVersion { get; set; }
+
+    public bool DoNotShrinkLogFiles { get; set; }
+
+    public bool IsExtendedDisplayScanningEnabled { get; set; }
 }

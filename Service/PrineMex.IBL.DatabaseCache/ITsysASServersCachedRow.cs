@@ -1,7 +1,7 @@
 namespace PrineMex.IBL.DatabaseCache;
 
 /// <summary>This scanning server's settings (its row of tsysASServers).</summary>
-public interface ITsysASServersCachedRow
+public partial interface ITsysASServersCachedRow
 {
     string Servername { get; }
 

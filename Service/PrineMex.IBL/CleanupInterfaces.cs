@@ -56,3 +56,20 @@ public interface ILocalInstallationNotificationManager
 {
     void DeleteLocalInstallationNotifications(IDbContext context);
 }
+
+/// <summary>The directory lookups of the cleanup (a domain that can't be reached goes into the table of unavailable domains).</summary>
+public partial interface IActiveDirectory
+{
+    bool GetDomainCanBeContacted(string domain, Hashtable unavailableDomains, Logging.LogSection section);
+
+    bool ObjectExistsInAD(string samAccountName, string domain, Hashtable unavailableDomains, Logging.LogSection section);
+
+    bool ObjectDisabledInAD(string samAccountName, string domain, Hashtable unavailableDomains, Logging.LogSection section);
+
+    void ComputerLookup(string computerName, string domain, string assetId, Hashtable unavailableDomains, IDbConnection conn);
+}
+
+public partial interface IAssetRadarManager
+{
+    void CleanOlderDevices(int days, IDbContext context);
+}

@@ -17,7 +17,7 @@ public interface IScanProgressManager
     void AddComputerToQueue(ScanningAsset asset, bool highPriority);
 }
 
-public interface IActiveDirectory
+public partial interface IActiveDirectory
 {
     void GetCurrentDomainInformation(LogSection section);
 }
@@ -60,7 +60,7 @@ public interface IInitialPushManager
 {
 }
 
-public interface IAssetRadarManager
+public partial interface IAssetRadarManager
 {
     void SyncInterfaces(IDbConnection conn, bool isNotFirstRun);
 }

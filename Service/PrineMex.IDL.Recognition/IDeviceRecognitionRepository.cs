@@ -3,7 +3,7 @@ using Ralvorix.EF.Toolkit;
 
 namespace PrineMex.IDL.Recognition;
 
-public interface IDeviceRecognitionRepository
+public interface IDeviceRecognitionRepository : ICanRemoveOldAndUnlinked
 {
     IList<DeviceRecognition> FindByMacAddresses(List<string> macAddresses, IDbContext context);
 }

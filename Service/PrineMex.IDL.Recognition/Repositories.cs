@@ -13,10 +13,6 @@ public interface IDeviceFingerPrintRepository : ICanRemoveOldAndUnlinked
     int RemoveOldHua(IDbContext context);
 }
 
-public interface IDeviceRecognitionRepository : ICanRemoveOldAndUnlinked
-{
-}
-
 public interface ISystemRecognitionQueueRepository : ICanRemoveOldAndUnlinked
 {
 }

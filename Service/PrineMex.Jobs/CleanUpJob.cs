@@ -1,17 +1,21 @@
+using PrineMex.IBL;
 using PrineMex.Utilities.Jobs;
 
 namespace PrineMex.Jobs;
 
-/// <summary>Runs the daily cleanup of old data.</summary>
+/// <summary>
+/// Runs the daily cleanup of old data. CleanUp() runs a pass, then waits for its next daily slot
+/// itself and never returns, so it keeps the job's own thread (started once, at startup).
+/// </summary>
 public class CleanUpJob : JobDefinition
 {
-    public CleanUpJob() : base(TimeSpan.FromHours(1))
+    private readonly ICleanup _cleanup;
+
+    public CleanUpJob(ICleanup cleanup) : base(TimeSpan.FromHours(1))
     {
+        _cleanup = cleanup ?? throw new ArgumentNullException(nameof(cleanup));
         TriggerOnStartup = true;
     }
 
-    public override void Execute(JobExecutionResultEventArgs e)
-    {
-        // Joined to its work by issue 10.
-    }
+    public override void Execute(JobExecutionResultEventArgs e) => _cleanup.CleanUp();
 }

@@ -5,6 +5,8 @@ public enum LogLevel
     Debug,
     Info,
     Information = Info,
+    Core = Info,
+    Minimal = Info,
     Warning,
     Error,
     Always,

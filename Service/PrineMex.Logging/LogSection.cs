@@ -16,4 +16,8 @@ public enum LogSection
     ScanningSnmpv3Configuration,
     SnmpDeviceResponse,
     ActiveDirectory,
+    Cleanup,
+    RecognitionCleanup,
+    Threads,
+    _1410_packages,
 }

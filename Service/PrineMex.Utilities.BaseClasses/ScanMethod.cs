@@ -10,10 +10,14 @@ public enum ScanMethod
     IPRangeNotResponding,
 }
 
+[Flags]
 public enum ScannedBy
 {
     System,
     User,
+    AssetRadar = 2,
+    WMI = 4,
+    Ralvorix = 8,
 }
 
 /// <summary>An IP address waiting for an IP scan thread.</summary>

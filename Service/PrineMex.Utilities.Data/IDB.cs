@@ -1,4 +1,5 @@
 using System.Data;
+using System.Data.Common;
 
 namespace PrineMex.Utilities.Data;
 
@@ -23,5 +24,15 @@ public interface IDB
 
     DataTable ExecuteDataset(IDbConnection conn, string sql, params IDbDataParameter[] parameters);
 
-    IDbDataParameter NewDBParameter(string name, object value);
+    DbParameter NewDBParameter(string name, object value);
+
+    int ExecuteNonQuery(string sql, params IDbDataParameter[] parameters);
+
+    int ExecuteDelete(string table, string keyColumn, string where, IDbConnection conn, params JoinTable[] joinTables);
+
+    DbDataAdapter NewDbDataAdapter();
+
+    DbCommand NewDbCommand(string sql, IDbConnection conn, params IDbDataParameter[] parameters);
+
+    void AddParameterWithValue(DbCommand command, string name, object value);
 }

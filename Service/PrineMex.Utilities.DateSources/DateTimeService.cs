@@ -25,6 +25,8 @@ public class DateTimeService : IDateTimeService
 
     public DateTime GetDatabaseDateTime() => DateTime.Now + _databaseOffset;
 
+    public DateTime GetUtcDateTime() => DateTime.UtcNow;
+
     public double GetCurrentServiceAndUtcTimeDifference() =>
         Math.Round((DateTime.Now - DateTime.UtcNow).TotalHours, 2);
 
@@ -35,6 +37,8 @@ public class DateTimeService : IDateTimeService
 public static class DateTimeServiceHelper
 {
     public static IDateTimeService Instance { get; private set; }
+
+    public static DateTime GetDatabaseDateTime() => Instance?.GetDatabaseDateTime() ?? DateTime.Now;
 
     public static void SetInstance(IDateTimeService instance) => Instance = instance;
 }

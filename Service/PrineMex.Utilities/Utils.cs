@@ -22,6 +22,8 @@ public static class Utils
         return (T)Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 
+    public static int FixDbNullInt(object value) => FixDbNull<int>(value);
+
     /// <summary>The build number without its revision part, e.g. "19045.2965" gives "19045".</summary>
     public static string CleanBuildNumber(string buildNumber)
     {
@@ -64,6 +66,8 @@ public interface IDateTimeService
     void Reset();
 
     DateTime GetDatabaseDateTime();
+
+    DateTime GetUtcDateTime();
 
     double GetCurrentServiceAndUtcTimeDifference();
 

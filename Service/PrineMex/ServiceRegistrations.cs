@@ -76,6 +76,7 @@ internal static class ServiceRegistrations
         services.AddSingleton<IFirstRunHelper, FirstRunHelper>();
         services.AddSingleton<IDuplicatesCleanup, global::Service.DatabaseCleaning.DuplicatesCleanup>();
         services.AddTransient<IServiceStart, ServiceStart>();
+        CleanupRegistrations.Register(services);
 
         // Stand-ins (stubs/Cloud): the cloud, resource API and auto-update services.
         services.AddSingleton<ICloudApiManager, CloudApiManager>();
