@@ -197,8 +197,8 @@ internal sealed class CleanupService : ICleanup
                         RemoveOldAssetConfigChanges(asServerCacheRow.DelConfigurationLogDays, conn, asServerCacheRow.DelConfigurationLogDays > 0);
                         RemoveOldAssetLogins(asServerCacheRow.DelLoginLogDays, conn, asServerCacheRow.DelLoginLogDays > 0);
                         RemoveOldAssetPerformanceCounters(asServerCacheRow.DelPerformanceCounterDays, _scanConfig.ThisServer, conn, asServerCacheRow.DelPerformanceCounterDays > 0);
-                        RemoveOldWindowsClusterLogs(asServerCacheRow.DelWindowsClusterLogsDays, conn, asServerCacheRow.DelWindowsClusterLogsDays > 0);
-                        RemoveOldHyperVLogs(asServerCacheRow.DelHyperVLogsDays, conn, asServerCacheRow.DelHyperVLogsDays > 0);
+                        RemoveOldWindowsClusterLogs(asServerCacheRow.DelWindowsClusterLogsDays, conn, asServerCacheRow.DelWindowsClusterLogsDays != 0);
+                        RemoveOldHyperVLogs(asServerCacheRow.DelHyperVLogsDays, conn, asServerCacheRow.DelHyperVLogsDays != 0);
                         RemoveOldAssetRadarAssetLogs(asServerCacheRow.DelAssetRadarLogDays, conn, asServerCacheRow.DelAssetRadarLogDays > 0);
                         RemoveUnusedUniLogs(asServerCacheRow.UniTableCleanupDays, conn, asServerCacheRow.UniTableCleanupDays > 0);
                         CleanUpAssetRadarAssets(asServerCacheRow, conn);
@@ -429,7 +429,7 @@ internal sealed class CleanupService : ICleanup
     /// <summary>
     /// A positive day count removes logs older than that many days, and -1 removes all of them. Any
     /// other value removes nothing but still calls SaveChanges. The step also needs the enabling
-    /// flag, which the caller sets only for positive days.
+    /// flag, which the caller sets for any day count but zero.
     /// </summary>
     private void RemoveOldWindowsClusterLogs(int days, IDbConnection conn, bool delWindowsClusterLogDays)
     {

@@ -35,13 +35,13 @@ public class AdUserCleanup
 
     public void Cleanup()
     {
-        if (!_server.RMADUSER && !_server.RMDIUSER)
-        {
-            return;
-        }
-
         try
         {
+            if (!_server.RMADUSER && !_server.RMDIUSER)
+            {
+                return;
+            }
+
             Logger.LogSection(LogSection.Cleanup, LogLevel.Core, "Cleanup AD users");
             using var context = new DatabaseContext(_db.NewDbConnection());
             using var users = _db.ExecuteDataset(context.Connection, "SELECT Username, Userdomain FROM tblADusers");
@@ -94,13 +94,13 @@ public class AdGroupCleanup
 
     public void Cleanup()
     {
-        if (!_server.RemoveNotFoundAdGroups)
-        {
-            return;
-        }
-
         try
         {
+            if (!_server.RemoveNotFoundAdGroups)
+            {
+                return;
+            }
+
             Logger.LogSection(LogSection.Cleanup, LogLevel.Core, "Cleanup AD groups");
             using var context = new DatabaseContext(_db.NewDbConnection());
             using var groups = _db.ExecuteDataset(context.Connection, "SELECT ADGroupID, Name, Domain FROM tblADGroups");

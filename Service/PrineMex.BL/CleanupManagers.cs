@@ -6,7 +6,6 @@ using PrineMex.Domain;
 using PrineMex.Domain.AutoUpdater;
 using PrineMex.Domain.Enums;
 using PrineMex.Domain.HyperV;
-using PrineMex.Domain.Recognition;
 using PrineMex.Domain.WindowsCluster;
 using PrineMex.IBL;
 using PrineMex.IBL.AutoUpdater;
@@ -56,6 +55,9 @@ internal static class ContextSql
         ids.Select((id, i) => DB.Instance.NewDBParameter("@id" + i, id)).ToArray();
 
     public static IDbDataParameter P(string name, object value) => DB.Instance.NewDBParameter(name, value);
+
+    /// <summary>A recognition row whose MAC address no asset has.</summary>
+    public const string Unlinked = "MacAddress NOT IN (SELECT Mac FROM tblAssets WHERE Mac IS NOT NULL UNION SELECT Mac FROM tblAssetMacAddress)";
 
     public static DateTime DaysAgo(int days) => DateTimeServiceHelper.GetDatabaseDateTime().AddDays(-days);
 }
@@ -260,18 +262,18 @@ public class AssetChangeLogRepository : IAssetChangeLogRepository
 {
     public bool HasOldChangeLogs(IDbContext context, DateTime cleanupDate)
     {
-        using var table = ContextSql.Query(context, "SELECT COUNT(1) FROM tblAssetChangeLog WHERE Date < @date", ContextSql.P("@date", cleanupDate));
+        using var table = ContextSql.Query(context, "SELECT COUNT(1) FROM tblAssetChangeLog WHERE Changed < @date", ContextSql.P("@date", cleanupDate));
         return Convert.ToInt32(table.Rows[0][0]) > 0;
     }
 
     public void RemoveAllLogsOlderThan(IDbContext context, DateTime cleanupDate) =>
-        ContextSql.Execute(context, "DELETE FROM tblAssetChangeLog WHERE Date < @date", ContextSql.P("@date", cleanupDate));
+        ContextSql.Execute(context, "DELETE FROM tblAssetChangeLog WHERE Changed < @date", ContextSql.P("@date", cleanupDate));
 }
 
 public class DeviceFingerPrintRepository : IDeviceFingerPrintRepository
 {
     public int RemoveOldAndUnlinked(DateTime olderThan, IDbContext context) =>
-        ContextSql.Execute(context, "DELETE FROM tblDeviceFingerPrint WHERE LastSeen < @date AND AssetId IS NULL", ContextSql.P("@date", olderThan));
+        ContextSql.Execute(context, "DELETE FROM tblDeviceFingerPrint WHERE LastSeen < @date AND " + ContextSql.Unlinked, ContextSql.P("@date", olderThan));
 
     /// <summary>Removes the HTTP user agents (HUA) of fingerprints not seen for 14 days.</summary>
     public int RemoveOldHua(IDbContext context) =>
@@ -279,34 +281,8 @@ public class DeviceFingerPrintRepository : IDeviceFingerPrintRepository
             ContextSql.P("@date", ContextSql.DaysAgo(14)));
 }
 
-public class DeviceRecognitionRepository : IDeviceRecognitionRepository
-{
-    public IList<DeviceRecognition> FindByMacAddresses(List<string> macAddresses, IDbContext context)
-    {
-        var parameters = macAddresses.Select((mac, i) => ContextSql.P("@mac" + i, mac)).ToArray();
-        using var table = ContextSql.Query(context,
-            $"SELECT MacAddress, Type, Brand, Model, Serial, OsName, OsVersion, OsBuild, OsId FROM tblDeviceRecognition WHERE MacAddress IN ({string.Join(", ", parameters.Select(p => p.ParameterName))})",
-            parameters);
-        return table.Rows.Cast<DataRow>().Select(row => new DeviceRecognition
-        {
-            MacAddress = Utils.FixDbNull<string>(row["MacAddress"]),
-            Type = (AssetTypes)Utils.FixDbNull<int>(row["Type"]),
-            Brand = Utils.FixDbNull<string>(row["Brand"]),
-            Model = Utils.FixDbNull<string>(row["Model"]),
-            Serial = Utils.FixDbNull<string>(row["Serial"]),
-            OsName = Utils.FixDbNull<string>(row["OsName"]),
-            OsVersion = Utils.FixDbNull<string>(row["OsVersion"]),
-            OsBuild = Utils.FixDbNull<string>(row["OsBuild"]),
-            OsId = row["OsId"] == DBNull.Value ? null : Convert.ToInt32(row["OsId"]),
-        }).ToList();
-    }
-
-    public int RemoveOldAndUnlinked(DateTime olderThan, IDbContext context) =>
-        ContextSql.Execute(context, "DELETE FROM tblDeviceRecognition WHERE Date < @date AND AssetId IS NULL", ContextSql.P("@date", olderThan));
-}
-
 public class SystemRecognitionQueueRepository : ISystemRecognitionQueueRepository
 {
     public int RemoveOldAndUnlinked(DateTime olderThan, IDbContext context) =>
-        ContextSql.Execute(context, "DELETE FROM tsysRecognitionQueue WHERE Added < @date AND AssetId IS NULL", ContextSql.P("@date", olderThan));
+        ContextSql.Execute(context, "DELETE FROM RecognitionQueue WHERE Added < @date AND " + ContextSql.Unlinked, ContextSql.P("@date", olderThan));
 }

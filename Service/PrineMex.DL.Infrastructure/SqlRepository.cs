@@ -21,7 +21,7 @@ public class SqlRepository : ISqlRepository
         Convert.ToInt32(db.ExecuteScalar(conn, "SELECT COUNT(1) FROM tsysASServers"));
 
     public void TruncateDeviceRecognition(IDB db, IDbConnection conn) =>
-        db.ExecuteNonQuery(conn, "DELETE FROM DeviceRecognition");
+        db.ExecuteNonQuery(conn, "DELETE FROM tblDeviceRecognition");
 
     public void TruncateRecognitionQueue(IDB db, IDbConnection conn) =>
         db.ExecuteNonQuery(conn, "DELETE FROM RecognitionQueue");

@@ -18,7 +18,7 @@ public class AssetRepository : IAssetRepository
         "AssetID, AssetName, Domain, Assettype, IPAddress, Mac, FQDN, OScode, Version, BuildNumber, Lastseen, Lastchanged";
 
     public List<Asset> GetAssetsWithDeviceRecognition(IDbContext context) =>
-        Read(context.Connection, $"SELECT {Columns} FROM tblAssets WHERE Mac IN (SELECT MacAddress FROM DeviceRecognition)");
+        Read(context.Connection, $"SELECT {Columns} FROM tblAssets WHERE Mac IN (SELECT MacAddress FROM tblDeviceRecognition)");
 
     public Asset GetAssetByAssetUnique(string assetUnique)
     {
@@ -73,7 +73,7 @@ public class DeviceRecognitionRepository : IDeviceRecognitionRepository
 
         var names = macAddresses.Select((_, i) => "@mac" + i).ToList();
         using var table = DB.Instance.ExecuteDataset(context.Connection,
-            $"SELECT MacAddress, Type, Brand, Model, Serial, OsName, OsVersion, OsBuild, OsId FROM DeviceRecognition WHERE MacAddress IN ({string.Join(", ", names)})",
+            $"SELECT MacAddress, Type, Brand, Model, Serial, OsName, OsVersion, OsBuild, OsId FROM tblDeviceRecognition WHERE MacAddress IN ({string.Join(", ", names)})",
             macAddresses.Select((mac, i) => DB.Instance.NewDBParameter(names[i], mac)).ToArray());
         return table.Rows.Cast<DataRow>().Select(row => new DeviceRecognition
         {
@@ -88,6 +88,11 @@ public class DeviceRecognitionRepository : IDeviceRecognitionRepository
             OsId = Utils.FixDbNull<int?>(row["OsId"]),
         }).ToList();
     }
+
+    /// <summary>Removes the recognitions added before <paramref name="olderThan"/> whose MAC address no asset has.</summary>
+    public int RemoveOldAndUnlinked(DateTime olderThan, IDbContext context) =>
+        DB.Instance.ExecuteNonQuery(context.Connection, "DELETE FROM tblDeviceRecognition WHERE Added < @date AND " + global::PrineMex.BL.ContextSql.Unlinked,
+            DB.Instance.NewDBParameter("@date", olderThan));
 }
 
 /// <summary>Records which source changed which field of an asset (tblAssetChangeLog).</summary>

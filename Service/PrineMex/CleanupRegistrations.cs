@@ -32,7 +32,6 @@ internal static class CleanupRegistrations
         services.AddSingleton<IAdGroupManager, AdGroupManager>();
         services.AddSingleton<IAssetCustomManager, AssetCustomManager>();
         services.AddSingleton<IDeviceFingerPrintRepository, DeviceFingerPrintRepository>();
-        services.AddSingleton<IDeviceRecognitionRepository, DeviceRecognitionRepository>();
         services.AddSingleton<ISystemRecognitionQueueRepository, SystemRecognitionQueueRepository>();
         services.AddSingleton<IAzureAdManager, AzureAdManager>();
         services.AddSingleton<IAsServerAutoUpdateManager, AsServerAutoUpdateManager>();

@@ -64,7 +64,7 @@ public class StartTests
         // The next start comes after an upgrade, on an installation with negotiated terms.
         Scalar(db, "UPDATE tsysConfig SET ServiceVersion = '0.9', NegotiatedTerms = 'terms'");
         Scalar(db, "UPDATE tsysASServers SET EnableAssetRecognition = 1");
-        Scalar(db, "INSERT INTO DeviceRecognition (MacAddress) VALUES ('00:11:22:33:44:55')");
+        Scalar(db, "INSERT INTO tblDeviceRecognition (MacAddress) VALUES ('00:11:22:33:44:55')");
         var again = new PrineMex.PrineMex();
         log = CaptureLog();
         await again.Start();
@@ -74,7 +74,7 @@ public class StartTests
         Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysASServers"));
         Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
         Assert.Equal(0L, Scalar(db, "SELECT EnableAssetRecognition FROM tsysASServers"));
-        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM DeviceRecognition"));
+        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblDeviceRecognition"));
         Assert.Contains("License does not allow recognition", Log(log));
         Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
     }
