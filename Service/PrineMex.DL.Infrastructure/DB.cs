@@ -26,7 +26,7 @@ public class DB : IDB
         CreateConnection(connectionString);
 
     private static DbConnection CreateConnection(string connectionString) =>
-        new Microsoft.Data.Sqlite.SqliteConnection(connectionString);
+        new SqlServerStandIn.SqlServerConnection(connectionString);
 
     public void OpenConn(IDbConnection conn)
     {
@@ -45,7 +45,7 @@ public class DB : IDB
     }
 
     public DbParameter NewDBParameter(string name, object value) =>
-        new Microsoft.Data.Sqlite.SqliteParameter(name, value ?? DBNull.Value);
+        SqlServerStandIn.SqlServerConnection.NewParameter(name, value ?? DBNull.Value);
 
     private IDbCommand NewCommand(IDbConnection conn, string sql, IDbDataParameter[] parameters)
     {
@@ -107,16 +107,11 @@ public class DB : IDB
             $"DELETE FROM {table} WHERE EXISTS (SELECT 1 FROM {first.Table}{joins} WHERE {first.Table}.{first.OtherColumn} = {table}.{first.Column} AND ({where}))");
     }
 
-    public DbDataAdapter NewDbDataAdapter() => new DataAdapter();
+    public DbDataAdapter NewDbDataAdapter() => new SqlServerStandIn.SqlServerDataAdapter();
 
     public DbCommand NewDbCommand(string sql, IDbConnection conn, params IDbDataParameter[] parameters) =>
         (DbCommand)NewCommand(conn, sql, parameters);
 
     public void AddParameterWithValue(DbCommand command, string name, object value) =>
         command.Parameters.Add(NewDBParameter(name, value));
-
-    /// <summary>Fills tables through its SelectCommand (the provider has no adapter of its own).</summary>
-    private sealed class DataAdapter : DbDataAdapter
-    {
-    }
 }

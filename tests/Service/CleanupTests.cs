@@ -94,6 +94,8 @@ public class CleanupTests
 
         Assert.Equal(1, db.Count("tblBIOShist"));
         Assert.Equal(1, db.Count("tblntlog"));
+        Assert.Equal(0, db.Count("tblAssets", $"AssetID = {unseenIpAsset}"));
+        Assert.Equal(0, db.Count("tblIntuneDevice"));
         Assert.Equal(2, db.Count("tblAssets", $"AssetID IN ({seenIpAsset}, {keptIpAsset})"));
         Assert.Equal(2L, (long)db.Run($"SELECT State FROM tblAssetCustom WHERE AssetID = {unseenWindows}"));
         Assert.Equal(1L, (long)db.Run($"SELECT State FROM tblAssetCustom WHERE AssetID = {seenIpAsset}"));
@@ -141,6 +143,15 @@ public class CleanupTests
         Assert.Equal(1, db.Count("tblAssets", $"AssetID = {unreachable}"));
         Assert.Equal(0, db.Count("tblVmwareGuestNetwork"));
         Assert.Equal(0, db.Count("tblDeviceFingerPrint"));
+
+        // By its unique name, counted in batches of 100.
+        using (var conn = DB.Instance.NewDbConnection())
+        {
+            Assert.Equal(1, cleanup.DeleteByAssetUnique(conn, "other.local\\PC3"));
+            Assert.Equal(0, cleanup.DeleteByAssetUnique(conn, "no such asset"));
+        }
+
+        Assert.Equal(0, db.Count("tblAssets", $"AssetID = {unreachable}"));
     }
 
     /// <summary>Sets (null: removes) an app setting of the test host's config, as the service's app.config would hold it.</summary>
