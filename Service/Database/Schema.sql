@@ -128,8 +128,53 @@ CREATE TABLE IF NOT EXISTS tblAssets (
     Lastseen DATETIME NULL,
     LastIPScan DATETIME NULL,
     LastActiveScan DATETIME NULL,
+    Firstseen DATETIME NULL,
     Lastchanged DATETIME NULL,
+    LsAgentVersion NVARCHAR(50) NULL,
+    LsAgentVersionDirect NVARCHAR(50) NULL,
+    LastLsAgentDirect DATETIME NULL,
+    LsAgentVersionThroughRelay NVARCHAR(50) NULL,
+    LastLsAgentThroughRelay DATETIME NULL,
     ScannedBy INT NOT NULL DEFAULT 0
+);
+
+-- Agents (LsAgent) and what they were last seen with.
+CREATE TABLE IF NOT EXISTS tsysEchoAssets (
+    Id NVARCHAR(36) NOT NULL PRIMARY KEY,
+    EchoGroupID NVARCHAR(36) NULL,
+    ComputerUnique NVARCHAR(300) NULL,
+    AssetID INT NULL,
+    AssetType INT NULL,
+    Version NVARCHAR(50) NULL,
+    Status INT NOT NULL DEFAULT 0,
+    Created DATETIME NULL,
+    LastChanged DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tblAssetScannedCredentials (
+    AssetID INT NOT NULL PRIMARY KEY,
+    Username NVARCHAR(300) NULL,
+    LastScanned DATETIME NULL
+);
+
+-- OS-specific details that recognition fills in.
+CREATE TABLE IF NOT EXISTS tblLinuxSystem (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AssetId INT NOT NULL,
+    OsRelease NVARCHAR(300) NULL,
+    LastChanged DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tblMacOSInfo (
+    Id INTEGER PRIMARY KEY AUTOINCREMENT,
+    AssetId INT NOT NULL,
+    SystemVersion NVARCHAR(300) NULL,
+    LastChanged DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tsysCatalogOs (
+    Id INT NOT NULL PRIMARY KEY,
+    FullName NVARCHAR(300) NULL
 );
 
 -- Device recognition: what was recognised per MAC address, and the MAC addresses waiting for it.
@@ -174,7 +219,14 @@ CREATE TABLE IF NOT EXISTS tsysWebUsers (
 CREATE TABLE IF NOT EXISTS tblAssetCustom (
     AssetID INTEGER PRIMARY KEY,
     State INT NOT NULL DEFAULT 1,
-    PreventCleanup BIT NOT NULL DEFAULT 0
+    PreventCleanup BIT NOT NULL DEFAULT 0,
+    Manufacturer NVARCHAR(150) NULL,
+    ManufacturerLock BIT NULL,
+    Model NVARCHAR(150) NULL,
+    ModelLock BIT NULL,
+    Serialnumber NVARCHAR(150) NULL,
+    SerialnumberLock BIT NULL,
+    Lastchanged DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS tblComputersystem (AssetID INT NOT NULL PRIMARY KEY, Domainrole INT NULL);
@@ -245,7 +297,7 @@ CREATE TABLE IF NOT EXISTS tblIntuneContainer (Id INTEGER PRIMARY KEY AUTOINCREM
 CREATE TABLE IF NOT EXISTS tblIntuneDevice (Id INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL, IntuneContainerId INT NULL);
 CREATE TABLE IF NOT EXISTS tblAWSInstance (AWSInstanceId INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL);
 CREATE TABLE IF NOT EXISTS tblAWSContainer (AWSContainerId INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL);
-CREATE TABLE IF NOT EXISTS tblChromeOs (ChromeOsId INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL);
+CREATE TABLE IF NOT EXISTS tblChromeOs (ChromeOsId INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL, DeviceId NVARCHAR(150) NULL, SerialNumber NVARCHAR(150) NULL, Status NVARCHAR(50) NULL, OsVersion NVARCHAR(150) NULL, Model NVARCHAR(150) NULL, LastChanged DATETIME NULL);
 CREATE TABLE IF NOT EXISTS tblAirWatchOrganizationGroup (AirWatchOrganizationGroupId INTEGER PRIMARY KEY AUTOINCREMENT);
 CREATE TABLE IF NOT EXISTS tblAirWatchUser (AirWatchUserId INTEGER PRIMARY KEY AUTOINCREMENT, AirWatchOrganizationGroupId INT NULL);
 CREATE TABLE IF NOT EXISTS tblAirWatchDevice (AirWatchDeviceId INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL, AirWatchUserId INT NULL, AirWatchOrganizationGroupId INT NULL);

@@ -127,7 +127,7 @@ public class AssetChangeTracker : IAssetChangeTracker
     {
         save();
         using var context = new DatabaseContext();
-        Log(context.Connection, assetId, fieldChanges);
+        Log(context.Connection, assetId, fieldChanges?.Where(f => !CustomFields.Contains(f.Key)).ToDictionary());
     }
 
     public void AddChangeLogForChangedAssetCustom(int assetId, AssetChangeSource source, Func<AssetCustom> save,
@@ -135,8 +135,11 @@ public class AssetChangeTracker : IAssetChangeTracker
     {
         save();
         using var context = new DatabaseContext();
-        Log(context.Connection, assetId, fieldChanges);
+        Log(context.Connection, assetId, fieldChanges?.Where(f => CustomFields.Contains(f.Key)).ToDictionary());
     }
+
+    /// <summary>The fields kept in tblAssetCustom; the others are tblAssets'.</summary>
+    private static readonly AssetField[] CustomFields = { AssetField.AssetModel, AssetField.AssetManufacturer, AssetField.Serialnumber };
 
     /// <summary>True when the last change of the field came from <paramref name="source"/>.</summary>
     public bool IsAssetFieldUpdatedBySource(int assetId, AssetField field, AssetChangeSource source)

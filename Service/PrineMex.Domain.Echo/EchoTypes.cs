@@ -13,6 +13,9 @@ public enum LsAgentScanSource
 
     [Description("Manual import")]
     ManualImport,
+
+    [Description("Directly via scan server")]
+    Direct,
 }
 
 public enum EchoAssetStatus
@@ -89,7 +92,7 @@ public class LsScanInfo
 
     public string LsAgentVersion { get; set; }
 
-    public DateTime ScanDate { get; set; }
+    public DateTime ScanDate { get; set; } = DateTime.Now;
 
     public string GetComputerUniqueFromXml() => GetFirstAttributeOf("ComputerUnique");
 

@@ -97,9 +97,9 @@ public class ScanningAsset : IScanningAsset
         !string.IsNullOrWhiteSpace(AssetName) ? AssetName :
         !string.IsNullOrWhiteSpace(DNSName) ? DNSName.Split('.')[0] : IpAddress;
 
-    /// <summary>Writes the asset to the database (the scanners' import, issues 8 and 9).</summary>
+    /// <summary>Writes the asset to the database (tblAssets, tblAssetCustom) and gives it its AssetID.</summary>
     public ScanningAsset SaveAssetInDatabase(IDbConnection conn, IDateTimeService dateTimeService, bool isWindows, bool fromAgent) =>
-        throw new NotImplementedException("Saving a scanned asset joins the build with the scanners (issues 8 and 9)");
+        ScanningAssetWriter.Save(this, conn, dateTimeService, fromAgent);
 
     public override string ToString() => LoggingDescription;
 }

@@ -68,23 +68,11 @@ public class MultipartFormDataParser
 
     public List<FilePart> Files { get; } = new();
 
+    /// <summary>A Content-Disposition parameter: quoted (name="x") or a plain token (name=x).</summary>
     private static string Attribute(string headers, string attribute)
     {
-        var key = " " + attribute + "=\"";
-        var start = headers.IndexOf(key, StringComparison.OrdinalIgnoreCase);
-        if (start < 0)
-        {
-            key = ";" + attribute + "=\"";
-            start = headers.IndexOf(key, StringComparison.OrdinalIgnoreCase);
-        }
-
-        if (start < 0)
-        {
-            return null;
-        }
-
-        start += key.Length;
-        var end = headers.IndexOf('"', start);
-        return end < 0 ? null : headers.Substring(start, end - start);
+        var match = System.Text.RegularExpressions.Regex.Match(headers,
+            "(?:^|[;\\s])" + attribute + "=(?:\"([^\"]*)\"|([^;\\s]+))", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        return !match.Success ? null : match.Groups[1].Success ? match.Groups[1].Value : match.Groups[2].Value;
     }
 }

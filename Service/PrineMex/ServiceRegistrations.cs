@@ -78,6 +78,22 @@ internal static class ServiceRegistrations
         services.AddTransient<IServiceStart, ServiceStart>();
         CleanupRegistrations.Register(services);
 
+        // Agents and recognition (issue 9)
+        services.AddSingleton<IEchoManager, global::PrineMex.Echo.EchoManager>();
+        services.AddSingleton<global::PrineMex.IDL.Echo.IEchoAssetRepository, EchoAssetRepository>();
+        services.AddSingleton<global::PrineMex.IDL.Echo.IEchoGroupRepository, EchoGroupRepository>();
+        services.AddSingleton<global::PrineMex.IDL.Echo.IEchoRelayConfigRepository, EchoRelayConfigRepository>();
+        services.AddSingleton<ILsAgentConfigManager, global::PrineMex.BL.Echo.LsAgentConfigManager>();
+        services.AddSingleton<IPushWaitQueueManager, global::PrineMex.BL.Echo.PushWaitQueueManager>();
+        services.AddSingleton<global::PrineMex.IBL.Credentials.IScannedCredentialsManager, global::PrineMex.BL.Echo.ScannedCredentialsManager>();
+        services.AddSingleton<global::PrineMex.Recognition.IScannedAssetRecognitionManager, global::PrineMex.Recognition.ScannedAssetRecognitionManager>();
+        services.AddSingleton<IRecognitionManager, global::PrineMex.BL.Recognition.RecognitionManager>();
+        services.AddSingleton<IAssetCustomRepository, AssetCustomRepository>();
+        services.AddSingleton<global::PrineMex.IDL.Linux.ILinuxSystemRepository, LinuxSystemRepository>();
+        services.AddSingleton<global::PrineMex.IDL.Mac.IMacOsInfoRepository, MacOsInfoRepository>();
+        services.AddSingleton<global::PrineMex.IDL.ChromeOs.IChromeOsRepository, ChromeOsRepository>();
+        services.AddSingleton<ICatalogOsRepository, CatalogOsRepository>();
+
         // Stand-ins (stubs/Cloud): the cloud, resource API and auto-update services.
         services.AddSingleton<ICloudApiManager, CloudApiManager>();
         services.AddSingleton<ICloudSyncStatusManager, CloudSyncStatusManager>();

@@ -444,6 +444,7 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
 
             Task.WaitAll(tasks);
             AddLocalComputer();
+            StartHttpListenerThread();
 
             _ = Task.Factory.StartNew(StartJobs);
             Logger.LogSection(LogSection.App, LogLevel.Debug, "Service started successfully");
