@@ -53,4 +53,8 @@ for _ in $(seq 1 120); do
   [ -S "$run/fastcgi.sock" ] && break
   sleep 0.5
 done
+if [ ! -S "$run/fastcgi.sock" ]; then
+  echo "fastcgi-mono-server4 did not start:" >&2; tail -5 "$run/logs/fastcgi.out" >&2
+  bash "$root/stop-web.sh"; exit 1
+fi
 echo "web console: http://127.0.0.1:$port/ (logs in $run/logs)"
