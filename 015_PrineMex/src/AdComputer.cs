@@ -7,6 +7,7 @@ using System.Linq;
 using PrineMex.Domain.ActiveDirectory;
 using PrineMex.Logging;
 using PrineMex.AD;
+using PrineMex.Service;
 
 /// <summary>
 /// Computer object from the directory, keyed to an asset by the "domain\cn\site" unique string; it

@@ -25,4 +25,21 @@ public class SqlRepository : ISqlRepository
 
     public void TruncateRecognitionQueue(IDB db, IDbConnection conn) =>
         db.ExecuteNonQuery(conn, "DELETE FROM RecognitionQueue");
+
+    /// <summary>The id of the asset with this AssetUnique; 0 when there is none.</summary>
+    public int GetAssetIdForAssetUnique(IDB db, string assetUnique)
+    {
+        using var conn = db.NewDbConnection();
+        return Convert.ToInt32(db.ExecuteScalar(conn, "SELECT AssetID FROM tblAssets WHERE AssetUnique = @unique",
+            db.NewDBParameter("@unique", assetUnique)) ?? 0);
+    }
+
+    /// <summary>Links an AD computer object to its asset (tblADComputers).</summary>
+    public void SetAdObjectForAdComputer(IDB db, IDbConnection conn, int objectId, int assetId)
+    {
+        db.ExecuteNonQuery(conn, "DELETE FROM tblADComputers WHERE ADObjectID = @object OR AssetID = @asset",
+            db.NewDBParameter("@object", objectId), db.NewDBParameter("@asset", assetId));
+        db.ExecuteNonQuery(conn, "INSERT INTO tblADComputers (ADObjectID, AssetID) VALUES (@object, @asset)",
+            db.NewDBParameter("@object", objectId), db.NewDBParameter("@asset", assetId));
+    }
 }

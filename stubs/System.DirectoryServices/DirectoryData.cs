@@ -111,16 +111,20 @@ namespace System.DirectoryServices
             return domain?.Dn ?? string.Empty;
         }
 
-        /// <summary>The DN in an ADsPath: LDAP://[server/]DN, LDAP://domain.dns.name or LDAP://RootDSE.</summary>
+        /// <summary>The DN in an ADsPath: LDAP://[server/]DN, LDAP://domain.dns.name, LDAP://NETBIOSNAME or LDAP://RootDSE.</summary>
         internal static string DnFromPath(string path)
         {
             var rest = Regex.Replace(path ?? string.Empty, "^[A-Za-z]+://", string.Empty);
             int slash = rest.IndexOf('/');
             if (slash >= 0 && (rest.IndexOf('=') < 0 || rest.IndexOf('=') > slash))
                 return rest.Substring(slash + 1);
-            if (rest.Length > 0 && !rest.Contains('=') && !rest.Equals("RootDSE", StringComparison.OrdinalIgnoreCase) && rest.Contains('.'))
+            if (rest.Length == 0 || rest.Contains('=') || rest.Equals("RootDSE", StringComparison.OrdinalIgnoreCase))
+                return rest;
+            // A domain's DNS name, or its NetBIOS name: the domain whose first DC= part it is.
+            if (rest.Contains('.'))
                 return string.Join(",", rest.Split('.').Select(part => "DC=" + part));
-            return rest;
+            return Objects.Select(o => o.Dn).FirstOrDefault(dn => Normalize(dn).Split(',').All(rdn => rdn.StartsWith("dc="))
+                && Normalize(dn).StartsWith("dc=" + rest.ToLowerInvariant() + ",")) ?? rest;
         }
 
         internal static string ParentDn(string dn)
