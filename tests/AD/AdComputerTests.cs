@@ -42,9 +42,9 @@ public class AdComputerTests
         Assert.Equal("CN=Domain Computers,CN=Users,DC=example,DC=local", Assert.Single(computers[0].Parents));
         var row = DB.Instance.ExecuteDataset(conn, "SELECT c.AssetID, c.OU, c.IsEnabled, c.Location, c.ObjectGUID, k.RecoveryKey "
             + "FROM tblADComputers c JOIN tblADBitLockerRecoveryKeys k ON k.ADObjectID = c.ADObjectID").Rows.Cast<System.Data.DataRow>().Single();
-        Assert.Equal(1L, row["AssetID"]);
+        Assert.Equal(1, Convert.ToInt32(row["AssetID"]));
         Assert.Equal("OU=Workstations,DC=example,DC=local", row["OU"]);
-        Assert.Equal(0L, row["IsEnabled"]);
+        Assert.False(Convert.ToBoolean(row["IsEnabled"]));
         Assert.Equal("Ghent", row["Location"]);
         Assert.Equal("3f2504e0-4f89-11d3-9a0c-0305e82c3301", row["ObjectGUID"]);
         Assert.Equal("111111-222222-333333-444444-555555-666666-777777-888888", row["RecoveryKey"]);
