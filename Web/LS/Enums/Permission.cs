@@ -1,10 +1,56 @@
 namespace LS.Enums
 {
-    /// <summary>Rights of a web console user, as the pages check them.</summary>
+    /// <summary>
+    /// Rights of a web console user, each as the pages check it (the spellings differ from file to
+    /// file; each one the files use is a member).
+    /// </summary>
     public enum Permission
     {
-        Admin,
-        Login,
+        AccessRiskInsightsDashboard,
         AccessWebsite,
+        AddKeyCertificateRoyalty,
+        Admin,
+        AdministratorPermissions,
+        AssetManagement,
+        Assets,
+        assets,
+        assetsrw,
+        AuthPanel,
+        Calendar,
+        COMPUTER_MODIFICATION,
+        COMPUTER_READ,
+        CONFIGURATION_READ,
+        ConfigureRalvorix,
+        Connection,
+        CreateReports,
+        EditCustomScanning,
+        EditDatabasesTable,
+        EditLicenses,
+        EditProductKey,
+        EditScanningCredentials,
+        Features,
+        HelpDeskAdvancedRead,
+        LicenseCompliance,
+        Login,
+        LS_AGENT,
+        LsAgentMenuItem,
+        ManageProductKeys,
+        ManageServerOptions,
+        NewEvent,
+        ONLINE_OFFLINE_CONFIG,
+        PACKAGE_MODIFICATION,
+        Projects,
+        RemoteInstaller,
+        Rescan,
+        Scanning,
+        Taskmanagement,
+        TrackLicensesSoftware,
+        UA_MailAlertAlert,
+        ViewAssets,
+        ViewAssetsInGroup,
+        ViewScannedLicenseKeys,
+        ViewSoftwareLicenseTabSoftware,
+        Wol,
+        WritePermission,
     }
 }
