@@ -48,8 +48,6 @@ namespace SnmpSharpNet
 
         public void Add(Vb vb) => _list.Add(vb);
 
-        public void Add(string oid) => _list.Add(new Vb(new Oid(oid)));
-
         public bool ContainsOid(Oid oid) => _list.Any(vb => vb.Oid.Equals(oid));
 
         public IEnumerator<Vb> GetEnumerator() => _list.GetEnumerator();
@@ -57,10 +55,7 @@ namespace SnmpSharpNet
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    /// <summary>
-    /// A PDU. For GetBulk, ErrorStatus and ErrorIndex are sent in the places of non-repeaters and
-    /// max-repetitions, as the protocol lays them out.
-    /// </summary>
+    /// <summary>A PDU: a request, or the agent's response or report with its error status and index.</summary>
     public class Pdu
     {
         public Pdu(PduType type)
@@ -72,10 +67,10 @@ namespace SnmpSharpNet
 
         public VbCollection VbList { get; } = new VbCollection();
 
-        public int ErrorStatus { get; set; }
+        public int ErrorStatus { get; internal set; }
 
         /// <summary>1-based position of the binding that caused the error (0 when none).</summary>
-        public int ErrorIndex { get; set; }
+        public int ErrorIndex { get; internal set; }
 
         internal int RequestId { get; set; }
 

@@ -111,20 +111,21 @@ namespace System.DirectoryServices
             return domain?.Dn ?? string.Empty;
         }
 
-        /// <summary>The DN in an ADsPath: LDAP://[server/]DN, LDAP://domain.dns.name, LDAP://NETBIOSNAME or LDAP://RootDSE.</summary>
+        /// <summary>The DN in an ADsPath: LDAP://[server/]DN, LDAP://domain.dns.name, or LDAP://NETBIOSNAME.</summary>
         internal static string DnFromPath(string path)
         {
             var rest = Regex.Replace(path ?? string.Empty, "^[A-Za-z]+://", string.Empty);
             int slash = rest.IndexOf('/');
             if (slash >= 0 && (rest.IndexOf('=') < 0 || rest.IndexOf('=') > slash))
                 return rest.Substring(slash + 1);
-            if (rest.Length == 0 || rest.Contains('=') || rest.Equals("RootDSE", StringComparison.OrdinalIgnoreCase))
+            if (rest.Length == 0 || rest.Contains('='))
                 return rest;
-            // A domain's DNS name, or its NetBIOS name: the domain whose first DC= part it is.
-            if (rest.Contains('.'))
-                return string.Join(",", rest.Split('.').Select(part => "DC=" + part));
+            // A domain's DNS name, or its NetBIOS name (the domain whose first DC= part it is); no
+            // such domain in the file is a domain whose controller can't be reached.
+            var domain = rest.Contains('.') ? Normalize(string.Join(",", rest.Split('.').Select(part => "DC=" + part))) : null;
             return Objects.Select(o => o.Dn).FirstOrDefault(dn => Normalize(dn).Split(',').All(rdn => rdn.StartsWith("dc="))
-                && Normalize(dn).StartsWith("dc=" + rest.ToLowerInvariant() + ",")) ?? rest;
+                    && (domain != null ? Normalize(dn) == domain : Normalize(dn).StartsWith("dc=" + rest.ToLowerInvariant() + ",")))
+                ?? throw new COMException("The server is not operational.", unchecked((int)0x8007203A));
         }
 
         internal static string ParentDn(string dn)
@@ -146,20 +147,11 @@ namespace System.DirectoryServices
                 ?? throw new COMException("There is no such object on the server.", unchecked((int)0x80072030));
         }
 
-        internal static IEnumerable<DirectoryObject> Search(string rootDn, SearchScope scope, string filter)
+        internal static IEnumerable<DirectoryObject> Search(string rootDn, string filter)
         {
             var root = Normalize(Find(rootDn).Dn);
             var match = LdapFilter.Parse(string.IsNullOrWhiteSpace(filter) ? "(objectClass=*)" : filter);
-            return Objects.Where(o =>
-            {
-                var dn = Normalize(o.Dn);
-                switch (scope)
-                {
-                    case SearchScope.Base: return dn == root;
-                    case SearchScope.OneLevel: return Normalize(ParentDn(o.Dn)) == root;
-                    default: return dn == root || dn.EndsWith("," + root);
-                }
-            }).Where(match).ToList();
+            return Objects.Where(o => Normalize(o.Dn) == root || Normalize(o.Dn).EndsWith("," + root)).Where(match).ToList();
         }
     }
 

@@ -15,37 +15,26 @@ namespace System.DirectoryServices
         {
         }
 
-        public DirectorySearcher(DirectoryEntry searchRoot)
-            : this(searchRoot, null)
-        {
-        }
-
         public DirectorySearcher(DirectoryEntry searchRoot, string filter)
         {
             SearchRoot = searchRoot;
             Filter = filter ?? "(objectClass=*)";
         }
 
-        /// <summary>Where the search starts; none means the domain.</summary>
+        /// <summary>Where the search starts (it takes in the whole subtree); none means the domain.</summary>
         public DirectoryEntry SearchRoot { get; set; }
 
         public string Filter { get; set; }
 
-        public SearchScope SearchScope { get; set; } = SearchScope.Subtree;
-
         /// <summary>The attributes each result carries; empty means all of them.</summary>
         public StringCollection PropertiesToLoad { get; } = new StringCollection();
-
-        /// <summary>Results are not paged by the stand-in: all come at once.</summary>
-        public int PageSize { get; set; }
 
         public bool CacheResults { get; set; } = true;
 
         public SearchResultCollection FindAll()
         {
-            var root = SearchRoot ?? new DirectoryEntry();
             var wanted = PropertiesToLoad.Cast<string>().ToList();
-            return new SearchResultCollection(DirectoryData.Search(root.Dn, SearchScope, Filter).Select(o => new SearchResult(o, wanted)).ToList());
+            return new SearchResultCollection(DirectoryData.Search(SearchRoot?.Dn ?? DirectoryData.DefaultNamingContext(), Filter).Select(o => new SearchResult(o, wanted)).ToList());
         }
 
         public SearchResult FindOne()
@@ -86,14 +75,11 @@ namespace System.DirectoryServices
         internal SearchResult(DirectoryObject obj, List<string> propertiesToLoad)
         {
             _object = obj;
-            Path = "LDAP://" + obj.Dn;
             Properties = new ResultPropertyCollection();
             foreach (var attribute in obj.Attributes.Where(a => propertiesToLoad.Count == 0 || propertiesToLoad.Contains(a.Key, StringComparer.OrdinalIgnoreCase)))
                 Properties.Add(attribute.Key, attribute.Value);
-            Properties.Add("adspath", new object[] { Path });
+            Properties.Add("adspath", new object[] { "LDAP://" + obj.Dn });
         }
-
-        public string Path { get; }
 
         public ResultPropertyCollection Properties { get; }
 
@@ -111,8 +97,6 @@ namespace System.DirectoryServices
         public ResultPropertyValueCollection this[string name] => _properties.TryGetValue(name, out var values) ? values : new ResultPropertyValueCollection(Array.Empty<object>());
 
         public bool Contains(string propertyName) => _properties.ContainsKey(propertyName);
-
-        public ICollection PropertyNames => _properties.Keys.ToList();
     }
 
     public class ResultPropertyValueCollection : IEnumerable
