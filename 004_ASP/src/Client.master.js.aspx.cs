@@ -35,11 +35,11 @@ namespace ASP
         /// <summary>
         /// The cast assumes the application's global class is global_asax.
         /// </summary>
-        protected global::global_asax ApplicationInstance
+        protected global::ASP.global_asax ApplicationInstance
         {
             get
             {
-                return ((global::global_asax)(this.Context.ApplicationInstance));
+                return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
             }
         }
         
@@ -139,7 +139,7 @@ namespace ASP
             #line 58 "js/Client.master.js.aspx"
             // On page load in the modernized UI, the dropdown divs are moved under #minwidth.
             // Later heartbeats keep doing the same move after each reload.
-            if ((LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Lansweeper.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled)) {
+            if ((LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled)) {
 
             
             #line 58 "js/Client.master.js.aspx"
@@ -169,7 +169,7 @@ namespace ASP
                 // rebuilds the notification, unassigned and reminder lists from JSON. The same
                 // combined check, negated, guards the legacy click handlers further down, so
                 // exactly one of the two UIs gets its behaviour.
-                if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Lansweeper.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled) {
+                if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled) {
 
             
             #line 75 "js/Client.master.js.aspx"
@@ -522,7 +522,7 @@ namespace ASP
 
             
             #line 260 "js/Client.master.js.aspx"
-            if (!LS.Utility.ApplicationProperties.IsUiModernizationEnabled() || !Lansweeper.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled)
+            if (!LS.Utility.ApplicationProperties.IsUiModernizationEnabled() || !Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled)
             {
 
             
@@ -697,7 +697,7 @@ namespace ASP
 
             
             #line 353 "js/Client.master.js.aspx"
-                if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Lansweeper.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled) {
+                if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled) {
 
             
             #line 353 "js/Client.master.js.aspx"

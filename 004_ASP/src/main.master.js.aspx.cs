@@ -1672,7 +1672,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
 });
 
 ");
-            if ((!ApplicationProperties.IsUiModernizationEnabled() && int.Parse(Request["servers"]) > 1)){
+            if ((!ApplicationProperties.IsUiModernizationEnabled() && Convert.ToInt32(Request["servers"]) > 1)){
                 __w.Write(@"
         $(document).on('mouseenter', '.serverlogmenuitem', function(e) {
             clearTimeout(window.serverlogtimeout);

@@ -572,7 +572,7 @@ namespace ASP
 
                     // Wake-on-LAN is offered to users with ONLINE_OFFLINE_CONFIG, except on the
                     // deployment-log report. The row starts hidden, like the rescan and ping rows.
-                    if (LS.User.Current().IsInRole(LS.Enums.Permission.ONLINE_OFFLINE_CONFIG) && this.Request["det"].ToLower() != "web50deploymentlogs")
+                    if (LS.User.Current().IsInRole(LS.Enums.Permission.ONLINE_OFFLINE_CONFIG) && (this.Request["det"] ?? "").ToLower() != "web50deploymentlogs")
                     {
                         @__w.Write("\n                                        <tr id=\"wolrow\" style=\"display: none;\">\n                                            <td width=\"16\" align=\"left\">\n                                                <img src=\"");
                         @__w.Write(LS.General.PathPrefix());

@@ -586,7 +586,7 @@ namespace ASP
                     "                    <table cellpadding=\"0\" style=\"width: 100%;\">\n" +
                     "                        <tbody>\n" +
                     "                            ");
-                if (!Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled && ViewModel.HdCache.Notifications.Count == 0)
+                if ((!LS.Utility.ApplicationProperties.IsUiModernizationEnabled() || !Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled) && ViewModel.HdCache.Notifications.Count == 0)
                 {
                     __w.Write("\n                                <tr><td style=\"padding-left: 5px\">");
                     __w.Write(LS.Tr.Do("No notifications", LS.Tr.TranslationEncoding.Html));
@@ -727,7 +727,7 @@ namespace ASP
                         "                        <table cellpadding=\"0\" style=\"width: 100%;\">\n" +
                         "                            <tbody>\n" +
                         "                                ");
-                    if (!Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled && ViewModel.HdCache.EventReminders.Count == 0)
+                    if ((!LS.Utility.ApplicationProperties.IsUiModernizationEnabled() || !Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled) && ViewModel.HdCache.EventReminders.Count == 0)
                     {
                         __w.Write("\n                                        <tr><td style=\"padding-left: 5px\">");
                         __w.Write(LS.Tr.Do("No events", LS.Tr.TranslationEncoding.Html));

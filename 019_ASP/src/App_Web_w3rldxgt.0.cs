@@ -36,12 +36,6 @@ namespace __ASP {
         /// Private constructor; the class only holds static factory methods.
         /// </summary>
         private FastObjectFactory_app_web_w3rldxgt() {}
-        private static object Create_ASP_helpdesk_printpreview_aspx() {
-            return new ASP.helpdesk_printpreview_aspx();
-        }
-        private static object Create_ASP_helpdesk_helpdesk_master() {
-            return new ASP.helpdesk_helpdesk_master();
-        }
         private static object Create_ASP_helpdesk_helpdeskactions_aspx() {
             return new ASP.helpdesk_helpdeskactions_aspx();
         }

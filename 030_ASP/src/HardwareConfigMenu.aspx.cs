@@ -332,7 +332,7 @@ namespace ASP
                     __w.Write(HttpUtility.HtmlEncode(lin2Url));
                     __w.Write("\" class=\"");
                     __w.Write(LS.General.getSubclass("hardware"));
-                    __w.Write("\">Hardware</a>\n                    <td valign=\"middle\">\n                   " +
+                    __w.Write("\">Hardware</a></td>\n                    <td valign=\"middle\">\n                   " +
                         "     <img src=\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("images/display.png\" width=\"16\" height=\"16\" hspace=\"2\" align=\"absbottom\" />\n    " +
@@ -584,7 +584,7 @@ namespace ASP
                 __w.Write(HttpUtility.UrlEncode(Request["assetid"]));
                 __w.Write("&amp;maindet=disk&amp;cfgname=DISKPARTITION&amp;subdet=Diskpartition&amp;Title=Disk : P" +
                     "artitions\" class=\"");
-                __w.Write(LS.General.getSubclass("Diskpartition"));
+                __w.Write(LS.General.getSubclass("disk"));
                 __w.Write("\">Disk</a></td>\n                    ");
  if (sccmAssetInfo != null) {
                     

@@ -12,6 +12,6 @@ public partial class MainMaster_NavBar : NoViewStatePage {
         // Access is checked before the nav bar data is loaded, so the data is never fetched for
         // visitors who fail the check.
         General.CheckWebsiteAccess();
-        ViewModel = WS.NavBar.Load();
+        ViewModel = LS.WS.NavBar.Load();
     }
 }

@@ -27,6 +27,7 @@ CREATE TABLE IF NOT EXISTS tsysASServers (
     IsAutoUpdateInstalling BIT NOT NULL DEFAULT 0,
     Version NVARCHAR(50) NULL,
     NumberOfDevicesToSetInterfaceAsUplink INT NULL,
+    IsAutoUpdateFetcher BIT NOT NULL DEFAULT 0,
     LastStarted DATETIME NULL,
     -- The cleanup options (server options page; CleanupService reads them by these names).
     RMADCOMP BIT NOT NULL DEFAULT 0,
@@ -212,7 +213,10 @@ CREATE TABLE IF NOT EXISTS tsysWebUsers (
     Username NVARCHAR(150) NOT NULL UNIQUE COLLATE NOCASE,
     PasswordHash NVARCHAR(200) NULL,
     IsBuiltIn BIT NOT NULL DEFAULT 0,
-    IsAdmin BIT NOT NULL DEFAULT 0
+    IsAdmin BIT NOT NULL DEFAULT 0,
+    IsAgent BIT NOT NULL DEFAULT 1,
+    Inactive BIT NOT NULL DEFAULT 0,
+    Email NVARCHAR(300) NULL
 );
 
 -- The cleanup (CleanupService, DuplicatesCleanup): the tables that its steps read or delete from.
@@ -238,14 +242,14 @@ CREATE TABLE IF NOT EXISTS tblAssetRelations (Id INTEGER PRIMARY KEY AUTOINCREME
 CREATE TABLE IF NOT EXISTS tblAssetMacAddress (AssetId INT NOT NULL, Mac NVARCHAR(100) NOT NULL);
 CREATE TABLE IF NOT EXISTS tblSccmAsset (SccmAssetId INTEGER PRIMARY KEY AUTOINCREMENT, AssetId INT NULL, LastScanDate DATETIME NULL);
 CREATE TABLE IF NOT EXISTS tblState (State INT NOT NULL PRIMARY KEY, Statename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
-CREATE TABLE IF NOT EXISTS tsysAssetTypes (AssetType INT NOT NULL PRIMARY KEY, AssetTypename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
+CREATE TABLE IF NOT EXISTS tsysAssetTypes (AssetType INT NOT NULL PRIMARY KEY, AssetTypename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL, AssetTypeIcon16 NVARCHAR(150) NULL);
 CREATE TABLE IF NOT EXISTS tsysAssetRelationTypes (RelationTypeID INTEGER PRIMARY KEY AUTOINCREMENT, Name NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
 CREATE TABLE IF NOT EXISTS tsysAssetTypeExclude (AssetType INT NOT NULL);
-CREATE TABLE IF NOT EXISTS tblNotification (NotificationID INTEGER PRIMARY KEY AUTOINCREMENT, Title NVARCHAR(250) NOT NULL, ExpirationDate DATETIME NULL);
-CREATE TABLE IF NOT EXISTS htblhistory (histid INTEGER PRIMARY KEY AUTOINCREMENT, date DATETIME NOT NULL);
-CREATE TABLE IF NOT EXISTS htblnotificationschecked (checkid INTEGER PRIMARY KEY AUTOINCREMENT, histid INT NOT NULL);
-CREATE TABLE IF NOT EXISTS htblscheduleinfo (InfoID INTEGER PRIMARY KEY AUTOINCREMENT, datechanged DATETIME NOT NULL);
-CREATE TABLE IF NOT EXISTS htbleventinfochecks (EventCheckID INTEGER PRIMARY KEY AUTOINCREMENT, InfoID INT NOT NULL);
+CREATE TABLE IF NOT EXISTS tblNotification (NotificationID INTEGER PRIMARY KEY AUTOINCREMENT, Category INT NOT NULL DEFAULT 1, Criticality INT NOT NULL DEFAULT 0, Title NVARCHAR(250) NOT NULL, Icon NVARCHAR(250) NULL, FullDescription NVARCHAR(4000) NULL, KbUrl NVARCHAR(500) NULL, Tracking BIT NOT NULL DEFAULT 0, MenuUrl NVARCHAR(500) NULL, ExpirationDate DATETIME NULL);
+CREATE TABLE IF NOT EXISTS htblhistory (histid INTEGER PRIMARY KEY AUTOINCREMENT, ticketid INT NULL, userid INT NULL, date DATETIME NOT NULL, typeid INT NOT NULL DEFAULT 0, action NVARCHAR(500) NULL, actionname NVARCHAR(150) NULL, type NVARCHAR(150) NULL, iconcolor NVARCHAR(20) NULL, rulename NVARCHAR(150) NULL);
+CREATE TABLE IF NOT EXISTS htblnotificationschecked (checkid INTEGER PRIMARY KEY AUTOINCREMENT, histid INT NOT NULL, userid INT NULL);
+CREATE TABLE IF NOT EXISTS htblscheduleinfo (InfoID INTEGER PRIMARY KEY AUTOINCREMENT, eventid INT NULL, userid INT NULL, infotype INT NOT NULL DEFAULT 0, changedby INT NULL, datechanged DATETIME NOT NULL);
+CREATE TABLE IF NOT EXISTS htbleventinfochecks (EventCheckID INTEGER PRIMARY KEY AUTOINCREMENT, InfoID INT NOT NULL, userid INT NULL);
 CREATE TABLE IF NOT EXISTS tblntlog (EventlogID INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NOT NULL, MessageID INT NULL, TimeGenerated DATETIME NOT NULL);
 CREATE TABLE IF NOT EXISTS tblNtlogMessage (MessageID INTEGER PRIMARY KEY AUTOINCREMENT, Message NVARCHAR(4000) NULL);
 CREATE TABLE IF NOT EXISTS tblCPlogoninfo (ID INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NOT NULL, logontime DATETIME NOT NULL);
@@ -372,4 +376,134 @@ CREATE TABLE IF NOT EXISTS tblADObjects (
 CREATE TABLE IF NOT EXISTS tblADBitLockerRecoveryKeys (
     ADObjectID INT NOT NULL,
     RecoveryKey NVARCHAR(256) NOT NULL
+);
+
+-- The web console's frame (main master, top bar, helpdesk actions, hardware tab menu).
+INSERT INTO tblState (State, Statename) SELECT 1, 'Active' WHERE NOT EXISTS (SELECT 1 FROM tblState);
+INSERT INTO tblState (State, Statename) SELECT 2, 'Non-active' WHERE NOT EXISTS (SELECT 1 FROM tblState WHERE State = 2);
+
+CREATE TABLE IF NOT EXISTS tsysIPLocations (
+    LocationID INTEGER PRIMARY KEY AUTOINCREMENT,
+    IPLocation NVARCHAR(150) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tblAssetGroups (
+    AssetGroupID INTEGER PRIMARY KEY AUTOINCREMENT,
+    AssetGroup NVARCHAR(150) NOT NULL,
+    Dynamic BIT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS tblAssetGroupLink (
+    AssetID INT NOT NULL,
+    AssetGroupID INT NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tsysreports (
+    Reportquery NVARCHAR(300) NOT NULL PRIMARY KEY,
+    Reporttitle NVARCHAR(300) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tblO365Organization (
+    TenantId NVARCHAR(36) NOT NULL PRIMARY KEY,
+    Displayname NVARCHAR(300) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS tblExchangeServer (
+    AssetID INT NOT NULL PRIMARY KEY
+);
+
+-- The link with the cloud site: at most one row.
+CREATE TABLE IF NOT EXISTS tsysCloudConfiguration (
+    Status INT NOT NULL DEFAULT 0,
+    FeedbackMessage NVARCHAR(4000) NULL,
+    SiteName NVARCHAR(150) NULL,
+    InstallationName NVARCHAR(150) NULL,
+    SyncServer NVARCHAR(150) NULL,
+    SyncServerStatus BIT NOT NULL DEFAULT 0,
+    SyncStatus INT NOT NULL DEFAULT 0
+);
+
+-- The user's dashboard tabs.
+CREATE TABLE IF NOT EXISTS tsysWebTabs (
+    tabid INTEGER PRIMARY KEY AUTOINCREMENT,
+    userid INT NOT NULL,
+    tabname NVARCHAR(150) NOT NULL,
+    taborder INT NOT NULL DEFAULT 0
+);
+
+-- The installation's own notifications of the top bar (Category, Criticality: LS.Enums.Notification).
+
+-- Helpdesk: settings (one row), shortcuts, tickets (agentid NULL: unassigned) and their history,
+-- the history each agent has checked, events with their reminders, last viewed tickets, ticket tabs,
+-- custom fields.
+CREATE TABLE IF NOT EXISTS htblsettings (
+    disablehelpdesk BIT NOT NULL DEFAULT 0,
+    shortcuts BIT NOT NULL DEFAULT 0,
+    kbenabled BIT NOT NULL DEFAULT 0,
+    kbagentonly BIT NOT NULL DEFAULT 0
+);
+INSERT INTO htblsettings (disablehelpdesk) SELECT 0 WHERE NOT EXISTS (SELECT 1 FROM htblsettings);
+
+CREATE TABLE IF NOT EXISTS htblshortcuts (
+    ShortcutID INT NOT NULL PRIMARY KEY,
+    Code NVARCHAR(10) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS htbltickettypes (
+    tickettypeid INTEGER PRIMARY KEY AUTOINCREMENT,
+    typename NVARCHAR(150) NOT NULL,
+    color NVARCHAR(20) NULL,
+    icon NVARCHAR(150) NULL
+);
+
+CREATE TABLE IF NOT EXISTS htblpriorities (
+    priority INTEGER PRIMARY KEY,
+    name NVARCHAR(150) NOT NULL,
+    color NVARCHAR(20) NULL
+);
+
+CREATE TABLE IF NOT EXISTS htblticket (
+    ticketid INTEGER PRIMARY KEY AUTOINCREMENT,
+    subject NVARCHAR(500) NOT NULL,
+    date DATETIME NOT NULL,
+    tickettypeid INT NULL,
+    priority INT NULL,
+    agentid INT NULL
+);
+
+CREATE TABLE IF NOT EXISTS htblevents (
+    eventid INTEGER PRIMARY KEY AUTOINCREMENT,
+    title NVARCHAR(300) NOT NULL,
+    start DATETIME NOT NULL,
+    isallday BIT NOT NULL DEFAULT 0,
+    isrepeating BIT NOT NULL DEFAULT 0,
+    summary NVARCHAR(300) NULL
+);
+
+-- A notice about an event for a user (infotype: LS.Enums.EventInfoType, 0 = reminder).
+
+CREATE TABLE IF NOT EXISTS htbllastviewed (
+    userid INT NOT NULL,
+    ticketid INT NOT NULL,
+    viewed DATETIME NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS htbltickettabs (
+    tabid INTEGER PRIMARY KEY AUTOINCREMENT,
+    userid INT NOT NULL,
+    filterid INT NOT NULL DEFAULT 0,
+    title NVARCHAR(150) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS htblcustomfields (
+    hdcustomfieldid INTEGER PRIMARY KEY AUTOINCREMENT,
+    tickettypeid INT NOT NULL,
+    name NVARCHAR(150) NOT NULL,
+    required BIT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS htblticketcustomfield (
+    ticketid INT NOT NULL,
+    hdcustomfieldid INT NOT NULL,
+    data NVARCHAR(4000) NULL
 );

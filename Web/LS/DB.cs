@@ -13,6 +13,9 @@ namespace LS
     /// </summary>
     public static class DB
     {
+        /// <summary>False on the SQL Server stand-in (SQLite), so SQL-Server-only branches are skipped.</summary>
+        public static bool IsSqlServer => false;
+
         public static DbConnection GetConnection()
         {
             string file = Environment.GetEnvironmentVariable("PRINEMEX_DB");

@@ -43,5 +43,31 @@ namespace LS
         {
             User.Current();
         }
+
+        /// <summary>The web console's version (the Web assembly's); with forUrl for a URL's query string.</summary>
+        public static string GetWebversion(bool forUrl = false)
+        {
+            string version = typeof(General).Assembly.GetName().Version.ToString();
+            return forUrl ? HttpUtility.UrlEncode(version) : version;
+        }
+
+        /// <summary>Width in px of a section's left menu in the modern UI.</summary>
+        public static int GetNavigationLeftWidth()
+        {
+            return 220;
+        }
+
+        /// <summary>A value as menu text: "(none)" for an empty or missing value.</summary>
+        public static string MakeTextok(object value)
+        {
+            string text = value == null || value == DBNull.Value ? "" : value.ToString().Trim();
+            return text == "" ? "(none)" : text;
+        }
+
+        /// <summary>The CSS class of a tab: "selected" for the tab of the page asked for (maindet).</summary>
+        public static string getSubclass(string tab)
+        {
+            return string.Equals(HttpContext.Current.Request["maindet"], tab, StringComparison.OrdinalIgnoreCase) ? "selected" : "";
+        }
     }
 }

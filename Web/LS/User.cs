@@ -76,7 +76,7 @@ namespace LS
 
         internal static User Load(string username)
         {
-            DataTable table = DB.ExecuteDataset("SELECT UserId, Username, IsAdmin FROM tsysWebUsers WHERE Username = @name", true, DB.NewDBParameter("@name", username));
+            DataTable table = DB.ExecuteDataset("SELECT UserId, Username, IsAdmin, IsAgent, Inactive FROM tsysWebUsers WHERE Username = @name", true, DB.NewDBParameter("@name", username));
             if (table.Rows.Count == 0)
             {
                 return null;
@@ -90,6 +90,8 @@ namespace LS
                 UserName = slash >= 0 ? name.Substring(slash + 1) : name,
                 UserDomain = slash >= 0 ? name.Substring(0, slash) : "",
                 IsAdmin = Convert.ToBoolean(row["IsAdmin"]),
+                isAgent = Convert.ToBoolean(row["IsAgent"]),
+                Inactive = Convert.ToBoolean(row["Inactive"]),
             };
         }
 
@@ -134,6 +136,80 @@ namespace LS
             {
                 return pbkdf2.GetBytes(32);
             }
+        }
+
+        // Members that the console's frame reads (main master, its scripts, the top bar).
+        /// <summary>A helpdesk agent: gets the ticket notifications, unassigned tickets and event reminders.</summary>
+        public bool IsAgent() => isAgent;
+        private bool isAgent;
+        /// <summary>An agent whose helpdesk account is set inactive.</summary>
+        public bool Inactive { get; private set; }
+        public LS.Enums.Language Lang { get; set; } = LS.Enums.Language.English;
+        /// <summary>The installation's asset state, which the update check sends along.</summary>
+        public string AssetState { get; private set; } = "";
+        /// <summary>A message to show once after signing in; null when there is none.</summary>
+        public LoginMessage LoginPopup { get; private set; }
+        public class LoginMessage
+        {
+            public string Title { get; set; }
+        }
+        /// <summary>
+        /// Values kept in the user's session: "newticket" (the id of the unsaved new ticket tab, 0 for
+        /// none) and "assetcount" (active assets when counted last, by the main master).
+        /// </summary>
+        public Dictionary<string, object> SessionObjects
+        {
+            get
+            {
+                var session = HttpContext.Current.Session;
+                var objects = session == null ? null : session["SessionObjects"] as Dictionary<string, object>;
+                if (objects == null)
+                {
+                    objects = new Dictionary<string, object>
+                    {
+                        { "newticket", 0 },
+                        { "assetcount", Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(*) FROM tblAssets a JOIN tblAssetCustom c ON c.AssetID = a.AssetID WHERE c.State = 1")) },
+                    };
+                    if (session != null)
+                    {
+                        session["SessionObjects"] = objects;
+                    }
+                }
+                return objects;
+            }
+        }
+        /// <summary>The agent's ticket tabs by tab id (columns filterid, title); lock TabsLock while reading.</summary>
+        public Dictionary<int, DataRow> Tabs
+        {
+            get
+            {
+                var tabs = new Dictionary<int, DataRow>();
+                foreach (DataRow row in DB.ExecuteDataset("SELECT tabid, filterid, title FROM htbltickettabs WHERE userid = @uid ORDER BY tabid", true, DB.NewDBParameter("@uid", UserId)).Rows)
+                {
+                    tabs[Convert.ToInt32(row["tabid"])] = row;
+                }
+                return tabs;
+            }
+        }
+        public readonly object TabsLock = new object();
+        /// <summary>The date format for jQuery UI's datepicker (yyyy-MM-dd → yy-mm-dd).</summary>
+        public string JDateFormat => DateFormat.Replace("yyyy", "yy").Replace("MM", "mm").Replace("M", "m");
+
+        /// <summary>
+        /// A format as moment.js writes it (yyyy-MM-dd HH:mm → YYYY-MM-DD HH:mm); with dateOnly the date
+        /// part alone, with twelveHour the hours as 1-12 with AM/PM.
+        /// </summary>
+        public string GetJMoment(LS.Enums.DateTimeFormats format, bool dateOnly = false, bool moment = true, bool twelveHour = false)
+        {
+            string pattern = format == LS.Enums.DateTimeFormats.Date || dateOnly ? DateFormat
+                : format == LS.Enums.DateTimeFormats.TimeSec ? "HH:mm:ss"
+                : format == LS.Enums.DateTimeFormats.DateTimeSec ? DateTimeFormat + (DateTimeFormat.Contains("ss") ? "" : ":ss")
+                : DateTimeFormat;
+            if (twelveHour)
+            {
+                pattern = pattern.Replace("HH", "hh") + " tt";
+            }
+            return moment ? pattern.Replace("yyyy", "YYYY").Replace("yy", "YY").Replace("dd", "DD").Replace("tt", "A") : pattern;
         }
     }
 }

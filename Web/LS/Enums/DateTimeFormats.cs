@@ -7,6 +7,6 @@ namespace LS.Enums
         DateTime,
         DateTimeSec,
         DateTimeFormatLong = DateTime,
-        TimeSec,
+        TimeSec = 3,
     }
 }

@@ -1,0 +1,9 @@
+namespace LS.Enums
+{
+    public enum LicenseType
+    {
+        None,
+        Premium,
+        PremiumTrial,
+    }
+}
