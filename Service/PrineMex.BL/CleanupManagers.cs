@@ -87,6 +87,18 @@ public class WindowsClusterLogManager : IWindowsClusterLogManager
     public void RemoveByWindowsClusterId(int windowsClusterId, IDbContext context) =>
         ContextSql.Execute(context, "DELETE FROM tblWindowsClusterLog WHERE WindowsClusterNodeId IN (SELECT Id FROM tblWindowsClusterNode WHERE WindowsClusterId = @id)",
             ContextSql.P("@id", windowsClusterId));
+
+    /// <summary>The events of a cluster node's scan, each with its message's id.</summary>
+    public void SaveWindowsClusterLogsOfAsset(WindowsClusterLogs windowsClusterLogs, int assetId, IDbContext context, DateTime scanTime)
+    {
+        foreach (var log in windowsClusterLogs.Logs)
+        {
+            ContextSql.Execute(context,
+                "INSERT INTO tblWindowsClusterLog (WindowsClusterNodeId, WindowsClusterNodeScannedId, EventMessageId, TimeGenerated) SELECT Id, Id, @message, @time FROM tblWindowsClusterNode WHERE AssetId = @asset",
+                ContextSql.P("@asset", assetId), ContextSql.P("@message", log.NtlogMessage?.MessageID),
+                ContextSql.P("@time", log.TimeGenerated == default ? scanTime : log.TimeGenerated));
+        }
+    }
 }
 
 public class WindowsClusterManager : IWindowsClusterManager
@@ -126,6 +138,22 @@ public class WindowsClusterNodeManager : IWindowsClusterNodeManager
 
     public void UnlinkWindowsClusterNodesByAssetIds(List<int> assetIds, IDbContext context) =>
         ContextSql.ExecuteIn(context, "UPDATE tblWindowsClusterNode SET AssetId = NULL WHERE AssetId IN ({0})", assetIds);
+
+    /// <summary>The scanned computer is a node of its cluster (tblWindowsCluster by name, added when new).</summary>
+    public void ScanAndSaveWindowsClusterNodeOfAsset(int assetId, bool isScanned, string domain, object credential,
+        object scope, WindowsCluster windowsCluster, IDbContext context)
+    {
+        ContextSql.Execute(context,
+            "INSERT INTO tblWindowsCluster (Name) SELECT @name WHERE NOT EXISTS (SELECT 1 FROM tblWindowsCluster WHERE Name = @name)",
+            ContextSql.P("@name", windowsCluster.Name));
+        windowsCluster.Id = Convert.ToInt32(ContextSql.Query(context, "SELECT Id FROM tblWindowsCluster WHERE Name = @name",
+            ContextSql.P("@name", windowsCluster.Name)).Rows[0]["Id"]);
+        ContextSql.Execute(context, "DELETE FROM tblWindowsClusterNode WHERE AssetId = @asset AND WindowsClusterId <> @cluster",
+            ContextSql.P("@asset", assetId), ContextSql.P("@cluster", windowsCluster.Id));
+        ContextSql.Execute(context,
+            "INSERT INTO tblWindowsClusterNode (WindowsClusterId, AssetId) SELECT @cluster, @asset WHERE NOT EXISTS (SELECT 1 FROM tblWindowsClusterNode WHERE AssetId = @asset)",
+            ContextSql.P("@asset", assetId), ContextSql.P("@cluster", windowsCluster.Id));
+    }
 }
 
 public class HyperVLogManager : IHyperVLogManager
@@ -140,6 +168,18 @@ public class HyperVLogManager : IHyperVLogManager
 
     public void CleanupHyperVLogForHyperVGuestId(int hyperVGuestId, IDbContext context) =>
         ContextSql.Execute(context, "DELETE FROM tblHyperVLog WHERE HyperVGuestId = @id", ContextSql.P("@id", hyperVGuestId));
+
+    /// <summary>The events of a host's scan, each with its message's id.</summary>
+    public void SaveHyperVLogsOfAsset(HyperVLogs hyperVLogs, int assetId, DateTime scanTime, IDbContext context)
+    {
+        foreach (var log in hyperVLogs.Logs)
+        {
+            ContextSql.Execute(context,
+                "INSERT INTO tblHyperVLog (AssetId, HyperVHostScannedId, EventMessageId, TimeGenerated) VALUES (@asset, @asset, @message, @time)",
+                ContextSql.P("@asset", assetId), ContextSql.P("@message", log.NtlogMessage?.MessageID),
+                ContextSql.P("@time", log.TimeGenerated == default ? scanTime : log.TimeGenerated));
+        }
+    }
 }
 
 public class HyperVGuestManager : IHyperVGuestManager
@@ -219,6 +259,12 @@ public class LocalInstallationNotificationManager : ILocalInstallationNotificati
 {
     public void DeleteLocalInstallationNotifications(IDbContext context) =>
         ContextSql.Execute(context, "DELETE FROM tsysLocalInstallationNotifications");
+
+    /// <summary>A notification of this server's console page, once per title.</summary>
+    public void AddAndSaveNonExistingHighMemoryUsageNotification(string title, string description, IDbContext context) =>
+        ContextSql.Execute(context,
+            "INSERT INTO tsysLocalInstallationNotifications (Servername, Title, Message) SELECT @server, @title, @message WHERE NOT EXISTS (SELECT 1 FROM tsysLocalInstallationNotifications WHERE Title = @title)",
+            ContextSql.P("@server", Environment.MachineName), ContextSql.P("@title", title), ContextSql.P("@message", description));
 }
 
 public class AsServerAutoUpdateManager : IAsServerAutoUpdateManager

@@ -3,6 +3,8 @@ namespace PrineMex.Domain.WindowsCluster;
 public class WindowsCluster
 {
     public int Id { get; set; }
+
+    public string Name { get; set; }
 }
 
 public class WindowsClusterNode

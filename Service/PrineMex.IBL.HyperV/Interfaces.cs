@@ -12,6 +12,8 @@ public interface IHyperVLogManager
     void RemoveAndCleanupHyperVLogForAssetIds(List<int> assetIds, IDbContext context);
 
     void CleanupHyperVLogForHyperVGuestId(int hyperVGuestId, IDbContext context);
+
+    void SaveHyperVLogsOfAsset(HyperVLogs hyperVLogs, int assetId, DateTime scanTime, IDbContext context);
 }
 
 public interface IHyperVGuestManager

@@ -14,6 +14,8 @@ public interface IWindowsClusterLogManager
     void CleanupWindowsClusterLogForHyperVGuestId(int hyperVGuestId, IDbContext context);
 
     void RemoveByWindowsClusterId(int windowsClusterId, IDbContext context);
+
+    void SaveWindowsClusterLogsOfAsset(WindowsClusterLogs windowsClusterLogs, int assetId, IDbContext context, DateTime scanTime);
 }
 
 public interface IWindowsClusterManager
@@ -32,4 +34,7 @@ public interface IWindowsClusterNodeManager
     void RemoveByWindowsClusterIdAndSave(int windowsClusterId, IDbContext context);
 
     void UnlinkWindowsClusterNodesByAssetIds(List<int> assetIds, IDbContext context);
+
+    void ScanAndSaveWindowsClusterNodeOfAsset(int assetId, bool isScanned, string domain, object credential,
+        object scope, Domain.WindowsCluster.WindowsCluster windowsCluster, IDbContext context);
 }

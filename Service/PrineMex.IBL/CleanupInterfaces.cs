@@ -55,6 +55,8 @@ public interface IAdGroupManager
 public interface ILocalInstallationNotificationManager
 {
     void DeleteLocalInstallationNotifications(IDbContext context);
+
+    void AddAndSaveNonExistingHighMemoryUsageNotification(string title, string description, IDbContext context);
 }
 
 /// <summary>The directory lookups of the cleanup (a domain that can't be reached goes into the table of unavailable domains).</summary>

@@ -93,6 +93,9 @@ internal static class ServiceRegistrations
         services.AddSingleton<global::PrineMex.IDL.Mac.IMacOsInfoRepository, MacOsInfoRepository>();
         services.AddSingleton<global::PrineMex.IDL.ChromeOs.IChromeOsRepository, ChromeOsRepository>();
         services.AddSingleton<ICatalogOsRepository, CatalogOsRepository>();
+        services.AddSingleton<ISqlServerManager, SqlServerManager>();
+        services.AddSingleton<INtlogMessageManager, NtlogMessageManager>();
+        services.AddSingleton<ISystemInfoHelper, SystemInfoHelper>();
 
         // Stand-ins (stubs/Cloud): the cloud, resource API and auto-update services.
         services.AddSingleton<ICloudApiManager, CloudApiManager>();
