@@ -43,3 +43,51 @@ public class Knowledgebase_KnowledgebasePageActions : NoViewStatePage
         }
     }
 }
+
+/// <summary>
+/// ~/helpdesk/RefreshCache.aspx, which the main master's heartbeat reads: the top bar's data as JSON
+/// (the same as MainMaster/MenuNotifications.aspx shows).
+/// </summary>
+public class helpdesk_RefreshCache : MainMaster_MenuNotifications
+{
+    protected override void Render(HtmlTextWriter writer)
+    {
+        Response.ContentType = "application/json";
+        writer.Write(Newtonsoft.Json.JsonConvert.SerializeObject(new
+        {
+            ViewModel.HdCache.TabTicketCount,
+            ViewModel.HdCache.Notifications,
+            ViewModel.HdCache.Unassigned,
+            ViewModel.HdCache.EventReminders,
+            ViewModel.HdCache.ScanServerNotifications,
+            ViewModel.AssetCount,
+            AboveAssetLimit = ViewModel.License.AboveAssetLimit(ViewModel.AssetCount),
+            ViewModel.DsCloudConfig,
+            BuildingIndex = false,
+        }));
+    }
+}
+
+/// <summary>
+/// ~/CachedPageCheck.aspx: a page shown from the browser's cache asks whether its user is still
+/// signed in ("0"); a signed-out visitor is sent to sign in by the site's authorization instead.
+/// </summary>
+public class CachedPageCheck : NoViewStatePage
+{
+    protected override void Render(HtmlTextWriter writer)
+    {
+        LS.User.Current();
+        writer.Write("0");
+    }
+}
+
+/// <summary>~/helpdesk/SessionHeartbeat.ashx: keeps the session of a user who is not an agent alive.</summary>
+public class helpdesk_SessionHeartbeat : System.Web.IHttpHandler, System.Web.SessionState.IRequiresSessionState
+{
+    public bool IsReusable => true;
+
+    public void ProcessRequest(HttpContext context)
+    {
+        context.Response.ContentType = "text/plain";
+    }
+}

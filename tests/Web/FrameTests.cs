@@ -94,6 +94,10 @@ public class FrameTests : IClassFixture<WebHost>
         Assert.Contains("#71: Printer jammed", full);
         Assert.Contains("Scan server stopped", full);
         Assert.Contains("Server maintenance", full);
+        // The heartbeat reads the same as JSON.
+        string refresh = await Get(admin, "helpdesk/RefreshCache.aspx");
+        Assert.Contains("\"Unassigned\":{\"71\":{\"TicketID\":71,\"Subject\":\"Printer jammed\"", refresh);
+        Assert.Contains("\"Title\":\"Server maintenance\"", refresh);
 
         var dismiss = await admin.PostAsync("helpdesk/HelpdeskActions.aspx?action=dismissevent", new FormUrlEncodedContent(new Dictionary<string, string> { ["eid"] = "5" }));
         Assert.Equal(HttpStatusCode.OK, dismiss.StatusCode);

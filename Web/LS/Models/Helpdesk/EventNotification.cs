@@ -15,6 +15,8 @@ namespace LS.Models.Helpdesk
         /// <summary>Who changed the event; null when unknown.</summary>
         public EventUser User { get; set; }
         public DateTime ChangeDate { get; set; }
+        /// <summary>When the reminder is due: the event's start.</summary>
+        public DateTime Date => Event.Start;
 
         /// <summary>How long until the event starts, or since it started.</summary>
         public string DueString

@@ -11,6 +11,9 @@ namespace LS.Models.Helpdesk
         public string Icon { get; set; }
         public TicketType TicketType { get; set; }
         public Priority Priority { get; set; }
+        // As the heartbeat's script reads them.
+        public string TypeName => TicketType.Name;
+        public string TypeColor => TicketType.Color;
     }
 
     public class TicketType
