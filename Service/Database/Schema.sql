@@ -216,7 +216,8 @@ CREATE TABLE IF NOT EXISTS tsysWebUsers (
     IsAdmin BIT NOT NULL DEFAULT 0,
     IsAgent BIT NOT NULL DEFAULT 1,
     Inactive BIT NOT NULL DEFAULT 0,
-    Email NVARCHAR(300) NULL
+    Email NVARCHAR(300) NULL,
+    Shortcuts BIT NOT NULL DEFAULT 1
 );
 
 -- The cleanup (CleanupService, DuplicatesCleanup): the tables that its steps read or delete from.

@@ -8,7 +8,7 @@ using Newtonsoft.Json;
 /// Code-behind of ~/helpdesk/HelpdeskActions.aspx: the helpdesk actions that the console's scripts
 /// call (?action=…). Each writes its answer and ends the response.
 /// </summary>
-public class helpdesk_HelpdeskActions : NoViewStatePage
+public class helpdesk_HelpdeskActions : NoViewStatePage, System.Web.SessionState.IRequiresSessionState
 {
     protected override void OnLoad(EventArgs e)
     {

@@ -94,6 +94,11 @@ public class main : MasterPage
             hdshortcuts[Convert.ToInt32(row["ShortcutID"])] = new HDShortcut { ShortcutID = Convert.ToInt32(row["ShortcutID"]), Code = row["Code"].ToString() };
         }
         hdcache = HdCache.Load(user);
+        if (user.IsAgent() && Session["agentconfig"] == null)
+        {
+            // The agent's own settings (whether their keyboard shortcuts are on).
+            Session["agentconfig"] = DB.ExecuteDataset("SELECT Shortcuts AS shortcuts FROM tsysWebUsers WHERE UserId = @uid", true, DB.NewDBParameter("@uid", user.UserId));
+        }
 
         DsCloudConfig = cloudConfigurationController.GetCloudConfiguration();
         CloudConfigOverView = cloudConfigurationController.GetOverview();
