@@ -496,7 +496,7 @@
                      assetId = Master.location.Rows[0]["AssetID"].ToString();
                  }catch(Exception){}
 
-                 if(System.IO.File.Exists(Server.MapPath(@"~/ ") + "assetpictures/" + assetId + ".jpg")){
+                 if(System.IO.File.Exists(Server.MapPath(@"~/") + "assetpictures/" + assetId + ".jpg")){
                     %><%=LS.General.PathPrefix()%>assetpictures/<%= assetId %>.jpg?ddd=<%=HttpUtility.HtmlEncode(new Random().Next(0, 10000))%><%
             }
             else{%><%=LS.General.PathPrefix()%>images/floormap.png<%} %>

@@ -2,7 +2,7 @@
 <%@ Import Namespace="LS.CustomControls" %>
     
 <asp:Content ContentPlaceHolderID="HeadContent" runat="server">
-    <title><% if(Request["AssetID"] != null && Request["AssetID"].ToString() != "" && Request["new"] != "1") { %><%= Server.HtmlEncode(assetdata.Rows[0]["Assetname"].ToString()) %><% } else { %>Ralvorix | New location<% } %></title>
+    <title><% if(assetdata.Rows.Count > 0) { %><%= Server.HtmlEncode(assetdata.Rows[0]["Assetname"].ToString()) %><% } else { %>Ralvorix | New location<% } %></title>
     <% if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled()) { %>
     <link rel="stylesheet" type="text/css" href="<%=LS.General.PathPrefix()%>css/Navigation.css.aspx?<%: LS.General.GetWebversion(false) %>" />
     <% } %>
@@ -808,7 +808,7 @@
                             <% 
                                 string assetid = "";
                                 try { assetid = Request["assetid"]; } catch(Exception e2) {} 
-                                if(System.IO.File.Exists(Server.MapPath("~/ ") + "assetpictures/" + assetid + ".jpg")) { %><%= LS.General.PathPrefix() %>assetpictures/<%: assetid %>.jpg?ddd=<%: new Random().Next(0, 10000) %><% } else { %><%= LS.General.PathPrefix() %>images/floormap.png<% } %>
+                                if(System.IO.File.Exists(Server.MapPath("~/") + "assetpictures/" + assetid + ".jpg")) { %><%= LS.General.PathPrefix() %>assetpictures/<%: assetid %>.jpg?ddd=<%: new Random().Next(0, 10000) %><% } else { %><%= LS.General.PathPrefix() %>images/floormap.png<% } %>
                         "/>
                     </div>
                 </div>

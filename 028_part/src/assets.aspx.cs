@@ -10,7 +10,7 @@ using LS.Models.InfoBlocks;
 using LS.Models.Assets;
 using LS.Utility;
 
-using Lansweeper.FeatureToggles;
+using Ralvorix.FeatureToggles;
 
 public partial class Assets : LsPage {
 

@@ -1,3 +1,4 @@
+#if ASSET_PAGE_FACTORY // names ten page classes that this code does not hold (see the README)
 namespace __ASP {
     #line 1 "c:\code\dev.ralvorix.com\systemtoolbox.master"
 
@@ -81,6 +82,7 @@ namespace __ASP {
         }
     }
 }
+#endif
 
 #pragma warning disable 1591
 

@@ -136,7 +136,33 @@ CREATE TABLE IF NOT EXISTS tblAssets (
     LastLsAgentDirect DATETIME NULL,
     LsAgentVersionThroughRelay NVARCHAR(50) NULL,
     LastLsAgentThroughRelay DATETIME NULL,
-    ScannedBy INT NOT NULL DEFAULT 0
+    ScannedBy INT NOT NULL DEFAULT 0,
+    -- When each scan method last reached the asset (the asset pages' scan times tab).
+    LastseenCredentials NVARCHAR(300) NULL,
+    Lasttried DATETIME NULL,
+    LasttriedCredentials NVARCHAR(300) NULL,
+    Lastscheduled DATETIME NULL,
+    LastAssetRadarScan DATETIME NULL,
+    LastWorkgroupScan DATETIME NULL,
+    Lasttriggered DATETIME NULL,
+    LasttriggeredCredentials NVARCHAR(300) NULL,
+    AzureAd DATETIME NULL,
+    Intune DATETIME NULL,
+    AirWatch DATETIME NULL,
+    ChromeOs DATETIME NULL,
+    HypervGuest DATETIME NULL,
+    VmwareGuest DATETIME NULL,
+    VmwareEsxi DATETIME NULL,
+    AwsInstance DATETIME NULL,
+    AwsContainer DATETIME NULL,
+    Azure DATETIME NULL,
+    LastSccmScan DATETIME NULL,
+    Citrix DATETIME NULL,
+    LastPerformanceScan DATETIME NULL,
+    LastLsPush DATETIME NULL,
+    LsPushVersion NVARCHAR(50) NULL,
+    LastLsFallBack DATETIME NULL,
+    Scanned INT NOT NULL DEFAULT 0
 );
 
 -- Agents (LsAgent) and what they were last seen with.
@@ -243,7 +269,7 @@ CREATE TABLE IF NOT EXISTS tblAssetRelations (Id INTEGER PRIMARY KEY AUTOINCREME
 CREATE TABLE IF NOT EXISTS tblAssetMacAddress (AssetId INT NOT NULL, Mac NVARCHAR(100) NOT NULL);
 CREATE TABLE IF NOT EXISTS tblSccmAsset (SccmAssetId INTEGER PRIMARY KEY AUTOINCREMENT, AssetId INT NULL, LastScanDate DATETIME NULL);
 CREATE TABLE IF NOT EXISTS tblState (State INT NOT NULL PRIMARY KEY, Statename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
-CREATE TABLE IF NOT EXISTS tsysAssetTypes (AssetType INT NOT NULL PRIMARY KEY, AssetTypename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL, AssetTypeIcon16 NVARCHAR(150) NULL);
+CREATE TABLE IF NOT EXISTS tsysAssetTypes (AssetType INT NOT NULL PRIMARY KEY, AssetTypename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL, AssetTypeIcon16 NVARCHAR(150) NULL, AssetTypeIcon48 NVARCHAR(150) NULL);
 CREATE TABLE IF NOT EXISTS tsysAssetRelationTypes (RelationTypeID INTEGER PRIMARY KEY AUTOINCREMENT, Name NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
 CREATE TABLE IF NOT EXISTS tsysAssetTypeExclude (AssetType INT NOT NULL);
 CREATE TABLE IF NOT EXISTS tblNotification (NotificationID INTEGER PRIMARY KEY AUTOINCREMENT, Category INT NOT NULL DEFAULT 1, Criticality INT NOT NULL DEFAULT 0, Title NVARCHAR(250) NOT NULL, Icon NVARCHAR(250) NULL, FullDescription NVARCHAR(4000) NULL, KbUrl NVARCHAR(500) NULL, Tracking BIT NOT NULL DEFAULT 0, MenuUrl NVARCHAR(500) NULL, ExpirationDate DATETIME NULL);
@@ -508,3 +534,33 @@ CREATE TABLE IF NOT EXISTS htblticketcustomfield (
     hdcustomfieldid INT NOT NULL,
     data NVARCHAR(4000) NULL
 );
+
+-- The asset pages (asset master, scan times, location and map, asset list, OIDs, OT bus configurations).
+-- Scan issues of an asset (the master's ErrorCount, the asset list's scanning-issues flag).
+CREATE TABLE IF NOT EXISTS tblAssetScanErrors (ErrorID INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NOT NULL, ErrorText NVARCHAR(4000) NULL, Lastchanged DATETIME NULL);
+-- Scan items: how often each is scanned (Mode: ScanItemMode) and when each was last scanned per asset.
+CREATE TABLE IF NOT EXISTS tsysWaittime (CFGcode INTEGER PRIMARY KEY, CFGname NVARCHAR(150) NOT NULL, Waitdays INT NOT NULL DEFAULT 0, Mode INT NOT NULL DEFAULT 0, Trackchanges BIT NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS TsysLastscan (AssetID INT NOT NULL, CFGcode INT NOT NULL, lasttime DATETIME NULL, Scantime FLOAT NULL);
+CREATE TABLE IF NOT EXISTS tsysLsClient (LatestLspushVersion NVARCHAR(50) NULL);
+-- Where an asset sits on a location's map (per relation with the location): "left;top" in px, "-1;-1" while not placed.
+CREATE TABLE IF NOT EXISTS tblAssetMapPositions (RelationID INT NOT NULL PRIMARY KEY, Position NVARCHAR(50) NOT NULL);
+-- SNMP OIDs read from an asset.
+CREATE TABLE IF NOT EXISTS tblSNMPOids (Id INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NOT NULL, Oid NVARCHAR(300) NOT NULL, Name NVARCHAR(300) NULL, Value NVARCHAR(4000) NULL, Lastchanged DATETIME NULL);
+-- OT modules, their bus configurations (Type: BusType) and extended information.
+CREATE TABLE IF NOT EXISTS tblOTBusConfig (Id INTEGER PRIMARY KEY AUTOINCREMENT, ModuleId INT NOT NULL, [Index] INT NOT NULL DEFAULT 0, Name NVARCHAR(300) NULL, MaxSize INT NOT NULL DEFAULT 0, [Type] INT NOT NULL DEFAULT 0, ModuleStartIndex INT NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS tblOTModule (Id INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL, BusConfigId INT NULL, Name NVARCHAR(300) NULL, ComponentType NVARCHAR(150) NULL, Route NVARCHAR(300) NULL, PositionInBusConfig INT NOT NULL DEFAULT 0, SerialNumber NVARCHAR(150) NULL, Model NVARCHAR(150) NULL, PartNumber NVARCHAR(150) NULL, Manufacturer NVARCHAR(150) NULL, Mac NVARCHAR(100) NULL, Firmware NVARCHAR(150) NULL, Width INT NOT NULL DEFAULT 1);
+CREATE TABLE IF NOT EXISTS tblOTModuleExtendedInformation (Id INTEGER PRIMARY KEY AUTOINCREMENT, ModuleId INT NOT NULL, [Key] NVARCHAR(300) NOT NULL, [Value] NVARCHAR(4000) NULL);
+-- The asset list: custom field definitions, scanning credentials per asset type, the names it reads.
+CREATE TABLE IF NOT EXISTS tblfields (Name NVARCHAR(50) NOT NULL PRIMARY KEY, DisplayName NVARCHAR(150) NULL, Type INT NOT NULL DEFAULT 0, [Values] NVARCHAR(4000) NULL);
+CREATE TABLE IF NOT EXISTS Custom (Custom1 NVARCHAR(50) NULL, Custom2 NVARCHAR(50) NULL, Custom3 NVARCHAR(50) NULL, Custom4 NVARCHAR(50) NULL, Custom5 NVARCHAR(50) NULL, Custom6 NVARCHAR(50) NULL, Custom7 NVARCHAR(50) NULL, Custom8 NVARCHAR(50) NULL, Custom9 NVARCHAR(50) NULL, Custom10 NVARCHAR(50) NULL, Custom11 NVARCHAR(50) NULL, Custom12 NVARCHAR(50) NULL, Custom13 NVARCHAR(50) NULL, Custom14 NVARCHAR(50) NULL, Custom15 NVARCHAR(50) NULL, Custom16 NVARCHAR(50) NULL, Custom17 NVARCHAR(50) NULL, Custom18 NVARCHAR(50) NULL, Custom19 NVARCHAR(50) NULL, Custom20 NVARCHAR(50) NULL);
+-- Web console users limited to some asset groups (User.CurrentControlPrincipal.FilteredRights).
+CREATE TABLE IF NOT EXISTS tsysWebUserAssetGroups (UserId INT NOT NULL, AssetGroupID INT NOT NULL);
+CREATE TABLE IF NOT EXISTS ScanningCredentials (CredentialID INTEGER PRIMARY KEY AUTOINCREMENT, AssetType INT NOT NULL, CredentialName NVARCHAR(150) NULL);
+CREATE VIEW IF NOT EXISTS Assets AS SELECT tblAssets.AssetID, tblAssets.AssetName AS Assetname, tblAssets.Scanned AS scanned, (SELECT COUNT(1) FROM tblAssetScanErrors WHERE tblAssetScanErrors.AssetID = tblAssets.AssetID) AS scanningissues, tblAssetGroupLink.AssetGroupID AS assetgroup FROM tblAssets LEFT JOIN tblAssetGroupLink ON tblAssetGroupLink.AssetID = tblAssets.AssetID;
+CREATE VIEW IF NOT EXISTS tblAssettypes AS SELECT AssetType AS Type, AssetTypename AS TypeName FROM tsysAssetTypes;
+CREATE VIEW IF NOT EXISTS assetsextsccm AS SELECT AssetId FROM tblSccmAsset;
+CREATE VIEW IF NOT EXISTS tblassetstates AS SELECT State, Statename FROM tblState;
+-- When systems that scan assets indirectly last reached an asset (ScannedById: LS.Enums.ScannedBy).
+CREATE TABLE IF NOT EXISTS tblIndirectScans (AssetID INT NOT NULL, ScannedById INT NOT NULL, Lastscan DATETIME NULL);
+-- Information blocks that a web console user has dismissed.
+CREATE TABLE IF NOT EXISTS tsysDismissedInfoBlocks (UserId INT NOT NULL, InfoBlockId INT NOT NULL);

@@ -61,23 +61,6 @@ public class SqlCommander
     /// <summary>One T per row, its public properties filled from the columns of the same name.</summary>
     public List<T> GetList<T>(string sql) where T : new()
     {
-        DataTable table = GetDataTable(sql);
-        var properties = typeof(T).GetProperties().Where(p => p.CanWrite && table.Columns.Contains(p.Name)).ToList();
-        var list = new List<T>();
-        foreach (DataRow row in table.Rows)
-        {
-            var item = new T();
-            foreach (var property in properties)
-            {
-                object value = row[property.Name];
-                if (value != DBNull.Value)
-                {
-                    Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
-                    property.SetValue(item, type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type));
-                }
-            }
-            list.Add(item);
-        }
-        return list;
+        return Utils.DataTableToList<T>(GetDataTable(sql));
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Web;
 using System.Web.Security;
@@ -84,7 +85,7 @@ namespace LS
             DataRow row = table.Rows[0];
             string name = (string)row["Username"];
             int slash = name.IndexOf('\\');
-            return new User
+            var user = new User
             {
                 UserId = Convert.ToInt32(row["UserId"]),
                 UserName = slash >= 0 ? name.Substring(slash + 1) : name,
@@ -93,6 +94,13 @@ namespace LS
                 isAgent = Convert.ToBoolean(row["IsAgent"]),
                 Inactive = Convert.ToBoolean(row["Inactive"]),
             };
+            // A user limited to some asset groups sees only their assets.
+            DataTable groups = DB.ExecuteDataset("SELECT AssetGroupID FROM tsysWebUserAssetGroups WHERE UserId = @uid", true, DB.NewDBParameter("@uid", user.UserId));
+            if (groups.Rows.Count > 0)
+            {
+                user.principal.FilteredRights[Permission.ViewAssetsInGroup] = groups.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["AssetGroupID"])).ToList();
+            }
+            return user;
         }
 
         /// <summary>True when the name and password match a user's saved credentials.</summary>

@@ -3,7 +3,8 @@
 // Microsoft.Data.Sqlite, under Mono (NETFRAMEWORK build) Mono.Data.Sqlite, which reaches the system libsqlite3.
 // It supplies the T-SQL function that the given SQL calls, GETDATE(), as a SQLite function. One construct
 // no function can supply is rewritten in the command text before it runs: "SELECT [DISTINCT] TOP n" and
-// "TOP (n)" become "SELECT [DISTINCT] ... LIMIT n" at the end of that SELECT. Nothing else is changed.
+// "TOP (n)" become "SELECT [DISTINCT] ... LIMIT n" at the end of that SELECT; and a column named after a
+// SQLite keyword that T-SQL takes after a table name ("tblfields.Values") is bracketed. Nothing else is changed.
 // Readers report the column types that SQL Server would (int, bit, datetime, ...) from the declared types.
 using System;
 using System.Data;
@@ -121,6 +122,8 @@ namespace SqlServerStandIn
 
         private static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+)\s*\)|(\d+))", RegexOptions.IgnoreCase);
 
+        private static readonly Regex KeywordColumn = new Regex(@"(?<=\w)\.(Values)\b", RegexOptions.IgnoreCase);
+
         // "SELECT TOP n x ..." -> "SELECT x ... LIMIT n", the LIMIT placed where that SELECT ends.
         internal static string RewriteTop(string sql)
         {
@@ -128,6 +131,8 @@ namespace SqlServerStandIn
             {
                 return sql;
             }
+
+            sql = KeywordColumn.Replace(sql, ".[$1]");
 
             for (var match = Top.Match(sql); match.Success; match = Top.Match(sql))
             {

@@ -10,6 +10,9 @@ namespace LS.Utility
             return Setting("UiModernization");
         }
 
+        /// <summary>The asset list shows the hint on editing many assets at once.</summary>
+        public static bool ShowMassEditInfo => Setting("ShowMassEditInfo");
+
         internal static bool Setting(string key)
         {
             bool value;

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="Asset_Location_LocationPins" EnableViewState="false" %>
