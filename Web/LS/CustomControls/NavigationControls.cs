@@ -22,7 +22,7 @@ namespace LS.CustomControls
             {
                 return "";
             }
-            List<NavigationLinkControl> links = (Links ?? new NavigationLinkControl[0]).Where(x => !x.Permission.HasValue || User.Current().IsInRole(x.Permission.Value)).ToList();
+            List<NavigationLinkControl> links = (Links ?? new NavigationLinkControl[0]).Where(x => x.SpecialRequirements && (!x.Permission.HasValue || User.Current().IsInRole(x.Permission.Value))).ToList();
             if (links.Count == 0)
             {
                 return "";
@@ -51,6 +51,8 @@ namespace LS.CustomControls
         public string CypressAttribute { get; set; }
         /// <summary>Rows of the report the link opens, shown after the text; null shows none.</summary>
         public int? AmountOfRowsInReport { get; set; }
+        /// <summary>The page's own condition for showing the link (e.g. only for a saved map).</summary>
+        public bool SpecialRequirements { get; set; } = true;
 
         public override string ToString()
         {
@@ -64,6 +66,16 @@ namespace LS.CustomControls
             html.Append(HttpUtility.HtmlEncode(Text));
             if (AmountOfRowsInReport.HasValue) html.Append(" <span class=\"lgr\">(" + AmountOfRowsInReport.Value + ")</span>");
             return html.Append("</a></li>").ToString();
+        }
+    }
+
+    /// <summary>The zoom of a map page's image: a slider (#slider-range, its value in #sliderdata) and a reset link, as the page's script drives them.</summary>
+    public class NavigationZoomControl : NavigationLinkControl
+    {
+        public override string ToString()
+        {
+            return "<li class=\"navbar-link\"><div id=\"slider-range\"></div><div id=\"sliderdata\">100%</div> <a href=\"#\" id=\"restslider\">"
+                + Tr.Do("reset", Tr.TranslationEncoding.HtmlEncode) + "</a></li>";
         }
     }
 
