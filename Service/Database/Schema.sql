@@ -405,6 +405,19 @@ CREATE TABLE IF NOT EXISTS tblADBitLockerRecoveryKeys (
     RecoveryKey NVARCHAR(256) NOT NULL
 );
 
+-- The domains that the AD scan (AdsiScheduleJob) reads: DnsName for LDAP, NetBiosName as the domain
+-- of the assets' unique names (domain\name\site); and each AD object's relation to the OU that holds it.
+CREATE TABLE IF NOT EXISTS tsysAdsiDomains (
+    DnsName NVARCHAR(150) NOT NULL PRIMARY KEY,
+    NetBiosName NVARCHAR(50) NOT NULL,
+    Enabled BIT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS tblADObjectRelations (
+    ChildADObjectID INT NOT NULL,
+    ParentADObjectID INT NOT NULL
+);
+
 -- The web console's frame (main master, top bar, helpdesk actions, hardware tab menu).
 INSERT INTO tblState (State, Statename) SELECT 1, 'Active' WHERE NOT EXISTS (SELECT 1 FROM tblState);
 INSERT INTO tblState (State, Statename) SELECT 2, 'Non-active' WHERE NOT EXISTS (SELECT 1 FROM tblState WHERE State = 2);

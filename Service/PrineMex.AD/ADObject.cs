@@ -46,6 +46,9 @@ public abstract class ADObject
 
     public Guid ObjectGuid { get; private set; }
 
+    /// <summary>The distinguished name of the container (OU) that holds the object.</summary>
+    public string OU => AdValues.TryGetValue("OU", out var ou) ? ou?.ToString() : null;
+
     public string SAMAccountName => AdValues.TryGetValue("sAMAccountName", out var name) ? name?.ToString() : null;
 
     /// <summary>The distinguished names of the groups the object is a member of.</summary>

@@ -1,0 +1,37 @@
+using PrineMex.Config;
+using PrineMex.DL.Infrastructure;
+using PrineMex.Jobs;
+using Xunit;
+
+namespace Tests.AD;
+
+/// <summary>The AD scan job against the ADSI stand-in's example data file.</summary>
+[Collection("ServiceDatabase")]
+public class AdsiScheduleJobTests
+{
+    [Fact]
+    public void WritesTheComputersOfTheDomainWithTheirOuAndRecoveryKeys()
+    {
+        var root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "snmpd.sh"))) root = Path.GetDirectoryName(root)!;
+        Environment.SetEnvironmentVariable("ADSI_DATA_FILE", Path.Combine(root, "stubs/System.DirectoryServices/directory.example.json"));
+        DB.Instance.ConnectionString = "Data Source=" + Path.Combine(Directory.CreateTempSubdirectory("prinemex-adsi").FullName, "ad.db");
+        PrineMex.Service.ServiceStart.ScanConfig = new ScanConfiguration { SiteId = "1" };
+        using var conn = DB.Instance.NewDbConnection();
+        PrineMex.Service.ServiceStart.ScanConfig.InitDatabase(conn, DB.Instance);
+        DB.Instance.ExecuteNonQuery(conn, @"INSERT INTO tblAssets (AssetUnique) VALUES ('example\PC01\1'), ('example\PC02\1')");
+        DB.Instance.ExecuteNonQuery(conn, "INSERT INTO tsysAdsiDomains (DnsName, NetBiosName) VALUES ('example.local', 'example')");
+
+        new AdsiScheduleJob(DB.Instance).Execute(null);
+        new AdsiScheduleJob(DB.Instance).Execute(null);
+
+        string Rows(string sql) => string.Join("; ", DB.Instance.ExecuteDataset(conn, sql).Rows.Cast<System.Data.DataRow>()
+            .Select(r => string.Join(",", r.ItemArray)));
+        Assert.Equal("PC01,OU=Workstations,DC=example,DC=local; PC02,OU=Workstations,DC=example,DC=local", Rows(
+            "SELECT c.Name, p.DistinguishedName FROM tblADObjectRelations r JOIN tblADObjects c ON c.ADObjectID = r.ChildADObjectID "
+            + "JOIN tblADObjects p ON p.ADObjectID = r.ParentADObjectID ORDER BY c.Name"));
+        Assert.Equal("1,True; 2,False", Rows("SELECT AssetID, IsEnabled FROM tblADComputers ORDER BY AssetID"));
+        Assert.Equal("PC01,111111-222222-333333-444444-555555-666666-777777-888888", Rows(
+            "SELECT o.Name, k.RecoveryKey FROM tblADBitLockerRecoveryKeys k JOIN tblADObjects o ON o.ADObjectID = k.ADObjectID"));
+    }
+}
