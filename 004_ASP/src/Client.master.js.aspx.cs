@@ -311,7 +311,7 @@ namespace ASP
                     @__w.Write("images/notification.png');\n\n                    /* unassigned */\n                    var table = '<div><table cellpadding=\"1\" style=\"width: 100%;\"><tbody>';\n                    $.each(data.Unassigned, function(key, value) ");
             
             #line 160 "js/Client.master.js.aspx"
-                    @__w.Write("{\n                        table += '<tr class=\"popup\" rel=\"hdi||' + this.TicketID + '\" data-tid=\"' + this.TicketID + '\"><td valign=\"top\"><img style=\"style=\"margin: 1px 7px 7px;\" src=\"");
+                    @__w.Write("{\n                        table += '<tr class=\"popup\" rel=\"hdi||' + this.TicketID + '\" data-tid=\"' + this.TicketID + '\"><td valign=\"top\"><img style=\"margin: 1px 7px 7px;\" src=\"");
             
             #line 161 "js/Client.master.js.aspx"
                     @__w.Write(LS.General.PathPrefix());
@@ -335,7 +335,7 @@ namespace ASP
                     @__w.Write(LS.User.Current().DateTimeFormat);
             
             #line 164 "js/Client.master.js.aspx"
-                    @__w.Write("\") + '<\\/div><\\/td>';\n                        table += '<td height=\"100%\"><div style=\"min-height: 56px; height: 100%; width: 5px; height: 100%; background-color: ' + this.Priority.Color + '; color: ' + this.Priority.Color + '; margin: 0px;\">.<\\/div><\\/a><\\/td><\\/tr>';\n                    });\n                    \n                    $('#unassignedticketsdiv div').remove();\n                    $('#unassignedtickets span').html(Object.keys(data.Unassigned).length > 0 ? Object.keys(data.Unassigned).length : '');\n                    if (Object.keys(data.Unassigned).length > 0) ");
+                    @__w.Write("\") + '<\\/div><\\/a><\\/td>';\n                        table += '<td height=\"100%\"><div style=\"min-height: 56px; height: 100%; width: 5px; height: 100%; background-color: ' + this.Priority.Color + '; color: ' + this.Priority.Color + '; margin: 0px;\">.<\\/div><\\/td><\\/tr>';\n                    });\n                    \n                    $('#unassignedticketsdiv div').remove();\n                    $('#unassignedtickets span').html(Object.keys(data.Unassigned).length > 0 ? Object.keys(data.Unassigned).length : '');\n                    if (Object.keys(data.Unassigned).length > 0) ");
             
             #line 168 "js/Client.master.js.aspx"
                     @__w.Write("{\n                        $('#unassignedtickets span').show();\n                    } else ");

@@ -459,7 +459,7 @@ $(document).ready(function () {
                 if(leftColumn.next().attr('class') === 'right-navbar-column' && (parseInt(menubox.position().left) + 550) > parseInt($(window).width())) {
                     rightColumn.css({
                         'position': 'fixed',
-                        'top': menubox.css('top')+'px',
+                        'top': menubox.css('top'),
                         'left': (parseInt(menubox.position().left) - parseInt(rightColumn.width()) - 16) + 'px',
                         'border': '1px solid var(--global-neutral-30)',
                         'border-right': '1px solid var(--global-neutral-60)',
@@ -1097,14 +1097,14 @@ $(window).resize();
                                                                     ""<td style=\""padding-top: 10px; padding-bottom: 10px\"">"",
                                                                     ""<img alt=\""\"" src=\""");
                             __w.Write(LS.General.PathPrefix());
-                            __w.Write(@"images/Error.png\"" + '\"" width=\""30\"" height=\""30\"" />"",
+                            __w.Write(@"images/Error.png\"" width=\""30\"" height=\""30\"" />"",
                                                                     ""</td>"",
                                                                     ""<td style=\""vertical-align: middle;\"">"",
                                                                     ""<dl>"",
                                                                     ""<dd class=\""notificationTitle\"">"",
                                                                     ""<strong>Asset limit reached</strong>"",
-                                                                    ""</dd class=\""notificationDescription\"">"",
-                                                                    ""<dd>You\'ve reached your asset limit. To continue scanning, please upgrade your license.</dd>"",
+                                                                    ""</dd>"",
+                                                                    ""<dd class=\""notificationDescription\"">You\'ve reached your asset limit. To continue scanning, please upgrade your license.</dd>"",
                                                                     ""</dl>"",
                                                                     ""</td> "",
                                                                     ""<td>"",
@@ -1119,10 +1119,10 @@ $(window).resize();
                                                                     ""<tr>"",
                                                                     ""<td><a href=\""");
                             __w.Write(LS.General.PathPrefix());
-                            __w.Write(@"Configuration\"" target=\""_blank\"" class=\""btn\""></b>View license</b></a></td>"",
+                            __w.Write(@"Configuration\"" target=\""_blank\"" class=\""btn\""><b>View license</b></a></td>"",
                                                                     ""<td><a href=\"""",
                                                                     href,
-                                                                    ""\"" target=\""_blank\"" class=\""btn\""></b>Upgrade</b></a></td>"", 
+                                                                    ""\"" target=\""_blank\"" class=\""btn\""><b>Upgrade</b></a></td>"", 
                                                                     ""</tr>"",
                                                                     ""</table>"",
                                                                     ""</td>"",
@@ -1245,7 +1245,7 @@ $(window).resize();
                                                                     ""<td style=\""padding-top: 10px; padding-bottom: 10px\"">"",
                                                                     ""<img alt=\""\"" src=\""");
                             __w.Write(LS.General.PathPrefix());
-                            __w.Write(@"images/Error.png\"" + '\"" width=\""30\"" height=\""30\"" />"",
+                            __w.Write(@"images/Error.png\"" width=\""30\"" height=\""30\"" />"",
                                                                     ""</td>"",
                                                                     ""<td style=\""vertical-align: middle;\"">"",
                                                                     ""<dl>"",
@@ -1269,7 +1269,7 @@ $(window).resize();
                                                                     ""<tr>"",
                                                                     ""<td><a href=\""");
                             __w.Write(LS.General.PathPrefix());
-                            __w.Write(@"Configuration\\");
+                            __w.Write(@"Configuration/");
                             __w.Write(System.Web.HttpUtility.HtmlEncode (LS.Enums.Configuration.LinkWithCloudSite));
                             __w.Write(@"\"" target=\""_blank\"" class=\""btn\""><b>View config</b></a></td>"",
                                                                     ""</tr>"",
@@ -1409,6 +1409,7 @@ $(window).resize();
         var element = $(this);
         var id = '';
         element.parent().parent().find('.notificationhistoryid').each(function() {
+            if (id != '') id += ',';
             id += $(this).html();
         });
         element.parent().parent().remove();
@@ -1698,7 +1699,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         $(document).on('mouseleave', '.serverlogmenuitem', function(e) {
             window.serverlogtimeout = setTimeout(function() {
                 $('#serverlogstbl').hide();
-                $('#serverlogstbl').css('left', '-999px;');
+                $('#serverlogstbl').css('left', '-999px');
             }, 200);
         });
         $(document).on('mouseenter', '#serverlogstbl', function(e) {
@@ -1708,7 +1709,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         });
         $(document).on('mouseleave', '#serverlogstbl', function(e) {
                 $('#serverlogstbl').hide();
-                $('#serverlogstbl').css('left', '-999px;');
+                $('#serverlogstbl').css('left', '-999px');
                 $(""#configmenubox"").hide();
                 $(""#configMenuItem"").find("".wspan"").css(""background-color"", ""inherit"").css(""display"", ""inherit"").css(""position"", ""inherit"");
         });
@@ -1738,7 +1739,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         $(document).on('mouseleave', '.serveroptionsmenuitem', function(e) {
             window.serveroptionstimeout = setTimeout(function() {
                 $('#serveroptionstbl').hide();
-                $('#serveroptionstbl').css('left', '-999px;');
+                $('#serveroptionstbl').css('left', '-999px');
             }, 100);
         });
         $(document).on('mouseenter', '#serveroptionstbl', function(e) {
@@ -1748,7 +1749,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         });
         $(document).on('mouseleave', '#serveroptionstbl', function(e) {
                 $('#serveroptionstbl').hide();
-                $('#serveroptionstbl').css('left', '-999px;');
+                $('#serveroptionstbl').css('left', '-999px');
                 $(""#configmenubox"").hide();
                 $(""#configMenuItem"").find("".wspan"").css(""background-color"", ""inherit"").css(""display"", ""inherit"").css(""position"", ""inherit"");
         });
@@ -1778,7 +1779,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         $(document).on('mouseleave', '.scanningtargetsmenuitem', function(e) {
             window.scanningtargetstimeout = setTimeout(function() {
                 $('#scanningtargetstbl').hide();
-                $('#scanningtargetstbl').css('left', '-999px;');
+                $('#scanningtargetstbl').css('left', '-999px');
             }, 100);
         });
                                     
@@ -1789,7 +1790,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         });
         $(document).on('mouseleave', '#scanningtargetstbl', function(e) {
                 $('#scanningtargetstbl').hide();
-                $('#scanningtargetstbl').css('left', '-999px;');
+                $('#scanningtargetstbl').css('left', '-999px');
                 $(""#scanningmenubox"").hide();
                 $(""#scanningMenuItem"").find("".wspan"").css(""background-color"", ""inherit"").css(""display"", ""inherit"").css(""position"", ""inherit"");
         });
@@ -1821,7 +1822,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         $(document).on('mouseleave', '.assetradarmenuitem', function(e) {
             window.assetradartimeout = setTimeout(function() {
                 $('#assetradartbl').hide();
-                $('#assetradartbl').css('left', '-999px;');
+                $('#assetradartbl').css('left', '-999px');
             }, 100);
         });
     
@@ -1849,7 +1850,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         $(document).on('mouseleave', '.assetradarlogmenuitem', function(e) {
             window.assetradarlogtimeout = setTimeout(function() {
                 $('#assetradarlogtbl').hide();
-                $('#assetradarlogtbl').css('left', '-999px;');
+                $('#assetradarlogtbl').css('left', '-999px');
             }, 100);
         });
                                     
@@ -1860,7 +1861,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         });
         $(document).on('mouseleave', '#assetradartbl', function(e) {
             $('#assetradartbl').hide();
-            $('#assetradartbl').css('left', '-999px;');
+            $('#assetradartbl').css('left', '-999px');
             $(""#scanningmenubox"").hide();
             $(""#scanningMenuItem"").find("".wspan"").css(""background-color"", ""inherit"").css(""display"", ""inherit"").css(""position"", ""inherit"");
         });    
@@ -1872,7 +1873,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         });
         $(document).on('mouseleave', '#assetradarlogtbl', function(e) {
             $('#assetradarlogtbl').hide();
-            $('#assetradarlogtbl').css('left', '-999px;');
+            $('#assetradarlogtbl').css('left', '-999px');
             $(""#scanningmenubox"").hide();
             $(""#scanningMenuItem"").find("".wspan"").css(""background-color"", ""inherit"").css(""display"", ""inherit"").css(""position"", ""inherit"");
         });    
@@ -1903,7 +1904,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         $(document).on('mouseleave', '.Emailalertsmenuitem', function(e) {
             window.Emailalertstimeout = setTimeout(function() {
                 $('#Emailalertstbl').hide();
-                $('#Emailalertstbl').css('left', '-999px;');
+                $('#Emailalertstbl').css('left', '-999px');
             }, 100);
         });
         $(document).on('mouseenter', '#Emailalertstbl', function(e) {
@@ -1913,7 +1914,7 @@ $(document).on('mouseleave', '#cloudTab', function(e) {
         });
         $(document).on('mouseleave', '#Emailalertstbl', function(e) {
             $('#Emailalertstbl').hide();
-            $('#Emailalertstbl').css('left', '-999px;');
+            $('#Emailalertstbl').css('left', '-999px');
             $(""#configmenubox"").hide();
             $(""#configMenuItem"").find("".wspan"").css(""background-color"", ""inherit"").css(""display"", ""inherit"").css(""position"", ""inherit"");
         });
@@ -2024,7 +2025,7 @@ $(document).on('click', '.closeFeatureInfo', function(e) {
                 __w.Write(@"GlobalActions.aspx?action=closefeatureinfo&featureid=' + featureId, function(data) {
             data = JSON.parse(data);
             if(data.Error) {
-                CustomAlert('Error', 'error', 'An error occurred');
+                CustomAlert('An error occurred', 'Error', 'error');
             }
             else {
                 element.closest('tr').remove();
@@ -2045,7 +2046,7 @@ $(document).on('click', '.closeFeatureInfo', function(e) {
                 __w.Write(@"GlobalActions.aspx?action=closefeatureinfo&featureid=' + featureId, function(data) {
             data = JSON.parse(data);
             if(data.Error) {
-                CustomAlert('Error', 'error', 'An error occurred');
+                CustomAlert('An error occurred', 'Error', 'error');
             }
         }); 
     
@@ -2069,7 +2070,7 @@ $(document).on('click', '.closeLocalInstallationNotification', function() {
                 __w.Write(@"GlobalActions.aspx?action=closelocalinstallationnotificationinfo&localinstallationnotificationId=' + id, function(data) {
             data = JSON.parse(data);
             if(data.Error) {
-                CustomAlert('Error', 'error', 'An error occurred');
+                CustomAlert('An error occurred', 'Error', 'error');
             }
             else {
                 element.closest('tr').remove();
@@ -2090,7 +2091,7 @@ $(document).on('click', '.closeLocalInstallationNotification', function() {
                 __w.Write(@"GlobalActions.aspx?action=closelocalinstallationnotificationinfo&localinstallationnotificationId=' + id, function(data) {
             data = JSON.parse(data);
             if(data.Error) {
-                CustomAlert('Error', 'error', 'An error occurred');
+                CustomAlert('An error occurred', 'Error', 'error');
             }
         });
                         
@@ -2164,7 +2165,7 @@ $(document).on('click', '.closeinfoblock', function(e) {
             __w.Write(@"GlobalActions.aspx?action=closeinfoblock', {infoblockid: $(this).attr('data-infoblockid'), global: $(this).attr('data-global')}, function(data) {
         data = JSON.parse(data);
         if(data.Error) {
-            CustomAlert('Error', 'error', 'An error occurred');
+            CustomAlert('An error occurred', 'Error', 'error');
         }
         else {
             parent.remove();
@@ -2189,7 +2190,7 @@ function cloudInfoLinkClick(href, rel, text, newTab, localInfo) {
     else if (rel) {
         $.post('");
             __w.Write(LS.General.PathPrefix());
-            __w.Write(@"GlobalActions.aspx?action=addwebsiteclick&section=' + htmlEncode(rel) + '&clicktype=' + clickType + '&isNotification=false', function () {
+            __w.Write(@"GlobalActions.aspx?action=addwebsiteclick&section=' + encodeURIComponent(rel) + '&clicktype=' + clickType + '&isNotification=false', function () {
             if(!newTab) window.location = href;
         });
     }
@@ -2255,7 +2256,7 @@ $(document).on('mouseup', 'a.websiteClickNotification', function (e) {
     var rel = $(this).attr('rel');
     $.post('");
             __w.Write(LS.General.PathPrefix());
-            __w.Write(@"GlobalActions.aspx?action=addwebsiteclick&section=' + htmlEncode(rel) + '&clicktype=");
+            __w.Write(@"GlobalActions.aspx?action=addwebsiteclick&section=' + encodeURIComponent(rel) + '&clicktype=");
             __w.Write(System.Web.HttpUtility.HtmlEncode((int)LS.Enums.WebsiteClick.WebsiteClickType.NotificationInfoLinkClicked));
             __w.Write(@"');
 });
@@ -2264,7 +2265,7 @@ $(document).on('mouseup', 'a.websiteClickInfoBlock', function (e) {
     var rel = $(this).attr('rel');
     $.post('");
             __w.Write(LS.General.PathPrefix());
-            __w.Write(@"GlobalActions.aspx?action=addwebsiteclick&section=' + htmlEncode(rel) + '&clicktype=");
+            __w.Write(@"GlobalActions.aspx?action=addwebsiteclick&section=' + encodeURIComponent(rel) + '&clicktype=");
             __w.Write(System.Web.HttpUtility.HtmlEncode((int)LS.Enums.WebsiteClick.WebsiteClickType.BottomBarMenuInfoLinkClicked));
             __w.Write(@"');
 });

@@ -415,7 +415,7 @@ __w.Write(@"') + '...<\/option>';
 __w.Write(LS.General.PathPrefix());
 // Options named "filled in" are skipped here. That value only drives the filledInLinked sub-fields
 // and is never shown as a choice.
-__w.Write(@"images/dynamic/' + this.Color2.replace(""#"","""") + '.png\'> '+this.Name+'"" data-color2=""'+ this.Color1 + '"" data-color2=""' + this.Color2 + '"" data-fid=""' + field.HDCustomFieldID + '"" value=""' + this.Name + '"" data-fvid=""' + this.CustomFieldValueID + '"" ' + (this.Name.toLowerCase() == field.Data.toLowerCase() ? 'selected=""selected""' : '') + '>' + this.Name + '<\/option>';
+__w.Write(@"images/dynamic/' + this.Color2.replace(""#"","""") + '.png\'> '+this.Name+'"" data-color=""'+ this.Color1 + '"" data-color2=""' + this.Color2 + '"" data-fid=""' + field.HDCustomFieldID + '"" value=""' + this.Name + '"" data-fvid=""' + this.CustomFieldValueID + '"" ' + (this.Name.toLowerCase() == field.Data.toLowerCase() ? 'selected=""selected""' : '') + '>' + this.Name + '<\/option>';
                 }
             }); 
             row += '<\/select>';
@@ -581,7 +581,7 @@ function SetFieldValues() {
                 $(field).LSSlimSelect(false, 'width: 252px;');
             }else if(type == customFieldTypes.Radiobuttons) {
                 field = field.filter(""input[value='""+value+""']"");
-                field.prop(""selected"",true);
+                field.prop(""checked"",true);
             }else if(type == customFieldTypes.MultiSelect) {
                 field.parent().find("".multiselect td"").removeClass(""checked"");
                 $.each(value, function() {
@@ -700,7 +700,7 @@ function editAction(element) {
                         linkedValues.push(selected.attr('filledInLinked'));
                     }
                     if (selected.attr('data-fvid') != undefined && selected.attr('data-fvid') != """" ) {
-                        linkedValues.push(element.attr('data-fvid'));
+                        linkedValues.push(selected.attr('data-fvid'));
                     }
                 }
                 break;
@@ -773,7 +773,7 @@ __w.Write(@"images/ar3.gif""  width=""16"" height=""16""/>');
                                 if(type == customFieldTypes.Checkbox) {                  //checkbox (element wordt niet gevonden omdat name begint met cc_ ipv c_)
                                     if(alteredCustomfields[linkedField.HDCustomFieldID ] === true || alteredCustomfields[linkedField.HDCustomFieldID] === false){        
                                         field.prop(""indeterminate"",false);
-                                        field.prop(""checked"",alteredCustomfields[fieldid]);
+                                        field.prop(""checked"",alteredCustomfields[linkedField.HDCustomFieldID]);
                                         field.parent().find(""[name='c_""+linkedField.HDCustomFieldID+""']"").val(alteredCustomfields[linkedField.HDCustomFieldID] ? 1 : 0);
                                     }else {
                                         field.prop(""indeterminate"",true);
@@ -818,7 +818,7 @@ __w.Write(@"images/ar3.gif""  width=""16"" height=""16""/>');
                                 }
                             }
                             newrow.find('input:checkbox.editfield').each(function() {
-                                if($(this).parent().find(""[name='c_""+fieldid+""']"").val() == '' || $(this).parent().find(""[name='c_""+fieldid+""']"").val() == undefined) $(this).prop(""indeterminate"", true);
+                                if($(this).parent().find(""[name='c_""+linkedField.HDCustomFieldID+""']"").val() == '' || $(this).parent().find(""[name='c_""+linkedField.HDCustomFieldID+""']"").val() == undefined) $(this).prop(""indeterminate"", true);
                             });
                     }
                 });
@@ -1519,7 +1519,7 @@ __w.Write(214 - (LS.General.GetMenuHeight() - 51));
 __w.Write(@"') + 'px'});
 }
 
-if(!window.websiteaccess)
+if(!window.webaccess)
 {
     $(document).on('mouseover', '.notselectedtab a', function() {
         $(this).parent().css('background-color', window.selectedtabcolor);
