@@ -25,6 +25,7 @@ using PrineMex.BaseClasses;
 using PrineMex.Interfaces;
 using Microsoft.Win32.TaskScheduler;
 using Service.Deployment;
+using PrineMex.Service;
 using LogLevel = PrineMex.Logging.LogLevel;
 
 // ReSharper disable StringLiteralTypo

@@ -394,8 +394,8 @@ internal sealed partial class ComputerScanner: IComputerScanning
         if (!scanConfig.NoGCCollect)
         {
             Logger.LogSection(LogSection.ScanOneComputer, LogLevel.Calltrace, asset, "Ending Windows scan: Force Garbage collector");
+            memoryHelper.ForceGarbageCollector();
         }
-        memoryHelper.ForceGarbageCollector();
         // Logged last, so the log shows that every release step has finished.
         Logger.LogSection(LogSection.ScanOneComputer, LogLevel.Calltrace, asset, "Ended Windows scan");
     }

@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Linq;
 using System.Management;
-using Lansweeper.Scanning.Extensions;
+using Ralvorix.Scanning.Extensions;
 using PrineMex.BL;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.Domain.Scanning;
@@ -45,7 +45,7 @@ internal sealed class FileVersionScanner : FileScanning
     /// Rebuilds the asset's file version rows from the configured file list and lets the compare
     /// step apply the differences.
     /// </summary>
-    public void ScanFileVersions(ScanningAsset assetInfo, string section, System.Data.IDbConnection sqlCon)
+    public override void ScanFileVersions(ScanningAsset assetInfo, string section, System.Data.IDbConnection sqlCon)
     {
         if (!assetInfo.OkToScan(section)) return;
 

@@ -385,7 +385,7 @@ internal sealed class RegistryScanner : IRegistryScanning
                     Section = section,
                     RstNewScan = compareRst,
                     RstOriginal = rstResult,
-                    Table = "tblIEExtenstions",
+                    Table = "tblIEExtensions",
                     MyScanningAsset = scanningAsset,
                     KeyColumns = new[] { "AssetID", "Control" }
                 };
@@ -990,7 +990,7 @@ internal sealed class RegistryScanner : IRegistryScanning
                     outOpt?.Dispose();
                     outOpt = this.AddRegistryValue(scanningAsset, wmiValueType, hive, path, reg, dr);
 
-                    if (dr["Value"] != null)
+                    if (dr["Value"] != DBNull.Value)
                     {
                         compareRst.Rows.Add(dr);
                     }
@@ -1284,7 +1284,7 @@ internal sealed class RegistryScanner : IRegistryScanning
                 "GetBinaryValue",
                 scanningAsset.WmiInfo.MboParamsString,
                 new InvokeMethodOptions(null, new TimeSpan(0, 10, 0)));
-            if (outOpt["sValue"] != null)
+            if (outOpt["uValue"] != null)
             {
                 return 3;
             }
@@ -1347,7 +1347,7 @@ internal sealed class RegistryScanner : IRegistryScanning
                 "GetQWORDValue",
                 scanningAsset.WmiInfo.MboParamsString,
                 new InvokeMethodOptions(null, new TimeSpan(0, 10, 0)));
-            if (outOpt["sValue"] != null)
+            if (outOpt["uValue"] != null)
             {
                 return 11;
             }
@@ -1368,7 +1368,7 @@ internal sealed class RegistryScanner : IRegistryScanning
                 "GetDWORDValue",
                 scanningAsset.WmiInfo.MboParamsString,
                 new InvokeMethodOptions(null, new TimeSpan(0, 10, 0)));
-            if (outOpt["sValue"] != null)
+            if (outOpt["uValue"] != null)
             {
                 return 4;
             }

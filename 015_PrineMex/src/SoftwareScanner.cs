@@ -70,7 +70,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
     /// Product. Any failure goes to the connection error handler, but the section's last-scan time
     /// is still updated afterwards.
     /// </summary>
-    public void ScanLicenseKeys(IScanningAsset myScanningAsset, string section, IDbConnection sqlCon)
+    public override void ScanLicenseKeys(IScanningAsset myScanningAsset, string section, IDbConnection sqlCon)
     {
         DataTable rstOriginal = new DataTable();
         DataTable? rstNewScan = null;
@@ -189,7 +189,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
     /// The Store apps part has its own scan schedule. It only runs, and only updates its own
     /// last-scan time, when that section is also due.
     /// </summary>
-    public void ScanSoftware(IScanningAsset myScanningAsset, string section, IDbConnection sqlCon)
+    public override void ScanSoftware(IScanningAsset myScanningAsset, string section, IDbConnection sqlCon)
     {
         if (!myScanningAsset.OkToScan(section)) return;
 
@@ -2149,7 +2149,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
 
         productKeyAsStringArray.SetValue("0000000001", 0);
         productKeyAsStringArray.SetValue("5038647192", 1);
-        productKeyAsStringArray.SetValue("1456053789", 2);
+        productKeyAsStringArray.SetValue("1426053789", 2);
         productKeyAsStringArray.SetValue("2604371895", 3);
         productKeyAsStringArray.SetValue("4753896210", 4);
         productKeyAsStringArray.SetValue("8145962073", 5);
@@ -2383,7 +2383,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
     /// Saves software sent by the client instead of scanned over WMI. Names and publishers are used
     /// as given, without the registry cleaning and deduplication.
     /// </summary>
-    public HandleSoftwareResult SavePushedSoftware(IScanningAsset myScanningAsset, IReadOnlyCollection<PushScanningSoftware> pushScanningSoftware, IDbConnection sqlCon)
+    public override HandleSoftwareResult SavePushedSoftware(IScanningAsset myScanningAsset, IReadOnlyCollection<PushScanningSoftware> pushScanningSoftware, IDbConnection sqlCon)
     {
         var scanDate = _dateTimeService.GetDatabaseDateTime();
         List<Software> foundSoftware = pushScanningSoftware.Select(e => new Software

@@ -23,7 +23,7 @@ public class PushWaitQueueManager : IPushWaitQueueManager
 }
 
 /// <summary>Which credential (user) an asset was last scanned with (tblAssetScannedCredentials).</summary>
-public class ScannedCredentialsManager : IScannedCredentialsManager
+public partial class ScannedCredentialsManager : IScannedCredentialsManager
 {
     public void SaveCustomScannedCredential(ScanningAsset asset, string user, IDbConnection conn)
     {

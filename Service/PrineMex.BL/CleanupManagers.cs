@@ -199,7 +199,7 @@ public class HyperVGuestManager : IHyperVGuestManager
     }
 }
 
-public class AssetManager : IAssetManager
+public partial class AssetManager : IAssetManager
 {
     /// <summary>Assets found by asset radar and not seen since <paramref name="lastSeen"/>; all types when none are given.</summary>
     public List<Asset> GetAssetRadarAssetsNotLastSeen(DateTime lastSeen, List<AssetTypes> assetTypes, IDbContext context)
@@ -227,7 +227,7 @@ public class AssetManager : IAssetManager
     public void RemoveBy(int assetId, IDbContext context) => Remove(new List<int> { assetId }, context);
 }
 
-public class AssetCustomManager : IAssetCustomManager
+public partial class AssetCustomManager : IAssetCustomManager
 {
     public void SetAssetCustomState(List<int> assetIds, AssetCustomStateEnum state, IDbContext context) =>
         ContextSql.ExecuteIn(context, "UPDATE tblAssetCustom SET State = @state WHERE AssetID IN ({0})", assetIds, ContextSql.P("@state", (int)state));

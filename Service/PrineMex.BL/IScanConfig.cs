@@ -7,7 +7,7 @@ using PrineMex.Utilities.License;
 namespace PrineMex.BL;
 
 /// <summary>The scanning configuration as the jobs and managers get it (implemented by <c>ScanConfiguration</c>).</summary>
-public interface IScanConfig
+public partial interface IScanConfig
 {
     string ServiceVersion { get; }
 

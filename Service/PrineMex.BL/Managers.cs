@@ -23,7 +23,7 @@ public class ThreadListManager : IThreadListManager
 }
 
 /// <summary>The assets waiting for a scan, highest priority first (the dispatch job takes them).</summary>
-public class ScanProgressManager : IScanProgressManager
+public partial class ScanProgressManager : IScanProgressManager
 {
     private readonly ConcurrentQueue<ScanningAsset> _priority = new();
     private readonly ConcurrentQueue<ScanningAsset> _normal = new();
@@ -38,6 +38,7 @@ public class ScanProgressManager : IScanProgressManager
         }
 
         (highPriority ? _priority : _normal).Enqueue(asset);
+        AddScan(asset.AssetUnique);
         Logger.LogSection(LogSection.App, LogLevel.Debug, $"{asset.AssetUnique} queued for scanning");
     }
 
@@ -62,7 +63,7 @@ public partial class ActiveDirectory : IActiveDirectory
 }
 
 /// <summary>This server's own operating system.</summary>
-public class WmiScanningManager : IWmiScanningManager
+public partial class WmiScanningManager : IWmiScanningManager
 {
     public string GetLocalOsVersion() => Environment.OSVersion.Version.ToString();
 

@@ -26,7 +26,7 @@ internal static class DuplicateRows
     }
 }
 
-public class SoftwareManager : ISoftwareManager
+public partial class SoftwareManager : ISoftwareManager
 {
     public int CleanUpSoftwareDuplicates(IDbContext context, int amountOfAssetIds) =>
         DuplicateRows.Remove(context, "tblSoftware", "SoftwareID", "softID, softwareVersion", amountOfAssetIds);

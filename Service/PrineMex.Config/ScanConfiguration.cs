@@ -18,7 +18,7 @@ using PrineMex.Utilities.License;
 namespace PrineMex.Config;
 
 /// <summary>The scanning service's configuration: the app.config settings and the cached database settings.</summary>
-public class ScanConfiguration : IScanConfig
+public partial class ScanConfiguration : IScanConfig
 {
     public ScanConfiguration()
     {

@@ -45,6 +45,10 @@ public partial class TsysASServersCachedRow : ITsysASServersCachedRow
     public int IPThreads { get; set; }
 
     public bool EnableAssetRecognition { get; set; }
+
+    public bool DoFallbackScanning { get; set; }
+
+    public bool MAKEACTIVE { get; set; }
 }
 
 /// <summary>The scanning servers' settings (tsysASServers), as last read.</summary>
@@ -70,6 +74,8 @@ public class TsysAsServersCache
             Threads = Utils.FixDbNull<int>(row["Threads"]),
             IPThreads = Utils.FixDbNull<int>(row["IPThreads"]),
             EnableAssetRecognition = Utils.FixDbNull<bool>(row["EnableAssetRecognition"]),
+            DoFallbackScanning = Utils.FixDbNull<bool>(row["DoFallbackScanning"]),
+            MAKEACTIVE = Utils.FixDbNull<bool>(row["MAKEACTIVE"]),
         };
         ThisServer.ReadCleanupOptions(row);
     }

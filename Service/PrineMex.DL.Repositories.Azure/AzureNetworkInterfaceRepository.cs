@@ -1,5 +1,6 @@
 using PrineMex.BL;
 using PrineMex.DL;
+using PrineMex.DL.Toolkit;
 using Ralvorix.EF.Toolkit;
 
 namespace PrineMex.DL.Repositories.Azure;

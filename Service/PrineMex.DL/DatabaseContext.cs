@@ -51,12 +51,3 @@ public class DatabaseContext : IDbContext
         }
     }
 }
-
-public class DbContextFactory : IDbContextFactory
-{
-    public IDbContext Create() => new DatabaseContext();
-
-    public IDbContext Create(int commandTimeout) => new DatabaseContext { CommandTimeout = commandTimeout };
-
-    public IDbContext Create(IDbConnection connection) => new DatabaseContext(connection);
-}

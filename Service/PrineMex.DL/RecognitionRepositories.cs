@@ -8,6 +8,7 @@ using PrineMex.IBL.Recognition;
 using PrineMex.IDL;
 using PrineMex.IDL.Recognition;
 using PrineMex.Utilities;
+using PrineMex.Utilities.BaseClasses;
 using Ralvorix.EF.Toolkit;
 
 namespace PrineMex.DL;
@@ -140,6 +141,43 @@ public class AssetChangeTracker : IAssetChangeTracker
 
     /// <summary>The fields kept in tblAssetCustom; the others are tblAssets'.</summary>
     private static readonly AssetField[] CustomFields = { AssetField.AssetModel, AssetField.AssetManufacturer, AssetField.Serialnumber };
+
+    /// <summary>The fields that a scan changed, from the asset as it was before the scan and as it is stored now.</summary>
+    public void AddChangeLogForChangedAsset(Asset assetBefore, AssetCustom assetCustomBefore)
+    {
+        if (assetBefore == null)
+        {
+            return;
+        }
+
+        using var context = new DatabaseContext();
+        using var now = DB.Instance.ExecuteDataset(context.Connection,
+            "SELECT a.Assettype, a.OScode, a.Version, a.BuildNumber, c.Model, c.Manufacturer, c.Serialnumber FROM tblAssets a LEFT JOIN tblAssetCustom c ON c.AssetID = a.AssetID WHERE a.AssetID = @id",
+            DB.Instance.NewDBParameter("@id", assetBefore.Id));
+        if (now.Rows.Count == 0)
+        {
+            return;
+        }
+
+        var row = now.Rows[0];
+        var fields = new Dictionary<AssetField, AssetChangeSource>();
+        void Compare(AssetField field, object before, object after)
+        {
+            if (!string.Equals(Convert.ToString(before), Convert.ToString(after == DBNull.Value ? null : after)))
+            {
+                fields[field] = AssetChangeSource.Scan;
+            }
+        }
+
+        Compare(AssetField.AssetType, (int)assetBefore.Assettype, Convert.ToInt32(row["Assettype"]));
+        Compare(AssetField.Os, assetBefore.OScode, row["OScode"]);
+        Compare(AssetField.OsVersion, assetBefore.Version, row["Version"]);
+        Compare(AssetField.BuildNumber, assetBefore.BuildNumber, row["BuildNumber"]);
+        Compare(AssetField.AssetModel, assetCustomBefore?.Model, row["Model"]);
+        Compare(AssetField.AssetManufacturer, assetCustomBefore?.Manufacturer, row["Manufacturer"]);
+        Compare(AssetField.Serialnumber, assetCustomBefore?.Serialnumber, row["Serialnumber"]);
+        Log(context.Connection, assetBefore.Id, fields);
+    }
 
     /// <summary>True when the last change of the field came from <paramref name="source"/>.</summary>
     public bool IsAssetFieldUpdatedBySource(int assetId, AssetField field, AssetChangeSource source)

@@ -4,15 +4,6 @@ using PrineMex.Utilities.Data;
 
 namespace PrineMex.Deployment;
 
-/// <summary>Opens connections to the share that deployment packages are copied from.</summary>
-public interface IFolderConnecter
-{
-}
-
-public class FolderConnecter : IFolderConnecter
-{
-}
-
 /// <summary>Starts the queued package deployments (filled in with the deployment work, issue 11).</summary>
 public class PackageDeployer
 {

@@ -20,6 +20,9 @@ public enum InstallStatus
 public enum ScanningErrorType
 {
     General = 0,
+    ConnectionError = 1,
+    CredentialsError = 2,
+    Debug = 3,
 }
 
 /// <summary>SQL Server's SERVERPROPERTY('EngineEdition').</summary>
@@ -32,16 +35,6 @@ public enum SqlServerEngines
     Express = 4,
 }
 
-public enum AssetTypes
-{
-    Unknown = 0,
-    Windows = -1,
-    NetworkDevice = 6,
-    Linux = 11,
-    MAC = 13,
-    Mac = MAC,
-    ChromeOs = 200,
-}
 
 public enum OsFamily
 {

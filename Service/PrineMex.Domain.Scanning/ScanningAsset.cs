@@ -6,17 +6,17 @@ using PrineMex.Utilities.BaseClasses;
 
 namespace PrineMex.Domain.Scanning;
 
-public interface IScanningAsset : IHasLoggingDescription
+public partial interface IScanningAsset : IHasLoggingDescription
 {
-    string AssetID { get; }
+    string AssetID { get; set; }
 
     int AssetIdNumeric { get; }
 
-    string AssetUnique { get; }
+    string AssetUnique { get; set; }
 
-    string AssetName { get; }
+    string AssetName { get; set; }
 
-    string Domain { get; }
+    string Domain { get; set; }
 
     string DNSName { get; }
 
@@ -24,7 +24,7 @@ public interface IScanningAsset : IHasLoggingDescription
 
     string Mac { get; }
 
-    IList<string> MacAddresses { get; }
+    LinkedList<string> MacAddresses { get; }
 
     AssetTypes AssetType { get; set; }
 
@@ -36,7 +36,7 @@ public interface IScanningAsset : IHasLoggingDescription
 }
 
 /// <summary>An asset as a scan sees it, before and while it is written to the database.</summary>
-public class ScanningAsset : IScanningAsset
+public partial class ScanningAsset : IScanningAsset
 {
     public string AssetID { get; set; }
 
@@ -44,17 +44,16 @@ public class ScanningAsset : IScanningAsset
 
     public string AssetUnique { get; set; }
 
-    public string AssetName { get; set; }
+    public string AssetName { get; set; } = string.Empty;
 
-    public string Domain { get; set; }
+    public string Domain { get; set; } = string.Empty;
 
     public string DNSName { get; set; }
 
-    public string IpAddress { get; set; }
+    public string IpAddress { get; set; } = string.Empty;
 
-    public string Mac { get; set; }
 
-    public IList<string> MacAddresses { get; set; } = new List<string>();
+    public LinkedList<string> MacAddresses { get; set; } = new LinkedList<string>();
 
     public AssetTypes AssetType { get; set; }
 

@@ -1,4 +1,5 @@
 using PrineMex.Domain.Enums;
+using PrineMex.Utilities.BaseClasses;
 
 namespace PrineMex.Domain;
 

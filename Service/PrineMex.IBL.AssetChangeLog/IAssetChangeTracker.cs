@@ -15,5 +15,8 @@ public interface IAssetChangeTracker
     void AddChangeLogForChangedAssetCustom(int assetId, AssetChangeSource source, Func<AssetCustom> save,
         Dictionary<AssetField, AssetChangeSource> fieldChanges);
 
+    /// <summary>Writes the change log of an asset from its state before a scan and its state now.</summary>
+    void AddChangeLogForChangedAsset(Asset assetBefore, AssetCustom assetCustomBefore);
+
     bool IsAssetFieldUpdatedBySource(int assetId, AssetField field, AssetChangeSource source);
 }

@@ -5,5 +5,7 @@ namespace PrineMex.IBL.Credentials;
 
 public interface IScannedCredentialsManager
 {
+    void SaveScannedCredentials(ScanningAsset asset, IDbConnection conn);
+
     void SaveCustomScannedCredential(ScanningAsset asset, string user, IDbConnection conn);
 }

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Data;
 using PrineMex.Domain;
 using PrineMex.Domain.Enums;
+using PrineMex.Utilities.BaseClasses;
 using Ralvorix.EF.Toolkit;
 
 namespace PrineMex.IBL;
@@ -23,7 +24,7 @@ public interface IMemoryHelper
     void ForceGarbageCollector();
 }
 
-public interface IAssetManager
+public partial interface IAssetManager
 {
     List<Asset> GetAssetRadarAssetsNotLastSeen(DateTime lastSeen, List<AssetTypes> assetTypes, IDbContext context);
 
@@ -32,7 +33,7 @@ public interface IAssetManager
     void RemoveBy(int assetId, IDbContext context);
 }
 
-public interface IAssetCustomManager
+public partial interface IAssetCustomManager
 {
     void SetAssetCustomState(List<int> assetIds, AssetCustomStateEnum state, IDbContext context);
 }

@@ -22,7 +22,7 @@ public partial interface IActiveDirectory
     void GetCurrentDomainInformation(LogSection section);
 }
 
-public interface IWmiScanningManager
+public partial interface IWmiScanningManager
 {
     string GetLocalOsVersion();
 

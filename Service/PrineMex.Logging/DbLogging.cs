@@ -4,7 +4,7 @@ using PrineMex.Domain.Enums;
 namespace PrineMex.Logging;
 
 /// <summary>Writes a line to the log and to the errors table (tsyserrors) that the web console shows.</summary>
-public static class DbLogging
+public static partial class DbLogging
 {
     public static void LogToDB(ScanningErrorType errorType, string message, string serverName)
     {

@@ -3,12 +3,15 @@ namespace PrineMex.Logging;
 public enum LogLevel
 {
     Debug,
+    DEBUG = Debug,
+    Calltrace,
     Info,
     Information = Info,
     Core = Info,
     Minimal = Info,
     Warning,
     Error,
+    ERROR = Error,
     Always,
     Verbose,
     Max,
@@ -20,6 +23,7 @@ public enum LogLevel
 public enum LoggingType
 {
     Standard,
+    Overwrite,
 }
 
 /// <summary>Something that can describe itself in a log line (a scanned asset, for one).</summary>

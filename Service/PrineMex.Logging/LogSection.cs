@@ -20,4 +20,12 @@ public enum LogSection
     RecognitionCleanup,
     Threads,
     _1410_packages,
+    SCANNING,
+    ScanningAsset,
+    ScanOneComputer,
+    ConnectionManager,
+    AssetManagement,
+    HyperV,
+    Detectdevicecheckwmiaccess,
+    LspushScanningmethod,
 }

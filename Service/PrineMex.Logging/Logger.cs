@@ -4,7 +4,7 @@ using log4net;
 namespace PrineMex.Logging;
 
 /// <summary>The service's log, written through log4net (configured from Log4Net.config by <c>PrineMex</c>).</summary>
-public static class Logger
+public static partial class Logger
 {
     private static ILog _log = LogManager.GetLogger(typeof(Logger));
 

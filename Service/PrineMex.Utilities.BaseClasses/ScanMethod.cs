@@ -1,5 +1,16 @@
 namespace PrineMex.Utilities.BaseClasses;
 
+public enum AssetTypes
+{
+    Unknown = 0,
+    Windows = -1,
+    NetworkDevice = 6,
+    Linux = 11,
+    MAC = 13,
+    Mac = MAC,
+    ChromeOs = 200,
+}
+
 public enum ScanMethod
 {
     Wmi,
@@ -8,6 +19,16 @@ public enum ScanMethod
     IPNotResponding,
     IPNotInRange,
     IPRangeNotResponding,
+    Eventlog,
+    VCenter,
+    Domain,
+    LsTrigger,
+    lsTrigger = LsTrigger,
+    EOLEnforcer,
+    fullScan,
+    AssetRadar,
+    WMIClientCimStyle64Bit,
+    WMIClientCimStyle64BitCE,
 }
 
 [Flags]

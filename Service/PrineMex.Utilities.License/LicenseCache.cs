@@ -43,6 +43,11 @@ public class License : IDeploymentPermission
 
     public LicenseStatus Status { get; }
 
+    /// <summary>The number of assets that the licence allows: none without a verified key.</summary>
+    public int Assets { get; init; }
+
+    public bool AboveAssetLimit(int assetCount) => assetCount > Assets;
+
     public bool HasAccessToFeatures() => Status == LicenseStatus.Valid;
 
     public bool IsDeploymentAllowed() => Status == LicenseStatus.Valid;

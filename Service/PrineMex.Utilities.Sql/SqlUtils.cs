@@ -2,6 +2,9 @@ namespace PrineMex.Utilities.Sql;
 
 public static class SqlUtils
 {
+    /// <summary>Whether SQL Server's datetime can hold the date (1753-01-01 to 9999-12-31).</summary>
+    public static bool IsValidSqlDate(DateTime date) => date >= new DateTime(1753, 1, 1);
+
     /// <summary>The SQL Server release name of a product version, e.g. "15.0.2000.5" gives "SQL Server 2019".</summary>
     public static string GetSqlServerVersion(string productVersion)
     {

@@ -4,6 +4,7 @@ using PrineMex.Deployment;
 using PrineMex.BL.Jobs;
 using PrineMex.Config;
 using PrineMex.DL;
+using PrineMex.DL.Toolkit;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Domain.Scanning;
 using PrineMex.IBL;
@@ -64,7 +65,7 @@ internal static class ServiceRegistrations
         services.AddSingleton<IAssetFactory, AssetFactory>();
         services.AddSingleton<IAssetRadarManager, AssetRadarManager>();
         services.AddSingleton<IInitialPushManager, InitialPushManager>();
-        services.AddSingleton<IComputerScanning, ComputerScanningPending>();
+        ScanRegistrations.Register(services);
         services.AddSingleton<UpgradeActionManager>();
         services.AddSingleton<IAssetRepository, AssetRepository>();
         services.AddSingleton<IDeviceRecognitionRepository, DeviceRecognitionRepository>();

@@ -25,14 +25,14 @@ public static class LinuxScanMapper
 {
     public static IScanningAsset MapLinuxScanResultToAsset(LinuxScanResult result, ScanningAsset asset)
     {
-        asset.AssetType = PrineMex.Domain.Enums.AssetTypes.Linux;
+        asset.AssetType = PrineMex.Utilities.BaseClasses.AssetTypes.Linux;
         asset.AssetName = result.HostName;
         asset.DNSName = result.HostName;
         asset.IpAddress = result.IpAddress;
         asset.Manufacturer = result.Manufacturer;
         asset.Model = result.Model;
         asset.SerialNumber = result.SerialNumber;
-        asset.MacAddresses = result.MacAddresses.ToList();
+        asset.MacAddresses = new LinkedList<string>(result.MacAddresses);
         asset.Mac = asset.MacAddresses.FirstOrDefault();
         return asset;
     }

@@ -18,13 +18,13 @@ public static class MacScanMapper
 {
     public static IScanningAsset MapMacScanResultToAsset(MacScanResult result, ScanningAsset asset)
     {
-        asset.AssetType = PrineMex.Domain.Enums.AssetTypes.Mac;
+        asset.AssetType = PrineMex.Utilities.BaseClasses.AssetTypes.Mac;
         asset.AssetName = result.ComputerName;
         asset.IpAddress = result.IpAddress;
         asset.Manufacturer = "Apple";
         asset.Model = result.Model;
         asset.SerialNumber = result.SerialNumber;
-        asset.MacAddresses = result.MacAddresses.ToList();
+        asset.MacAddresses = new LinkedList<string>(result.MacAddresses);
         asset.Mac = asset.MacAddresses.FirstOrDefault();
         return asset;
     }

@@ -84,7 +84,7 @@ public class StartTests
     {
         var scanConfig = new ScanConfiguration();
         var job = new DeploymentDeployerJob(scanConfig, PrineMex.DL.Infrastructure.DB.Instance,
-            new PrineMex.Deployment.FolderConnecter(), new PrineMex.Utilities.DateSources.DateTimeService(),
+            new PrineMex.Utilities.FolderConnecter(), new PrineMex.Utilities.DateSources.DateTimeService(),
             new PrineMex.Deployment.PackageDeployer());
         scanConfig.PackageDeploymentQueues.PackageScheduleList.Add(new object());
         var log = CaptureLog();

@@ -1,0 +1,5 @@
+namespace PrineMex.IBL.CertificateScanning;
+
+public interface ICertificateScanningManager
+{
+}

@@ -1,0 +1,5 @@
+namespace PrineMex.IBL.DriverScanning;
+
+public interface IDriverScanningManager
+{
+}

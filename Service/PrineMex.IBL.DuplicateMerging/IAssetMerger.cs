@@ -1,0 +1,5 @@
+namespace PrineMex.IBL.DuplicateMerging;
+
+public interface IAssetMerger
+{
+}

@@ -1,0 +1,5 @@
+namespace PrineMex.IBL.PerformanceCounters;
+
+public interface IPerformanceCountersManager
+{
+}

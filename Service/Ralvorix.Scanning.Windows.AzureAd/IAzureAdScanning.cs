@@ -1,0 +1,5 @@
+namespace Ralvorix.Scanning.Windows.AzureAd;
+
+public interface IAzureAdScanning
+{
+}
