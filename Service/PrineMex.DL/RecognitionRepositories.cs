@@ -184,7 +184,7 @@ public class AssetChangeTracker : IAssetChangeTracker
     {
         using var context = new DatabaseContext();
         var last = DB.Instance.ExecuteScalar(context.Connection,
-            "SELECT Source FROM tblAssetChangeLog WHERE AssetID = @id AND Field = @field ORDER BY Id DESC LIMIT 1",
+            "SELECT TOP 1 Source FROM tblAssetChangeLog WHERE AssetID = @id AND Field = @field ORDER BY Id DESC",
             DB.Instance.NewDBParameter("@id", assetId), DB.Instance.NewDBParameter("@field", (int)field));
         return last != null && last != DBNull.Value && Convert.ToInt32(last) == (int)source;
     }

@@ -8,7 +8,7 @@ public static partial class DbLogging
 {
     public static void LogToDB(ScanningErrorType errorType, string message, string serverName)
     {
-        Logger.Info(message);
+        Logger.DBG(message);
         try
         {
             using var conn = DB.Instance.NewDbConnection();
