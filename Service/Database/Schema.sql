@@ -425,6 +425,42 @@ CREATE TABLE IF NOT EXISTS tblADObjectRelations (
     ParentADObjectID INT NOT NULL
 );
 
+-- The IP scan (IpMasterJob): the ranges it scans (first and last address, both scanned), the SNMPv3
+-- credentials it tries in turn (AuthDigest 0: none, 1: MD5; no privacy), and what it saved of each
+-- device: its SNMP system values and its DNS-SD service types.
+CREATE TABLE IF NOT EXISTS tsysIPScanRanges (
+    RangeID INTEGER PRIMARY KEY AUTOINCREMENT,
+    IPRangeStart NVARCHAR(50) NOT NULL,
+    IPRangeEnd NVARCHAR(50) NOT NULL,
+    Enabled BIT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS tsysSnmpV3Credentials (
+    CredID INTEGER PRIMARY KEY AUTOINCREMENT,
+    Username NVARCHAR(150) NOT NULL,
+    AuthPassword NVARCHAR(150) NULL,
+    PrivPassword NVARCHAR(150) NULL,
+    Context NVARCHAR(150) NULL,
+    AuthDigest INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS tblSnmpInfo (
+    AssetID INT NOT NULL PRIMARY KEY,
+    sysDescr NVARCHAR(1000) NULL,
+    sysObjectID NVARCHAR(300) NULL,
+    sysUpTime NVARCHAR(50) NULL,
+    sysContact NVARCHAR(300) NULL,
+    sysName NVARCHAR(300) NULL,
+    sysLocation NVARCHAR(300) NULL,
+    Lastchanged DATETIME NULL
+);
+
+CREATE TABLE IF NOT EXISTS tblDnsSdInfo (
+    AssetID INT NOT NULL PRIMARY KEY,
+    Services NVARCHAR(4000) NULL,
+    Lastchanged DATETIME NULL
+);
+
 -- The web console's frame (main master, top bar, helpdesk actions, hardware tab menu).
 INSERT INTO tblState (State, Statename) SELECT 1, 'Active' WHERE NOT EXISTS (SELECT 1 FROM tblState);
 INSERT INTO tblState (State, Statename) SELECT 2, 'Non-active' WHERE NOT EXISTS (SELECT 1 FROM tblState WHERE State = 2);

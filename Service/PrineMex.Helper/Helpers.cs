@@ -79,11 +79,3 @@ public static class PasswordChanger
         }
     }
 }
-
-/// <summary>The debug columns that the setting WWW-HEADERS asks for.</summary>
-public static class ExtraDebugInfoEx
-{
-    public static void CreateDbFields(IDbConnection conn, DB db)
-    {
-    }
-}
