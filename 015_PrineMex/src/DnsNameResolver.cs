@@ -1,5 +1,6 @@
 using PrineMex.Domain.Scanning;
 using PrineMex.Utilities.IpAddresses;
+using PrineMex.Service;
 
 /// <summary>
 /// Resolves the DNS name of a scanning asset once.

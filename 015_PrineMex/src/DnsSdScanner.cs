@@ -1,6 +1,5 @@
 using System.Net;
 using PrineMex.BL;
-using PrineMex.Domain.Enums;
 using PrineMex.Domain.Scanning;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;

@@ -1,7 +1,8 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using PrineMex.Domain.Enums;
+using PrineMex.Logging;
+using PrineMex.Utilities.BaseClasses;
 
 namespace PrineMex.Utilities;
 
@@ -66,7 +67,7 @@ public class MDns
 
             if (logRawOutput)
             {
-                PrineMex.Logging.Logger.DBG($"DNS-SD records of {_endPoint.Address}:{Environment.NewLine}{_raw}");
+                Logger.DBG($"DNS-SD records of {_endPoint.Address}:{Environment.NewLine}{_raw}");
             }
 
             return true;
