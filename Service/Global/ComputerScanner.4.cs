@@ -58,6 +58,26 @@ internal sealed partial class ComputerScanner : IComputerScanning
         return asset;
     }
 
+    /// <summary>Sets AssetID when an asset with this AssetUnique is stored (adds none).</summary>
+    public void GetAssetIDFromAssetUnique(ScanningAsset asset, IDbConnection connection)
+    {
+        var id = Database.ExecuteScalar(connection, "SELECT AssetID FROM tblAssets WHERE AssetUnique = @AssetUnique",
+            Database.NewDBParameter("@AssetUnique", asset.AssetUnique));
+        if (id != null && id != DBNull.Value)
+            asset.AssetID = Convert.ToString(id);
+    }
+
+    /// <summary>True when the stored asset was seen after <paramref name="scanDate"/>: a newer scan is already saved.</summary>
+    public bool CheckNewerScan(ScanningAsset asset, DateTime scanDate, IDbConnection connection, LogSection section)
+    {
+        var lastSeen = Database.ExecuteScalar(connection, "SELECT Lastseen FROM tblAssets WHERE AssetUnique = @AssetUnique",
+            Database.NewDBParameter("@AssetUnique", asset.AssetUnique));
+        if (lastSeen == null || lastSeen == DBNull.Value || Convert.ToDateTime(lastSeen) <= scanDate)
+            return false;
+        Logger.LogSection(section, LogLevel.DEBUG, asset, "A newer scan is already saved (" + lastSeen + ")");
+        return true;
+    }
+
     /// <summary>The errors of earlier scans make way for this scan's.</summary>
     public void DeleteOldScanErrors(ScanningAsset asset, IDbConnection connection) =>
         Database.ExecuteNonQuery(connection, "DELETE FROM tblAssetScanErrors WHERE AssetID = @AssetID",
@@ -74,7 +94,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
             Database.NewDBParameter("@unknown", (int)AssetTypes.Unknown),
             Database.NewDBParameter("@AssetID", asset.AssetIdNumeric));
 
-    // Renamed computers and the Hyper-V guests, Azure and AWS assets that a Windows asset merges with
+    // Renamed computers and the Hyper-V guests, Azure, Entra ID and AWS assets that a Windows asset merges with
     // come from scanners that are not part of this build: there is nothing to merge with.
     public void CheckRenamedComputer(ScanningAsset asset, IDbConnection connection)
     {
@@ -89,6 +109,10 @@ internal sealed partial class ComputerScanner : IComputerScanning
     }
 
     public void AwsAssetCheckAndMerge(ScanningAsset asset, IDbConnection connection)
+    {
+    }
+
+    public void CheckAndMergeAzureAdAssetIntoWindowsAsset(ScanningAsset asset, IDbConnection connection)
     {
     }
 
