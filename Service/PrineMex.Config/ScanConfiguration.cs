@@ -132,6 +132,7 @@ public partial class ScanConfiguration : IScanConfig
             if (sql.Length > 0)
             {
                 db.ExecuteNonQuery(conn, sql);
+                AddMissingColumns(conn, db, sql);
             }
         }
 
@@ -147,6 +148,42 @@ public partial class ScanConfiguration : IScanConfig
         // Scans of this server that were running when it stopped will not finish.
         db.ExecuteNonQuery(conn, "DELETE FROM tsysCurrentScans WHERE ScanServer = @server",
             db.NewDBParameter("@server", ThisServer));
+    }
+
+    /// <summary>
+    /// A table made by an older schema gets the columns that the script has since added to it
+    /// (each column definition stands on a line of its own).
+    /// </summary>
+    private static void AddMissingColumns(IDbConnection conn, DB db, string statement)
+    {
+        var match = System.Text.RegularExpressions.Regex.Match(statement, @"^CREATE TABLE IF NOT EXISTS (\w+) \((.*)\)$",
+            System.Text.RegularExpressions.RegexOptions.Singleline);
+        if (!match.Success)
+        {
+            return;
+        }
+
+        var table = match.Groups[1].Value;
+        using var existing = db.ExecuteDataset(conn, $"SELECT * FROM {table} WHERE 1 = 0");
+        foreach (var line in match.Groups[2].Value.Split('\n').Select(l => l.Trim().TrimEnd(',')).Where(l => l.Length > 0))
+        {
+            var column = line.Split(' ')[0];
+            if (existing.Columns.Contains(column) ||
+                new[] { "PRIMARY", "UNIQUE", "FOREIGN", "CONSTRAINT", "CHECK" }.Contains(column.ToUpperInvariant()))
+            {
+                continue;
+            }
+
+            try
+            {
+                db.ExecuteNonQuery(conn, $"ALTER TABLE {table} ADD COLUMN {line}");
+                Logger.LogSection(LogSection.Database, LogLevel.Info, $"Column {table}.{column} added");
+            }
+            catch (Exception ex)
+            {
+                Logger.LogSection(LogSection.Database, LogLevel.Warning, ex, $"Column {table}.{column} could not be added");
+            }
+        }
     }
 
     private static bool TableExists(IDbConnection conn, DB db, string table)
