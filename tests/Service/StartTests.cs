@@ -43,8 +43,13 @@ public class StartTests
         var db = Path.Combine(Directory.CreateTempSubdirectory("prinemex").FullName, "prinemex.db");
         PrineMex.DiContainer.GetInstance<ScanConfiguration>().ConnectionString = "Data Source=" + db;
         var server = Environment.MachineName.ToLowerInvariant();
-        // A table left by an older schema gets the columns added since.
-        Scalar(db, "CREATE TABLE tsysASServers (Servername NVARCHAR(150) NOT NULL PRIMARY KEY)");
+        // A table left by an older schema gets the columns added since; this server listens on a free port.
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Scalar(db, "CREATE TABLE tsysASServers (Servername NVARCHAR(150) NOT NULL PRIMARY KEY, Listenport INT NOT NULL DEFAULT 9524)");
+        Scalar(db, $"INSERT INTO tsysASServers (Servername, Listenport) VALUES ('{server}', {port})");
 
         var service = new PrineMex.PrineMex();
         var log = CaptureLog();
@@ -53,7 +58,7 @@ public class StartTests
         Assert.Contains("New database: creating the schema", Log(log));
         Assert.Contains("Service started successfully", Log(log));
         Assert.Equal(server, Scalar(db, "SELECT Servername FROM tsysASServers"));
-        Assert.Equal(9524L, Scalar(db, "SELECT Listenport FROM tsysASServers"));
+        Assert.Equal(10L, Scalar(db, "SELECT Threads FROM tsysASServers"));
         Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
         Assert.DoesNotContain("going to check negotiated terms", Log(log));
         var installKey = Scalar(db, "SELECT AssetState FROM tsysConfig");
