@@ -101,6 +101,8 @@ public class ScanTests
         Assert.Equal("Contoso Editor:ABCDE-12345", run.Scalar("SELECT Product || ':' || ProductKey FROM tblSerialnumber"));
         Assert.Equal("stable", run.Scalar(@"SELECT Value FROM tblRegistry WHERE Regkey = 'HKEY_LOCAL_MACHINE\SOFTWARE\Contoso\Editor' AND Valuename = 'Channel'"));
         Assert.Equal("2.1.0.7", run.Scalar("SELECT FileVersion FROM tblFileVersions WHERE Found = 1"));
+        Assert.Equal(@"Z:|\\fileserver\share", run.Scalar("SELECT Driveletter || '|' || RemotePath FROM tblMappedDrives"));
+        Assert.Equal(7000L, run.Scalar("SELECT Eventcode FROM tblntlog"));
         Assert.Equal(7L, run.Scalar("SELECT COUNT(1) FROM TsysLastscan WHERE CFGcode IN (101, 102, 103, 104, 106, 107, 110)"));
         Assert.Equal(0L, run.Scalar("SELECT COUNT(1) FROM tsysCurrentScans"));
     }
