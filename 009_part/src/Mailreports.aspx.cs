@@ -9,7 +9,7 @@ public partial class Configuration_Emailalerts_Mailreports : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         // Role check runs first, so non-admins are redirected before any query or postback action.
-        User.Current().CheckRoleRedirect(Enums.Permission.Admin);
+        LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.Admin);
 
         if (!IsPostBack)
         {

@@ -24,15 +24,14 @@ namespace ASP {
 
     
     #line 5 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
-    using Lansweeper;
+    using Ralvorix;
     
     #line default
     #line hidden
-    using Lansweeper.Control;
+    using Ralvorix;
 
     
     #line 1 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
-    using Resources;
     
     #line default
     #line hidden
@@ -44,19 +43,15 @@ namespace ASP {
     
     #line default
     #line hidden
-    using LS.Utils;
-    using LS.Models.Requests;
     using LS.Models.ViewModels;
     
     #line 3 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
-    using Fingerprint;
     
     #line default
     #line hidden
     
     
     #line 1 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
-    using LS.Controls;
     
     #line default
     #line hidden

@@ -2,7 +2,7 @@
 
 <asp:Content ID="HeadContent" ContentPlaceHolderID="HeadContent" runat="Server">
 <title> Ralvorix | Integrations</title>
-<% if (Utility.ApplicationProperties.IsUiModernizationEnabled()) { %>
+<% if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled()) { %>
     <link rel="stylesheet" type="text/css" href="<%=General.PathPrefix() %>css/Navigation.css.aspx?<%:General.GetWebversion(false) %>" />
 <% } %>
 

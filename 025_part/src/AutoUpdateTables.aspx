@@ -51,7 +51,7 @@
             <table class="configtable" id="autoupdateavailableupdatetable">
                 <thead>
                     <th>Description</th>
-                    <th>Version&nbsp;<img class="infoImageBalloon2" style="cursor: help;" src="<%=LS.General.PathPrefix()%>images/unknown16.png"  width="14" height="14" rel="1Information on the changes included in each Lansweeper version can be found in the online changelog.<br/><br/><a href='https://www.vendor.example/changelog/' target='_blank'>Learn more</a>" />
+                    <th>Version&nbsp;<img class="infoImageBalloon2" style="cursor: help;" src="<%=LS.General.PathPrefix()%>images/unknown16.png"  width="14" height="14" rel="1Information on the changes included in each Ralvorix version can be found in the online changelog.<br/><br/><a href='https://www.vendor.example/changelog/' target='_blank'>Learn more</a>" />
 
                     </th>
                     <%if (Servers.Count > 1) {%>
@@ -77,8 +77,8 @@
                                 <td><%=HttpUtility.HtmlEncode(update.ScanServer) %></td>
                             <%} %>
                             <td><%=HttpUtility.HtmlEncode(update.DateInUserFormat) %></td>
-                            <td <%if(update.Status == Enums.AutoUpdateStatus.Error){%> style="color:red" <%} %>><%=HttpUtility.HtmlEncode(update.StatusText) %>
-                                <%if (update.Status == Enums.AutoUpdateStatus.RebootRequired) {%>
+                            <td <%if(update.Status == LS.Enums.AutoUpdateStatus.Error){%> style="color:red" <%} %>><%=HttpUtility.HtmlEncode(update.StatusText) %>
+                                <%if (update.Status == LS.Enums.AutoUpdateStatus.RebootRequired) {%>
                                     <img class="infoImageBalloon2" style="float: right; margin-left:10px" style="cursor: help;" src="<%=LS.General.PathPrefix()%>images/unknown16.png"  width="14" height="14" rel="1<span>This update contains database, web console or other changes that cannot be automatically installed yet. This update must be manually applied instead.</span><br/><br/><a href='https://www.vendor.example/knowledgebase/auto-update-manual-installation-required/'  target='_blank'>Learn more</a>" />
                                 <%} %>
                             </td>
@@ -117,7 +117,7 @@
                 <thead>
                     <th>Description</th>
                     <th>Version
-                        <img class="infoImageBalloon2" style="cursor: help;" src="<%=LS.General.PathPrefix()%>images/unknown16.png"  width="14" height="14" rel="1Information on the changes included in each Lansweeper version can be found in the online changelog.<br/><a href='https://www.vendor.example/changelog/'  target='_blank'>View changelog</a>" />
+                        <img class="infoImageBalloon2" style="cursor: help;" src="<%=LS.General.PathPrefix()%>images/unknown16.png"  width="14" height="14" rel="1Information on the changes included in each Ralvorix version can be found in the online changelog.<br/><a href='https://www.vendor.example/changelog/'  target='_blank'>View changelog</a>" />
                     </th> 
                     <%if (Servers.Count > 1) {%>
                         <th>Scan Server</th>
@@ -135,8 +135,8 @@
                                 <td><%=HttpUtility.HtmlEncode(update.ScanServer) %></td>
                             <%} %>
                             <td><%=HttpUtility.HtmlEncode(update.DateInUserFormat) %></td>
-                            <td <%if(update.Status == Enums.AutoUpdateStatus.AutoUpdateSuccess){%> style="color: green"<%} else {%> style="color: red"<%} %>><%=HttpUtility.HtmlEncode(update.StatusText) %>&nbsp;
-                                <%if (update.Status == Enums.AutoUpdateStatus.AutoUpdateReverted) {%>
+                            <td <%if(update.Status == LS.Enums.AutoUpdateStatus.AutoUpdateSuccess){%> style="color: green"<%} else {%> style="color: red"<%} %>><%=HttpUtility.HtmlEncode(update.StatusText) %>&nbsp;
+                                <%if (update.Status == LS.Enums.AutoUpdateStatus.AutoUpdateReverted) {%>
                                     <img class="infoImageBalloon2" style="float: right; margin-left:10px" style="cursor: help;" src="<%=LS.General.PathPrefix()%>images/unknown16.png"  width="14" height="14" rel="1<a href='https://www.vendor.example/knowledgebase/auto-update-reverted/'  target='_blank'>Learn more</a>" />
                                 <%} %>
                             </td>

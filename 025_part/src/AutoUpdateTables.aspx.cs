@@ -36,7 +36,7 @@ public partial class configuration_ServerOptions_AutoUpdateTables : NoViewStateP
     {
         // Runs before any data is loaded, so a user without the configure permission is redirected
         // before the database is touched.
-        LS.User.Current().CheckRoleRedirect(Enums.Permission.ConfigureLansweeper);
+        LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ConfigureRalvorix);
         LS.WS.AutoUpdateData.Load(
             ref Servers,
             ref AvailableUpdates,

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="ServerOptionsActions.aspx.cs" Inherits="configuration_ServerOptions_ServerOptionsActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" EnableSessionState="ReadOnly" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="configuration_ServerOptions_ServerOptionsActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" EnableSessionState="ReadOnly" %>
 <%
     if (!IsPostBack)
     {
@@ -97,7 +97,7 @@
     <form id="manualUpdateForm" runat="server" class="frmConfigPopup">
         <table>
             <tr>
-                <td>Are you sure you want to install Lansweeper version <%= HttpUtility.HtmlEncode(Version) %> on scan server <%= HttpUtility.HtmlEncode(CurrentServerName) %> right now?
+                <td>Are you sure you want to install Ralvorix version <%= HttpUtility.HtmlEncode(Version) %> on scan server <%= HttpUtility.HtmlEncode(CurrentServerName) %> right now?
                     <br />
                     <br />
                 </td>

@@ -31,7 +31,7 @@ public partial class configuration_ServerOptions_ServerOptionsActions: LS.NoView
     {
         // The role check runs before loading, so no server data is gathered for users without
         // ManageServerOptions.
-        User.Current().CheckRoleRedirect(LS.Enums.Permission.ManageServerOptions);
+        LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ManageServerOptions);
         // All fields are filled by reference here, and the markup reads them directly, so Fetchers
         // must be non-null when Action is "addautoupdatefetcher".
         LS.CF.ServerOptionsActions.Load(ref Fetchers, ref Action, ref ScanServerCount, ref CurrentServerName, ref Version, ref AutoUpdateMaintenanceWindow, ref ServerName, ref ServiceDown, ref ScanServers, ref WarrantyTracker);

@@ -111,7 +111,7 @@ public partial class Configuration_Serveroptions_Default : NoViewStatePage
     {
         // Permission check comes first so unauthorised users are redirected before server and
         // auto-update settings are read.
-        LS.User.Current().CheckRoleRedirect(Enums.Permission.ConfigureLansweeper);
+        LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ConfigureRalvorix);
 
         // Every argument is passed by ref, so Load may replace each field, including Servers,
         // which has no initial value here.

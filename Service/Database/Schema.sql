@@ -29,6 +29,31 @@ CREATE TABLE IF NOT EXISTS tsysASServers (
     NumberOfDevicesToSetInterfaceAsUplink INT NULL,
     IsAutoUpdateFetcher BIT NOT NULL DEFAULT 0,
     LastStarted DATETIME NULL,
+    -- Auto-update (server options page): the daily maintenance period in minutes after midnight,
+    -- the fetcher's last check for updates and the warranty tracking server.
+    AutoUpdateMaintenanceStart INT NOT NULL DEFAULT 0,
+    AutoUpdateMaintenanceEnd INT NOT NULL DEFAULT 0,
+    LastUpdateCheck DATETIME NULL,
+    IsFetchingUpdates BIT NOT NULL DEFAULT 0,
+    AutoUpdateFeedbackMessage NVARCHAR(1000) NULL,
+    IsWarrantyTracker BIT NOT NULL DEFAULT 0,
+    WarrantyPrerequisitesResult INT NULL,
+    -- Scanning options of the server options page.
+    ScanEventLogWarning BIT NOT NULL DEFAULT 0,
+    ScanEventLogInformation BIT NOT NULL DEFAULT 0,
+    ScanEventLogSuccess BIT NOT NULL DEFAULT 0,
+    ScanEventLogFailure BIT NOT NULL DEFAULT 0,
+    UseFileEncryption BIT NOT NULL DEFAULT 0,
+    renamedComputerDetection BIT NOT NULL DEFAULT 0,
+    renamedComputerDetectionWithoutMac BIT NOT NULL DEFAULT 0,
+    enableProxy BIT NOT NULL DEFAULT 0,
+    proxyName NVARCHAR(300) NULL,
+    proxyPort INT NOT NULL DEFAULT 8080,
+    ProxyTimeout INT NOT NULL DEFAULT 60,
+    enableProxyAuth BIT NOT NULL DEFAULT 0,
+    proxyLogin NVARCHAR(300) NULL,
+    proxyPassword NVARCHAR(300) NULL,
+    proxyDomain NVARCHAR(300) NULL,
     -- The cleanup options (server options page; CleanupService reads them by these names).
     RMADCOMP BIT NOT NULL DEFAULT 0,
     REFRADCOMP BIT NOT NULL DEFAULT 0,
@@ -78,7 +103,8 @@ CREATE TABLE IF NOT EXISTS tsysASServers (
     DelAssetRadarDays INT NOT NULL DEFAULT 0,
     DelAssetRadarCompUnknownOnlyDays INT NOT NULL DEFAULT 0,
     DoFallbackScanning BIT NOT NULL DEFAULT 0,
-    MAKEACTIVE BIT NOT NULL DEFAULT 1
+    MAKEACTIVE BIT NOT NULL DEFAULT 1,
+    MaxDeploymentThreads INT NOT NULL DEFAULT 10
 );
 
 CREATE TABLE IF NOT EXISTS tsyserrors (
@@ -297,8 +323,8 @@ CREATE TABLE IF NOT EXISTS tblAssetRadarDevice (Id INTEGER PRIMARY KEY AUTOINCRE
 CREATE TABLE IF NOT EXISTS tblLapsCredential (Id INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NULL, ExpirationDate DATETIME NULL);
 CREATE TABLE IF NOT EXISTS tblDeviceFingerPrint (Id INTEGER PRIMARY KEY AUTOINCREMENT, MacAddress NVARCHAR(100) NOT NULL, Hua NVARCHAR(1000) NULL, LastSeen DATETIME NULL);
 CREATE TABLE IF NOT EXISTS tsysLocalInstallationNotifications (Id INTEGER PRIMARY KEY AUTOINCREMENT, Servername NVARCHAR(150) NULL, Title NVARCHAR(250) NULL, Message NVARCHAR(1000) NULL);
-CREATE TABLE IF NOT EXISTS tsysAutoUpdate (Version NVARCHAR(50) NOT NULL PRIMARY KEY);
-CREATE TABLE IF NOT EXISTS tsysAutoUpdateHistory (Id INTEGER PRIMARY KEY AUTOINCREMENT, ScanServer NVARCHAR(150) NOT NULL, Date DATETIME NULL);
+CREATE TABLE IF NOT EXISTS tsysAutoUpdate (Version NVARCHAR(50) NOT NULL PRIMARY KEY, Description NVARCHAR(500) NULL, Date DATETIME NULL, IsManualInstallationRequired BIT NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS tsysAutoUpdateHistory (Id INTEGER PRIMARY KEY AUTOINCREMENT, ScanServer NVARCHAR(150) NOT NULL, Date DATETIME NULL, Version NVARCHAR(50) NULL, Description NVARCHAR(500) NULL, Status INT NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS tsysASServerAutoUpdates (Servername NVARCHAR(150) NOT NULL, Version NVARCHAR(50) NOT NULL, Status INT NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS tblExtendedDisplayUni (Id INTEGER PRIMARY KEY AUTOINCREMENT, Name NVARCHAR(300) NULL);
 CREATE TABLE IF NOT EXISTS tblExtendedDisplay (Id INTEGER PRIMARY KEY AUTOINCREMENT, AssetID INT NOT NULL, ExtendedDisplayUniId INT NOT NULL);
@@ -483,7 +509,8 @@ CREATE TABLE IF NOT EXISTS tblAssetGroupLink (
 
 CREATE TABLE IF NOT EXISTS tsysreports (
     Reportquery NVARCHAR(300) NOT NULL PRIMARY KEY,
-    Reporttitle NVARCHAR(300) NOT NULL
+    Reporttitle NVARCHAR(300) NOT NULL,
+    Sendmail BIT NULL
 );
 
 CREATE TABLE IF NOT EXISTS tblO365Organization (

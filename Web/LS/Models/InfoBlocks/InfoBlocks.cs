@@ -15,6 +15,9 @@ namespace LS.Models.InfoBlocks
 
         /// <summary>The asset list's banner asking for scanning credentials.</summary>
         public static readonly StaticInfoBlock AddLSwinRmCredentials = new StaticInfoBlock(1);
+
+        /// <summary>The integration summary's banner asking to link the installation with a cloud site.</summary>
+        public static readonly StaticInfoBlock IntegrationSummary = new StaticInfoBlock(2);
     }
 
     public static class LsInfoBlock
