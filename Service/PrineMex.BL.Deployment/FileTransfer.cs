@@ -28,14 +28,6 @@ public class FileTransferModel
     public FolderConnecter FolderConnecter { get; set; }
 }
 
-/// <summary>The log of one deployment step (tblDeploymentLog).</summary>
-public class DeploymentLogging
-{
-    public string Errormessage { get; set; }
-
-    public bool Success { get; set; }
-}
-
 public static partial class DeploymentConfig
 {
     /// <summary>

@@ -32,4 +32,7 @@ public partial interface IScanConfig
     object LockNTLogMessageTable { get; }
 
     Hashtable NTLogMessageTable { get; }
+
+    /// <summary>The deployments started and not yet ended (counted under PackageScheduleListLock).</summary>
+    int DeploymentThreads { get; set; }
 }

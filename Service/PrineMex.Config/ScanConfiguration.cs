@@ -89,6 +89,8 @@ public partial class ScanConfiguration : IScanConfig
     /// <summary>Event log message texts by their MessageID (cleared when the cleanup removes messages).</summary>
     public Hashtable NTLogMessageTable { get; } = new Hashtable();
 
+    public int DeploymentThreads { get; set; }
+
     public object LockLocalIpAddresses { get; } = new object();
 
     public List<Ipv4AndMask> LocalIpAddresses { get; } = new List<Ipv4AndMask>();

@@ -6,6 +6,8 @@ namespace PrineMex.Config;
 /// <summary>The cleanup options of the server's row (columns of tsysASServers of the same names).</summary>
 public partial class TsysASServersCachedRow
 {
+    public int MaxDeploymentThreads { get; set; } = 10;
+
     public bool RMADCOMP { get; set; }
 
     public bool REFRADCOMP { get; set; }

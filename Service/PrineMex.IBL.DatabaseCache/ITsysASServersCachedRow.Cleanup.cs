@@ -3,6 +3,9 @@ namespace PrineMex.IBL.DatabaseCache;
 /// <summary>The cleanup options of this server (columns of tsysASServers of the same names).</summary>
 public partial interface ITsysASServersCachedRow
 {
+    /// <summary>How many deployments run at the same time (server options page).</summary>
+    int MaxDeploymentThreads { get; }
+
     bool RMADCOMP { get; }
 
     bool REFRADCOMP { get; }
