@@ -40,8 +40,8 @@ internal static class DeploymentWorker
                 packageCount = queues.PackageProcessList.Count;
             }
 
-            // The monitor keeps polling the priority queue while the process list held entries at
-            // start. Sleeping 10 ms per pass avoids a busy spin between checks.
+            // The monitor keeps polling the priority queue while the process list holds entries.
+            // Sleeping 10 ms per pass avoids a busy spin between checks.
             while (packageCount > 0)
             {
                 var next = default(System.Collections.Generic.KeyValuePair<long, DeploymentPackage>?);
@@ -80,6 +80,10 @@ internal static class DeploymentWorker
                 }
 
                 await Task.Delay(10);
+                lock (queues.PackageProcessListLock)
+                {
+                    packageCount = queues.PackageProcessList.Count;
+                }
             }
         }
         catch (Exception exception)

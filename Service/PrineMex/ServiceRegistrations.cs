@@ -109,6 +109,7 @@ internal static class ServiceRegistrations
 
         // Deployment
         services.AddSingleton<PackageDeployer>();
+        services.AddSingleton<ITaskHandler, TaskHandler>();
         services.AddSingleton<IFolderConnecter, FolderConnecter>();
 
         // Jobs: every job of ServiceStart.GetScanServiceJobs / GetOncePerDayScanServiceStartJobs.

@@ -94,7 +94,7 @@ public class StartTests
         var job = new DeploymentDeployerJob(scanConfig, PrineMex.DL.Infrastructure.DB.Instance,
             new PrineMex.Utilities.FolderConnecter(), new PrineMex.Utilities.DateSources.DateTimeService(),
             new PrineMex.Deployment.PackageDeployer());
-        scanConfig.PackageDeploymentQueues.PackageScheduleList.Add(new object());
+        scanConfig.PackageDeploymentQueues.PackageScheduleList.Add(new PrineMex.Domain.Deployment.DeploymentPackage());
         var log = CaptureLog();
         var args = new JobExecutionResultEventArgs(job);
 

@@ -35,9 +35,8 @@ namespace PrineMex.Jobs
         {
             if (((IDeploymentPermission)scanConfig.LicenseCache.License).IsDeploymentAllowed())
             {
-                // Called on every licensed run, so whatever it starts must cope with being started
-                // repeatedly.
-                DeploymentWorker.StartPackageQueueMonitor(db, scanConfig, dateTimeService);
+                // Waited for, so one monitor runs at a time: it returns when no package is left to watch.
+                DeploymentWorker.StartPackageQueueMonitor(db, scanConfig, dateTimeService).GetAwaiter().GetResult();
                 SetInterval(e, deploymentProcessJobTimeSpan);
             }
             else
