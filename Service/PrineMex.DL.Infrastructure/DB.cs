@@ -22,6 +22,9 @@ public class DB : IDB
 
     public IDbConnection NewDbConnection(string connectionString) => CreateConnection(connectionString);
 
+    public IDbConnection NewDbConnection(string connectionString, int commandTimeout, string TraceContext) =>
+        CreateConnection(connectionString);
+
     public IDbConnection NewDbConnection(string connectionString, string TraceContext = null) =>
         CreateConnection(connectionString);
 

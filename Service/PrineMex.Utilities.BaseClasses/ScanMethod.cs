@@ -29,6 +29,7 @@ public enum ScanMethod
     AssetRadar,
     WMIClientCimStyle64Bit,
     WMIClientCimStyle64BitCE,
+    RunFromDeploymentPackages,
 }
 
 [Flags]

@@ -14,6 +14,9 @@ public interface IDB
 
     IDbConnection NewDbConnection(string connectionString, string TraceContext = null);
 
+    /// <summary>A connection whose command timeout (seconds) and trace context are given (the stand-in ignores both).</summary>
+    IDbConnection NewDbConnection(string connectionString, int commandTimeout, string TraceContext);
+
     void OpenConn(IDbConnection conn);
 
     void CloseConn(IDbConnection conn);

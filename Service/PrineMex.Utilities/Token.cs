@@ -21,6 +21,13 @@ public static class Token
     /// <summary>The token of the credential ("DOMAIN\user" or "user"), or null when the logon failed.</summary>
     public static SafeAccessTokenHandle Impersonate(IScanningAsset asset, string user, SecureString password)
     {
+        if (!OperatingSystem.IsWindows())
+        {
+            // No LogonUser off Windows: the stand-in computers (stubs/WindowsComputer) check the credential
+            // themselves, so the impersonated code runs as the service's own account.
+            return new SafeAccessTokenHandle(new IntPtr(1));
+        }
+
         var parts = (user ?? string.Empty).Split('\\', 2);
         var domain = parts.Length == 2 ? parts[0] : ".";
         var name = parts.Length == 2 ? parts[1] : parts[0];
