@@ -1,7 +1,7 @@
 using System;
 using System.Web.UI;
 using LS;
-using Lansweeper;
+using Ralvorix;
 using System.Data.SqlClient;
 using System.Data.Common;
 using LsExtensions;
@@ -13,9 +13,9 @@ using System.Web.Profile;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-// WIDGET CLASS NAME:lansweepernews
+// WIDGET CLASS NAME:ralvorixnews
 
-public class Controls_lansweepernews : BaseControl
+public class Controls_ralvorixnews : BaseControl
 {
 	public string MyCount;
 	public string MyUrl;
@@ -50,7 +50,7 @@ public class Controls_lansweepernews : BaseControl
 	    {
 		    // Fetched on every page load. A failure leaves items unset and is kept in Exception
 		    // for display, so the widget still renders.
-		    items = Widgets.WidgetActions.ReadRssFeedCore("https://news.vendor.example/blog-rss.aspx");
+		    items = LS.Widgets.WidgetActions.ReadRssFeedCore("https://news.vendor.example/blog-rss.aspx");
 	    }
 	    catch (Exception ex)
 	    {

@@ -27,7 +27,7 @@ public class Controls_chart : BaseControl, System.Web.SessionState.IReadOnlySess
 		// All state is filled by reference in one shared loader, so these fields and controls must
 		// already exist. Field defaults such as a height of 300 act only as fallbacks the loader
 		// may overwrite.
-		Widgets.Chart.Load(ref WidgetForm, ref MyCount, ref MyUrl, ref chartdata, ref chartoptions, ref charttypeselected, ref data, ref error, ref height, ref legend, ref legendposition, ref showdata, ref showlegend, ref ticks, ref title, ref chkdatatable, ref chkShowlegend, ref drplegendposition, ref report, ref txtheight, ref charttype, ref tabledata, ref txtshowtop, ref CustomColors);
+		LS.Widgets.Chart.Load(ref WidgetForm, ref MyCount, ref MyUrl, ref chartdata, ref chartoptions, ref charttypeselected, ref data, ref error, ref height, ref legend, ref legendposition, ref showdata, ref showlegend, ref ticks, ref title, ref chkdatatable, ref chkShowlegend, ref drplegendposition, ref report, ref txtheight, ref charttype, ref tabledata, ref txtshowtop, ref CustomColors);
         // The button caption is set after loading so it is translated on every request.
         save.Text = Tr.Do("Save Settings");
     }

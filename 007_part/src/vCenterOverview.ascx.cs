@@ -29,7 +29,7 @@ public class Widgets_vCenterOverview : BaseControl, System.Web.SessionState.IRea
         General.CheckWebsiteAccess();
         // Site access is checked before the shared loader fills the server list and display flags
         // by reference.
-        Widgets.VCenterOverview.Load(sender, e, ref WidgetForm, ref Centers, ref Showhosts, ref Showguests, ref Shownetworks, ref Showstorages, ref DefaultExpanded, ref Height);
+        LS.Widgets.VCenterOverview.Load(sender, e, ref WidgetForm, ref Centers, ref Showhosts, ref Showguests, ref Shownetworks, ref Showstorages, ref DefaultExpanded, ref Height);
     }
 
     public List<VCenter> Centers;
