@@ -91,18 +91,18 @@ namespace LS.CF
         /// Fills the server options page: the server asked for with its options in the page's option
         /// controls, the scan servers, the update fetcher and the auto-update settings.
         /// </summary>
-        public static void Load(ref string ServerName, ref List<ScanServer> Servers, ref string Fetcher, ref bool ServerDown,
-            ref bool AreAutoUpdatesEnabled, ref DateRange AutoUpdateMaintenancePeriod, ref int AutoUpdateHistoryCount, ref bool HasCloudConfiguration)
+        public static void Load(ref string serverName, ref List<ScanServer> servers, ref string fetcher, ref bool serverDown,
+            ref bool areAutoUpdatesEnabled, ref DateRange autoUpdateMaintenancePeriod, ref int autoUpdateHistoryCount, ref bool hasCloudConfiguration)
         {
-            Servers = ScanServers();
-            ServerName = RequestedServer(Servers);
-            ScanServer fetcher = Servers.FirstOrDefault(s => s.IsAutoUpdateFetcher);
-            Fetcher = fetcher == null ? null : fetcher.ServerName;
-            DataRow row = ServerRow(ServerName);
-            AreAutoUpdatesEnabled = row != null && Convert.ToInt32(row["AutoUpdateType"]) != 0;
-            AutoUpdateMaintenancePeriod = MaintenancePeriod(row);
-            AutoUpdateHistoryCount = Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(*) FROM tsysAutoUpdateHistory WHERE ScanServer = @server", DB.NewDBParameter("@server", ServerName ?? "")));
-            HasCloudConfiguration = new Controllers.CloudConfigurationController(new DAL.CloudConfigurationRepository()).GetHasCloudConfiguration();
+            servers = ScanServers();
+            serverName = RequestedServer(servers);
+            ScanServer fetcherServer = servers.FirstOrDefault(s => s.IsAutoUpdateFetcher);
+            fetcher = fetcherServer == null ? null : fetcherServer.ServerName;
+            DataRow row = ServerRow(serverName);
+            areAutoUpdatesEnabled = row != null && Convert.ToInt32(row["AutoUpdateType"]) != 0;
+            autoUpdateMaintenancePeriod = MaintenancePeriod(row);
+            autoUpdateHistoryCount = Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(*) FROM tsysAutoUpdateHistory WHERE ScanServer = @server", DB.NewDBParameter("@server", serverName ?? "")));
+            hasCloudConfiguration = new Controllers.CloudConfigurationController(new DAL.CloudConfigurationRepository()).GetHasCloudConfiguration();
             var page = HttpContext.Current.Handler as Page;
             if (row == null || page == null)
             {
