@@ -652,7 +652,7 @@ internal sealed class CleanupService : ICleanup
         }
         catch (Exception e)
         {
-            Logger.Info(e, "CLEANUP OLD UPDATE LINKS TO ASSERVER");
+            Logger.Info(e, "CLEANUP OLD LOCAL INSTALLATION NOTIFICATIONS");
         }
     }
 
@@ -2417,7 +2417,7 @@ internal sealed class CleanupService : ICleanup
                             DeleteAssetList(conn, dbContext, new List<int> { assetId });
                         }
 
-                        Logger.DBG($"Asset {row["domain"]}\\{row["AssetName"]} (ID {assetId}) removed permanently by Microsoft Entra ID (Azure Active Directory) computer cleanup (disabled in Microsoft Entra ID (Azure Active Directory))");
+                        Logger.DBG($"Asset {row["domain"]}\\{row["AssetName"]} (ID {assetId}) removed permanently by Microsoft Entra ID (Azure Active Directory) computer cleanup (not found in Microsoft Entra ID (Azure Active Directory))");
                     }
                     catch (Exception e)
                     {

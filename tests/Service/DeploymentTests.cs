@@ -48,6 +48,26 @@ public class DeploymentTests
     }
 
     [Fact]
+    public async Task ARepeatingScheduleIsQueuedAndMovesOnByWholeIntervals()
+    {
+        var db = DatabaseWithOverdueSchedule("127.0.0.11");
+        db.Run("UPDATE tsysPackageSchedule SET RepeatInterval = 60");
+        var scanConfig = db.ScanConfig;
+
+        await DeploymentRuleProcessor.ProcessDeploymentRuleScheduleOverdueInternalAsync(PrineMex.DL.Infrastructure.DB.Instance, scanConfig,
+            PrineMex.DiContainer.GetInstance<IDateTimeService>());
+        Assert.Empty(scanConfig.PackageDeploymentQueues.PackageScheduleList);
+        await DeploymentRuleProcessor.ProcessDeploymentRuleRepeatIntervalOverdueInternalAsync(PrineMex.DL.Infrastructure.DB.Instance, scanConfig,
+            PrineMex.DiContainer.GetInstance<IDateTimeService>(), PrineMex.DiContainer.GetInstance<Ralvorix.Scanning.IAssetFactory>());
+
+        Assert.Single(scanConfig.PackageDeploymentQueues.PackageScheduleList);
+        Assert.Equal(1L, db.Run("SELECT Enabled FROM tsysPackageSchedule"));
+        var next = DateTime.Parse((string)db.Run("SELECT NextRun FROM tsysPackageSchedule"));
+        Assert.InRange(next, DateTime.Now, DateTime.Now.AddMinutes(60));
+        scanConfig.PackageDeploymentQueues.PackageScheduleList.Clear();
+    }
+
+    [Fact]
     public async Task BehindTheCheckAScheduleIsDeployedMonitoredAndLogged()
     {
         var folder = Directory.CreateTempSubdirectory("prinemex-windows").FullName;
