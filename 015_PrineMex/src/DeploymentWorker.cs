@@ -20,6 +20,7 @@ using Microsoft.Win32.SafeHandles;
 using Microsoft.Win32.TaskScheduler;
 using ScanMethod = PrineMex.Utilities.BaseClasses.ScanMethod;
 using Task = System.Threading.Tasks.Task;
+using Monitor = System.Threading.Monitor;
 
 internal static class DeploymentWorker
 {

@@ -1173,9 +1173,7 @@ internal sealed class PushScanner : IPushScanning
 
                 if (_lsFallBackListManager != null && _lsFallBackListManager.LsFallBackProcessList != null)
                 {
-                    // This locks the list object itself, while ScanFallBack and
-                    // GetScanFallBackFile lock LockLsFallBackList.
-                    lock (_lsFallBackListManager.LsFallBackProcessList)
+                    lock (_lsFallBackListManager.LockLsFallBackList)
                     {
                         if (!string.IsNullOrWhiteSpace(asset.AssetUnique) &&
                             _lsFallBackListManager.LsFallBackProcessList.ContainsKey(asset.AssetUnique.ToLower()))
@@ -1187,7 +1185,7 @@ internal sealed class PushScanner : IPushScanning
 
                 if (_processTableManager != null && _processTableManager.ProcessTable != null)
                 {
-                    lock (_processTableManager.ProcessTable)
+                    lock (_processTableManager.LockProcessTable)
                     {
                         try
                         {
@@ -2175,13 +2173,13 @@ internal sealed class PushScanner : IPushScanning
             }
             default:
             {
-                GetDataFromDetailNodes(detail, data.RstNewscan, scanningAsset, data.Section, conn, data.StartDate, data.LastUptimeScan);
+                data.NewLastUptimeScan = GetDataFromDetailNodes(detail, data.RstNewscan, scanningAsset, data.Section, conn, data.StartDate, data.LastUptimeScan);
                 break;
             }
         }
     }
 
-    private void GetDataFromDetailNodes(XmlNode detail, DataTable rstNewScan, ScanningAsset scanningAsset, string section, IDbConnection conn, DateTime StartDate, DateTime LastUptimeScan)
+    private DateTime? GetDataFromDetailNodes(XmlNode detail, DataTable rstNewScan, ScanningAsset scanningAsset, string section, IDbConnection conn, DateTime StartDate, DateTime LastUptimeScan)
     {
         var passThroughObject = new GetDataPassthroughObject(_db, StartDate, LastUptimeScan);
 
@@ -2241,6 +2239,7 @@ internal sealed class PushScanner : IPushScanning
         SetWmiDataToDatabase(section, passThroughObject.AmountOfProcessors, passThroughObject.Processor, scanningAsset, conn);
 
         SetMemory(section, passThroughObject.TotalMem, scanningAsset, conn);
+        return passThroughObject.NewLastUptimeScan;
     }
 
     private bool GetDataFromDetailNode(XmlNode node, DataTable rstNewScan, DataRow myRow, ScanningAsset scanningAsset, string section, IDbConnection conn, GetDataPassthroughObject passThroughObject)

@@ -33,7 +33,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
     private void DoVcenterLiveCycle(ScanningAsset asset, IDbConnection connection) =>
         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "vCenter scanning is not part of this build");
 
-    /// <summary>Finds the asset's row by AssetUnique, or adds it, and sets AssetID.</summary>
+    /// <summary>Finds the asset's row by AssetUnique, or adds it, sets AssetID and writes the scan's name, address, last seen and scanned-by flags.</summary>
     public ScanningAsset InitAsset(ScanningAsset asset, IDbConnection connection)
     {
         var id = Database.ExecuteScalar(connection, "SELECT AssetID FROM tblAssets WHERE AssetUnique = @AssetUnique",
@@ -55,6 +55,19 @@ internal sealed partial class ComputerScanner : IComputerScanning
         }
 
         asset.AssetID = Convert.ToString(id);
+        using var assetTable = Database.ExecuteDataset(connection,
+            "SELECT AssetName, Domain, IPAddress, Lastseen, ScannedBy, LastAssetRadarScan FROM tblAssets WHERE AssetID = @AssetID",
+            Database.NewDBParameter("@AssetID", asset.AssetIdNumeric));
+        foreach (DataColumn column in assetTable.Columns)
+            column.ReadOnly = false;
+        var assetRow = assetTable.Rows[0];
+        ApplyScannedBy(asset, assetRow);
+        Database.ExecuteNonQuery(connection,
+            "UPDATE tblAssets SET AssetName = @AssetName, Domain = @Domain, IPAddress = @IPAddress, Lastseen = @Lastseen, ScannedBy = @ScannedBy, LastAssetRadarScan = @LastAssetRadarScan WHERE AssetID = @AssetID",
+            assetTable.Columns.Cast<DataColumn>().Select(c => Database.NewDBParameter("@" + c.ColumnName, assetRow[c]))
+                .Append(Database.NewDBParameter("@AssetID", asset.AssetIdNumeric)).ToArray());
+        if (asset.ScanMethod == ScanMethod.LSAgentScan)
+            ScanningAssetWriter.WriteAgentVersions(asset, connection, asset.LoggedOn);
         return asset;
     }
 

@@ -44,4 +44,49 @@ public class TsysIPExcludeCachedRow
     public int Id { get; set; }
 
     public string IP { get; set; }
+
+    /// <summary>True when the address is this entry's address or lies in its range ("first-last").</summary>
+    public bool InRange(string ipAddress)
+    {
+        var parts = (IP ?? string.Empty).Split('-', StringSplitOptions.TrimEntries);
+        if (!System.Net.IPAddress.TryParse(ipAddress, out var address) || !System.Net.IPAddress.TryParse(parts[0], out var first))
+        {
+            return false;
+        }
+
+        var last = parts.Length > 1 && System.Net.IPAddress.TryParse(parts[1], out var end) ? end : first;
+        var value = address.GetAddressBytes();
+        return value.Length == first.GetAddressBytes().Length &&
+               Compare(value, first.GetAddressBytes()) >= 0 && Compare(value, last.GetAddressBytes()) <= 0;
+    }
+
+    private static int Compare(byte[] a, byte[] b) =>
+        a.Zip(b, (x, y) => x.CompareTo(y)).FirstOrDefault(c => c != 0);
+}
+
+/// <summary>A computer name pattern that is never scanned (tsysDoNotScan; * matches any text).</summary>
+public class TsysDoNotScanCachedRow
+{
+    public int Id { get; set; }
+
+    public string Name { get; set; }
+
+    public bool IsMatch(string assetName) =>
+        assetName != null && System.Text.RegularExpressions.Regex.IsMatch(assetName,
+            "^" + System.Text.RegularExpressions.Regex.Escape(Name ?? string.Empty).Replace("\\*", ".*") + "$",
+            System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+}
+
+/// <summary>A domain whose computers are never scanned (tsysDomainExclude).</summary>
+public class TsysDomainExcludeCachedRow
+{
+    public int Id { get; set; }
+
+    public string Domain { get; set; }
+}
+
+/// <summary>A mail configuration (tsysMailConfig): whether event alerts are mailed.</summary>
+public class TsysMailConfigCachedRow
+{
+    public bool? SendEventAlerts { get; set; }
 }

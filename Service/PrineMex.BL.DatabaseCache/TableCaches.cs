@@ -74,3 +74,18 @@ public class CredentialManager
         return onlyFirst ? credentials.Take(1) : credentials;
     }
 }
+
+public class TsysDomainExcludeCache : TableCache<TsysDomainExcludeCachedRow>
+{
+    public TsysDomainExcludeCache() : base("SELECT DomainExcludeID, Domain FROM tsysDomainExclude", row => new TsysDomainExcludeCachedRow
+    {
+        Id = Utils.FixDbNull<int>(row["DomainExcludeID"]),
+        Domain = Utils.FixDbNull<string>(row["Domain"]),
+    })
+    {
+    }
+
+    /// <summary>The exclusion of this domain (null when it is scanned).</summary>
+    public TsysDomainExcludeCachedRow GetData(string domain) =>
+        GetData().FirstOrDefault(d => string.Equals(d.Domain, domain, StringComparison.OrdinalIgnoreCase));
+}

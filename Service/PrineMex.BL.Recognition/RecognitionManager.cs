@@ -34,6 +34,37 @@ public class RecognitionManager : IRecognitionManager
         return _deviceRecognitionRepository.FindByMacAddresses(new List<string> { mac }, context).FirstOrDefault();
     }
 
+    /// <summary>What the stored asset holds for full fingerprinting (null when there is no such asset).</summary>
+    public SystemRecognitionData GetSystemRecognitionData(int assetId, Ralvorix.PassiveScanning.Domain.CaptureProtocol protocol, System.Data.IDbConnection conn)
+    {
+        using var table = DB.Instance.ExecuteDataset(conn,
+            "SELECT a.OScode, a.Mac, c.Manufacturer, c.Model FROM tblAssets a LEFT JOIN tblAssetCustom c ON c.AssetID = a.AssetID WHERE a.AssetID = @id",
+            DB.Instance.NewDBParameter("@id", assetId));
+        return table.Rows.Cast<System.Data.DataRow>().Select(row => new SystemRecognitionData
+        {
+            AssetId = assetId,
+            OScode = Utils.FixDbNull<string>(row["OScode"]),
+            Mac = Utils.FixDbNull<string>(row["Mac"]),
+            Manufacturer = Utils.FixDbNull<string>(row["Manufacturer"]),
+            Model = Utils.FixDbNull<string>(row["Model"]),
+        }).FirstOrDefault();
+    }
+
+    /// <summary>The device's data for recognition: its fingerprint row (by MAC) holds the latest data and time.</summary>
+    public void UpdateDeviceData(Domain.Scanning.ScanningAsset asset, Ralvorix.PassiveScanning.Domain.CaptureProtocol protocol, string json, DatabaseContext context)
+    {
+        var parameters = new[]
+        {
+            DB.Instance.NewDBParameter("@mac", asset.Mac), DB.Instance.NewDBParameter("@data", json),
+            DB.Instance.NewDBParameter("@now", _dateTimeService.GetDatabaseDateTime()),
+        };
+        if (DB.Instance.ExecuteNonQuery(context.Connection, "UPDATE tblDeviceFingerPrint SET Hua = @data, LastSeen = @now WHERE MacAddress = @mac", parameters) == 0)
+        {
+            DB.Instance.ExecuteNonQuery(context.Connection, "INSERT INTO tblDeviceFingerPrint (MacAddress, Hua, LastSeen) VALUES (@mac, @data, @now)",
+                parameters.Select(p => DB.Instance.NewDBParameter(p.ParameterName, p.Value)).ToArray());
+        }
+    }
+
     public void AddAssetAsFingerPrintIfNotExists(Asset asset)
     {
         var mac = asset.AssetMacAddresses.Select(m => m.Mac).FirstOrDefault(m => !string.IsNullOrEmpty(m));

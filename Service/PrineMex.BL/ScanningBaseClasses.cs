@@ -23,7 +23,7 @@ public abstract class FileScanning
 }
 
 /// <summary>The monitor scan. No monitor scanner is part of this build: the section is logged and left as it is.</summary>
-public class MonitorScanning
+public partial class MonitorScanning
 {
     public virtual void __n1ed62e506f84ad598bb72620(ScanningAsset asset, string section, IDbConnection sqlCon) =>
         Logging.Logger.LogSection(Logging.LogSection.SCANNING, Logging.LogLevel.DEBUG, asset, section + " scanning is not part of this build");

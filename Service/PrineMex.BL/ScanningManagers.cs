@@ -32,8 +32,15 @@ public class ScanningBase : IScanningBase
 }
 
 /// <summary>The errors and warnings of the asset's event logs since the last event-log scan (tblntlog).</summary>
-public class EventLogScanner : IEventLogScanning
+public partial class EventLogScanner : IEventLogScanning
 {
+    private readonly INtlogMessageManager _ntlogMessageManager;
+
+    public EventLogScanner(INtlogMessageManager ntlogMessageManager)
+    {
+        _ntlogMessageManager = ntlogMessageManager;
+    }
+
     public void LsEventLog(ScanningAsset asset, string section, IDbConnection conn)
     {
         if (!asset.OkToScan(section))
@@ -56,14 +63,17 @@ public class EventLogScanner : IEventLogScanning
                     continue;
                 }
 
-                DB.Instance.ExecuteNonQuery(conn, "INSERT INTO tblNtlogMessage (Message) VALUES (@message)", DB.Instance.NewDBParameter("@message", ev["Message"]));
+                var message = _ntlogMessageManager.GetOrCreateNtLogMessage(Convert.ToString(ev["Message"]));
                 DB.Instance.ExecuteNonQuery(conn,
-                    "INSERT INTO tblntlog (AssetID, MessageID, Logfile, Eventcode, Eventtype, Sourcename, TimeGenerated) VALUES (@assetId, last_insert_rowid(), @logfile, @code, @type, @source, @generated)",
+                    "INSERT INTO tblntlog (AssetID, MessageID, LogfileID, Eventcode, Eventtype, SourcenameID, TimeGenerated) VALUES (@assetId, @message, @logfile, @code, @type, @source, @generated)",
                     DB.Instance.NewDBParameter("@assetId", asset.AssetIdNumeric),
-                    DB.Instance.NewDBParameter("@logfile", ev["Logfile"]),
+                    DB.Instance.NewDBParameter("@message", message.MessageID),
+                    DB.Instance.NewDBParameter("@logfile", DB.Instance.GetUniqueKey(conn, "SELECT LogfileID FROM tblntlogfile WHERE Logfile = @Logfile",
+                        "INSERT INTO tblntlogfile (Logfile) VALUES (@Logfile)", DB.Instance.NewDBParameter("@Logfile", Convert.ToString(ev["Logfile"]).ToLowerInvariant()))),
                     DB.Instance.NewDBParameter("@code", Convert.ToInt32(ev["EventCode"])),
                     DB.Instance.NewDBParameter("@type", Convert.ToInt32(ev["EventType"])),
-                    DB.Instance.NewDBParameter("@source", ev["SourceName"]),
+                    DB.Instance.NewDBParameter("@source", DB.Instance.GetUniqueKey(conn, "SELECT SourcenameID FROM tblntlogsource WHERE Sourcename = @SourceName",
+                        "INSERT INTO tblntlogsource (Sourcename) VALUES (@SourceName)", DB.Instance.NewDBParameter("@SourceName", Convert.ToString(ev["SourceName"]).ToLowerInvariant()))),
                     DB.Instance.NewDBParameter("@generated", generated));
             }
 
@@ -77,7 +87,7 @@ public class EventLogScanner : IEventLogScanning
 }
 
 /// <summary>Hyper-V hosts are scanned by the Hyper-V scanner, which is not part of this build.</summary>
-public class HypervScanning : IHypervScanning
+public partial class HypervScanning : IHypervScanning
 {
     public bool ScanHyperV(ScanningAsset asset, IDbConnection conn) => false;
 }
@@ -170,7 +180,7 @@ public partial class AssetCustomManager
 }
 
 /// <summary>The user logged on to the asset: name, domain and SID (Win32_ComputerSystem, Win32_UserAccount).</summary>
-public class LogonManager : ILogonManager
+public partial class LogonManager : ILogonManager
 {
     public void GetLastLogon(ScanningAsset asset, IDbConnection conn, Utilities.Data.IDB db)
     {
@@ -340,8 +350,6 @@ public class MsStoreScanningManager : IMsStoreScanningManager
 public class PerformanceCountersManager : IBL.PerformanceCounters.IPerformanceCountersManager { }
 public class ExchangeManager : IExchangeManager { }
 public class ScanHistory : IScanHistory { }
-public class DriverScanningManager : IBL.DriverScanning.IDriverScanningManager { }
-public class CertificateScanningManager : IBL.CertificateScanning.ICertificateScanningManager { }
 public class AssetMerger : IBL.DuplicateMerging.IAssetMerger { }
 public class AssetErrorManager : IAssetErrorManager { }
 public class AssetNetworkManager : IAssetNetworkManager { }

@@ -28,19 +28,7 @@ public partial class WmiScanningManager
         asset.WindowsProductType = Convert.ToInt32(os["ProductType"] ?? 1);
         asset.Is64Bit = Convert.ToString(os["OSArchitecture"]).Contains("64");
         asset.Bias = Convert.ToString(os["CurrentTimeZone"]);
-        var version = Version.TryParse(asset.OScode, out var v) ? v : new Version(0, 0);
-        asset.WindowsVersion = (version.Major, version.Minor) switch
-        {
-            (5, 0) => WindowsVersion.Win2000,
-            (5, 1) => WindowsVersion.WinXP,
-            (5, 2) => WindowsVersion.Win2003,
-            (6, 0) => WindowsVersion.WinVista,
-            (6, 1) => WindowsVersion.Win7,
-            (6, 2) => WindowsVersion.Win8,
-            (6, 3) => WindowsVersion.Win81,
-            ( >= 10, _) => WindowsVersion.Win10,
-            _ => WindowsVersion.Unknown,
-        };
+        asset.WindowsVersion = Utils.GetWindowsVersion(asset.OScode);
         DB.Instance.ExecuteNonQuery(conn,
             "UPDATE tblAssets SET OScode = @oscode, Version = @version, BuildNumber = @build, Lastchanged = @now WHERE AssetID = @assetId",
             DB.Instance.NewDBParameter("@oscode", asset.OScode),
@@ -84,7 +72,7 @@ public partial class WmiScanningManager
             asset.Manufacturer = Convert.ToString(system["Manufacturer"])?.Trim();
             asset.Model = Convert.ToString(system["Model"])?.Trim();
             UpdateAssetCustom(conn, asset.AssetIdNumeric, asset.Model, asset.Manufacturer, null);
-            DB.Instance.ExecuteNonQuery(conn, "UPDATE tblAssets SET Memory = @memory, Processors = @processors WHERE AssetID = @assetId",
+            DB.Instance.ExecuteNonQuery(conn, "UPDATE tblAssets SET Memory = @memory, NrProcessors = @processors WHERE AssetID = @assetId",
                 DB.Instance.NewDBParameter("@memory", Convert.ToInt64(system["TotalPhysicalMemory"] ?? 0L) / (1024 * 1024)),
                 DB.Instance.NewDBParameter("@processors", Convert.ToInt32(system["NumberOfProcessors"] ?? 0)),
                 DB.Instance.NewDBParameter("@assetId", asset.AssetIdNumeric));

@@ -139,3 +139,45 @@ public class GetDataPassthroughObject
 
     public IDbDataParameter InstalledByDbParameter { get; set; }
 }
+
+/// <summary>One section of a push or agent scan: its stored rows, the scanned rows and the objects that its managers save.</summary>
+public class ExtractedXmlData
+{
+    public ExtractedXmlData(string section, string table, DateTime lastUptimeScan, bool isLsPush, DataTable rstOriginal,
+        IDateTimeService dateTimeService)
+    {
+        Section = section;
+        Table = table;
+        LastUptimeScan = lastUptimeScan;
+        IsLsPush = isLsPush;
+        RstOriginal = rstOriginal;
+        RstNewscan = rstOriginal.Clone();
+        StartDate = dateTimeService.GetDatabaseDateTime();
+    }
+
+    public string Section { get; }
+
+    public string Table { get; }
+
+    public DateTime LastUptimeScan { get; }
+
+    public DateTime? NewLastUptimeScan { get; set; }
+
+    public bool IsLsPush { get; }
+
+    public DataTable RstOriginal { get; }
+
+    public DataTable RstNewscan { get; }
+
+    public DateTime StartDate { get; }
+
+    public IReadOnlyCollection<Domain.Scanning.PushScanningSoftware> Software { get; set; } = new List<Domain.Scanning.PushScanningSoftware>();
+
+    public List<Domain.SQL_Server.SqlServer> SqlServers { get; } = new();
+
+    public List<Domain.WindowsCluster.WindowsCluster> WindowsClusters { get; } = new();
+
+    public Domain.WindowsCluster.WindowsClusterLogs WindowsClusterLogs { get; } = new();
+
+    public Domain.HyperV.HyperVLogs HyperVLogs { get; } = new();
+}

@@ -226,9 +226,11 @@ public partial class ScanConfiguration : IScanConfig
         }
     }
 
-    public void InitLastScannedEvents(IDbConnection conn, DB db) => LastScannedEvents = new();
+    public void InitLastScannedEvents(IDbConnection conn, DB db) =>
+        LastScannedEvents = ReadLastScanned(conn, db, "SELECT AssetID, MAX(TimeGenerated) FROM tblntlog GROUP BY AssetID");
 
-    public void InitLastScannedUptimes(IDbConnection conn, DB db) => LastScannedUptimes = new();
+    public void InitLastScannedUptimes(IDbConnection conn, DB db) =>
+        LastScannedUptimes = ReadLastScanned(conn, db, "SELECT AssetID, MAX(EventTime) FROM tblUptime GROUP BY AssetID");
 
     public void InitTsysOsList(IDbConnection conn, DB db) => TsysOsList = new();
 

@@ -15,7 +15,7 @@ public class TsysConfig
     public void Update(IDbConnection conn)
     {
         using var table = DB.Instance.ExecuteDataset(conn,
-            "SELECT AssetState, FirstRun, InstallationMode, InstallStatus, ServiceVersion, IsExtendedDisplayScanningEnabled FROM tsysConfig");
+            "SELECT AssetState, FirstRun, InstallationMode, InstallStatus, ServiceVersion, IsExtendedDisplayScanningEnabled, LatestLsPushVersion FROM tsysConfig");
         if (table.Rows.Count == 0)
         {
             return;
@@ -30,6 +30,7 @@ public class TsysConfig
             InstallStatus = (InstallStatus)Utils.FixDbNull<int>(row["InstallStatus"]),
             ServiceVersion = Utils.FixDbNull<string>(row["ServiceVersion"]),
             IsExtendedDisplayScanningEnabled = Utils.FixDbNull<bool>(row["IsExtendedDisplayScanningEnabled"]),
+            LatestLsPushVersion = Utils.FixDbNull<string>(row["LatestLsPushVersion"]),
         };
     }
 }
@@ -49,6 +50,8 @@ public partial class TsysASServersCachedRow : ITsysASServersCachedRow
     public bool DoFallbackScanning { get; set; }
 
     public bool MAKEACTIVE { get; set; }
+
+    public bool MergeAzureAdDevice { get; set; }
 }
 
 /// <summary>The scanning servers' settings (tsysASServers), as last read.</summary>
@@ -76,6 +79,7 @@ public class TsysAsServersCache
             EnableAssetRecognition = Utils.FixDbNull<bool>(row["EnableAssetRecognition"]),
             DoFallbackScanning = Utils.FixDbNull<bool>(row["DoFallbackScanning"]),
             MAKEACTIVE = Utils.FixDbNull<bool>(row["MAKEACTIVE"]),
+            MergeAzureAdDevice = Utils.FixDbNull<bool>(row["MergeAzureAdDevice"]),
         };
         ThisServer.ReadCleanupOptions(row);
     }

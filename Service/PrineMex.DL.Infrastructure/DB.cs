@@ -82,6 +82,27 @@ public class DB : IDB
         return ExecuteNonQuery(conn, sql, parameters);
     }
 
+    /// <summary>Runs the query on a connection of its own.</summary>
+    public object ExecuteScalar(string sql, params IDbDataParameter[] parameters)
+    {
+        using var conn = NewDbConnection();
+        return ExecuteScalar(conn, sql, parameters);
+    }
+
+    /// <summary>The key that <paramref name="selectSql"/> finds, after <paramref name="insertSql"/> added the row when it found none.</summary>
+    public int GetUniqueKey(IDbConnection conn, string selectSql, string insertSql, params IDbDataParameter[] parameters)
+    {
+        IDbDataParameter[] Copy() => parameters.Select(p => (IDbDataParameter)NewDBParameter(p.ParameterName, p.Value)).ToArray();
+        var key = ExecuteScalar(conn, selectSql, Copy());
+        if (key == null || key == DBNull.Value)
+        {
+            ExecuteNonQuery(conn, insertSql, Copy());
+            key = ExecuteScalar(conn, selectSql, Copy());
+        }
+
+        return key == null || key == DBNull.Value ? 0 : Convert.ToInt32(key);
+    }
+
     public DataTable ExecuteDataset(IDbConnection conn, string sql, params IDbDataParameter[] parameters)
     {
         using var cmd = NewCommand(conn, sql, parameters);

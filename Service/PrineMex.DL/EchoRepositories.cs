@@ -32,6 +32,12 @@ public class EchoAssetRepository : IEchoAssetRepository
         return echoAsset;
     }
 
+    public void UpdateAssetId(EchoAsset echoAsset, int assetId, IDbContext context)
+    {
+        echoAsset.AssetID = assetId;
+        UpdateAndSave(echoAsset, context);
+    }
+
     public void RemoveAndSave(EchoAsset echoAsset, IDbContext context) => RemoveById(echoAsset.Id, context);
 
     public void RemoveById(Guid id, IDbContext context) =>

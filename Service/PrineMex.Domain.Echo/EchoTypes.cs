@@ -114,3 +114,8 @@ public class LsScanInfo
         }
     }
 }
+
+public static class LsAgentScanSourceMethods
+{
+    public static string GetDescription(this LsAgentScanSource source) => global::PrineMex.Utilities.EnumHelper.GetDescription(source);
+}

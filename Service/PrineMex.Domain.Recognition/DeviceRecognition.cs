@@ -32,3 +32,17 @@ public class CatalogOs
 
     public string FullName { get; set; }
 }
+
+/// <summary>What a scan found about a system, as full fingerprinting hands it to recognition.</summary>
+public class SystemRecognitionData
+{
+    public int AssetId { get; set; }
+
+    public string OScode { get; set; }
+
+    public string Manufacturer { get; set; }
+
+    public string Model { get; set; }
+
+    public string Mac { get; set; }
+}

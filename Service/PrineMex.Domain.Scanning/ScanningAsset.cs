@@ -20,7 +20,7 @@ public partial interface IScanningAsset : IHasLoggingDescription
 
     string DNSName { get; }
 
-    string IpAddress { get; }
+    string IpAddress { get; set; }
 
     string Mac { get; }
 

@@ -45,9 +45,7 @@ internal static class ScanningAssetWriter
         asset.AssetID = Convert.ToString(id);
         if (fromAgent)
         {
-            db.ExecuteNonQuery(conn,
-                "UPDATE tblAssets SET LsAgentVersion = @agent, LsAgentVersionDirect = COALESCE(@direct, LsAgentVersionDirect), LastLsAgentDirect = CASE WHEN @direct IS NULL THEN LastLsAgentDirect ELSE @now END, LsAgentVersionThroughRelay = COALESCE(@relay, LsAgentVersionThroughRelay), LastLsAgentThroughRelay = CASE WHEN @relay IS NULL THEN LastLsAgentThroughRelay ELSE @now END WHERE AssetID = @id",
-                Parameters().Select(p => p.ParameterName == "@id" ? db.NewDBParameter("@id", id) : p).ToArray());
+            WriteAgentVersions(asset, conn, now);
         }
 
         var custom = new[]
@@ -70,5 +68,15 @@ internal static class ScanningAssetWriter
         }
 
         return asset;
+    }
+
+    /// <summary>The agent's version, and when and in which version it reported directly or through the relay.</summary>
+    public static void WriteAgentVersions(ScanningAsset asset, IDbConnection conn, DateTime now)
+    {
+        var db = DB.Instance;
+        db.ExecuteNonQuery(conn,
+            "UPDATE tblAssets SET LsAgentVersion = @agent, LsAgentVersionDirect = COALESCE(@direct, LsAgentVersionDirect), LastLsAgentDirect = CASE WHEN @direct IS NULL THEN LastLsAgentDirect ELSE @now END, LsAgentVersionThroughRelay = COALESCE(@relay, LsAgentVersionThroughRelay), LastLsAgentThroughRelay = CASE WHEN @relay IS NULL THEN LastLsAgentThroughRelay ELSE @now END WHERE AssetID = @id",
+            db.NewDBParameter("@agent", asset.LsAgentVersion), db.NewDBParameter("@direct", asset.LsAgentVersionDirect),
+            db.NewDBParameter("@relay", asset.LsAgentVersionThroughRelay), db.NewDBParameter("@now", now), db.NewDBParameter("@id", asset.AssetIdNumeric));
     }
 }

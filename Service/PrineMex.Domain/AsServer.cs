@@ -31,6 +31,18 @@ public static class Constants
     public const string CloudAbbreviation = "Cloud";
 
     public const string LsAgentUser = "LsAgent";
+
+    public const string LsPushUser = "LsPush";
+
+    public const string CertificatesSection = "CERTIFICATES";
+
+    public const string MsStoreAppSection = "SOFTWAREMSSTOREAPPS";
+
+    public const string PnpSignedDriversSection = "PNPSIGNEDDRIVERS";
+
+    public const string PrinterDriversSection = "PRINTERDRIVERS";
+
+    public const string SystemDriversSection = "SYSTEMDRIVERS";
 }
 
 /// <summary>The installation's configuration row (tsysConfig).</summary>
@@ -49,4 +61,6 @@ public class SystemConfig
     public bool DoNotShrinkLogFiles { get; set; }
 
     public bool IsExtendedDisplayScanningEnabled { get; set; }
+
+    public string LatestLsPushVersion { get; set; }
 }

@@ -11,6 +11,10 @@ public interface IRecognitionManager
     DeviceRecognition GetRecognizedDevice(string mac);
 
     void AddAssetAsFingerPrintIfNotExists(Asset asset);
+
+    SystemRecognitionData GetSystemRecognitionData(int assetId, Ralvorix.PassiveScanning.Domain.CaptureProtocol protocol, System.Data.IDbConnection conn);
+
+    void UpdateDeviceData(ScanningAsset asset, Ralvorix.PassiveScanning.Domain.CaptureProtocol protocol, string json, DL.DatabaseContext context);
 }
 
 public interface INegotiatedTermsManager

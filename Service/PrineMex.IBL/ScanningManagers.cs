@@ -27,6 +27,8 @@ public partial interface IAssetCustomManager
 public interface ILogonManager
 {
     void GetLastLogon(ScanningAsset asset, IDbConnection conn, IDB db);
+
+    void InsertLogonUserWithLogonTime(int assetId, string ipAddress, string userDomain, string userName, DateTime logonTime, IDbConnection conn, IDB db);
 }
 
 /// <summary>Warranty look-ups of scanned computers (a cloud service: see the stand-in).</summary>

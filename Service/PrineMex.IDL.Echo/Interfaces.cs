@@ -16,6 +16,8 @@ public interface IEchoAssetRepository
     void RemoveAndSave(EchoAsset echoAsset, IDbContext context);
 
     void RemoveById(Guid id, IDbContext context);
+
+    void UpdateAssetId(EchoAsset echoAsset, int assetId, IDbContext context);
 }
 
 public interface IEchoGroupRepository

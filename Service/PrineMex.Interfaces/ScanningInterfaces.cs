@@ -34,11 +34,19 @@ public interface IScanningBase
 public interface IEventLogScanning
 {
     void LsEventLog(ScanningAsset asset, string section, IDbConnection conn);
+
+    DateTime EventLogToDateTime(string timeGenerated, bool isVistaOrLater, string bias);
+
+    bool IgnoreEvent(int eventCode, string sourceName);
+
+    void CheckAlertEvent(ScanningAsset asset, EventLogScanning.EvAlert alert);
 }
 
 public interface IHypervScanning
 {
     bool ScanHyperV(ScanningAsset asset, IDbConnection conn);
+
+    void UpdateAsset(ScanningAsset asset, IDbConnection conn, List<Domain.HyperV.HyperVVmInfo> guests, DateTime? scanTime);
 }
 
 /// <summary>The scans in progress (tsysCurrentScans).</summary>

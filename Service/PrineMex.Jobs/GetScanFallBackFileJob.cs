@@ -1,17 +1,22 @@
+using PrineMex.Interfaces;
 using PrineMex.Utilities.Jobs;
 
 namespace PrineMex.Jobs;
 
-/// <summary>Collects the scan fallback files.</summary>
+/// <summary>Moves the result files of fallback scans into import\ (PushScanner does it at most once a minute).</summary>
 public class GetScanFallBackFileJob : JobDefinition
 {
-    public GetScanFallBackFileJob() : base(TimeSpan.FromMinutes(5))
+    private readonly IPushScanning _pushScanning;
+
+    public GetScanFallBackFileJob(IPushScanning pushScanning) : base(TimeSpan.FromSeconds(10))
     {
+        _pushScanning = pushScanning;
         TriggerOnStartup = true;
     }
 
     public override void Execute(JobExecutionResultEventArgs e)
     {
-        // Joined to its work by issue 9.
+        _pushScanning.GetScanFallBackFile();
+        e.ReturnStatus = JobReturnStatus.Success;
     }
 }

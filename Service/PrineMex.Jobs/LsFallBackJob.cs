@@ -1,17 +1,22 @@
+using PrineMex.Interfaces;
 using PrineMex.Utilities.Jobs;
 
 namespace PrineMex.Jobs;
 
-/// <summary>Expires stale fallback entries.</summary>
+/// <summary>Expires the fallback entries that got no result file within 20 minutes.</summary>
 public class LsFallBackJob : JobDefinition
 {
-    public LsFallBackJob() : base(TimeSpan.FromMinutes(5))
+    private readonly IPushScanning _pushScanning;
+
+    public LsFallBackJob(IPushScanning pushScanning) : base(TimeSpan.FromMinutes(1))
     {
+        _pushScanning = pushScanning;
         TriggerOnStartup = true;
     }
 
     public override void Execute(JobExecutionResultEventArgs e)
     {
-        // Joined to its work by issue 9.
+        _pushScanning.ScanFallBack();
+        e.ReturnStatus = JobReturnStatus.Success;
     }
 }

@@ -1,17 +1,22 @@
+using PrineMex.Interfaces;
 using PrineMex.Utilities.Jobs;
 
 namespace PrineMex.Jobs;
 
-/// <summary>Imports push and agent scan files.</summary>
+/// <summary>Imports the agents' queued Windows scans (one per run) and, once a minute, the scan files in import\.</summary>
 public class PushScanningJob : JobDefinition
 {
-    public PushScanningJob() : base(TimeSpan.FromMinutes(1))
+    private readonly IPushScanning _pushScanning;
+
+    public PushScanningJob(IPushScanning pushScanning) : base(TimeSpan.FromSeconds(1))
     {
+        _pushScanning = pushScanning;
         TriggerOnStartup = true;
     }
 
     public override void Execute(JobExecutionResultEventArgs e)
     {
-        // Joined to its work by issue 9.
+        _pushScanning.PushIt();
+        e.ReturnStatus = JobReturnStatus.Success;
     }
 }

@@ -23,6 +23,7 @@ public enum LogLevel
 public enum LoggingType
 {
     Standard,
+    Info = Standard,
     Overwrite,
 }
 

@@ -24,6 +24,10 @@ public static partial class Logger
 
     public static void DBG(string message) => _log.Debug(message);
 
+    public static void Debug(string message) => _log.Debug(message);
+
+    public static void Warn(string message) => _log.Warn(message);
+
     public static void DBG(Exception ex, string message) => _log.Debug(message, ex);
 
     public static void LogSection(LogSection section, LogLevel level, string message) =>

@@ -86,6 +86,10 @@ public static class DataSetSaver
             KeyColumns = newScan.Columns.Cast<DataColumn>().Where(c => newScan.Rows.Cast<DataRow>().Any(r => r[c] != DBNull.Value)).Select(c => c.ColumnName).DefaultIfEmpty("AssetID").ToList(),
         });
 
+    /// <summary>A push or agent scan's section merged into its stored rows, told apart as <see cref="AddReportIfDifferent"/> does.</summary>
+    public static void MergeScanResults(string section, DataTable original, DataTable newScan, string table, IScanningAsset asset, IDbConnection conn) =>
+        AddReportIfDifferent(section, original, newScan, table, asset, conn);
+
     private static bool SameKey(DataRow stored, DataRow scanned, List<string> keys) =>
         keys.All(k => string.Equals(Convert.ToString(stored[k], System.Globalization.CultureInfo.InvariantCulture).Trim(),
             Convert.ToString(scanned[k], System.Globalization.CultureInfo.InvariantCulture).Trim(), StringComparison.OrdinalIgnoreCase));
@@ -143,6 +147,8 @@ public static class AssetCustomWriter
     }
 
     public static void Commit(DbDataAdapter adapter, string section, DataTable table, IDbConnection conn) => Write(adapter, section, table, conn);
+
+    public static void UpdateTable(DbDataAdapter adapter, string section, DataTable table, IDbConnection conn, bool track) => Write(adapter, section, table, conn);
 
     public static void SaveChanges(DbDataAdapter adapter, string section, DataTable table, IDbConnection conn, bool track) => Write(adapter, section, table, conn);
 
@@ -216,5 +222,17 @@ public static class HistoryWriter
                 DB.Instance.NewDBParameter("@msStore", change.MsStore),
                 DB.Instance.NewDBParameter("@now", DateTime.Now));
         }
+    }
+}
+
+/// <summary>Loads a table to add a scan's new rows to: its columns and no rows (the rows are only added).</summary>
+public static class DataTableLoader
+{
+    public static void FillTables(string table, string section, ref DbDataAdapter adapter, ref DataTable dataTable, IDbConnection conn, bool track)
+    {
+        adapter.SelectCommand = DB.Instance.NewDbCommand($"SELECT * FROM {table} WHERE 1 = 0", conn);
+        adapter.Fill(dataTable);
+        dataTable.ExtendedProperties["Table"] = table;
+        dataTable.ExtendedProperties["KeyColumns"] = new List<string>();
     }
 }

@@ -31,6 +31,10 @@ public interface IDB
 
     int ExecuteNonQuery(string sql, params IDbDataParameter[] parameters);
 
+    object ExecuteScalar(string sql, params IDbDataParameter[] parameters);
+
+    int GetUniqueKey(IDbConnection conn, string selectSql, string insertSql, params IDbDataParameter[] parameters);
+
     int ExecuteDelete(string table, string keyColumn, string where, IDbConnection conn, params JoinTable[] joinTables);
 
     DbDataAdapter NewDbDataAdapter();

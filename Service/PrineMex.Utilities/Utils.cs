@@ -22,7 +22,25 @@ public static class Utils
         return (T)Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    public static int FixDbNullInt(object value) => FixDbNull<int>(value);
+    public static int FixDbNullInt(this object value) => FixDbNull<int>(value);
+
+    /// <summary>The Windows version of an OS code (Win32_OperatingSystem.Version, e.g. "10.0.19045").</summary>
+    public static Domain.Enums.WindowsVersion GetWindowsVersion(string osCode)
+    {
+        var version = Version.TryParse(osCode, out var v) ? v : new Version(0, 0);
+        return (version.Major, version.Minor) switch
+        {
+            (5, 0) => Domain.Enums.WindowsVersion.Win2000,
+            (5, 1) => Domain.Enums.WindowsVersion.WinXP,
+            (5, 2) => Domain.Enums.WindowsVersion.Win2003,
+            (6, 0) => Domain.Enums.WindowsVersion.WinVista,
+            (6, 1) => Domain.Enums.WindowsVersion.Win7,
+            (6, 2) => Domain.Enums.WindowsVersion.Win8,
+            (6, 3) => Domain.Enums.WindowsVersion.Win81,
+            ( >= 10, _) => Domain.Enums.WindowsVersion.Win10,
+            _ => Domain.Enums.WindowsVersion.Unknown,
+        };
+    }
 
     /// <summary>The build number without its revision part, e.g. "19045.2965" gives "19045".</summary>
     public static string CleanBuildNumber(string buildNumber)

@@ -97,6 +97,7 @@ internal static class ServiceRegistrations
         services.AddSingleton<ISqlServerManager, SqlServerManager>();
         services.AddSingleton<INtlogMessageManager, NtlogMessageManager>();
         services.AddSingleton<ISystemInfoHelper, SystemInfoHelper>();
+        services.AddSingleton<IPushScanning, PushScanner>();
 
         // Stand-ins (stubs/Cloud): the cloud, resource API and auto-update services.
         services.AddSingleton<ICloudApiManager, CloudApiManager>();

@@ -21,6 +21,7 @@ public static class FeatureTogglesProvider
     public static bool IsCatalogSoftwareEnabled => Get(nameof(IsCatalogSoftwareEnabled));
     public static bool IsRiskInsightsDashboardEnabled => Get(nameof(IsRiskInsightsDashboardEnabled));
     public static bool IsLsAgentGroupUpdateEnabled => Get(nameof(IsLsAgentGroupUpdateEnabled));
+    public static bool IsCredentialfullFingerprintingEnabled => Get(nameof(IsCredentialfullFingerprintingEnabled));
     public static bool IsLapsEnabled => Get(nameof(IsLapsEnabled));
     public static bool IsAdGroupsCleanupEnabled => Get(nameof(IsAdGroupsCleanupEnabled));
 

@@ -5,4 +5,5 @@ public enum CaptureProtocol
 {
     DeviceInfo,
     MacScan,
+    WmiScanning,
 }

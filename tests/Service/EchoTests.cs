@@ -17,6 +17,13 @@ internal sealed class ServiceDb
         using var conn = DB.Instance.NewDbConnection();
         DB.Instance.OpenConn(conn);
         scanConfig.InitDatabase(conn, DB.Instance);
+        // What the service keeps in memory of its database (unique-table ids, last imported events) belongs to the last one.
+        foreach (var cache in typeof(ScanConfiguration).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                     .Select(f => f.GetValue(scanConfig)).OfType<System.Collections.IDictionary>())
+        {
+            cache.Clear();
+        }
+
         Exec($"INSERT INTO tsysEchoRelayConfig VALUES ('{Guid.NewGuid()}', '{Guid.NewGuid()}', '{Guid.NewGuid()}', 'server', '2026-01-01')");
         Exec($"INSERT INTO tsysEchoGroups VALUES ('{Guid.NewGuid()}', 'Default', 1, 0, 'server', '2026-01-01')");
     }
