@@ -32,12 +32,11 @@
         }
     }
 </script>
-<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><title>Dashboard</title></asp:Content>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><title>Dashboard</title><style>.legendLayer .background { fill: #fff; fill-opacity: .85; stroke: #ccc; }</style></asp:Content>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
     <h1 id="pageHeader" runat="server"></h1>
     <% if (LastScan.HasValue) { %><div class="lastscan">Last scan: <%: LastScan.Value.ToString(LS.User.Current().DateTimeFormat) %></div><% } %>
     <div id="mainWidgets" runat="server"></div>
     <script>window.jQuery || document.write('<script src="<%= LS.General.PathPrefix() %>javascript/jquery/jquery.min.js"><\/script>');</script>
     <script src="<%= LS.General.PathPrefix() %>javascript/jquery-flot/jquery.flot.pack.js"></script>
-    <script src="<%= LS.General.PathPrefix() %>javascript/jquery-flot/jquery.flot.pie.js"></script>
 </asp:Content>

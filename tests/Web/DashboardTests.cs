@@ -100,7 +100,8 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
         using var admin = await Admin();
         string tab = await Get(admin, "Default.aspx?tabid=1");
         Assert.Contains(">Overview</h1>", tab);
-        Assert.Contains("$.plot('#w1_chart', [{\"label\":\"Windows\",\"data\":3.0}, {\"label\":\"Linux\",\"data\":2.0}]", tab);
+        Assert.Contains("$.plot('#w1_chart', [{\"label\":\"Assets by OS\",\"data\":[[0,3.0],[1,2.0]]}], {\"series\": {\"bars\"", tab);
+        Assert.Contains("\"xaxis\": {\"ticks\": [[0,\"Windows\"],[1,\"Linux\"]]", tab);
         Assert.Contains("<summary>VC01 (2 hosts)</summary>", tab);
         Assert.Contains("<strong>ESX01</strong>\n            <div>Guests: WEB01</div><div>Networks: VM Network</div><div>Storage: </div>", tab);
         Assert.Contains("<div>Guests: db-guest</div>", tab);
@@ -114,12 +115,12 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
         using var admin = await Admin();
         await admin.PostAsync("Default.aspx?tabid=1", new FormUrlEncodedContent(new Dictionary<string, string>
         {
-            ["w1$report"] = "web50ostypes", ["w1$charttype"] = "bar", ["w1$txtshowtop"] = "1", ["w1$txtheight"] = "250",
+            ["w1$report"] = "web50ostypes", ["w1$charttype"] = "line", ["w1$txtshowtop"] = "1", ["w1$txtheight"] = "250",
             ["w1$drplegendposition"] = "sw", ["w1$chkdatatable"] = "on", ["w1$save"] = "Save Settings",
         }));
         string tab = await Get(admin, "Default.aspx?tabid=1");
         Assert.Contains("<div id=\"w1_chart\" class=\"chart\" style=\"height:250px\"></div>", tab);
-        Assert.Contains("[{\"label\":\"Assets by OS\",\"data\":[[0,3.0]]}], {\"series\": {\"bars\"", tab);
+        Assert.Contains("[{\"label\":\"Assets by OS\",\"data\":[[0,3.0]]}], {\"series\": {\"lines\"", tab);
         Assert.Contains("\"legend\": {\"show\":false,\"position\":\"sw\"}", tab);
         Assert.Matches(@"<td>Windows</td><td>3</td>\s*</tr>\s*</table>", tab);
         Assert.Contains("value=\"1\" size=\"3\" name=\"w1$txtshowtop\"", tab);

@@ -16,7 +16,7 @@ namespace LS.Widgets
 
         /// <summary>
         /// The chart widget: saves its settings when its Save button posted them, fills its setting controls,
-        /// reads the chosen report (a view named in tsysreports) and makes the chart's series and options (flot)
+        /// reads the chosen report (a view named in tsysreports) and makes the chart's series and options (flot: bars or lines)
         /// from the report's first column (labels) and its first numeric column (else the rows per label).
         /// </summary>
         public static void Load(ref HtmlForm WidgetForm, ref string MyCount, ref string MyUrl, ref List<string> chartdata, ref string chartoptions,
@@ -46,7 +46,7 @@ namespace LS.Widgets
             }
             var settings = WidgetActions.GetSettings(widget.WidgetID);
             string view = WidgetActions.Get(settings, "report", "");
-            charttypeselected = WidgetActions.Get(settings, "charttype", "pie");
+            charttypeselected = WidgetActions.Get(settings, "charttype", "bar");
             showlegend = WidgetActions.Get(settings, "showlegend", "1") == "1";
             legendposition = WidgetActions.Get(settings, "legendposition", "ne");
             height = int.Parse(WidgetActions.Get(settings, "height", height.ToString()));
@@ -57,7 +57,7 @@ namespace LS.Widgets
             {
                 report.Items.Add(new ListItem(row["Reporttitle"].ToString(), row["Reportquery"].ToString()) { Selected = row["Reportquery"].ToString() == view });
             }
-            foreach (string type in new[] { "pie", "bar", "line" })
+            foreach (string type in new[] { "bar", "line" })
             {
                 charttype.Items.Add(new ListItem(Tr.Do(CultureInfo.InvariantCulture.TextInfo.ToTitleCase(type)), type) { Selected = type == charttypeselected });
             }
@@ -113,17 +113,9 @@ namespace LS.Widgets
             legend = JsonConvert.SerializeObject(new { show = showlegend, position = legendposition }, Js);
             ticks = JsonConvert.SerializeObject(points.Select((p, i) => new object[] { i, p.Key }), Js);
             string colors = CustomColors.Any() ? ", \"colors\": " + JsonConvert.SerializeObject(CustomColors, Js) : "";
-            if (charttypeselected == "pie")
-            {
-                chartdata = points.Select(p => JsonConvert.SerializeObject(new { label = p.Key, data = p.Value }, Js)).ToList();
-                chartoptions = "{\"series\": {\"pie\": {\"show\": true}}, \"legend\": " + legend + colors + "}";
-            }
-            else
-            {
-                string shape = charttypeselected == "line" ? "\"lines\": {\"show\": true}, \"points\": {\"show\": true}" : "\"bars\": {\"show\": true, \"barWidth\": 0.6, \"align\": \"center\"}";
-                chartdata = new List<string> { JsonConvert.SerializeObject(new { label = name, data = points.Select((p, i) => new object[] { i, p.Value }) }, Js) };
-                chartoptions = "{\"series\": {" + shape + "}, \"xaxis\": {\"ticks\": " + ticks + "}, \"legend\": " + legend + colors + "}";
-            }
+            string shape = charttypeselected == "line" ? "\"lines\": {\"show\": true}, \"points\": {\"show\": true}" : "\"bars\": {\"show\": true, \"barWidth\": 0.6, \"align\": \"center\"}";
+            chartdata = new List<string> { JsonConvert.SerializeObject(new { label = name, data = points.Select((p, i) => new object[] { i, p.Value }) }, Js) };
+            chartoptions = "{\"series\": {" + shape + "}, \"xaxis\": {\"ticks\": " + ticks + ", \"autoScale\": \"none\", \"min\": -0.5, \"max\": " + (points.Count - 0.5).ToString(CultureInfo.InvariantCulture) + "}, \"yaxis\": {\"min\": 0}, \"legend\": " + legend + colors + "}";
         }
     }
 }
