@@ -1,6 +1,7 @@
 // Stand-ins for the cloud services (the vendor's cloud link, the resource API and the auto-update
-// servers): none can be reached here, so this installation is linked to no cloud, has fetched no
-// resource file and has no auto-update to record.
+// servers): none can be reached here, so this installation has fetched no resource file and has no
+// auto-update to record; its link with a cloud site is the one the console made (tsysCloudConfiguration).
+using PrineMex.DL.Infrastructure;
 using PrineMex.Domain.AutoUpdater;
 using PrineMex.Domain.ResourceApi;
 using PrineMex.IBL.AutoUpdater;
@@ -12,7 +13,13 @@ namespace PrineMex.LECServiceAgent.BL;
 
 public class CloudApiManager : ICloudApiManager
 {
-    public CloudConfiguration GetCloudConfiguration(string servername) => null;
+    /// <summary>This server's link with a cloud site (tsysCloudConfiguration.SyncServer); null when it has none.</summary>
+    public CloudConfiguration GetCloudConfiguration(string servername)
+    {
+        using var conn = DB.Instance.NewDbConnection();
+        return DB.Instance.ExecuteScalar(conn, "SELECT SyncServer FROM tsysCloudConfiguration WHERE SyncServer = @server",
+            DB.Instance.NewDBParameter("@server", servername)) is string server ? new CloudConfiguration { Servername = server } : null;
+    }
 
     public void CheckIfNewCredentialsAreAvailableAndSaveOrUpdate(CloudConfiguration configuration)
     {
@@ -32,7 +39,13 @@ public class CloudSyncStatusManager : ICloudSyncStatusManager
 
 public class CloudUnlinkingManager : ICloudUnlinkingManager
 {
-    public bool Unlink(string servername) => false;
+    /// <summary>Removes this server's link with its cloud site; the scanned data stays.</summary>
+    public bool Unlink(string servername)
+    {
+        using var conn = DB.Instance.NewDbConnection();
+        return DB.Instance.ExecuteNonQuery(conn, "DELETE FROM tsysCloudConfiguration WHERE SyncServer = @server",
+            DB.Instance.NewDBParameter("@server", servername)) > 0;
+    }
 }
 
 public class LecConnectionManager : ILecConnectionManager

@@ -73,6 +73,7 @@ public class StartTests
         Scalar(db, "UPDATE tsysConfig SET ServiceVersion = '0.9', NegotiatedTerms = 'terms'");
         Scalar(db, "UPDATE tsysASServers SET EnableAssetRecognition = 1");
         Scalar(db, "INSERT INTO tblDeviceRecognition (MacAddress) VALUES ('00:11:22:33:44:55')");
+        Scalar(db, $"INSERT INTO tsysCloudConfiguration (SiteName, SyncServer) VALUES ('site', '{server}')");
         var again = new PrineMex.PrineMex();
         log = CaptureLog();
         await again.Start();
@@ -84,6 +85,7 @@ public class StartTests
         Assert.Equal(0L, Scalar(db, "SELECT EnableAssetRecognition FROM tsysASServers"));
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblDeviceRecognition"));
         Assert.Contains("License does not allow recognition", Log(log));
+        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCloudConfiguration"));
         Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
     }
 
