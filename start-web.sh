@@ -37,6 +37,14 @@ http {
         listen 127.0.0.1:$port;
         root $root/site;
         location ^~ /javascript/ { alias /usr/share/javascript/; }
+        # The libraries that main.master asks for, in the same versions from Debian (libjs-jquery,
+        # libjs-jquery-ui and its base theme, libjs-jquery-datatables, libjs-moment).
+        location = /js/jquery-3.6.0.min.js { alias /usr/share/javascript/jquery/jquery.min.js; }
+        location = /js/jquery-ui-1.13.2.min.js { alias /usr/share/javascript/jquery-ui/jquery-ui.min.js; }
+        location = /js/dataTables-1.11.5.js { alias /usr/share/javascript/jquery-datatables/jquery.dataTables.js; }
+        location = /js/moment-2.29.4.min.js { alias /usr/share/javascript/moment/moment.min.js; }
+        location = /css/ralvorix/jquery-ui-1.13.2.custom.css { alias /usr/share/javascript/jquery-ui/themes/base/jquery-ui.min.css; }
+        location ^~ /css/ralvorix/images/ { alias /usr/share/javascript/jquery-ui/themes/base/images/; }
         location ~* ^/(bin|App_Code|App_Data)/ { return 404; }
         location ~* \.(png|gif|jpe?g|svg|ico|cur|ttf|woff2?|js|css|map)\$ { try_files \$uri =404; }
         location / {

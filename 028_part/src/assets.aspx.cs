@@ -89,6 +89,6 @@ public partial class Assets : LsPage {
         // The mass-edit hint needs both the application setting and the request value edit=1.
         ViewModel.ShowMassEditInfo = ApplicationProperties.ShowMassEditInfo && Request["edit"] != null && Request["edit"] == "1";
 
-        this.PageTitle = "Assets - Lansweeper";
+        this.PageTitle = "Assets - Ralvorix";
     }
 }

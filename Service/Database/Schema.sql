@@ -281,6 +281,9 @@ CREATE TABLE IF NOT EXISTS tsysWebUsers (
     Email NVARCHAR(300) NULL,
     Shortcuts BIT NOT NULL DEFAULT 1
 );
+-- A user's rights (LS.User.IsInRole): one row per right, named as LS.Enums.Permission (either
+-- spelling of a name); an administrator (IsAdmin) holds them all.
+CREATE TABLE IF NOT EXISTS tsysWebUserPermissions (UserId INT NOT NULL, Permission NVARCHAR(100) NOT NULL);
 
 -- The cleanup (CleanupService, DuplicatesCleanup): the tables that its steps read or delete from.
 CREATE TABLE IF NOT EXISTS tblAssetCustom (

@@ -63,8 +63,9 @@ namespace LS
 
         public bool IsInRole(Permission permission)
         {
-            return IsAdmin;
+            return IsAdmin || permissions.Contains(permission.ToString());
         }
+        private HashSet<string> permissions;
 
         /// <summary>Sends a user without the permission to the no-access page.</summary>
         public void CheckRoleRedirect(Permission permission)
@@ -94,6 +95,8 @@ namespace LS
                 isAgent = Convert.ToBoolean(row["IsAgent"]),
                 Inactive = Convert.ToBoolean(row["Inactive"]),
             };
+            user.permissions = new HashSet<string>(DB.ExecuteDataset("SELECT Permission FROM tsysWebUserPermissions WHERE UserId = @uid", true, DB.NewDBParameter("@uid", user.UserId))
+                .Rows.Cast<DataRow>().Select(r => r["Permission"].ToString()), StringComparer.OrdinalIgnoreCase);
             // A user limited to some asset groups sees only their assets.
             DataTable groups = DB.ExecuteDataset("SELECT AssetGroupID FROM tsysWebUserAssetGroups WHERE UserId = @uid", true, DB.NewDBParameter("@uid", user.UserId));
             if (groups.Rows.Count > 0)
