@@ -8,7 +8,7 @@ public class GetScanFallBackFileJob : JobDefinition
 {
     private readonly IPushScanning _pushScanning;
 
-    public GetScanFallBackFileJob(IPushScanning pushScanning) : base(TimeSpan.FromSeconds(10))
+    public GetScanFallBackFileJob(IPushScanning pushScanning) : base(TimeSpan.FromMinutes(1))
     {
         _pushScanning = pushScanning;
         TriggerOnStartup = true;

@@ -87,8 +87,21 @@ public static class DataSetSaver
         });
 
     /// <summary>A push or agent scan's section merged into its stored rows, told apart as <see cref="AddReportIfDifferent"/> does.</summary>
-    public static void MergeScanResults(string section, DataTable original, DataTable newScan, string table, IScanningAsset asset, IDbConnection conn) =>
-        AddReportIfDifferent(section, original, newScan, table, asset, conn);
+    /// <remarks>An empty section of a table without AssetID (its rows belong to the asset through a parent) is told apart by its key, the first column.</remarks>
+    public static void MergeScanResults(string section, DataTable original, DataTable newScan, string table, IScanningAsset asset, IDbConnection conn)
+    {
+        if (newScan.Rows.Count > 0 || original.Columns.Contains("AssetID"))
+        {
+            AddReportIfDifferent(section, original, newScan, table, asset, conn);
+            return;
+        }
+
+        CompareDataSets(new CompareDataSetsModel
+        {
+            Section = section, RstOriginal = original, RstNewScan = newScan, Table = table, MyScanningAsset = asset, SqlCon = conn,
+            KeyColumns = new List<string> { original.Columns[0].ColumnName },
+        });
+    }
 
     private static bool SameKey(DataRow stored, DataRow scanned, List<string> keys) =>
         keys.All(k => string.Equals(Convert.ToString(stored[k], System.Globalization.CultureInfo.InvariantCulture).Trim(),

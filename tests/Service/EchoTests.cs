@@ -26,6 +26,9 @@ internal sealed class ServiceDb
 
         Exec($"INSERT INTO tsysEchoRelayConfig VALUES ('{Guid.NewGuid()}', '{Guid.NewGuid()}', '{Guid.NewGuid()}', 'server', '2026-01-01')");
         Exec($"INSERT INTO tsysEchoGroups VALUES ('{Guid.NewGuid()}', 'Default', 1, 0, 'server', '2026-01-01')");
+        scanConfig.ThisServer ??= Environment.MachineName.ToLowerInvariant();
+        Exec($"INSERT INTO tsysASServers (Servername) VALUES ('{scanConfig.ThisServer}')");
+        scanConfig.TsysAsServersCache.Update(conn, scanConfig.ThisServer);
     }
 
     public object Exec(string sql)
