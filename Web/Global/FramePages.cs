@@ -16,7 +16,7 @@ public class EmailCapture : NoViewStatePage
         {
             return;
         }
-        writer.Write("<div id=\"emailCaptureOverlay\" class=\"ui-widget-overlay\" style=\"position: fixed; z-index: 1000;\"><form id=\"emailCaptureForm\" style=\"background: #fff; width: 320px; margin: 15% auto; padding: 15px;\">"
+        writer.Write("<div id=\"emailCaptureOverlay\" class=\"ui-widget-overlay\" style=\"position: fixed; z-index: 1000; opacity: 1; background: rgba(0, 0, 0, 0.5);\"><form id=\"emailCaptureForm\" style=\"background: #fff; width: 320px; margin: 15% auto; padding: 15px;\">"
             + "<p>" + Tr.Do("Please enter your e-mail address", Tr.TranslationEncoding.HtmlEncode) + "</p>"
             + "<input type=\"email\" name=\"email\" class=\"stylish\" required=\"required\"/> <input type=\"submit\" class=\"btn\" value=\"" + Tr.Do("OK", Tr.TranslationEncoding.HtmlEncode) + "\"/></form></div>"
             + "<script type=\"text/javascript\">$(document).on('submit', '#emailCaptureForm', function () { $.post('" + General.PathPrefix()
