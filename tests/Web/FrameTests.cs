@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests.Web;
 
 /// <summary>The console's frame: main master scripts, top-bar notifications, hardware tab menu, helpdesk actions.</summary>
-public class FrameTests : IClassFixture<WebHost>
+public partial class FrameTests : IClassFixture<WebHost>
 {
     private readonly WebHost host;
 

@@ -1,16 +1,11 @@
 using System.Net;
-using Microsoft.Data.Sqlite;
 using Xunit;
 
 namespace Tests.Web;
 
-/// <summary>A user's rights (tsysWebUserPermissions) decide the pages and menus of the frame.</summary>
-public class PermissionTests : IClassFixture<WebHost>
+/// <summary>A user's rights (tsysWebUserPermissions) decide the pages and menus of the frame (on the frame tests' host).</summary>
+public partial class FrameTests
 {
-    private readonly WebHost host;
-
-    public PermissionTests(WebHost host) => this.host = host;
-
     [Fact]
     public async Task AUserSeesTheMenusOfTheRightsHeHoldsAndIsToldWhichRightAPageNeeds()
     {
@@ -18,14 +13,8 @@ public class PermissionTests : IClassFixture<WebHost>
         {
             Assert.Equal(HttpStatusCode.OK, (await admin.GetAsync("js/jquery-3.6.0.min.js")).StatusCode);
         }
-        using (var connection = new SqliteConnection("Data Source=" + host.Database))
-        {
-            connection.Open();
-            using var command = connection.CreateCommand();
-            command.CommandText = @"INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin, IsAgent) SELECT u.Name, PasswordHash, 0, 0 FROM tsysWebUsers, (SELECT 'mapper' AS Name UNION SELECT 'nobody') u WHERE Username = 'admin';
-                INSERT INTO tsysWebUserPermissions (UserId, Permission) SELECT UserId, 'assets' FROM tsysWebUsers WHERE Username = 'mapper';";
-            command.ExecuteNonQuery();
-        }
+        Sql(@"INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin, IsAgent) SELECT u.Name, PasswordHash, 0, 0 FROM tsysWebUsers, (SELECT 'mapper' AS Name UNION SELECT 'nobody') u WHERE Username = 'admin';
+            INSERT INTO tsysWebUserPermissions (UserId, Permission) SELECT UserId, 'assets' FROM tsysWebUsers WHERE Username = 'mapper';");
         using var mapper = host.Client();
         await mapper.PostAsync("login.aspx", new FormUrlEncodedContent(new Dictionary<string, string> { ["username"] = "mapper", ["password"] = "Secret12345" }));
         var map = await mapper.GetAsync("Map.aspx?new=1");
