@@ -66,7 +66,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
             "UPDATE tblAssets SET AssetName = @AssetName, Domain = @Domain, IPAddress = @IPAddress, Lastseen = @Lastseen, ScannedBy = @ScannedBy, LastAssetRadarScan = @LastAssetRadarScan WHERE AssetID = @AssetID",
             assetTable.Columns.Cast<DataColumn>().Select(c => Database.NewDBParameter("@" + c.ColumnName, assetRow[c]))
                 .Append(Database.NewDBParameter("@AssetID", asset.AssetIdNumeric)).ToArray());
-        if (asset.ScanMethod == ScanMethod.LSAgentScan)
+        if (asset.ScanMethod is ScanMethod.LSAgentScan or ScanMethod.LSPush)
             ScanningAssetWriter.WriteAgentVersions(asset, connection, asset.LoggedOn);
         return asset;
     }

@@ -70,13 +70,13 @@ internal static class ScanningAssetWriter
         return asset;
     }
 
-    /// <summary>The agent's version, and when and in which version it reported directly or through the relay.</summary>
+    /// <summary>The agent's version, and when and in which version it (or the push client) reported directly or through the relay.</summary>
     public static void WriteAgentVersions(ScanningAsset asset, IDbConnection conn, DateTime now)
     {
         var db = DB.Instance;
         db.ExecuteNonQuery(conn,
-            "UPDATE tblAssets SET LsAgentVersion = @agent, LsAgentVersionDirect = COALESCE(@direct, LsAgentVersionDirect), LastLsAgentDirect = CASE WHEN @direct IS NULL THEN LastLsAgentDirect ELSE @now END, LsAgentVersionThroughRelay = COALESCE(@relay, LsAgentVersionThroughRelay), LastLsAgentThroughRelay = CASE WHEN @relay IS NULL THEN LastLsAgentThroughRelay ELSE @now END WHERE AssetID = @id",
-            db.NewDBParameter("@agent", asset.LsAgentVersion), db.NewDBParameter("@direct", asset.LsAgentVersionDirect),
+            "UPDATE tblAssets SET LsPushVersion = COALESCE(@push, LsPushVersion), LastLsPush = CASE WHEN @push IS NULL THEN LastLsPush ELSE @now END, LsAgentVersion = COALESCE(@agent, LsAgentVersion), LsAgentVersionDirect = COALESCE(@direct, LsAgentVersionDirect), LastLsAgentDirect = CASE WHEN @direct IS NULL THEN LastLsAgentDirect ELSE @now END, LsAgentVersionThroughRelay = COALESCE(@relay, LsAgentVersionThroughRelay), LastLsAgentThroughRelay = CASE WHEN @relay IS NULL THEN LastLsAgentThroughRelay ELSE @now END WHERE AssetID = @id",
+            db.NewDBParameter("@push", asset.LsPushVersion), db.NewDBParameter("@agent", asset.LsAgentVersion), db.NewDBParameter("@direct", asset.LsAgentVersionDirect),
             db.NewDBParameter("@relay", asset.LsAgentVersionThroughRelay), db.NewDBParameter("@now", now), db.NewDBParameter("@id", asset.AssetIdNumeric));
     }
 }

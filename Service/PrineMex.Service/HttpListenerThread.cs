@@ -1,7 +1,7 @@
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
-using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using PrineMex.BL.Echo;
 using PrineMex.DL;
@@ -39,9 +39,10 @@ internal sealed partial class ServiceStart
     {
         const string certificateName = "ralvorix-server-communication";
         var password = http ? null : await EnsureCommunicationCertificate(certificateDirectory, certificateName);
-        var builder = WebApplication.CreateSlimBuilder();
-        builder.Logging.ClearProviders();
-        builder.WebHost.ConfigureKestrel(kestrel => kestrel.ListenAnyIP(port, listen =>
+        // An empty host: no configuration files to watch, no logging of its own (the service logs).
+        var builder = WebApplication.CreateEmptyBuilder(new WebApplicationOptions());
+        builder.Services.AddRoutingCore();
+        builder.WebHost.UseKestrelCore().ConfigureKestrel(kestrel => kestrel.ListenAnyIP(port, listen =>
         {
             if (!http)
             {
@@ -55,6 +56,19 @@ internal sealed partial class ServiceStart
     }
 
     private static async Task HandleAgentRequest(HttpContext context)
+    {
+        try
+        {
+            await AnswerAgentRequest(context);
+        }
+        catch (Exception ex)
+        {
+            Logger.LogSection(LogSection.LSAgent, LogLevel.Error, ex, "Error answering an agent's request");
+            context.Response.StatusCode = StatusCodes.Status500InternalServerError;
+        }
+    }
+
+    private static async Task AnswerAgentRequest(HttpContext context)
     {
         var echoManager = DiContainer.GetInstance<IEchoManager>();
         using var body = new MemoryStream();

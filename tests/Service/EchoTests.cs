@@ -99,5 +99,6 @@ public class EchoTests
         Assert.Equal("KVM|SN-1", db.Exec("SELECT Model || '|' || Serialnumber FROM tblAssetCustom"));
         Assert.Equal(1L, db.Exec($"SELECT AssetID FROM tsysEchoAssets WHERE Id = '{agent}'"));
         Assert.Equal("LsAgent", db.Exec("SELECT Username FROM tblAssetScannedCredentials WHERE AssetID = 1"));
+        Assert.Equal(1L, db.Exec("SELECT COUNT(1) FROM tblDeviceFingerPrint WHERE MacAddress = '00:50:56:AA:BB:01'"));
     }
 }
