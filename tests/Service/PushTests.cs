@@ -2,6 +2,7 @@ using System.IO.Compression;
 using System.Reflection;
 using System.Text;
 using PrineMex.Domain.Echo;
+using PrineMex.Domain.Scanning;
 using PrineMex.IBL;
 using PrineMex.Interfaces;
 using Xunit;
@@ -48,14 +49,22 @@ public class PushTests
         var import = Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "import")).FullName;
         Gzip(Path.Combine(import, "pc01.ls.txt"), WindowsScan("PC01"));
         File.WriteAllText(Path.Combine(import, "broken.ls.txt"), "not a compressed scan");
+        var agent = Guid.NewGuid();
+        File.WriteAllText(Path.Combine(import, agent + ".lsagent.txt"), EchoTests.LinuxScan);
         var pushScanner = PrineMex.DiContainer.GetInstance<IPushScanning>();
+        var fallBacks = PrineMex.DiContainer.GetInstance<ILsFallBackListManager>().LsFallBackProcessList;
+        fallBacks[@"pc03\corp"] = new FallBackClass(DateTime.Now.AddMinutes(-30), new ScanningAsset { AssetUnique = @"PC03\corp" }, false);
 
-        pushScanner.PushIt();
+        // Without a licence the jobs import nothing and keep the fallback entries.
+        new PrineMex.Jobs.PushScanningJob(pushScanner).Execute(new(null));
+        new PrineMex.Jobs.LsFallBackJob(pushScanner).Execute(new(null));
         Assert.True(File.Exists(Path.Combine(import, "pc01.ls.txt")));
+        Assert.True(fallBacks.Remove(@"pc03\corp"));
 
         Behind(pushScanner, "ImportAllFiles");
 
-        Assert.Empty(Directory.GetFiles(import, "*.ls.txt"));
+        Assert.Empty(Directory.GetFiles(import));
+        Assert.Equal("web01", db.Exec($"SELECT a.AssetName FROM tsysEchoAssets e JOIN tblAssets a ON a.AssetID = e.AssetID WHERE e.Id = '{agent}'"));
         Assert.Equal(@"PC01|corp|127.0.0.31|1|Intel Core i5|22H2|8.0.0.1", db.Exec(@"SELECT AssetName || '|' || Domain || '|' || IPAddress || '|' || NrProcessors || '|' || Processor || '|' || Version || '|' || LsPushVersion FROM tblAssets WHERE AssetUnique = 'PC01\corp'"));
         Assert.Equal("Microsoft Windows 10 Pro", db.Exec("SELECT Caption FROM tblOperatingsystem WHERE AssetID = 1"));
         Assert.Equal("Spooler|4", db.Exec("SELECT u.Name || '|' || s.StateID FROM tblServices s JOIN tblServicesUni u ON u.ServiceuniqueID = s.ServiceuniqueID"));
