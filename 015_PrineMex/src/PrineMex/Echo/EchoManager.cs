@@ -111,8 +111,9 @@ namespace PrineMex.Echo
 
         public byte[] GetInstallerFile(global::PrineMex.BL.Echo.Enums.OperatingSystemFamily operatingSystem)
         {
-            if (operatingSystem == global::PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows)
-                return ZippingUtils.Compress(GetFileBytes(Path.Combine(EchoClientPath, WindowsClientName)));
+            var installer = operatingSystem == global::PrineMex.BL.Echo.Enums.OperatingSystemFamily.Windows ? GetFileBytes(Path.Combine(EchoClientPath, WindowsClientName)) : null;
+            if (installer != null)
+                return ZippingUtils.Compress(installer);
             else
                 return new byte[0];
         }
