@@ -47,9 +47,9 @@
             <tr><td><asp:CheckBox ID="NonActiveAssetRadarCompUnknownOnly" runat="server" /></td><td><label for="NonActiveAssetRadarCompUnknownOnly">Set unknown Asset Radar assets non-active when not seen for (days)</label></td><td><asp:TextBox ID="NonActiveAssetRadarCompUnknownOnlyDays" runat="server" CssClass="required" Width="60" /></td></tr>
             <tr><td><asp:CheckBox ID="DelAssetRadarCompUnknownOnly" runat="server" /></td><td><label for="DelAssetRadarCompUnknownOnly">Delete unknown Asset Radar assets not seen for (days)</label></td><td><asp:TextBox ID="DelAssetRadarCompUnknownOnlyDays" runat="server" CssClass="required" Width="60" /></td></tr>
             <tr><td><asp:CheckBox ID="RMADCOMP" runat="server" /></td><td><label for="RMADCOMP">Remove computers deleted from Active Directory</label></td><td></td></tr>
-            <tr><td><asp:CheckBox ID="NAADCOMP" runat="server" /></td><td><label for="NAADCOMP">Set computers disabled in Active Directory non-active</label></td><td></td></tr>
+            <tr><td><asp:CheckBox ID="NAADCOMP" runat="server" /></td><td><label for="NAADCOMP">Set computers not found in Active Directory non-active</label></td><td></td></tr>
             <tr><td><asp:CheckBox ID="RMDICOMP" runat="server" /></td><td><label for="RMDICOMP">Remove computers disabled in Active Directory</label></td><td></td></tr>
-            <tr><td><asp:CheckBox ID="NADICOMP" runat="server" /></td><td><label for="NADICOMP">Set computers not found in Active Directory non-active</label></td><td></td></tr>
+            <tr><td><asp:CheckBox ID="NADICOMP" runat="server" /></td><td><label for="NADICOMP">Set computers disabled in Active Directory non-active</label></td><td></td></tr>
             <tr><td><asp:CheckBox ID="DELSCCMCOMP" runat="server" /></td><td><label for="DELSCCMCOMP">Delete SCCM data not updated for (days)</label></td><td><asp:TextBox ID="DELSCCMCOMPDAYS" runat="server" CssClass="required" Width="60" /></td></tr>
             <tr><td><asp:CheckBox ID="RMADUSER" runat="server" /></td><td><label for="RMADUSER">Remove users deleted from Active Directory</label></td><td></td></tr>
             <tr><td><asp:CheckBox ID="RMDIUSER" runat="server" /></td><td><label for="RMDIUSER">Remove users disabled in Active Directory</label></td><td></td></tr>
