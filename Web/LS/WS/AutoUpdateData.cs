@@ -36,7 +36,7 @@ namespace LS.WS
                     ScanServer = r["Servername"].ToString(),
                     Status = (AutoUpdateStatus)Convert.ToInt32(r["Status"]),
                 }).ToList();
-            autoUpdateHistory = DB.ExecuteDataset("SELECT Id, ScanServer, Date, Version, Description, Status FROM tsysAutoUpdateHistory ORDER BY Date DESC, Id DESC")
+            autoUpdateHistory = DB.ExecuteDataset("SELECT TOP 10 Id, ScanServer, Date, Version, Description, Status FROM tsysAutoUpdateHistory ORDER BY Date DESC, Id DESC")
                 .Rows.Cast<DataRow>()
                 .Select(r => new AutoUpdateHistory
                 {

@@ -115,7 +115,7 @@ namespace LS.Widgets
             string colors = CustomColors.Any() ? ", \"colors\": " + JsonConvert.SerializeObject(CustomColors, Js) : "";
             string shape = charttypeselected == "line" ? "\"lines\": {\"show\": true}, \"points\": {\"show\": true}" : "\"bars\": {\"show\": true, \"barWidth\": 0.6, \"align\": \"center\"}";
             chartdata = new List<string> { JsonConvert.SerializeObject(new { label = name, data = points.Select((p, i) => new object[] { i, p.Value }) }, Js) };
-            chartoptions = "{\"series\": {" + shape + "}, \"xaxis\": {\"ticks\": " + ticks + ", \"autoScale\": \"none\", \"min\": -0.5, \"max\": " + (points.Count - 0.5).ToString(CultureInfo.InvariantCulture) + "}, \"yaxis\": {\"min\": 0}, \"legend\": " + legend + colors + "}";
+            chartoptions = "{\"series\": {" + shape + "}, \"xaxis\": {\"ticks\": " + ticks + ", \"showTickLabels\": \"all\", \"autoScale\": \"none\", \"min\": -0.5, \"max\": " + (points.Count - 0.5).ToString(CultureInfo.InvariantCulture) + "}, \"yaxis\": {\"min\": 0}, \"legend\": " + legend + colors + "}";
         }
     }
 }
