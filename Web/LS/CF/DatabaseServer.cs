@@ -171,7 +171,7 @@ namespace LS.CF
                 {
                     return id + ": This field cannot be empty.";
                 }
-                if (!int.TryParse(value, out number) || number < 0)
+                if (!int.TryParse(value, out number) || number < (id.EndsWith("LogsDays") ? -1 : 0))
                 {
                     return id + ": Please enter a whole number.";
                 }
