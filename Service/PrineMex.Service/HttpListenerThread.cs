@@ -55,7 +55,7 @@ internal sealed partial class ServiceStart
         return app;
     }
 
-    private static async Task HandleAgentRequest(HttpContext context)
+    internal static async Task HandleAgentRequest(HttpContext context)
     {
         try
         {

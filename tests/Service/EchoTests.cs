@@ -57,9 +57,9 @@ public class EchoTests
     internal const string LinuxScan =
         "{\"ScanResultType\":\"Linux\",\"LsAgentVersion\":\"10.1.0.0\",\"MacAddresses\":[\"00:50:56:AA:BB:01\",\"\"],\"HostName\":\"web01\",\"IpAddress\":\"127.0.0.21\",\"Model\":\"KVM\",\"SerialNumber\":\"SN-1\"}";
 
-    internal static async Task<string> Post(int port, string action, Guid assetKey, string file = null)
+    internal static async Task<string> Post(int port, string action, Guid assetKey, string file = null, string scheme = "http")
     {
-        using var client = new HttpClient();
+        using var client = new HttpClient(new HttpClientHandler { ServerCertificateCustomValidationCallback = (_, _, _, _) => true });
         var form = new MultipartFormDataContent
         {
             { new StringContent(action), "Action" }, { new StringContent(assetKey.ToString()), "AssetKey" },
@@ -70,7 +70,7 @@ public class EchoTests
             form.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes(file)), "FileData", "scan.json");
         }
 
-        var response = await client.PostAsync($"http://127.0.0.1:{port}/", form);
+        var response = await client.PostAsync($"{scheme}://127.0.0.1:{port}/", form);
         response.EnsureSuccessStatusCode();
         return await response.Content.ReadAsStringAsync();
     }

@@ -444,7 +444,7 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
 
             Task.WaitAll(tasks);
             AddLocalComputer();
-            StartHttpListenerThread();
+            if (scanningDataApi == null) StartHttpListenerThread(); // else the API serves the agents
 
             _ = Task.Factory.StartNew(StartJobs);
             Logger.LogSection(LogSection.App, LogLevel.Debug, "Service started successfully");
