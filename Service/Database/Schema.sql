@@ -653,7 +653,6 @@ CREATE TABLE IF NOT EXISTS tblAssetScanErrors (ErrorID INTEGER PRIMARY KEY AUTOI
 -- Scan items: how often each is scanned (Mode: ScanItemMode) and when each was last scanned per asset.
 CREATE TABLE IF NOT EXISTS tsysWaittime (CFGcode INTEGER PRIMARY KEY, CFGname NVARCHAR(150) NOT NULL, Waitdays INT NOT NULL DEFAULT 0, Mode INT NOT NULL DEFAULT 0, Trackchanges BIT NOT NULL DEFAULT 0);
 CREATE TABLE IF NOT EXISTS TsysLastscan (AssetID INT NOT NULL, CFGcode INT NOT NULL, lasttime DATETIME NULL, Scantime FLOAT NULL);
-CREATE TABLE IF NOT EXISTS tsysLsClient (LatestLspushVersion NVARCHAR(50) NULL);
 -- Where an asset sits on a location's map (per relation with the location): "left;top" in px, "-1;-1" while not placed.
 CREATE TABLE IF NOT EXISTS tblAssetMapPositions (RelationID INT NOT NULL PRIMARY KEY, Position NVARCHAR(50) NOT NULL);
 -- SNMP OIDs read from an asset.

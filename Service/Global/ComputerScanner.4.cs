@@ -33,7 +33,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
     private void DoVcenterLiveCycle(ScanningAsset asset, IDbConnection connection) =>
         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "vCenter scanning is not part of this build");
 
-    /// <summary>Finds the asset's row by AssetUnique, or adds it, sets AssetID and writes the scan's name, address, last seen and scanned-by flags.</summary>
+    /// <summary>Finds the asset's row by AssetUnique, or adds it, sets AssetID and writes the scan's name, address, last seen, scanned-by flags and OS code (a push scan's).</summary>
     public ScanningAsset InitAsset(ScanningAsset asset, IDbConnection connection)
     {
         var id = Database.ExecuteScalar(connection, "SELECT AssetID FROM tblAssets WHERE AssetUnique = @AssetUnique",
@@ -63,9 +63,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
         var assetRow = assetTable.Rows[0];
         ApplyScannedBy(asset, assetRow);
         Database.ExecuteNonQuery(connection,
-            "UPDATE tblAssets SET AssetName = @AssetName, Domain = @Domain, IPAddress = @IPAddress, Lastseen = @Lastseen, ScannedBy = @ScannedBy, LastAssetRadarScan = @LastAssetRadarScan WHERE AssetID = @AssetID",
+            "UPDATE tblAssets SET AssetName = @AssetName, Domain = @Domain, IPAddress = @IPAddress, Lastseen = @Lastseen, ScannedBy = @ScannedBy, LastAssetRadarScan = @LastAssetRadarScan, OScode = COALESCE(NULLIF(@OScode, ''), OScode) WHERE AssetID = @AssetID",
             assetTable.Columns.Cast<DataColumn>().Select(c => Database.NewDBParameter("@" + c.ColumnName, assetRow[c]))
-                .Append(Database.NewDBParameter("@AssetID", asset.AssetIdNumeric)).ToArray());
+                .Append(Database.NewDBParameter("@AssetID", asset.AssetIdNumeric)).Append(Database.NewDBParameter("@OScode", asset.OScode ?? string.Empty)).ToArray());
         if (asset.ScanMethod is ScanMethod.LSAgentScan or ScanMethod.LSPush)
             ScanningAssetWriter.WriteAgentVersions(asset, connection, asset.LoggedOn);
         return asset;

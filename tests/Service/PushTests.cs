@@ -65,7 +65,7 @@ public class PushTests
 
         Assert.Empty(Directory.GetFiles(import));
         Assert.Equal("web01", db.Exec($"SELECT a.AssetName FROM tsysEchoAssets e JOIN tblAssets a ON a.AssetID = e.AssetID WHERE e.Id = '{agent}'"));
-        Assert.Equal(@"PC01|corp|127.0.0.31|1|Intel Core i5|22H2|8.0.0.1", db.Exec(@"SELECT AssetName || '|' || Domain || '|' || IPAddress || '|' || NrProcessors || '|' || Processor || '|' || Version || '|' || LsPushVersion FROM tblAssets WHERE AssetUnique = 'PC01\corp'"));
+        Assert.Equal(@"PC01|corp|127.0.0.31|1|Intel Core i5|22H2|8.0.0.1|10.0.19045", db.Exec(@"SELECT AssetName || '|' || Domain || '|' || IPAddress || '|' || NrProcessors || '|' || Processor || '|' || Version || '|' || LsPushVersion || '|' || OScode FROM tblAssets WHERE AssetUnique = 'PC01\corp'"));
         Assert.Equal("Microsoft Windows 10 Pro", db.Exec("SELECT Caption FROM tblOperatingsystem WHERE AssetID = 1"));
         Assert.Equal("Spooler|4", db.Exec("SELECT u.Name || '|' || s.StateID FROM tblServices s JOIN tblServicesUni u ON u.ServiceuniqueID = s.ServiceuniqueID"));
         Assert.Equal("system|the print spooler service entered the running state.", db.Exec("SELECT f.Logfile || '|' || m.Message FROM tblntlog l JOIN tblntlogfile f ON f.LogfileID = l.LogfileID JOIN tblNtlogMessage m ON m.MessageID = l.MessageID"));

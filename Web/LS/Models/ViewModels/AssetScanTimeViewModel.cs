@@ -35,7 +35,7 @@ namespace LS.Models.ViewModels
             DataRow asset = dsAsset.Rows[0];
             object id = asset["AssetID"];
             AssetType = (AssetType)Convert.ToInt32(asset["Assettype"]);
-            DsLsClient = DB.ExecuteDataset("SELECT LatestLspushVersion FROM tsysLsClient");
+            DsLsClient = DB.ExecuteDataset("SELECT LatestLsPushVersion AS LatestLspushVersion FROM tsysConfig");
             DsScanTime = DB.ExecuteDataset("SELECT TsysLastscan.lasttime, tsysWaittime.CFGname, tsysWaittime.Mode, tsysWaittime.Waitdays, TsysLastscan.Scantime FROM tsysWaittime"
                 + " LEFT JOIN TsysLastscan ON TsysLastscan.CFGcode = tsysWaittime.CFGcode AND TsysLastscan.AssetID = @id ORDER BY tsysWaittime.CFGname", true, DB.NewDBParameter("@id", id));
             IndirectScans = Utils.DataTableToList<IndirectScan>(DB.ExecuteDataset("SELECT ScannedById, Lastscan FROM tblIndirectScans WHERE AssetID = @id", true, DB.NewDBParameter("@id", id)));
