@@ -101,7 +101,7 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
         string tab = await Get(admin, "Default.aspx?tabid=1");
         Assert.Contains(">Overview</h1>", tab);
         Assert.Contains("$.plot('#w1_chart', [{\"label\":\"Assets by OS\",\"data\":[[0,3.0],[1,2.0]]}], {\"series\": {\"bars\"", tab);
-        Assert.Contains("\"xaxis\": {\"ticks\": [[0,\"Windows\"],[1,\"Linux\"]]", tab);
+        Assert.Contains("\"xaxis\": {\"ticks\": [[-0.5,\"\"],[0,\"Windows\"],[1,\"Linux\"],[1.5,\"\"]]", tab);
         Assert.Contains("<summary>VC01 (2 hosts)</summary>", tab);
         Assert.Contains("<strong>ESX01</strong>\n            <div>Guests: WEB01</div><div>Networks: VM Network</div><div>Storage: </div>", tab);
         Assert.Contains("<div>Guests: db-guest</div>", tab);

@@ -111,11 +111,13 @@ namespace LS.Widgets
                 else points.Add(new KeyValuePair<string, double>(label, value));
             }
             legend = JsonConvert.SerializeObject(new { show = showlegend, position = legendposition }, Js);
-            ticks = JsonConvert.SerializeObject(points.Select((p, i) => new object[] { i, p.Key }), Js);
+            // flot measures an axis's label height without its first and last tick: empty ticks at both ends.
+            ticks = JsonConvert.SerializeObject(new[] { new object[] { -0.5, "" } }.Concat(points.Select((p, i) => new object[] { i, p.Key }))
+                .Concat(new[] { new object[] { points.Count - 0.5, "" } }), Js);
             string colors = CustomColors.Any() ? ", \"colors\": " + JsonConvert.SerializeObject(CustomColors, Js) : "";
             string shape = charttypeselected == "line" ? "\"lines\": {\"show\": true}, \"points\": {\"show\": true}" : "\"bars\": {\"show\": true, \"barWidth\": 0.6, \"align\": \"center\"}";
             chartdata = new List<string> { JsonConvert.SerializeObject(new { label = name, data = points.Select((p, i) => new object[] { i, p.Value }) }, Js) };
-            chartoptions = "{\"series\": {" + shape + "}, \"xaxis\": {\"ticks\": " + ticks + ", \"showTickLabels\": \"all\", \"autoScale\": \"none\", \"min\": -0.5, \"max\": " + (points.Count - 0.5).ToString(CultureInfo.InvariantCulture) + "}, \"yaxis\": {\"min\": 0}, \"legend\": " + legend + colors + "}";
+            chartoptions = "{\"series\": {" + shape + "}, \"xaxis\": {\"ticks\": " + ticks + ", \"autoScale\": \"none\", \"min\": -0.5, \"max\": " + (points.Count - 0.5).ToString(CultureInfo.InvariantCulture) + "}, \"yaxis\": {\"min\": 0}, \"legend\": " + legend + colors + "}";
         }
     }
 }
