@@ -20,19 +20,38 @@ public class JobRunner : IJobRunner
                 continue;
             }
 
-            var thread = new Thread(() => Run(job)) { IsBackground = true, Name = job.Name };
-            lock (_threads)
+            var thread = new Thread(() =>
             {
-                _threads.Add(thread);
-            }
-
+                Run(job);
+                (job as IDisposable)?.Dispose();
+            }) { IsBackground = true, Name = job.Name };
             Logger.LogSection(LogSection.Jobs, LogLevel.Debug,
                 $"Job {job.Name} added, interval {job.Interval}{(job.TriggerOnStartup ? ", runs at startup" : "")}");
-            thread.Start();
+            lock (_threads)
+            {
+                if (job is not JobDefinition { LongRunning: true })
+                {
+                    _threads.Add(thread);
+                }
+
+                thread.Start();
+            }
         }
     }
 
-    public void StopJobs() => _stop.Cancel();
+    /// <summary>
+    /// Stops the jobs and waits for their runs in progress and for what a job waits for when it is
+    /// disposed (the dispatch job's scans), so that no work of the service goes on against its
+    /// database. A long-running job's run is a loop of its own (the cleanup's daily one) and is not waited for.
+    /// </summary>
+    public void StopJobs()
+    {
+        _stop.Cancel();
+        lock (_threads)
+        {
+            _threads.ForEach(t => t.Join());
+        }
+    }
 
     private void Run(IJobDefinition job)
     {

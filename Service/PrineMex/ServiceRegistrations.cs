@@ -58,7 +58,8 @@ internal static class ServiceRegistrations
         services.AddSingleton<CredentialUpgrader>();
         services.AddSingleton<IEchoRelayConfigManagerFactory, EchoRelayConfigManagerFactory>();
         services.AddSingleton<IEchoGroupManager, EchoGroupManager>();
-        services.AddSingleton<IJobRunner, JobRunner>();
+        // One job runner per service start: stopping it is final.
+        services.AddTransient<IJobRunner, JobRunner>();
         services.AddSingleton<IFirstRunManager, FirstRunManager>();
         services.AddSingleton<IPrivacyManager, PrivacyManager>();
         services.AddSingleton<VerifyAndUpdateAgentVersions>();

@@ -87,6 +87,7 @@ public class StartTests
         Assert.Contains("License does not allow recognition", Log(log));
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCloudConfiguration"));
         Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
+        again.Stop();
     }
 
     [Fact]

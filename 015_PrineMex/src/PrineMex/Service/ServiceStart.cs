@@ -158,6 +158,8 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private readonly CancellationTokenSource _cancellationTokenSource = new();
 
+    private Task _localComputerScan = Task.CompletedTask;
+
     static ServiceStart()
     {
         _ = Task.Factory.StartNew(static () =>
@@ -1183,7 +1185,7 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
             ScanProgress.AddComputerToQueue(scanningAsset, true);
             if (ScanConfig.TsysConfig?.Config?.FirstRun ?? true)
             {
-                Task.Factory.StartNew(() =>
+                _localComputerScan = Task.Factory.StartNew(() =>
                 {
                     _computerScanning.ScanOneComputer(new ThreadInfo { ScanningAsset = scanningAsset });
                 });
@@ -1412,6 +1414,9 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
     public async Task StopServicesAsync(CancellationToken token)
     {
         DbLogging.LogToDB(ScanningErrorType.General, "Stopping service", ScanConfig.ThisServer);
+        // The jobs, the scans they started and this computer's first scan end before the scan slots are freed.
+        _jobStarter.StopJobs();
+        Task.WaitAny(_localComputerScan);
 
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 
