@@ -1,6 +1,7 @@
 -- The database of the scanning service and the web console: only the tables and columns that
 -- their jobs read or write. Run by ScanConfiguration.InitDatabase at each start of the service;
--- every statement leaves an existing table as it is. Statements end with a semicolon at line end.
+-- every statement leaves an existing table as it is. Statements end with a semicolon at line end
+-- (the statements inside a trigger are indented).
 
 CREATE TABLE IF NOT EXISTS tsysConfig (
     ConfigID INTEGER PRIMARY KEY,
@@ -839,3 +840,111 @@ CREATE TABLE IF NOT EXISTS tsysDoNotScan (DoNotScanID INTEGER PRIMARY KEY AUTOIN
 CREATE TABLE IF NOT EXISTS tsysDomainExclude (DomainExcludeID INTEGER PRIMARY KEY AUTOINCREMENT, Domain NVARCHAR(300) NOT NULL);
 CREATE TABLE IF NOT EXISTS tsysIgnoreEvents (Eventcode INT NOT NULL, Sourcename NVARCHAR(300) NULL);
 CREATE TABLE IF NOT EXISTS tsysMailConfig (Id INTEGER PRIMARY KEY AUTOINCREMENT, SendEventAlerts BIT NULL);
+
+-- An asset's rows in its own detail tables go with its tblAssets row, as SQL Server's cascading
+-- foreign keys take them (the cleanup deletes only the tblAssets row). Not here: the rows with ids of
+-- their own that the cleanup keeps or removes itself (SCCM, cloud, VMware host and vCenter, Hyper-V, cluster).
+CREATE TRIGGER IF NOT EXISTS tblAssets_DeleteDetails AFTER DELETE ON tblAssets
+BEGIN
+    DELETE FROM tblADComputers WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetChangeLog WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetCustom WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetGroupLink WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetMacAddress WHERE AssetId = OLD.AssetID;
+    DELETE FROM tblAssetScanErrors WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetScannedCredentials WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetUserRelations WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAutorunhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblBaseBoardhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblBatteryhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblBIOShist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblBootConfigurationhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblBushist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblCDROMDrivehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblCertificates WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblCodecFilehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblCOMApplicationhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblComponentCategoryhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblComputersystem WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblComputersystemhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblComputerSystemProduct WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblComputerSystemProducthist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblConfigLog WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblCPlogoninfo WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblDCOMApplicationhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblDesktopMonitorhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblDiskPartitionhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblDisplayConfigurationhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblDisplayControllerConfigurationhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblDnsSdInfo WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblExchangeServer WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblExtendedDisplay WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblFeature WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblFileVersions WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblFloppyhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblGroupshist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIDEControllerhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEActiveX WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEActiveXhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEBars WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEBarshist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEBHO WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEBHOhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEExtensions WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIEExtensionshist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblIndirectScans WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblInfraredDevicehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblKeyboardhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblLapsCredential WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblLinuxSystem WHERE AssetId = OLD.AssetID;
+    DELETE FROM tblLinuxUserLogon WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblMacApplications WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblMacOSInfo WHERE AssetId = OLD.AssetID;
+    DELETE FROM tblMappedDrives WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblMonitor WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblmonitorhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblNetworkClienthist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblNetworkhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblntlog WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblOnBoardDevicehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblOperatingsystem WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblOperatingsystemhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblOSRecoveryConfigurationhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblOTModule WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPageFilehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblParallelPorthist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPCMCIAControllerhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPerformanceCountersScan WHERE AssetId = OLD.AssetID;
+    DELETE FROM tblPhysicalMemoryArrayhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPhysicalMemoryhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPointingDevicehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPortableBatteryhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPortConnectorhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPOTSModemhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPrintershist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPROCESSOR WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblPROCESSORhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblQuickFixEngineeringhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblRegistry WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblScanHistory WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblScsicontrollerhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSerialnumber WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSerialPorthist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblServices WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblShareshist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSnmpInfo WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSNMPOids WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSoftware WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSoftwareHist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSoundDevicehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSqlServers WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblSystemEnclosurehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblTapeDrivehist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblUptime WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblUSBControllerhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblUsersInGrouphist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblVideoControllerhist WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblVmwareGuest WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblWindowsDrivers WHERE AssetID = OLD.AssetID;
+    DELETE FROM tblAssetRelations WHERE OLD.AssetID IN (ParentAssetID, ChildAssetID);
+END;

@@ -128,7 +128,7 @@ public partial class ScanConfiguration : IScanConfig
             Logger.LogSection(LogSection.Database, LogLevel.Info, "New database: creating the schema");
         }
 
-        foreach (var statement in File.ReadAllText(script).Split(";\n"))
+        foreach (var statement in System.Text.RegularExpressions.Regex.Split(File.ReadAllText(script), ";\n(?![ \t]|END;)"))
         {
             var sql = string.Join("\n", statement.Split('\n').Where(l => !l.TrimStart().StartsWith("--"))).Trim();
             if (sql.Length > 0)

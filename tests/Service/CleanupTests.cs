@@ -140,6 +140,7 @@ public class CleanupTests
 
         Assert.Equal(1, db.Count("tblAssets", $"AssetID = {inAd}"));
         Assert.Equal(0, db.Count("tblAssets", $"AssetID = {notInAd}"));
+        Assert.Equal(0, db.Count("tblAssetCustom", $"AssetID = {notInAd}"));
         Assert.Equal(1, db.Count("tblAssets", $"AssetID = {unreachable}"));
         Assert.Equal(0, db.Count("tblVmwareGuestNetwork"));
         Assert.Equal(0, db.Count("tblDeviceFingerPrint"));
