@@ -108,33 +108,9 @@ public class LsFallBackListManager : ILsFallBackListManager
 
 public partial class AssetManager
 {
-    public Asset GetAssetAsNoTracking(int assetId, DatabaseContext context)
-    {
-        using var table = DB.Instance.ExecuteDataset(context.Connection,
-            "SELECT AssetID, AssetName, Domain, Assettype, IPAddress, Mac, FQDN, OScode, Version, BuildNumber, Lastseen, Lastchanged FROM tblAssets WHERE AssetID = @id",
-            DB.Instance.NewDBParameter("@id", assetId));
-        if (table.Rows.Count == 0)
-        {
-            return null;
-        }
-
-        var row = table.Rows[0];
-        return new Asset
-        {
-            Id = assetId,
-            AssetName = Utils.FixDbNull<string>(row["AssetName"]),
-            Domain = Utils.FixDbNull<string>(row["Domain"]),
-            Assettype = (AssetTypes)Utils.FixDbNull<int>(row["Assettype"]),
-            IPAddress = Utils.FixDbNull<string>(row["IPAddress"]),
-            Mac = Utils.FixDbNull<string>(row["Mac"]),
-            FQDN = Utils.FixDbNull<string>(row["FQDN"]),
-            OScode = Utils.FixDbNull<string>(row["OScode"]),
-            Version = Utils.FixDbNull<string>(row["Version"]),
-            BuildNumber = Utils.FixDbNull<string>(row["BuildNumber"]),
-            Lastseen = Utils.FixDbNull<DateTime>(row["Lastseen"]),
-            LastChanged = Utils.FixDbNull<DateTime>(row["Lastchanged"]),
-        };
-    }
+    public Asset GetAssetAsNoTracking(int assetId, DatabaseContext context) =>
+        AssetRepository.Read(context.Connection, $"SELECT {AssetRepository.Columns} FROM tblAssets WHERE AssetID = @id",
+            DB.Instance.NewDBParameter("@id", assetId)).FirstOrDefault();
 
     public Dictionary<int, LastScannedField> GetLastScannedTimes(int assetId, IDbContext context)
     {

@@ -15,7 +15,7 @@ namespace PrineMex.DL;
 
 public class AssetRepository : IAssetRepository
 {
-    private const string Columns =
+    internal const string Columns =
         "AssetID, AssetName, Domain, Assettype, IPAddress, Mac, FQDN, OScode, Version, BuildNumber, Lastseen, Lastchanged";
 
     public List<Asset> GetAssetsWithDeviceRecognition(IDbContext context) =>
@@ -42,7 +42,7 @@ public class AssetRepository : IAssetRepository
         return asset;
     }
 
-    private static List<Asset> Read(IDbConnection conn, string sql, params IDbDataParameter[] parameters)
+    internal static List<Asset> Read(IDbConnection conn, string sql, params IDbDataParameter[] parameters)
     {
         using var table = DB.Instance.ExecuteDataset(conn, sql, parameters);
         return table.Rows.Cast<DataRow>().Select(row => new Asset

@@ -2,6 +2,8 @@ using System.Net;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
+using static Tests.Web.WebHost;
+
 namespace Tests.Web;
 
 /// <summary>
@@ -48,13 +50,6 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
             Directory.CreateDirectory(Path.Combine(WebHost.Root, "site", "assetpictures"));
             File.WriteAllBytes(Path.Combine(WebHost.Root, "site", "assetpictures", "4.jpg"), Convert.FromBase64String(Picture));
         }
-    }
-
-    private static async Task<string> Get(HttpClient client, string url)
-    {
-        var response = await client.GetAsync(url);
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-        return await response.Content.ReadAsStringAsync();
     }
 
     [Fact]

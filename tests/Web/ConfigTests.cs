@@ -3,6 +3,8 @@ using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
+using static Tests.Web.WebHost;
+
 namespace Tests.Web;
 
 /// <summary>The configuration pages: server options, auto-update tables, mail reports, cloud link, editor upload.</summary>
@@ -19,13 +21,6 @@ public class ConfigTests : IClassFixture<WebHost>
         using var command = connection.CreateCommand();
         command.CommandText = sql;
         return command.ExecuteScalar();
-    }
-
-    private static async Task<string> Get(HttpClient client, string url)
-    {
-        var response = await client.GetAsync(url);
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-        return await response.Content.ReadAsStringAsync();
     }
 
     private static async Task<string> Post(HttpClient client, string url, IEnumerable<KeyValuePair<string, string>> form) =>

@@ -4,6 +4,8 @@ using System.Text;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
+using static Tests.Web.WebHost;
+
 namespace Tests.Web;
 
 /// <summary>
@@ -84,14 +86,6 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
             command.ExecuteNonQuery();
         }
         return admin;
-    }
-
-    private static async Task<string> Get(HttpClient client, string url)
-    {
-        var response = await client.GetAsync(url);
-        string body = await response.Content.ReadAsStringAsync();
-        Assert.True(response.StatusCode == HttpStatusCode.OK, body);
-        return body;
     }
 
     [Fact]

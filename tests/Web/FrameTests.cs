@@ -2,6 +2,8 @@ using System.Net;
 using Microsoft.Data.Sqlite;
 using Xunit;
 
+using static Tests.Web.WebHost;
+
 namespace Tests.Web;
 
 /// <summary>The console's frame: main master scripts, top-bar notifications, hardware tab menu, helpdesk actions.</summary>
@@ -18,13 +20,6 @@ public partial class FrameTests : IClassFixture<WebHost>
         using var command = connection.CreateCommand();
         command.CommandText = sql;
         command.ExecuteNonQuery();
-    }
-
-    private static async Task<string> Get(HttpClient client, string url)
-    {
-        var response = await client.GetAsync(url);
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-        return await response.Content.ReadAsStringAsync();
     }
 
     [Fact]

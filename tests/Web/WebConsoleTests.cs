@@ -63,6 +63,15 @@ public sealed class WebHost : IDisposable
     public HttpClient Client(CookieContainer? cookies = null) =>
         new(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = cookies ?? new CookieContainer() }) { BaseAddress = Base };
 
+    /// <summary>The page's text; the answer must be 200 (its text is shown when it isn't).</summary>
+    public static async Task<string> Get(HttpClient client, string url)
+    {
+        var response = await client.GetAsync(url);
+        string body = await response.Content.ReadAsStringAsync();
+        Assert.True(response.StatusCode == HttpStatusCode.OK, body);
+        return body;
+    }
+
     /// <summary>A client signed in as the built-in admin (saved first as at first run, when not yet).</summary>
     public async Task<HttpClient> AdminClient()
     {
