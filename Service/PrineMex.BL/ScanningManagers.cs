@@ -131,28 +131,8 @@ public partial class AssetManager
 
 public partial class AssetCustomManager
 {
-    public AssetCustom GetAssetCustomByAssetIdAsNoTracking(int assetId, DatabaseContext context)
-    {
-        using var table = DB.Instance.ExecuteDataset(context.Connection,
-            "SELECT Model, ModelLock, Manufacturer, ManufacturerLock, Serialnumber, SerialnumberLock FROM tblAssetCustom WHERE AssetID = @id",
-            DB.Instance.NewDBParameter("@id", assetId));
-        if (table.Rows.Count == 0)
-        {
-            return null;
-        }
-
-        var row = table.Rows[0];
-        return new AssetCustom
-        {
-            AssetID = assetId,
-            Model = Utils.FixDbNull<string>(row["Model"]),
-            ModelLock = Utils.FixDbNull<bool?>(row["ModelLock"]),
-            Manufacturer = Utils.FixDbNull<string>(row["Manufacturer"]),
-            ManufacturerLock = Utils.FixDbNull<bool?>(row["ManufacturerLock"]),
-            Serialnumber = Utils.FixDbNull<string>(row["Serialnumber"]),
-            SerialnumberLock = Utils.FixDbNull<bool?>(row["SerialnumberLock"]),
-        };
-    }
+    public AssetCustom GetAssetCustomByAssetIdAsNoTracking(int assetId, DatabaseContext context) =>
+        new AssetCustomRepository().GetByAssetId(assetId, context);
 }
 
 /// <summary>The user logged on to the asset: name, domain and SID (Win32_ComputerSystem, Win32_UserAccount).</summary>
