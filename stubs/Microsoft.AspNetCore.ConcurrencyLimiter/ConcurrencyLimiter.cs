@@ -22,14 +22,21 @@ public static class ConcurrencyLimiterExtensions
                 return;
             }
 
-            await running.WaitAsync(context.RequestAborted);
+            var entered = false;
             try
             {
+                // A request aborted while it waits leaves the queue too.
+                await running.WaitAsync(context.RequestAborted);
+                entered = true;
                 await next(context);
             }
             finally
             {
-                running.Release();
+                if (entered)
+                {
+                    running.Release();
+                }
+
                 Interlocked.Decrement(ref waiting);
             }
         });
