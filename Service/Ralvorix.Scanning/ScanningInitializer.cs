@@ -49,14 +49,10 @@ public static class MacVendors
     }
 }
 
-/// <summary>Makers by SNMP enterprise number (the number after 1.3.6.1.4.1 in a sysObjectID).</summary>
+/// <summary>Makers by SNMP enterprise number (the number after 1.3.6.1.4.1 in a sysObjectID); the first commit holds none.</summary>
 public static class VenderOids
 {
-    private static readonly ConcurrentDictionary<int, string> Vendors = new(new Dictionary<int, string>
-    {
-        [9] = "Cisco", [11] = "Hewlett-Packard", [43] = "3Com", [311] = "Microsoft", [2636] = "Juniper",
-        [4526] = "Netgear", [8072] = "Net-SNMP", [11863] = "TP-Link", [14988] = "MikroTik", [41112] = "Ubiquiti",
-    });
+    private static readonly ConcurrentDictionary<int, string> Vendors = new();
 
     public static bool TryGetValue(int enterprise, out string vendor) => Vendors.TryGetValue(enterprise, out vendor);
 }

@@ -117,8 +117,6 @@ namespace SnmpSharpNet
 
         internal int Offset { get; private set; }
 
-        internal byte[] Buffer => _buffer;
-
         /// <summary>Reads the next TLV; returns its tag and leaves its content at Offset with the given length.</summary>
         internal byte Next(out int length)
         {

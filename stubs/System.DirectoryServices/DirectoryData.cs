@@ -2,7 +2,7 @@
 // directory is read from a JSON data file named by the environment variable ADSI_DATA_FILE: an
 // array of objects, each a map of attribute name to a value or an array of values, with at least
 // "distinguishedName" (and usually "objectClass"); "objectGUID" is a GUID string. This file reads
-// that data and evaluates LDAP search filters (RFC 4515) over it.
+// that data and evaluates the service's LDAP search filters over it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -155,11 +155,9 @@ namespace System.DirectoryServices
         }
     }
 
-    /// <summary>LDAP search filters: and, or, not, equality, presence, substrings, &lt;=, &gt;= and the AD bit rules.</summary>
+    /// <summary>LDAP search filters as the service writes them: and (&amp;), equality and presence (=*).</summary>
     internal static class LdapFilter
     {
-        private const string BitAnd = "1.2.840.113556.1.4.803", BitOr = "1.2.840.113556.1.4.804";
-
         internal static Func<DirectoryObject, bool> Parse(string filter)
         {
             int position = 0;
@@ -179,18 +177,13 @@ namespace System.DirectoryServices
             position++;
             Func<DirectoryObject, bool> result;
             char kind = text[position];
-            if (kind == '&' || kind == '|' || kind == '!')
+            if (kind == '&')
             {
                 position++;
                 var parts = new List<Func<DirectoryObject, bool>>();
                 while (position < text.Length && text[position] == '(')
                     parts.Add(ParseFilter(text, ref position));
-                if (kind == '&')
-                    result = o => parts.All(p => p(o));
-                else if (kind == '|')
-                    result = o => parts.Any(p => p(o));
-                else
-                    result = o => !parts.Single()(o);
+                result = o => parts.All(p => p(o));
             }
             else
             {
@@ -208,36 +201,12 @@ namespace System.DirectoryServices
 
         private static Func<DirectoryObject, bool> ParseItem(string item)
         {
-            var m = Regex.Match(item, @"^([^:=<>~]+)(?::([0-9.]+):)?(=|>=|<=|~=|:=)(.*)$");
+            var m = Regex.Match(item, @"^([^=]+)=(.*)$");
             if (!m.Success)
                 throw new ArgumentException($"The search filter item {item} is invalid.");
-            string attribute = m.Groups[1].Value.Trim(), rule = m.Groups[2].Value, op = m.Groups[3].Value, raw = m.Groups[4].Value;
-            if (op == "=" && raw == "*")
+            string attribute = m.Groups[1].Value.Trim(), value = m.Groups[2].Value;
+            if (value == "*")
                 return o => Values(o, attribute).Length > 0;
-            if (op == ":=" || rule.Length > 0)
-            {
-                long bits = long.Parse(Unescape(raw));
-                return o => Values(o, attribute).Any(v => long.TryParse(Text(v), out var n)
-                    && (rule == BitAnd ? (n & bits) == bits : rule == BitOr && (n & bits) != 0));
-            }
-            if (op == ">=" || op == "<=")
-            {
-                var bound = Unescape(raw);
-                return o => Values(o, attribute).Any(v =>
-                {
-                    int c = long.TryParse(Text(v), out var a) && long.TryParse(bound, out var b)
-                        ? a.CompareTo(b)
-                        : string.Compare(Text(v), bound, StringComparison.OrdinalIgnoreCase);
-                    return op == ">=" ? c >= 0 : c <= 0;
-                });
-            }
-            if (raw.Contains('*'))
-            {
-                var pattern = new Regex("^" + string.Join(".*", raw.Split('*').Select(p => Regex.Escape(Unescape(p)))) + "$",
-                    RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                return o => Values(o, attribute).Any(v => pattern.IsMatch(Text(v)));
-            }
-            var value = Unescape(raw);
             return o => Values(o, attribute).Any(v => string.Equals(Text(v), value, StringComparison.OrdinalIgnoreCase)
                 || attribute.Equals("objectCategory", StringComparison.OrdinalIgnoreCase) && Text(v).StartsWith("CN=" + value + ",", StringComparison.OrdinalIgnoreCase));
         }
@@ -252,11 +221,6 @@ namespace System.DirectoryServices
         private static string Text(object value)
         {
             return value is bool b ? (b ? "TRUE" : "FALSE") : Convert.ToString(value, Globalization.CultureInfo.InvariantCulture);
-        }
-
-        private static string Unescape(string value)
-        {
-            return Regex.Replace(value, @"\\([0-9A-Fa-f]{2})", m => ((char)Convert.ToByte(m.Groups[1].Value, 16)).ToString());
         }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for System.Management (WMI): WQL queries. The query is parsed and run against the
 // classes of the stand-in Windows computer of the scope (stubs/WindowsComputer):
-// SELECT <*|properties> FROM <class> [WHERE <conditions>] with AND/OR/NOT, parentheses,
-// = <> != < > <= >=, LIKE (% _ [ ]) and IS [NOT] NULL.
+// SELECT <*|properties> FROM <class> [WHERE <conditions>] with AND, = <= and LIKE (% _), what the
+// service's queries use.
 using System.Collections;
 using System.Globalization;
 using System.Text;
@@ -22,21 +22,10 @@ public class ObjectQuery
     public virtual string QueryString { get; set; }
 }
 
-public class SelectQuery : ObjectQuery
-{
-    public SelectQuery(string queryOrClassName)
-        : base(queryOrClassName != null && !queryOrClassName.TrimStart().StartsWith("select", StringComparison.OrdinalIgnoreCase)
-            ? "select * from " + queryOrClassName
-            : queryOrClassName)
-    {
-    }
-}
-
 public class EnumerationOptions
 {
     public bool ReturnImmediately { get; set; } = true;
     public bool Rewindable { get; set; } = true;
-    public TimeSpan Timeout { get; set; } = TimeSpan.MaxValue;
 }
 
 public class ManagementObjectCollection : ICollection, IDisposable
@@ -61,12 +50,6 @@ public class ManagementObjectCollection : ICollection, IDisposable
 
 public class ManagementObjectSearcher : IDisposable
 {
-    public ManagementObjectSearcher(string queryString) : this(new ManagementScope(), new ObjectQuery(queryString), null) { }
-
-    public ManagementObjectSearcher(string scope, string queryString) : this(new ManagementScope(scope), new ObjectQuery(queryString), null) { }
-
-    public ManagementObjectSearcher(ManagementScope scope, ObjectQuery query) : this(scope, query, null) { }
-
     public ManagementObjectSearcher(ManagementScope scope, ObjectQuery query, EnumerationOptions options)
     {
         Scope = scope ?? new ManagementScope();
@@ -156,7 +139,7 @@ internal sealed class Wql
             if (q.Peek() != null)
             {
                 q.Expect("where");
-                q.Where = q.Or();
+                q.Where = q.And();
             }
             if (q.Peek() != null)
                 throw new FormatException();
@@ -179,7 +162,7 @@ internal sealed class Wql
             {
                 i++;
             }
-            else if (c == '\'' || c == '"')
+            else if (c == '\'')
             {
                 // String literals keep their quote as the first character; \ escapes the next one.
                 var sb = new StringBuilder().Append('\'');
@@ -193,7 +176,7 @@ internal sealed class Wql
                         sb.Append(s[i + 1]);
                         i += 2;
                     }
-                    else if (s[i] == c)
+                    else if (s[i] == '\'')
                     {
                         i++;
                         break;
@@ -205,13 +188,13 @@ internal sealed class Wql
                 }
                 list.Add(sb.ToString());
             }
-            else if ("<>!=".IndexOf(c) >= 0)
+            else if (c == '=' || c == '<')
             {
-                var op = i + 1 < s.Length && (s[i + 1] == '=' || (c == '<' && s[i + 1] == '>')) ? s.Substring(i, 2) : c.ToString();
+                var op = c == '<' && i + 1 < s.Length && s[i + 1] == '=' ? "<=" : c.ToString();
                 list.Add(op);
                 i += op.Length;
             }
-            else if ("(),*".IndexOf(c) >= 0)
+            else if (c == ',' || c == '*')
             {
                 list.Add(c.ToString());
                 i++;
@@ -256,55 +239,21 @@ internal sealed class Wql
         return t;
     }
 
-    private Condition Or()
-    {
-        var left = And();
-        while (Accept("or"))
-        {
-            var l = left;
-            var r = And();
-            left = new Condition(i => l.Test(i) || r.Test(i));
-        }
-        return left;
-    }
-
     private Condition And()
     {
-        var left = Not();
+        var left = Comparison();
         while (Accept("and"))
         {
             var l = left;
-            var r = Not();
+            var r = Comparison();
             left = new Condition(i => l.Test(i) && r.Test(i));
         }
         return left;
     }
 
-    private Condition Not()
-    {
-        if (Accept("not"))
-        {
-            var c = Not();
-            return new Condition(i => !c.Test(i));
-        }
-        if (Accept("("))
-        {
-            var c = Or();
-            Expect(")");
-            return c;
-        }
-        return Comparison();
-    }
-
     private Condition Comparison()
     {
         var property = Identifier();
-        if (Accept("is"))
-        {
-            var negate = Accept("not");
-            Expect("null");
-            return new Condition(i => (Value(i, property) == null) != negate);
-        }
         if (Accept("like"))
         {
             var pattern = Literal() as string ?? throw new FormatException();
@@ -312,25 +261,17 @@ internal sealed class Wql
             return new Condition(i => Value(i, property) is { } v && regex.IsMatch(Convert.ToString(v, CultureInfo.InvariantCulture)));
         }
         var op = Peek();
-        if (op is not ("=" or "<>" or "!=" or "<" or ">" or "<=" or ">="))
+        if (op is not ("=" or "<="))
             throw new FormatException();
         pos++;
         var literal = Literal();
         return new Condition(i =>
         {
             var v = Value(i, property);
-            if (v == null || literal == null)
+            if (v == null)
                 return false;
             var cmp = Compare(v, literal);
-            return op switch
-            {
-                "=" => cmp == 0,
-                "<>" or "!=" => cmp != 0,
-                "<" => cmp < 0,
-                ">" => cmp > 0,
-                "<=" => cmp <= 0,
-                _ => cmp >= 0,
-            };
+            return op == "=" ? cmp == 0 : cmp <= 0;
         });
     }
 
@@ -344,8 +285,6 @@ internal sealed class Wql
             return true;
         if (t.Equals("false", StringComparison.OrdinalIgnoreCase))
             return false;
-        if (t.Equals("null", StringComparison.OrdinalIgnoreCase))
-            return null;
         return decimal.Parse(t, NumberStyles.Float, CultureInfo.InvariantCulture);
     }
 
@@ -377,15 +316,6 @@ internal sealed class Wql
                 sb.Append(".*");
             else if (c == '_')
                 sb.Append('.');
-            else if (c == '[')
-            {
-                var end = pattern.IndexOf(']', i + 1);
-                if (end < 0)
-                    throw new FormatException();
-                var set = pattern.Substring(i + 1, end - i - 1);
-                sb.Append('[').Append(set.StartsWith('^') ? "^" + Regex.Escape(set.Substring(1)) : Regex.Escape(set)).Append(']');
-                i = end;
-            }
             else
                 sb.Append(Regex.Escape(c.ToString()));
         }

@@ -33,7 +33,6 @@ public class ConnectionOptions
     public string Username { get; set; }
     public string Password { set => SecurePassword = ToSecure(value); }
     public SecureString SecurePassword { get; set; }
-    public string Authority { get; set; }
     public ImpersonationLevel Impersonation { get; set; } = ImpersonationLevel.Impersonate;
     public AuthenticationLevel Authentication { get; set; } = AuthenticationLevel.Unchanged;
     public bool EnablePrivileges { get; set; }
@@ -61,18 +60,6 @@ public class ManagementPath
     }
 
     public string Path { get; set; }
-
-    /// <summary>The host, "." when the path names none.</summary>
-    public string Server => Path.StartsWith(@"\\", StringComparison.Ordinal) ? StandInComputer.HostOf(Path.Split(':')[0]) : ".";
-
-    public string NamespacePath
-    {
-        get
-        {
-            var p = Path.Split(':')[0];
-            return p.Contains('\\') ? StandInComputer.NamespaceOf(p) : string.Empty;
-        }
-    }
 
     public string ClassName
     {

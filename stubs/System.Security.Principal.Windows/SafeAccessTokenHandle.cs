@@ -13,8 +13,6 @@ public sealed class SafeAccessTokenHandle : SafeHandle
         SetHandle(handle);
     }
 
-    public static SafeAccessTokenHandle InvalidHandle => new(IntPtr.Zero);
-
     public override bool IsInvalid => handle == IntPtr.Zero || handle == new IntPtr(-1);
 
     protected override bool ReleaseHandle() => true;

@@ -1,8 +1,8 @@
 // Stand-in for the TaskScheduler library (Microsoft.Win32.TaskScheduler), which talks to the
 // Task Scheduler of a remote Windows computer. Here the computer is the stand-in of
 // stubs/WindowsComputer: an unknown host does not answer, a task runs by starting its command in
-// the computer's process list, and tasks live as long as this process (or come from the data
-// file's "tasks"). Only the members that the service calls are here.
+// the computer's process list, and tasks live as long as this process. Only the members that the
+// service calls are here.
 using StandIn.Windows;
 
 namespace Microsoft.Win32.TaskScheduler;
@@ -173,15 +173,12 @@ public class TaskService : IDisposable
     /// </summary>
     public TaskService(string targetServer = null, string userName = null, string accountDomain = null, string password = null, bool forceV1 = false)
     {
-        TargetServer = targetServer;
         Computer = StandInComputer.Reach(string.IsNullOrEmpty(targetServer) ? "." : targetServer);
         Computer.Logon(string.IsNullOrEmpty(userName) ? userName : string.IsNullOrEmpty(accountDomain) ? userName : accountDomain + "\\" + userName, password);
         RootFolder = new TaskFolder(this);
     }
 
     internal StandInComputer Computer { get; }
-
-    public string TargetServer { get; }
 
     public TaskFolder RootFolder { get; }
 

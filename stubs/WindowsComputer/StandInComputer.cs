@@ -62,7 +62,6 @@ internal sealed class StandInComputer
     private Dictionary<string, List<Dictionary<string, CimValue>>> classes = new(StringComparer.OrdinalIgnoreCase);
     private HashSet<string> namespaces = new(StringComparer.OrdinalIgnoreCase);
     private Dictionary<string, Dictionary<string, RegValue>> fileRegistry = new(StringComparer.OrdinalIgnoreCase);
-    private Dictionary<string, StandInTask> fileTasks = new(StringComparer.OrdinalIgnoreCase);
     private Dictionary<string, StandInProgram> programs = new(StringComparer.OrdinalIgnoreCase);
     private DateTime fileStamp;
 
@@ -72,7 +71,7 @@ internal sealed class StandInComputer
     // Run time
     private readonly List<StandInProcess> startedProcesses = new();
     private readonly HashSet<uint> endedProcesses = new();
-    private readonly Dictionary<string, StandInTask?> runtimeTasks = new(StringComparer.OrdinalIgnoreCase);
+    private readonly Dictionary<string, StandInTask> runtimeTasks = new(StringComparer.OrdinalIgnoreCase);
     private readonly List<(string Key, string Name, RegValue Value)> written = new();
 
     private StandInComputer(string file) { this.file = file; }
@@ -376,11 +375,7 @@ internal sealed class StandInComputer
     public StandInTask? GetTask(string name)
     {
         lock (sync)
-        {
-            if (runtimeTasks.TryGetValue(name, out var t))
-                return t;
-            return fileTasks.TryGetValue(name, out t) ? t : null;
-        }
+            return runtimeTasks.TryGetValue(name, out var t) ? t : null;
     }
 
     public void PutTask(StandInTask task)
@@ -392,12 +387,7 @@ internal sealed class StandInComputer
     public bool DeleteTask(string name)
     {
         lock (sync)
-        {
-            if (GetTask(name) == null)
-                return false;
-            runtimeTasks[name] = null;
-            return true;
-        }
+            return runtimeTasks.Remove(name);
     }
 
     // ---------------------------------------------------------------- data file
@@ -451,7 +441,6 @@ internal sealed class StandInComputer
         classes = new(StringComparer.OrdinalIgnoreCase);
         namespaces = new(StringComparer.OrdinalIgnoreCase) { @"root\cimv2", @"root\default" };
         fileRegistry = new(StringComparer.OrdinalIgnoreCase);
-        fileTasks = new(StringComparer.OrdinalIgnoreCase);
         programs = new(StringComparer.OrdinalIgnoreCase);
 
         names = new(StringComparer.OrdinalIgnoreCase);
@@ -529,19 +518,6 @@ internal sealed class StandInComputer
                 if (p.Value.TryGetProperty("registry", out var writes) && writes.ValueKind == JsonValueKind.Object)
                     program.Writes = RegistryEntries(writes).Where(w => w.Name != null).Select(w => (w.Key, w.Name!, w.Value!)).ToList();
                 programs[p.Name] = program;
-            }
-        }
-
-        if (root.TryGetProperty("tasks", out var tasks) && tasks.ValueKind == JsonValueKind.Object)
-        {
-            foreach (var t in tasks.EnumerateObject())
-            {
-                var task = new StandInTask { Name = t.Name };
-                if (t.Value.TryGetProperty("lastTaskResult", out var r))
-                    task.LastTaskResult = r.GetInt32();
-                if (t.Value.TryGetProperty("lastRunTime", out var rt))
-                    task.LastRunTime = rt.GetDateTime();
-                fileTasks[t.Name] = task;
             }
         }
     }
