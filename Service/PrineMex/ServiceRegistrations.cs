@@ -80,7 +80,7 @@ internal static class ServiceRegistrations
         services.AddTransient<IServiceStart, ServiceStart>();
         CleanupRegistrations.Register(services);
 
-        // Agents and recognition (issue 9)
+        // Agents and recognition
         services.AddSingleton<IEchoManager, global::PrineMex.Echo.EchoManager>();
         services.AddSingleton<global::PrineMex.IDL.Echo.IEchoAssetRepository, EchoAssetRepository>();
         services.AddSingleton<global::PrineMex.IDL.Echo.IEchoGroupRepository, EchoGroupRepository>();

@@ -1,7 +1,8 @@
-// Stand-ins for the jobs whose work needs a service that can't be had here: the vendor's cloud,
-// Azure, Intune, Office 365, AWS, Chrome OS, SCCM, AirWatch, warranty look-ups, auto-update
-// download and phone-home, metrics and the vendor's catalogues. Each is registered and runs on its
-// interval; a run does nothing.
+// Stand-ins for the jobs whose work needs a service that can't be had here: the vendor's cloud
+// (with its asset recognition service and the agents' cloud configuration and asset sync), Azure,
+// Intune, Office 365, AWS, Chrome OS, SCCM, AirWatch, warranty look-ups, auto-update download and
+// phone-home, metrics and the vendor's catalogues. Each is registered and runs on its interval; a
+// run does nothing.
 using PrineMex.Utilities.Jobs;
 
 namespace PrineMex.LECServiceAgent.BL.Jobs;
@@ -37,3 +38,9 @@ public class UpdateDeviceCatalogDataJob() : StandInJob(TimeSpan.FromDays(1));
 public class UpdateCatalogSoftwareDataJob() : StandInJob(TimeSpan.FromDays(1));
 public class ResourceApiJob() : StandInJob(TimeSpan.FromDays(1));
 public class RiskInsightsJob() : StandInJob(TimeSpan.FromDays(1));
+public class RecognitionPrerequisitesJob() : StandInJob(TimeSpan.FromHours(1));
+public class RecognitionDispatchJob() : StandInJob(TimeSpan.FromMinutes(1));
+public class RecognitionFillQueueJob() : StandInJob(TimeSpan.FromMinutes(10));
+public class RecognitionNewInstallDispatchJob() : StandInJob(TimeSpan.FromMinutes(10));
+public class SyncEchoConfigurationJob() : StandInJob(TimeSpan.FromMinutes(5));
+public class SynchronizeEchoAssetsJob() : StandInJob(TimeSpan.FromMinutes(5));

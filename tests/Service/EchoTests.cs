@@ -1,3 +1,4 @@
+using System.IO.Compression;
 using Microsoft.Data.Sqlite;
 using PrineMex.Config;
 using PrineMex.DL.Infrastructure;
@@ -50,7 +51,7 @@ internal sealed class ServiceDb
     }
 }
 
-/// <summary>The agents' endpoint (ServiceStart's HTTP listener → EchoManager).</summary>
+/// <summary>The agents' endpoint (ServiceStart's HTTP listener → EchoManager) and the relay (RelayJob → EchoManager).</summary>
 [Collection("ServiceDatabase")]
 public class EchoTests
 {
@@ -100,5 +101,33 @@ public class EchoTests
         Assert.Equal(1L, db.Exec($"SELECT AssetID FROM tsysEchoAssets WHERE Id = '{agent}'"));
         Assert.Equal("LsAgent", db.Exec("SELECT Username FROM tblAssetScannedCredentials WHERE AssetID = 1"));
         Assert.Equal(1L, db.Exec("SELECT COUNT(1) FROM tblDeviceFingerPrint WHERE MacAddress = '00:50:56:AA:BB:01'"));
+    }
+
+    [Fact]
+    public void TheRelayJobSavesAnAgentsScanThatCameThroughTheRelayAndTakesItsUploadsOff()
+    {
+        var db = new ServiceDb();
+        var relay = Directory.CreateTempSubdirectory("relay").FullName;
+        var agent = Guid.NewGuid();
+        using (var gzip = new GZipStream(File.Create(Path.Combine(relay, agent.ToString())), CompressionMode.Compress))
+        {
+            gzip.Write(System.Text.Encoding.UTF8.GetBytes(LinuxScan));
+        }
+
+        File.WriteAllText(Path.Combine(relay, Guid.NewGuid().ToString()), LinuxScan);
+        Environment.SetEnvironmentVariable("RELAY_DIR", relay);
+        try
+        {
+            var job = PrineMex.DiContainer.GetInstance<PrineMex.Jobs.RelayJob>();
+            job.Execute(new PrineMex.Utilities.Jobs.JobExecutionResultEventArgs(job));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("RELAY_DIR", null);
+        }
+
+        Assert.Equal("web01|10.1.0.0|", db.Exec("SELECT AssetName || '|' || LsAgentVersionThroughRelay || '|' || IFNULL(LsAgentVersionDirect, '') FROM tblAssets"));
+        Assert.Equal(1L, db.Exec($"SELECT AssetID FROM tsysEchoAssets WHERE Id = '{agent}'"));
+        Assert.Empty(Directory.GetFiles(relay));
     }
 }
