@@ -446,6 +446,12 @@ internal sealed class PushScanner : IPushScanning
                 return;
             }
         }
+        ImportScanXml(scanFile, lsScanInfo, scanMethodDescription);
+    }
+
+    /// <summary>What ProcessScanXml does once the asset limit allows the scan.</summary>
+    private void ImportScanXml(string scanFile, LsScanInfo lsScanInfo, string scanMethodDescription)
+    {
         bool fromLsAgent = lsScanInfo != null && lsScanInfo.FromLsAgent;
          
         // A null XmlResolver stops the document from resolving external entities or DTDs

@@ -46,7 +46,8 @@ public class License : IDeploymentPermission
     /// <summary>The number of assets that the licence allows: none without a verified key.</summary>
     public int Assets { get; init; }
 
-    public bool AboveAssetLimit(int assetCount) => assetCount > Assets;
+    /// <summary>Without a valid licence the installation is over its asset limit, whatever the count.</summary>
+    public bool AboveAssetLimit(int assetCount) => Status != LicenseStatus.Valid || assetCount > Assets;
 
     public bool HasAccessToFeatures() => Status == LicenseStatus.Valid;
 

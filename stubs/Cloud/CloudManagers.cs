@@ -1,6 +1,6 @@
 // Stand-ins for the cloud services (the vendor's cloud link, the resource API and the auto-update
-// servers): none can be reached here, so this installation has fetched no resource file and has no
-// auto-update to record; its link with a cloud site is the one the console made (tsysCloudConfiguration).
+// servers): none can be reached here, so this installation has fetched no resource file or licence
+// token (that call fails as a cloud that can't be reached) and has no auto-update to record; its link with a cloud site is the one the console made (tsysCloudConfiguration).
 using PrineMex.DL.Infrastructure;
 using PrineMex.Domain.AutoUpdater;
 using PrineMex.Domain.ResourceApi;
@@ -21,9 +21,9 @@ public class CloudApiManager : ICloudApiManager
             DB.Instance.NewDBParameter("@server", servername)) is string server ? new CloudConfiguration { Servername = server } : null;
     }
 
-    public void CheckIfNewCredentialsAreAvailableAndSaveOrUpdate(CloudConfiguration configuration)
-    {
-    }
+    /// <summary>The installation's licence token comes from the cloud, which can't be reached here.</summary>
+    public void CheckIfNewCredentialsAreAvailableAndSaveOrUpdate(CloudConfiguration configuration) =>
+        throw new HttpRequestException("The cloud cannot be reached: no licence token for " + configuration.Servername);
 }
 
 public class CloudSyncStatusManager : ICloudSyncStatusManager

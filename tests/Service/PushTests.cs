@@ -10,8 +10,9 @@ using Xunit;
 namespace Tests.Service;
 
 /// <summary>
-/// The push scan import (PushScanner, behind its licence check: the test calls the worker that
-/// PushIt calls when licensed) and the agents' Windows scans that EchoManager queues for it.
+/// The push scan import (PushScanner, behind its licence checks: the test calls the workers that
+/// PushIt calls when licensed and what ProcessScanXml does below the asset limit) and the agents'
+/// Windows scans that EchoManager queues for it.
 /// </summary>
 [Collection("ServiceDatabase")]
 public class PushTests
@@ -61,6 +62,8 @@ public class PushTests
         Assert.True(File.Exists(Path.Combine(import, "pc01.ls.txt")));
         Assert.True(fallBacks.Remove(@"pc03\corp"));
 
+        // pc01's scan behind the asset limit, then the folder's files (pc01's refused at that limit).
+        Behind(pushScanner, "ImportScanXml", WindowsScan("PC01"), new LsScanInfo(), "pc01.ls.txt");
         Behind(pushScanner, "ImportAllFiles");
 
         Assert.Empty(Directory.GetFiles(import));
@@ -82,7 +85,8 @@ public class PushTests
         PrineMex.DiContainer.GetInstance<IEchoManager>().SaveEchoFile(Encoding.UTF8.GetBytes(WindowsScan("PC02", "10.2.0.0")), agent, LsAgentScanSource.Direct);
         Assert.Equal(@"PC02\corp", Assert.Single(queue.PushWaitQueue).AssetUnique);
 
-        Behind(pushScanner, "ProcessPushInfo", queue.PushWaitQueue.Dequeue());
+        var queued = queue.PushWaitQueue.Dequeue();
+        Behind(pushScanner, "ImportScanXml", queued.DecompressedData, queued, "");
 
         Assert.Equal("10.2.0.0", db.Exec(@"SELECT LsAgentVersionDirect FROM tblAssets WHERE AssetUnique = 'PC02\corp'"));
         Assert.Equal(1L, db.Exec($"SELECT AssetID FROM tsysEchoAssets WHERE Id = '{agent}'"));

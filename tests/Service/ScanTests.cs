@@ -80,8 +80,25 @@ public class ScanTests
         AssetName = name, Domain = "CORP", AssetUnique = $@"CORP\{name}\1", ScanMethod = ScanMethod.Wmi, LoggedOn = DateTime.Now,
     };
 
-    private static void Scan(ScanningAsset asset) =>
-        PrineMex.DiContainer.GetInstance<IComputerScanning>().ScanOneComputer(new ThreadInfo { ScanningAsset = asset });
+    private static object Call(object scanner, string method, params object[] args) =>
+        scanner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(scanner, args)!;
+
+    /// <summary>
+    /// The scan behind the licence check: what ScanOneComputer does once the asset limit lets it on
+    /// (RunNormalScan with the asset's wait times and credentials, then ReleaseScan).
+    /// </summary>
+    private static bool Scan(ScanningAsset asset)
+    {
+        var scanConfig = PrineMex.DiContainer.GetInstance<ScanConfiguration>();
+        asset.TblWaitTime = scanConfig.TsysWaitTime.GetData().ToDictionary(x => x.TableType.ToString(), x => x);
+        asset.Credentials.AddAll(scanConfig.CredentialManager.GetAllCredentialsForAsset(asset, asset.OldIpAddress, false));
+        var scanner = PrineMex.DiContainer.GetInstance<IComputerScanning>();
+        using var conn = DB.Instance.NewDbConnection();
+        DB.Instance.OpenConn(conn);
+        var scanned = (bool)Call(scanner, "RunNormalScan", asset, conn);
+        Call(scanner, "ReleaseScan", asset);
+        return scanned;
+    }
 
     [Fact]
     public void ScansTheComputerAndWritesWhatItFound()
@@ -120,22 +137,12 @@ public class ScanTests
         File.SetLastWriteTimeUtc(file, DateTime.UtcNow.AddSeconds(5));
         var lastTried = run.Scalar("SELECT Lasttried FROM tblAssets");
 
-        // Without a licence the database is over its asset limit once it holds an asset: the
-        // rescan is refused before it starts.
-        Scan(Asset("WS2"));
+        // Without a licence the database is over its asset limit: the rescan is refused before it starts.
+        PrineMex.DiContainer.GetInstance<IComputerScanning>().ScanOneComputer(new ThreadInfo { ScanningAsset = Asset("WS2") });
         Assert.Equal(lastTried, run.Scalar("SELECT Lasttried FROM tblAssets"));
 
-        // The rescan itself, behind the licence check: what ScanOneComputer does before RunNormalScan.
-        var asset = Asset("WS2");
-        var scanConfig = PrineMex.DiContainer.GetInstance<ScanConfiguration>();
-        asset.TblWaitTime = scanConfig.TsysWaitTime.GetData().ToDictionary(x => x.TableType.ToString(), x => x);
-        asset.Credentials.AddAll(scanConfig.CredentialManager.GetAllCredentialsForAsset(asset, asset.OldIpAddress, false));
-        var scanner = PrineMex.DiContainer.GetInstance<IComputerScanning>();
-        using (var conn = DB.Instance.NewDbConnection())
-        {
-            DB.Instance.OpenConn(conn);
-            Assert.True((bool)scanner.GetType().GetMethod("RunNormalScan", BindingFlags.NonPublic | BindingFlags.Instance)!.Invoke(scanner, new object[] { asset, conn })!);
-        }
+        // The rescan itself, behind the licence check.
+        Assert.True(Scan(Asset("WS2")));
 
         Assert.Equal("Editor", run.Scalar("SELECT group_concat(u.softwareName) FROM tblSoftware s JOIN tblSoftwareUni u ON u.SoftID = s.softID"));
         Assert.Equal("Viewer:2", run.Scalar("SELECT u.softwareName || ':' || h.Action FROM tblSoftwareHist h JOIN tblSoftwareUni u ON u.SoftID = h.softID"));

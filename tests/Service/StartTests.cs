@@ -67,6 +67,8 @@ public class StartTests
         Scalar(db, $"INSERT INTO tsysCurrentScans (AssetUnique, ScanServer) VALUES ('a', '{server}')");
         service.Stop();
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCurrentScans"));
+        // Without a licence the first start's scan of this computer is refused at the asset limit.
+        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblAssets"));
         Assert.Contains("Stopping service", Log(log));
 
         // The next start comes after an upgrade, on an installation with negotiated terms.
