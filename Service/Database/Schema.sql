@@ -310,6 +310,9 @@ CREATE TABLE IF NOT EXISTS tblAssetMacAddress (AssetId INT NOT NULL, Mac NVARCHA
 CREATE TABLE IF NOT EXISTS tblSccmAsset (SccmAssetId INTEGER PRIMARY KEY AUTOINCREMENT, AssetId INT NULL, LastScanDate DATETIME NULL);
 CREATE TABLE IF NOT EXISTS tblState (State INT NOT NULL PRIMARY KEY, Statename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
 CREATE TABLE IF NOT EXISTS tsysAssetTypes (AssetType INT NOT NULL PRIMARY KEY, AssetTypename NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL, AssetTypeIcon16 NVARCHAR(150) NULL, AssetTypeIcon48 NVARCHAR(150) NULL);
+-- The asset types that the code names and writes to tblAssets.Assettype (the service's AssetTypes); no icons ship.
+INSERT OR IGNORE INTO tsysAssetTypes (AssetType, AssetTypename) VALUES
+    (0, 'Unknown'), (-1, 'Windows'), (6, 'Network device'), (11, 'Linux'), (13, 'Apple Mac'), (200, 'Chrome OS');
 CREATE TABLE IF NOT EXISTS tsysAssetRelationTypes (RelationTypeID INTEGER PRIMARY KEY AUTOINCREMENT, Name NVARCHAR(150) NOT NULL, CloudId NVARCHAR(36) NULL);
 CREATE TABLE IF NOT EXISTS tsysAssetTypeExclude (AssetType INT NOT NULL);
 CREATE TABLE IF NOT EXISTS tblNotification (NotificationID INTEGER PRIMARY KEY AUTOINCREMENT, Category INT NOT NULL DEFAULT 1, Criticality INT NOT NULL DEFAULT 0, Title NVARCHAR(250) NOT NULL, Icon NVARCHAR(250) NULL, FullDescription NVARCHAR(4000) NULL, KbUrl NVARCHAR(500) NULL, Tracking BIT NOT NULL DEFAULT 0, MenuUrl NVARCHAR(500) NULL, ExpirationDate DATETIME NULL);

@@ -8,8 +8,10 @@ namespace Tests.Web;
 
 /// <summary>
 /// The asset pages on a database with a Windows asset (1), a Linux asset (2), an OT asset (3) with two
-/// bus configurations and a location (4) with a picture, on whose map asset 1 is placed.
+/// bus configurations and a location (4) with a picture, on whose map asset 1 is placed. The map test
+/// also saves an agent's Linux scan with the service's code (hence the service's collection).
 /// </summary>
+[Collection("ServiceDatabase")]
 public class AssetPagesTests : IClassFixture<WebHost>
 {
     private readonly WebHost host;
@@ -29,7 +31,7 @@ public class AssetPagesTests : IClassFixture<WebHost>
             command.CommandText = "SELECT COUNT(1) FROM tblAssets WHERE AssetID = 4";
             if (Convert.ToInt32(command.ExecuteScalar()) > 0) return;
             command.CommandText = @"
-INSERT INTO tsysAssetTypes (AssetType, AssetTypename, AssetTypeIcon16, AssetTypeIcon48) VALUES (-1, 'Windows', 'windows16.png', 'windows48.png'), (11, 'Linux', 'linux16.png', 'linux48.png'), (210, 'PLC', 'plc16.png', 'plc48.png'), (66, 'Location', 'location16.png', 'location48.png');
+INSERT INTO tsysAssetTypes (AssetType, AssetTypename, AssetTypeIcon16, AssetTypeIcon48) VALUES (210, 'PLC', 'plc16.png', 'plc48.png'), (66, 'Location', 'location16.png', 'location48.png');
 INSERT INTO tblAssets (AssetID, AssetUnique, AssetName, Assettype, Firstseen, Lastseen, Lasttried, Scanned) VALUES
  (1, 'WIN01', 'WIN01', -1, '2026-12-01 08:00:00', '2026-12-12 09:30:00', '2026-12-12 09:30:00', 16), (2, 'LNX01', 'LNX01', 11, '2026-12-02 08:00:00', '2026-12-11 10:00:00', NULL, 0),
  (3, 'PLC01', 'PLC01', 210, '2026-12-03 08:00:00', NULL, NULL, 0), (4, 'Office', 'Office', 66, '2026-12-04 08:00:00', NULL, NULL, 0);
@@ -86,6 +88,17 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
         Assert.Contains("title=\"WIN01\"", map);
         Assert.Contains("Ralvorix | New location", await Get(admin, "Map.aspx?new=1"));
         Assert.Contains("Missing asset ID.", await Get(admin, "Map.aspx?AssetID=999"));
+
+        // A scanned asset: an agent's Linux scan saved by the service into the console's database.
+        var scanConfig = PrineMex.DiContainer.GetInstance<PrineMex.Config.ScanConfiguration>();
+        scanConfig.ConnectionString = PrineMex.DL.Infrastructure.DB.Instance.ConnectionString = "Data Source=" + host.Database;
+        PrineMex.DiContainer.GetInstance<PrineMex.IBL.IEchoManager>().SaveEchoFile(System.Text.Encoding.UTF8.GetBytes(Tests.Service.EchoTests.LinuxScan),
+            Guid.NewGuid(), PrineMex.Domain.Echo.LsAgentScanSource.Direct);
+        using var connection = new SqliteConnection("Data Source=" + host.Database);
+        connection.Open();
+        using var command = connection.CreateCommand();
+        command.CommandText = "SELECT AssetID FROM tblAssets WHERE AssetName = 'web01'";
+        Assert.Contains("<span class=\"bigt\" >web01</span>", await Get(admin, $"Map.aspx?AssetID={command.ExecuteScalar()}"));
     }
 
     [Fact]
