@@ -32,8 +32,8 @@ public class ConfigTests : IClassFixture<WebHost>
         Sql("INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('OPTSERVER')");
         using var admin = await host.AdminClient();
         string page = await Get(admin, "configuration/ServerOptions/Default.aspx?server=OPTSERVER");
-        // The page's fields as it shows them, with the history cleanup switched on at 30 days.
-        var form = Regex.Matches(page, "<input type=\"text\" value=\"([^\"]*)\" name=\"([^\"]*)\"").ToDictionary(m => m.Groups[2].Value, m => m.Groups[1].Value);
+        // The page's fields as it shows them (posted under their ids), with the history cleanup switched on at 30 days.
+        var form = Regex.Matches(page, "<input type=\"text\" value=\"([^\"]*)\" name=\"[^\"]*\" id=\"([^\"]*)\"").ToDictionary(m => m.Groups[2].Value, m => m.Groups[1].Value);
         form["servername"] = "OPTSERVER";
         form["DELHIST"] = "on";
         form["DELHISTDAYS"] = "30";
@@ -41,8 +41,8 @@ public class ConfigTests : IClassFixture<WebHost>
         Assert.Equal("{\"Error\":false,\"Emsg\":\"\"}", await Post(admin, save, form));
 
         page = await Get(admin, "configuration/ServerOptions/Default.aspx?server=OPTSERVER");
-        Assert.Contains("<input id=\"DELHIST\" type=\"checkbox\" name=\"DELHIST\" checked=\"checked\" />", page);
-        Assert.Contains("value=\"30\" name=\"DELHISTDAYS\"", page);
+        Assert.Contains("<input id=\"DELHIST\" type=\"checkbox\" name=\"ctl00$MainContent$DELHIST\" checked=\"checked\" />", page);
+        Assert.Contains("value=\"30\" name=\"ctl00$MainContent$DELHISTDAYS\"", page);
 
         form["DELHISTDAYS"] = "90";
         form["DELCOMPDAYS"] = "";

@@ -108,9 +108,11 @@ namespace LS.CF
             {
                 return;
             }
+            // The option controls are in main.master's MainContent.
+            Control content = page.Master.FindControl("MainContent");
             foreach (string id in CheckBoxes)
             {
-                var box = page.FindControl(id) as CheckBox;
+                var box = content.FindControl(id) as CheckBox;
                 if (box != null)
                 {
                     box.Checked = Convert.ToBoolean(row[Column(id)]);
@@ -118,7 +120,7 @@ namespace LS.CF
             }
             foreach (string id in Numbers.Concat(Texts))
             {
-                var box = page.FindControl(id) as TextBox;
+                var box = content.FindControl(id) as TextBox;
                 if (box != null)
                 {
                     box.Text = id == "KEEPSCANLOGSDAYS" ? Math.Max(0, Convert.ToInt32(row["ScanHistoryDays"])).ToString() : Convert.ToString(row[Column(id)]);
@@ -126,18 +128,18 @@ namespace LS.CF
             }
             // Scan history: a positive ScanHistoryDays keeps that many days, -1 deletes it all (as the cleanup reads it).
             int scanHistoryDays = Convert.ToInt32(row["ScanHistoryDays"]);
-            SetChecked(page, "KEEPSCANLOGS", scanHistoryDays > 0);
-            SetChecked(page, "DELETESCANLOGS", scanHistoryDays == -1);
-            var hash = page.FindControl("proxyhash") as Literal;
+            SetChecked(content, "KEEPSCANLOGS", scanHistoryDays > 0);
+            SetChecked(content, "DELETESCANLOGS", scanHistoryDays == -1);
+            var hash = content.FindControl("proxyhash") as Literal;
             if (hash != null && !string.IsNullOrEmpty(Convert.ToString(row["proxyPassword"])))
             {
                 hash.Text = "********";
             }
         }
 
-        private static void SetChecked(Page page, string id, bool value)
+        private static void SetChecked(Control content, string id, bool value)
         {
-            var box = page.FindControl(id) as CheckBox;
+            var box = content.FindControl(id) as CheckBox;
             if (box != null)
             {
                 box.Checked = value;

@@ -1,15 +1,11 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Configuration_Serveroptions_Default" EnableViewState="false" EnableEventValidation="false" %>
-<!DOCTYPE html>
-<html>
-<head>
-    <meta charset="utf-8" />
-    <title>Ralvorix | Server options</title>
-    <script src="<%= LS.General.PathPrefix() %>javascript/jquery/jquery.js" type="text/javascript"></script>
+<%@ Page Language="C#" MasterPageFile="~/main.master" AutoEventWireup="true" Inherits="Configuration_Serveroptions_Default" EnableViewState="false" EnableEventValidation="false" ClientIDMode="Static" %>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><title>Ralvorix | Server options</title></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
     <script type="text/javascript">
         $(document).ready(function () {
             $('#autoUpdateTables').load('AutoUpdateTables.aspx?server=' + encodeURIComponent($('#servername').val()));
             // Every number must be filled in: an empty one is refused here, and by the save action.
-            $('#serverOptionsForm').on('submit', function (e) {
+            $('#saveServerOptions').on('click', function (e) {
                 e.preventDefault();
                 $('.verror').remove();
                 var empty = $('#serverOptionsForm input.required').filter(function () { return $.trim(this.value) === ''; });
@@ -17,15 +13,45 @@
                     empty.after('<label class="verror" style="color: #ff0000;"> This field cannot be empty.</label>');
                     return;
                 }
-                $.post('ServerOptionsActions.aspx?action=saveserveroptions', $(this).serialize(), function (data) {
+                // Posted under their ids: main.master's form names the fields by their place in the page.
+                var fields = $('#serverOptionsForm :input[id]').not(':submit, :checkbox:not(:checked)').map(function () { return { name: this.id, value: this.value }; }).get();
+                $.post('ServerOptionsActions.aspx?action=saveserveroptions', $.param(fields), function (data) {
                     data = JSON.parse(data);
                     $('#saveResult').text(data.Error ? data.Emsg : 'The server options were saved.').css('color', data.Error ? '#ff0000' : '#43A047');
                 });
             });
+            // Each link opens the dialog of ServerOptionsActions.aspx that its id names; OK posts the dialog's form to
+            // that action and reloads the page (the warranty dialog runs its checks itself: OK closes it).
+            $(document).on('click', '#autoupdateinstallupdates, #addautoupdatefetcher, #autoupdatemaintenanceperiod, #checkwarrantyprerequisites', function (e) {
+                e.preventDefault();
+                if ($(this).is('[disabled]')) return;
+                var action = this.id;
+                var url = 'ServerOptionsActions.aspx?action=' + action + '&server=' + encodeURIComponent($('#servername').val());
+                var dialog = $('<div id="DialogLoader"></div>').dialog({
+                    title: this.title, modal: true, width: 640,
+                    close: function () { dialog.dialog('destroy').remove(); },
+                    buttons: [
+                        { id: 'dialogCancel', html: '<span>Cancel</span>', click: function () { dialog.dialog('close'); } },
+                        { id: 'dialogOK', text: 'OK', click: function () {
+                            if (action === 'checkwarrantyprerequisites') {
+                                dialog.dialog('close');
+                                return;
+                            }
+                            $.post(url, dialog.find('form').serialize(), function (data) {
+                                data = JSON.parse(data);
+                                if (!data.Error) {
+                                    window.location.reload();
+                                    return;
+                                }
+                                dialog.parent().find('.ui-dialog-buttonpane .verror').remove();
+                                dialog.parent().find('.ui-dialog-buttonpane').prepend($('<div class="verror" style="float: left;"><span class="rred"></span></div>').find('span').text(data.Emsg).end());
+                            });
+                        } }
+                    ]
+                }).load(url);
+            });
         });
     </script>
-</head>
-<body>
     <div class="configbartop">Server options</div>
     <div id="scanServers">
         <% foreach (LS.Models.ScanServer item in Servers) { %>
@@ -35,7 +61,7 @@
     <% if (ServerName == null) { %>
         <p>No scan server has started yet.</p>
     <% } else { %>
-    <form id="serverOptionsForm" runat="server">
+    <div id="serverOptionsForm">
         <input type="hidden" id="servername" name="servername" value="<%: ServerName %>" />
         <h3>Cleanup options</h3>
         <table class="configtable" id="cleanupOptions">
@@ -102,16 +128,17 @@
             <tr><td></td><td><label for="proxyDomain">Domain</label></td><td><asp:TextBox ID="proxyDomain" runat="server" /></td></tr>
         </table>
         <input type="submit" class="btn" id="saveServerOptions" value="Save" /> <span id="saveResult"></span>
-    </form>
+    </div>
     <h3>Auto-update</h3>
     <p id="autoUpdateSettings">
         Auto-updates: <%= AreAutoUpdatesEnabled ? "enabled" : "disabled" %>.
-        Update fetcher: <%: Fetcher ?? "none" %><% if (ServerDown) { %> (down)<% } %>.
-        Maintenance period: <%: AutoUpdateMaintenancePeriod.StartToString %> to <%: AutoUpdateMaintenancePeriod.EndToString %> (database time).
+        Update fetcher: <%: Fetcher ?? "none" %><% if (ServerDown) { %> (down)<% } %> (<a href="" id="addautoupdatefetcher" title="Update fetcher">change</a>).
+        Maintenance period: <%: AutoUpdateMaintenancePeriod.StartToString %> to <%: AutoUpdateMaintenancePeriod.EndToString %> (database time; <a href="" id="autoupdatemaintenanceperiod" title="Maintenance period">change</a>).
         Updates installed before: <%= AutoUpdateHistoryCount %>.
         <% if (!HasCloudConfiguration) { %><a href="<%= LS.General.PathPrefix() %>configuration/LinkWithCloudSite/Default.aspx">Link with a cloud site</a><% } %>
     </p>
     <div id="autoUpdateTables"></div>
+    <h3>Warranty</h3>
+    <p><a href="" id="checkwarrantyprerequisites" class="btn" title="Warranty scanning">Track warranty with this scan server</a></p>
     <% } %>
-</body>
-</html>
+</asp:Content>
