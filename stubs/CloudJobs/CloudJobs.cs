@@ -2,13 +2,26 @@
 // (with its asset recognition service and the agents' cloud configuration and asset sync), Azure,
 // Intune, Office 365, AWS, Chrome OS, SCCM, AirWatch, warranty look-ups, auto-update download and
 // phone-home, metrics and the vendor's catalogues. Each is registered and runs on its interval; a
-// run does nothing.
+// run does nothing, but WarrantyPrerequisitesJob's answers the warranty check as failed.
 using PrineMex.Utilities.Jobs;
 
 namespace PrineMex.LECServiceAgent.BL.Jobs;
 
 public class WarrantyScanJob() : StandInJob(TimeSpan.FromHours(1));
-public class WarrantyPrerequisitesJob() : StandInJob(TimeSpan.FromHours(1));
+
+/// <summary>The vendor's warranty service can't be reached from here, so the warranty check that the console
+/// starts for this server (WarrantyPrerequisitesResult NULL) is answered 1, failed.</summary>
+public class WarrantyPrerequisitesJob() : StandInJob(TimeSpan.FromMinutes(1))
+{
+    public override void Execute(JobExecutionResultEventArgs e)
+    {
+        var db = global::PrineMex.DL.Infrastructure.DB.Instance;
+        db.ExecuteNonQuery("UPDATE tsysASServers SET WarrantyPrerequisitesResult = 1 WHERE Servername = @server AND WarrantyPrerequisitesResult IS NULL",
+            db.NewDBParameter("@server", global::PrineMex.Service.ServiceStart.ScanConfig.ThisServer));
+        e.ReturnStatus = JobReturnStatus.Success;
+    }
+}
+
 public class CloudPrerequisitesJob() : StandInJob(TimeSpan.FromHours(1));
 public class AlignCloudInstallationDetailsJob() : StandInJob(TimeSpan.FromHours(1));
 public class LecGetSiteInstallationsJob() : StandInJob(TimeSpan.FromHours(1));

@@ -8,6 +8,8 @@ using static Tests.Web.WebHost;
 namespace Tests.Web;
 
 /// <summary>The configuration pages: server options, auto-update tables, mail reports, cloud link, editor upload.</summary>
+// A test runs a service job on DB.Instance.
+[Collection("ServiceDatabase")]
 public class ConfigTests : IClassFixture<WebHost>
 {
     private readonly WebHost host;
@@ -115,5 +117,26 @@ public class ConfigTests : IClassFixture<WebHost>
         Assert.Matches("^/UserFiles/[0-9a-f]{32}\\.gif$", url);
         Assert.Equal("GIF89a", await Get(admin, url.TrimStart('/')));
         File.Delete(Path.Combine(WebHost.Root, "site", url.TrimStart('/')));
+    }
+
+    [Fact]
+    public async Task TheInstallDialogSetsTheTriggerAndAWarrantyCheckEndsFailedAfterTheServiceJobRuns()
+    {
+        Sql("INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('WARRSERVER')");
+        using var admin = await host.AdminClient();
+        const string actions = "configuration/ServerOptions/ServerOptionsActions.aspx?server=WARRSERVER&action=";
+        Assert.Contains("id=\"manualUpdateForm\"", await Get(admin, actions + "autoupdateinstallupdates"));
+        // Its OK posts its form (an empty view state) to the same action.
+        Assert.Equal("{\"Error\":false,\"Emsg\":\"\"}", await Post(admin, actions + "autoupdateinstallupdates", new Dictionary<string, string> { ["__VIEWSTATE"] = "" }));
+        Assert.Equal(1L, Sql("SELECT IsAutoUpdateTriggeredByUser FROM tsysASServers WHERE Servername = 'WARRSERVER'"));
+
+        var server = new Dictionary<string, string> { ["servername"] = "WARRSERVER" };
+        await Post(admin, actions + "startwarrantyprerequisitechecks", server);
+        Assert.Equal("{\"Error\":false,\"Emsg\":\"\",\"ReturnValue\":\"\"}", await Post(admin, actions + "checkwarrantyprerequisiteresults", server));
+        PrineMex.DL.Infrastructure.DB.Instance.ConnectionString = "Data Source=" + host.Database;
+        PrineMex.Service.ServiceStart.ScanConfig = new PrineMex.Config.ScanConfiguration { ThisServer = "WARRSERVER" };
+        var job = new PrineMex.LECServiceAgent.BL.Jobs.WarrantyPrerequisitesJob();
+        job.Execute(new PrineMex.Utilities.Jobs.JobExecutionResultEventArgs(job));
+        Assert.Equal("{\"Error\":false,\"Emsg\":\"\",\"ReturnValue\":\"1\"}", await Post(admin, actions + "checkwarrantyprerequisiteresults", server));
     }
 }
