@@ -45,6 +45,9 @@ http {
         location = /js/moment-2.29.4.min.js { alias /usr/share/javascript/moment/moment.min.js; }
         location = /css/ralvorix/jquery-ui-1.13.2.custom.css { alias /usr/share/javascript/jquery-ui/themes/base/jquery-ui.min.css; }
         location ^~ /css/ralvorix/images/ { alias /usr/share/javascript/jquery-ui/themes/base/images/; }
+        # The code names the site's folder configuration/ also Configuration/ (IIS, the product's host, resolves
+        # paths whatever their case): sent to the folder, so that the page's relative URLs and posts go there too.
+        location ^~ /Configuration/ { rewrite ^/Configuration/(.*)\$ /configuration/\$1 redirect; }
         location ~* ^/(bin|App_Code|App_Data)/ { return 404; }
         location ~* \.(png|gif|jpe?g|svg|ico|cur|ttf|woff2?|js|css|map)\$ { try_files \$uri =404; }
         location / {
