@@ -103,7 +103,7 @@ public class ConfigTests : IClassFixture<WebHost>
         using var admin = await host.AdminClient();
         const string link = "configuration/LinkWithCloudSite/LinkWithCloudSiteActions.aspx?action=linkwithcode";
         Assert.Contains("name=\"displayName\"", await Get(admin, link));
-        Assert.Equal("{\"Error\":true,\"Emsg\":\"The link code is not valid.\"}",
+        Assert.Equal("{\"Error\":true,\"Emsg\":\"The cloud can't be reached from this server.\"}",
             await Post(admin, link, new Dictionary<string, string> { ["code"] = "NO-SUCH-CODE", ["displayName"] = "Main" }));
 
         string integrations = await Get(admin, "configuration/IntegrationSummary.aspx");

@@ -16,6 +16,8 @@ namespace LS.CF
     /// </summary>
     public static class CloudOptions
     {
+        private const string Unreachable = "The cloud can't be reached from this server.";
+
         public static CloudOptionsViewModel LoadActions()
         {
             HttpContext context = HttpContext.Current;
@@ -41,7 +43,7 @@ namespace LS.CF
             switch (model.Action)
             {
                 case "checkprerequisites":
-                    return CloudSite.IsReachable() ? Ok("") : Refused("The cloud can't be reached from this server.");
+                    return CloudSite.IsReachable() ? Ok("") : Refused(Unreachable);
                 case "linkwithcode":
                     if (model.HasCloudConfiguration)
                     {
@@ -51,6 +53,10 @@ namespace LS.CF
                     if (name == "")
                     {
                         return Refused("Please enter a name for this installation.");
+                    }
+                    if (!CloudSite.IsReachable())
+                    {
+                        return Refused(Unreachable);
                     }
                     CloudSite site = CloudSite.FindByLinkCode(request.Form["code"]);
                     if (site == null)
@@ -64,6 +70,10 @@ namespace LS.CF
                         DB.NewDBParameter("@sync", (int)SyncStatus.Connected));
                     return Ok("This installation is linked with cloud site " + site.Name + ".");
                 case "linkwithemail":
+                    if (!CloudSite.IsReachable())
+                    {
+                        return Refused(Unreachable);
+                    }
                     return CloudSite.FindByAccount(request.Form["email"]).Any()
                         ? Ok("The link codes of your cloud sites were sent to " + request.Form["email"] + ".")
                         : Refused("No cloud account has this e-mail address.");
