@@ -60,9 +60,14 @@ public class Firstrun_FirstRunActions : NoViewStatePage
         }
         try
         {
-            DB.ExecuteNonQuery("DELETE FROM tsysWebUsers WHERE IsBuiltIn = 1");
-            DB.ExecuteNonQuery("INSERT INTO tsysWebUsers (Username, PasswordHash, IsBuiltIn, IsAdmin) VALUES (@name, @hash, 1, 1)",
-                DB.NewDBParameter("@name", username), DB.NewDBParameter("@hash", LS.User.HashPassword(password)));
+            // The admin's row is changed in place: a refused change leaves it as it was, and he keeps his UserId.
+            string hash = LS.User.HashPassword(password);
+            if (DB.ExecuteNonQuery("UPDATE tsysWebUsers SET Username = @name, PasswordHash = @hash WHERE IsBuiltIn = 1",
+                DB.NewDBParameter("@name", username), DB.NewDBParameter("@hash", hash)) == 0)
+            {
+                DB.ExecuteNonQuery("INSERT INTO tsysWebUsers (Username, PasswordHash, IsBuiltIn, IsAdmin) VALUES (@name, @hash, 1, 1)",
+                    DB.NewDBParameter("@name", username), DB.NewDBParameter("@hash", hash));
+            }
             if (winUserAsAdmin)
             {
                 DB.ExecuteNonQuery("INSERT OR IGNORE INTO tsysWebUsers (Username, PasswordHash, IsBuiltIn, IsAdmin) VALUES (@name, NULL, 0, 1)",

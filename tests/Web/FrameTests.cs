@@ -118,4 +118,24 @@ public partial class FrameTests : IClassFixture<WebHost>
         Assert.DoesNotContain("hardware.aspx?", linux);
         Assert.DoesNotContain("SccmConfig.aspx", linux);
     }
+
+    [Fact]
+    public async Task ChangingTheAdminCredentialsKeepsTheAdminsRow()
+    {
+        using var admin = await host.AdminClient();
+        Sql("INSERT INTO tsysWebUsers (Username, IsAdmin) VALUES ('taken', 0);");
+        using var connection = new SqliteConnection("Data Source=" + host.Database);
+        connection.Open();
+        using var read = connection.CreateCommand();
+        read.CommandText = "SELECT UserId FROM tsysWebUsers WHERE Username = 'admin' AND IsBuiltIn = 1";
+        object id = read.ExecuteScalar()!;
+        FormUrlEncodedContent Credentials(string username) => new(new Dictionary<string, string>
+            { ["adminAccountUsername"] = username, ["adminAccountPassword"] = "Secret12345", ["winUsername"] = "", ["winUserAsAdminCheckbox"] = "false" });
+        const string save = "Firstrun/FirstRunActions.aspx?action=saveadmincredentials";
+
+        // A name that another user has is refused; the admin stays as he was and may still change his credentials.
+        Assert.Contains("\"Error\":true", await (await admin.PostAsync(save, Credentials("taken"))).Content.ReadAsStringAsync());
+        Assert.Contains("\"Error\":false", await (await admin.PostAsync(save, Credentials("admin"))).Content.ReadAsStringAsync());
+        Assert.Equal(id, read.ExecuteScalar());
+    }
 }
