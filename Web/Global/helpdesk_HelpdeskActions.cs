@@ -37,8 +37,11 @@ public class helpdesk_HelpdeskActions : NoViewStatePage, System.Web.SessionState
                 answer = "";
                 break;
             case "notificationschecked":
-                // The agent opened the notification list: what it shows is seen from now on.
-                Session["notificationschecked"] = DateTime.Now;
+                // The agent opened the notification list: the history notifications it shows are checked (HdCache leaves them out).
+                DB.ExecuteNonQuery(@"INSERT INTO htblnotificationschecked (histid, userid)
+                    SELECT h.histid, @uid FROM htblhistory h JOIN htblticket t ON t.ticketid = h.ticketid
+                    WHERE t.agentid = @uid AND NOT EXISTS (SELECT 1 FROM htblnotificationschecked c WHERE c.histid = h.histid AND c.userid = @uid)",
+                    DB.NewDBParameter("@uid", user.UserId));
                 answer = "";
                 break;
             case "submitemail":

@@ -138,4 +138,17 @@ public partial class FrameTests : IClassFixture<WebHost>
         Assert.Contains("\"Error\":false", await (await admin.PostAsync(save, Credentials("admin"))).Content.ReadAsStringAsync());
         Assert.Equal(id, read.ExecuteScalar());
     }
+
+    [Fact]
+    public async Task CheckedNotificationsLeaveTheTopBar()
+    {
+        using var admin = await host.AdminClient();
+        Sql(@"INSERT INTO htblticket (ticketid, subject, date, agentid) SELECT 81, 'Disk full', '2026-01-03 10:00:00', UserId FROM tsysWebUsers WHERE Username = 'admin';
+            INSERT INTO htblhistory (ticketid, userid, date, typeid) VALUES (81, 0, '2026-01-03 10:05:00', 1);");
+        Assert.Contains("\"Subject\":\"Disk full\"", await Get(admin, "helpdesk/RefreshCache.aspx"));
+        // Posted as the master's script posts it when the list is opened.
+        var check = await admin.PostAsync("helpdesk/helpdeskactions.aspx?action=notificationschecked", null);
+        Assert.Equal(HttpStatusCode.OK, check.StatusCode);
+        Assert.DoesNotContain("\"Subject\":\"Disk full\"", await Get(admin, "helpdesk/RefreshCache.aspx"));
+    }
 }
