@@ -1,13 +1,7 @@
-<%@ Page Language="C#" Inherits="Assets" EnableViewState="false" %>
+<%@ Page Language="C#" MasterPageFile="~/main.master" Inherits="Assets" EnableViewState="false" %>
 <%-- The asset list page (028 assets.aspx.cs): its filters and notices from ViewModel. --%>
-<!DOCTYPE html>
-<html>
-<head>
-    <meta charset="utf-8" />
-    <title><%: PageTitle %></title>
-    <link rel="stylesheet" type="text/css" href="<%= LS.General.PathPrefix() %>css/style.aspx" />
-</head>
-<body>
+<asp:Content ContentPlaceHolderID="HeadContent" runat="server"><title><%: PageTitle %></title></asp:Content>
+<asp:Content ContentPlaceHolderID="MainContent" runat="server">
 <% if (!string.IsNullOrEmpty(ViewModel.Content)) { %>
     <div class="error"><%: ViewModel.Content %></div>
 <% } else { %>
@@ -15,7 +9,7 @@
     <% if (ViewModel.CdrScanningInProgress) { %><div class="info" id="cdrscanning">Credential-free device recognition is in progress.</div><% } %>
     <% if (ViewModel.ShowAddCredentialsBanner) { %><div class="info" id="addcredentials">Add Windows or LsAgent scanning credentials to scan your assets in depth.</div><% } %>
     <% if (ViewModel.ShowMassEditInfo) { %><div class="info" id="masseditinfo">Select several assets to edit them at once.</div><% } %>
-    <form id="assetfilters" action="" onsubmit="return false;">
+    <div id="assetfilters">
         <label>Scan server <select name="scanserver"><option value="">All</option>
             <% foreach (System.Data.DataRow row in ViewModel.Scanservers.Rows) { %><option><%: row["Servername"] %></option><% } %></select></label>
         <label>Asset type <select name="assettype"><option value="">All</option>
@@ -24,7 +18,6 @@
             <% foreach (var state in ViewModel.States) { %><option value="<%: state.State %>"><%: state.Statename %></option><% } %></select></label>
         <% foreach (var field in ViewModel.CustomFields) { %><label><%: field.DisplayName ?? field.Custom1 %> <input type="text" name="<%: field.Custom1 %>" /></label><% } %>
         <% if (ViewModel.ContainsSccmScans) { %><label><input type="checkbox" name="sccm" /> SCCM</label><% } %>
-    </form>
+    </div>
 <% } %>
-</body>
-</html>
+</asp:Content>

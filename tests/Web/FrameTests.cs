@@ -151,4 +151,13 @@ public partial class FrameTests : IClassFixture<WebHost>
         Assert.Equal(HttpStatusCode.OK, check.StatusCode);
         Assert.DoesNotContain("\"Subject\":\"Disk full\"", await Get(admin, "helpdesk/RefreshCache.aspx"));
     }
+
+    [Fact]
+    public async Task AssetListOpensInTheFrame()
+    {
+        using var admin = await host.AdminClient();
+        string assets = await Get(admin, "Assets.aspx");
+        Assert.Contains("js/main.master.js.aspx?", assets);
+        Assert.Contains("<div id=\"assetfilters\">", assets);
+    }
 }
