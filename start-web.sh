@@ -48,6 +48,10 @@ http {
         # The code names the site's folder configuration/ also Configuration/ (IIS, the product's host, resolves
         # paths whatever their case): sent to the folder, so that the page's relative URLs and posts go there too.
         location ^~ /Configuration/ { rewrite ^/Configuration/(.*)\$ /configuration/\$1 redirect; }
+        # The page-visibility scripts that main.master names: npm's visibilityjs, installed by the web build.
+        location = /js/visibility.core.js { alias $root/node_modules/visibilityjs/lib/visibility.core.js; }
+        location = /js/visibility.fallback.js { alias $root/node_modules/visibilityjs/lib/visibility.fallback.js; }
+        location = /js/visibility.timers.js { alias $root/node_modules/visibilityjs/lib/visibility.timers.js; }
         location ~* ^/(bin|App_Code|App_Data)/ { return 404; }
         location ~* \.(png|gif|jpe?g|svg|ico|cur|ttf|woff2?|js|css|map)\$ { try_files \$uri =404; }
         location / {

@@ -160,4 +160,14 @@ public partial class FrameTests : IClassFixture<WebHost>
         Assert.Contains("js/main.master.js.aspx?", assets);
         Assert.Contains("<div id=\"assetfilters\">", assets);
     }
+
+    [Fact]
+    public async Task VisibilityScriptsThatMainMasterNamesAreServed()
+    {
+        using var client = host.Client();
+        foreach (string part in new[] { "fallback", "core", "timers" })
+        {
+            Assert.Contains("Visibility", await Get(client, "js/visibility." + part + ".js"));
+        }
+    }
 }
