@@ -153,6 +153,7 @@ public class WebConsoleTests : IClassFixture<WebHost>
     [InlineData("css/Knowledgebase.css.aspx", "url(\"/images/file.gif\")")]
     [InlineData("css/firstrun-admincredentials.css.aspx", "url('/images/check-circle.png')")]
     [InlineData("css/helpdesk.master.css.aspx?aa=1", "#hdcontent")]
+    [InlineData("css/main.master.css.aspx?webversion=1.0.0.0", "#Maincontent { margin-top: 71px; }")]
     public async Task CssPagesServeCssWithTheirValuesFilled(string url, string expected)
     {
         using var client = host.Client();
