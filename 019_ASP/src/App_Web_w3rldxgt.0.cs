@@ -36,6 +36,14 @@ namespace __ASP {
         /// Private constructor; the class only holds static factory methods.
         /// </summary>
         private FastObjectFactory_app_web_w3rldxgt() {}
+#if HELPDESK_PAGE_FACTORY // names two page classes that this code does not hold (see the README)
+        private static object Create_ASP_helpdesk_printpreview_aspx() {
+            return new ASP.helpdesk_printpreview_aspx();
+        }
+        private static object Create_ASP_helpdesk_helpdesk_master() {
+            return new ASP.helpdesk_helpdesk_master();
+        }
+#endif
         private static object Create_ASP_helpdesk_helpdeskactions_aspx() {
             return new ASP.helpdesk_helpdeskactions_aspx();
         }
