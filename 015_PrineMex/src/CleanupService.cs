@@ -20,6 +20,7 @@ using PrineMex.Domain.Enums;
 using PrineMex.Domain.HyperV;
 using PrineMex.Domain.WindowsCluster;
 using PrineMex.IBL;
+using PrineMex.IBL.ActiveDirectory;
 using PrineMex.IBL.AzureAd;
 using PrineMex.IBL.DatabaseCache;
 using PrineMex.IBL.ExtendedDisplay;
@@ -35,10 +36,12 @@ using PrineMex.Utilities.Strings;
 using Utils = PrineMex.Utilities.Utils;
 using PrineMex.Logging;
 using PrineMex.Interfaces;
+using PrineMex.Utilities.ManagedScannersIds.Abstraction;
 using PrineMex.IBL.AutoUpdater;
 using PrineMex.Domain.AutoUpdater;
 using PrineMex.IBL.HyperV;
 using PrineMex.IBL.WindowsCluster;
+using PrineMex.Utilities.ManagedScannersIds;
 using PrineMex.AdCleanup;
 
 internal sealed class CleanupService : ICleanup

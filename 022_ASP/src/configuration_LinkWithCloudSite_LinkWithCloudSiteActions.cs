@@ -28,10 +28,11 @@ namespace ASP {
     
     #line default
     #line hidden
-    using Ralvorix;
+    using Ralvorix.Control;
 
     
     #line 1 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
+    using Resources;
     
     #line default
     #line hidden
@@ -43,15 +44,19 @@ namespace ASP {
     
     #line default
     #line hidden
+    using LS.Utils;
+    using LS.Models.Requests;
     using LS.Models.ViewModels;
     
     #line 3 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
+    using Fingerprint;
     
     #line default
     #line hidden
     
     
     #line 1 "c:\Websites\prod\configuration\LinkWithCloudSite\LinkWithCloudSiteActions.aspx"
+    using LS.Controls;
     
     #line default
     #line hidden

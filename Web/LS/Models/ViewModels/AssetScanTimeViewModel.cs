@@ -38,7 +38,7 @@ namespace LS.Models.ViewModels
             DsLsClient = DB.ExecuteDataset("SELECT LatestLsPushVersion AS LatestLspushVersion FROM tsysConfig");
             DsScanTime = DB.ExecuteDataset("SELECT TsysLastscan.lasttime, tsysWaittime.CFGname, tsysWaittime.Mode, tsysWaittime.Waitdays, TsysLastscan.Scantime FROM tsysWaittime"
                 + " LEFT JOIN TsysLastscan ON TsysLastscan.CFGcode = tsysWaittime.CFGcode AND TsysLastscan.AssetID = @id ORDER BY tsysWaittime.CFGname", true, DB.NewDBParameter("@id", id));
-            IndirectScans = Utils.DataTableToList<IndirectScan>(DB.ExecuteDataset("SELECT ScannedById, Lastscan FROM tblIndirectScans WHERE AssetID = @id", true, DB.NewDBParameter("@id", id)));
+            IndirectScans = global::Utils.DataTableToList<IndirectScan>(DB.ExecuteDataset("SELECT ScannedById, Lastscan FROM tblIndirectScans WHERE AssetID = @id", true, DB.NewDBParameter("@id", id)));
             // Credential-free device recognition: the last change that recognition made to the asset.
             object changed = DB.ExecuteScalar("SELECT MAX(Changed) FROM tblAssetChangeLog WHERE AssetID = @id AND Source = 2", DB.NewDBParameter("@id", id));
             LastAssetChangeLog = changed == null || changed == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(changed);
