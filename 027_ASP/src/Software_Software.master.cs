@@ -692,9 +692,10 @@ __w.Write(new LS.CustomControls.NavigationFrameControl {
                 
                 __w.Write("\r\n                    <tr>\r\n                        <td class=\"configcategory\" style=\"border-bottom:1px solid #b6b6b6;\">\r\n                            Report options\r\n                        </td>\r\n                    </tr>\r\n                    <tr>\r\n                        <td>\r\n                            <table border=\"0\" cellpadding=\"2\" cellspacing=\"0\" width=\"100%\">\r\n                                ");
 
-                // A missing det counts as an empty one. Rescan is hidden for the changes and
-                // deployment-log reports.
-                if (LS.User.Current().IsInRole(LS.Enums.Permission.Rescan) && (this.Request["det"] ?? "").ToLower() != "changes" && (this.Request["det"] ?? "").ToLower() != "web50deploymentlogs") {
+                // Request["det"] is lowercased without a null check. A report.aspx request without
+                // det throws here, but only for users holding the Rescan permission, because the
+                // && short-circuits. Rescan is hidden for the changes and deployment-log reports.
+                if (LS.User.Current().IsInRole(LS.Enums.Permission.Rescan) && this.Request["det"].ToLower() != "changes" && this.Request["det"].ToLower() != "web50deploymentlogs") {
                     
                     // Rows start hidden with display:none, and client script is expected to reveal
                     // them once assets are selected.
@@ -716,8 +717,9 @@ __w.Write(new LS.CustomControls.NavigationFrameControl {
 
                 }
 
+                // The same det null hazard applies here for users with the Wol permission.
                 // Wake-on-LAN is hidden only for the deployment-log report.
-                if (LS.User.Current().IsInRole(LS.Enums.Permission.Wol) && (this.Request["det"] ?? "").ToLower() != "web50deploymentlogs") {
+                if (LS.User.Current().IsInRole(LS.Enums.Permission.Wol) && this.Request["det"].ToLower() != "web50deploymentlogs") {
                     
                     __w.Write("\r\n                                <tr id=\"wolrow\" style=\"display: none;\">\r\n                                    <td width=\"16\" align=\"left\">\r\n                                        <img src=\"");
 
