@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds the scanning service, the web console (into site/) and the tests; "test" also runs the tests.
+# Builds the scanning service and the web console (into site/); "test" also builds and runs the tests.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build Service/Service.csproj -c Release -nologo -v q

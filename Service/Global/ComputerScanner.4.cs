@@ -14,7 +14,7 @@ using LogLevel = PrineMex.Logging.LogLevel;
 
 /// <summary>
 /// The fourth piece of ComputerScanner: the members that the three first-commit pieces call and
-/// none of them holds. Obfuscated names are kept as called (DESIGN.md "Names"); those whose callers
+/// none of them holds. Obfuscated names are kept as called; those whose callers
 /// and fields show no work are empty (README).
 /// </summary>
 internal sealed partial class ComputerScanner : IComputerScanning
