@@ -35,6 +35,7 @@ public class DeploymentTests
                  {
                      PrineMex.DiContainer.GetInstance<DeploymentScheduleJob>(), PrineMex.DiContainer.GetInstance<DeploymentScheduleStarterJob>(),
                      PrineMex.DiContainer.GetInstance<DeploymentProcessJob>(), PrineMex.DiContainer.GetInstance<DeploymentWaitForDeployerJob>(),
+                     PrineMex.DiContainer.GetInstance<DeploymentDeployerJob>(),
                  })
         {
             var args = new JobExecutionResultEventArgs(job);
@@ -51,7 +52,9 @@ public class DeploymentTests
     public async Task ARepeatingScheduleIsQueuedAndMovesOnByWholeIntervals()
     {
         var db = DatabaseWithOverdueSchedule("127.0.0.11");
-        db.Run("UPDATE tsysPackageSchedule SET RepeatInterval = 60");
+        // Overdue by 24 h 25 min: whole hourly intervals on, the next run is 25 intervals later.
+        var previous = DateTime.Parse(CleanupDatabase.DaysAgo(1)).AddMinutes(-25);
+        db.Run($"UPDATE tsysPackageSchedule SET RepeatInterval = 60, NextRun = '{previous:yyyy-MM-dd HH:mm:ss}'");
         var scanConfig = db.ScanConfig;
 
         await DeploymentRuleProcessor.ProcessDeploymentRuleScheduleOverdueInternalAsync(PrineMex.DL.Infrastructure.DB.Instance, scanConfig,
@@ -63,7 +66,7 @@ public class DeploymentTests
         Assert.Single(scanConfig.PackageDeploymentQueues.PackageScheduleList);
         Assert.Equal(1L, db.Run("SELECT Enabled FROM tsysPackageSchedule"));
         var next = DateTime.Parse((string)db.Run("SELECT NextRun FROM tsysPackageSchedule"));
-        Assert.InRange(next, DateTime.Now, DateTime.Now.AddMinutes(60));
+        Assert.Equal(previous.AddMinutes(25 * 60), next);
         scanConfig.PackageDeploymentQueues.PackageScheduleList.Clear();
     }
 

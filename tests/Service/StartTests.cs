@@ -91,24 +91,6 @@ public class StartTests
         Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
         again.Stop();
     }
-
-    [Fact]
-    public void DeploymentIsRefusedWithoutALicence()
-    {
-        var scanConfig = new ScanConfiguration();
-        var job = new DeploymentDeployerJob(scanConfig, PrineMex.DL.Infrastructure.DB.Instance,
-            new PrineMex.Utilities.FolderConnecter(), new PrineMex.Utilities.DateSources.DateTimeService(),
-            new PrineMex.Deployment.PackageDeployer());
-        scanConfig.PackageDeploymentQueues.PackageScheduleList.Add(new PrineMex.Domain.Deployment.DeploymentPackage());
-        var log = CaptureLog();
-        var args = new JobExecutionResultEventArgs(job);
-
-        job.Execute(args);
-
-        Assert.Equal(TimeSpan.FromMinutes(1), job.Interval);
-        Assert.Equal(JobReturnStatus.Success, args.ReturnStatus);
-        Assert.Contains("Trying to deploy with invalid license", Log(log));
-    }
 }
 
 /// <summary>The scanning data API (started behind the IsSyncOtDataToClassicEnabled toggle).</summary>

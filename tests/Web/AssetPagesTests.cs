@@ -142,13 +142,19 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
         {
             connection.Open();
             using var command = connection.CreateCommand();
-            command.CommandText = @"INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin) SELECT 'plant', PasswordHash, 0 FROM tsysWebUsers WHERE Username = 'admin' AND NOT EXISTS (SELECT 1 FROM tsysWebUsers WHERE Username = 'plant');
-                INSERT INTO tsysWebUserAssetGroups (UserId, AssetGroupID) SELECT UserId, 2 FROM tsysWebUsers WHERE Username = 'plant';";
+            command.CommandText = @"INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin) SELECT u.Name, PasswordHash, 0 FROM tsysWebUsers, (SELECT 'plant' AS Name UNION SELECT 'servers') u WHERE Username = 'admin' AND NOT EXISTS (SELECT 1 FROM tsysWebUsers WHERE Username = u.Name);
+                INSERT INTO tsysWebUserAssetGroups (UserId, AssetGroupID) SELECT UserId, CASE Username WHEN 'plant' THEN 2 ELSE 1 END FROM tsysWebUsers WHERE Username IN ('plant', 'servers');";
             command.ExecuteNonQuery();
         }
-        using var plant = host.Client();
-        var signIn = await plant.PostAsync("login.aspx", new FormUrlEncodedContent(new Dictionary<string, string> { ["username"] = "plant", ["password"] = "Secret12345" }));
-        Assert.Equal(HttpStatusCode.Found, signIn.StatusCode);
-        Assert.Contains("id=\"scanningissues\"", await Get(plant, "Assets.aspx"));
+        async Task<string> AssetsPageOf(string username)
+        {
+            using var user = host.Client();
+            var signIn = await user.PostAsync("login.aspx", new FormUrlEncodedContent(new Dictionary<string, string> { ["username"] = username, ["password"] = "Secret12345" }));
+            Assert.Equal(HttpStatusCode.Found, signIn.StatusCode);
+            return await Get(user, "Assets.aspx");
+        }
+        // Only the Plant group's asset (2) has a scan issue: that group's user is told, the Servers group's user is not.
+        Assert.Contains("id=\"scanningissues\"", await AssetsPageOf("plant"));
+        Assert.DoesNotContain("id=\"scanningissues\"", await AssetsPageOf("servers"));
     }
 }

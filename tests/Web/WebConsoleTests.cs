@@ -152,19 +152,18 @@ public class WebConsoleTests : IClassFixture<WebHost>
     [InlineData("css/design-tokens.css.aspx", "url(/fonts/Inter-Regular.ttf)")]
     [InlineData("css/Knowledgebase.css.aspx", "url(\"/images/file.gif\")")]
     [InlineData("css/firstrun-admincredentials.css.aspx", "url('/images/check-circle.png')")]
-    [InlineData("css/helpdesk.master.css.aspx?aa=1", "#hdcontent")]
+    // The helpdesk page: the classic menu's height (71) + 64, and the menu bar's height for ?aa=1.
+    [InlineData("css/helpdesk.master.css.aspx?aa=1", "margin-top: 135px", "height: 41px;")]
     [InlineData("css/main.master.css.aspx?webversion=1.0.0.0", "#Maincontent { margin-top: 71px; }")]
-    public async Task CssPagesServeCssWithTheirValuesFilled(string url, string expected)
+    public async Task CssPagesServeCssWithTheirValuesFilled(string url, params string[] expected)
     {
         using var client = host.Client();
         var response = await client.GetAsync(url);
         Assert.Equal("text/css", response.Content.Headers.ContentType!.MediaType);
         var css = await response.Content.ReadAsStringAsync();
-        Assert.Contains(expected, css);
-        var menu = Regex.Match(css, @"#MainContent_hdmenubar\s*\{\s*top: (\d+)px");
-        if (menu.Success)
+        foreach (var value in expected)
         {
-            Assert.Contains($"margin-top: {int.Parse(menu.Groups[1].Value) + 64}px", css);
+            Assert.Contains(value, css);
         }
     }
 }
