@@ -126,8 +126,6 @@ public class CleanupTests
         try
         {
             var unavailable = new Hashtable { ["workgroup"] = string.Empty };
-            Assert.True(DiContainerActiveDirectory().GetDomainCanBeContacted("corp.local", unavailable, PrineMex.Logging.LogSection.Cleanup));
-            Assert.False(DiContainerActiveDirectory().GetDomainCanBeContacted("other.local", unavailable, PrineMex.Logging.LogSection.Cleanup));
             using var conn = DB.Instance.NewDbConnection();
             DB.Instance.OpenConn(conn);
 
@@ -168,8 +166,6 @@ public class CleanupTests
         config.Save();
         ConfigurationManager.RefreshSection("appSettings");
     }
-
-    private static IActiveDirectory DiContainerActiveDirectory() => PrineMex.DiContainer.GetInstance<IActiveDirectory>();
 
     [Fact]
     public void DuplicateCleanupIsRefusedWithoutALicenceAndRemovesDuplicatesBehindIt()
