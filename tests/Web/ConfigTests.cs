@@ -62,6 +62,7 @@ public class ConfigTests : IClassFixture<WebHost>
         var response = await user.GetAsync("configuration/ServerOptions/Default.aspx");
         Assert.Equal(HttpStatusCode.Found, response.StatusCode);
         Assert.Equal("/noaccess.aspx?failed=1&permissions=ConfigureRalvorix", response.Headers.Location!.OriginalString);
+        Assert.Contains("<b>ConfigureRalvorix</b>", await Get(user, response.Headers.Location.OriginalString.TrimStart('/')));
     }
 
     [Fact]
@@ -98,18 +99,36 @@ public class ConfigTests : IClassFixture<WebHost>
     }
 
     [Fact]
-    public async Task DialogsAndActionsOfTheCloudLinkIntegrationsAndEditor()
+    public async Task TheCloudLinkDialogAsksForACodeAndRefusesAnUnknownOne()
     {
         using var admin = await host.AdminClient();
         const string link = "configuration/LinkWithCloudSite/LinkWithCloudSiteActions.aspx?action=linkwithcode";
         Assert.Contains("name=\"displayName\"", await Get(admin, link));
         Assert.Equal("{\"Error\":true,\"Emsg\":\"The cloud can't be reached from this server.\"}",
             await Post(admin, link, new Dictionary<string, string> { ["code"] = "NO-SUCH-CODE", ["displayName"] = "Main" }));
+    }
 
-        string integrations = await Get(admin, "configuration/IntegrationSummary.aspx");
-        Assert.Contains("class=\"integrationCard usability1\"", integrations);
-        Assert.Contains("Link this installation with a cloud site", integrations);
+    [Fact]
+    public async Task TheIntegrationSummaryAsksOnlyAnUnlinkedInstallationToLink()
+    {
+        using var admin = await host.AdminClient();
+        const string summary = "configuration/IntegrationSummary.aspx";
+        Assert.Contains("Link this installation with a cloud site", await Get(admin, summary));
+        Sql("INSERT INTO tsysCloudConfiguration (SiteName) VALUES ('site')");
+        try
+        {
+            Assert.DoesNotContain("Link this installation with a cloud site", await Get(admin, summary));
+        }
+        finally
+        {
+            Sql("DELETE FROM tsysCloudConfiguration");
+        }
+    }
 
+    [Fact]
+    public async Task AnEditorImageIsSavedUnderUserFiles()
+    {
+        using var admin = await host.AdminClient();
         const string upload = "cleditor/CleditorActions.aspx?action=imgupload&in=imgfile&bn=imgbutton";
         Assert.Contains("<input id=\"imgfile\" name=\"imgfile\" type=\"file\"", await Get(admin, upload));
         var image = new MultipartFormDataContent { { new ByteArrayContent("GIF89a"u8.ToArray()), "imgfile", "picture.gif" } };

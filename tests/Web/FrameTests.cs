@@ -34,7 +34,8 @@ public partial class FrameTests : IClassFixture<WebHost>
         {
             using var admin = await host.AdminClient();
             Sql(@"INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');
-                INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin, IsAgent) SELECT 'viewer', PasswordHash, 0, 0 FROM tsysWebUsers WHERE Username = 'admin';");
+                INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin, IsAgent) SELECT 'viewer', PasswordHash, 0, 0 FROM tsysWebUsers WHERE Username = 'admin';
+                INSERT INTO tsysWebUserPermissions (UserId, Permission) SELECT UserId, 'scanning' FROM tsysWebUsers WHERE Username = 'viewer';");
             string framed = await Get(admin, page);
             Assert.Contains("<p id=\"framedcontent\">Framed</p>", framed);
             Assert.Contains("js/main.master.js.aspx?canconfigure=1&agent=1", framed);
@@ -48,6 +49,7 @@ public partial class FrameTests : IClassFixture<WebHost>
             framed = await Get(viewer, page);
             Assert.Contains("<p id=\"framedcontent\">Framed</p>", framed);
             Assert.Contains("js/main.master.js.aspx?canconfigure=0&agent=0", framed);
+            Assert.Contains("Scanning Options</div>", framed);
             Assert.DoesNotContain("Configuration</span>", framed);
             Assert.DoesNotContain("Deployment</span>", framed);
             Assert.DoesNotContain("id=\"unassignedtickets\"", framed);
