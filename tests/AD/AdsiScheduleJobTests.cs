@@ -30,6 +30,9 @@ public class AdsiScheduleJobTests
         DB.Instance.ExecuteNonQuery(conn, "INSERT INTO tsysAdsiDomains (DnsName, NetBiosName) VALUES ('example.local', 'example')");
 
         new AdsiScheduleJob(DB.Instance).Execute(null);
+        // A stored relation that the directory does not have (PC01 under PC02) goes on the next run.
+        DB.Instance.ExecuteNonQuery(conn, "INSERT INTO tblADObjectRelations (ChildADObjectID, ParentADObjectID) "
+            + "SELECT c.ADObjectID, p.ADObjectID FROM tblADObjects c, tblADObjects p WHERE c.Name = 'PC01' AND p.Name = 'PC02'");
         new AdsiScheduleJob(DB.Instance).Execute(null);
 
         string Rows(string sql) => string.Join("; ", DB.Instance.ExecuteDataset(conn, sql).Rows.Cast<System.Data.DataRow>()
@@ -38,6 +41,7 @@ public class AdsiScheduleJobTests
             "SELECT c.Name, p.DistinguishedName FROM tblADObjectRelations r JOIN tblADObjects c ON c.ADObjectID = r.ChildADObjectID "
             + "JOIN tblADObjects p ON p.ADObjectID = r.ParentADObjectID ORDER BY c.Name"));
         Assert.Equal("1,True; 2,False", Rows("SELECT AssetID, IsEnabled FROM tblADComputers ORDER BY AssetID"));
+        Assert.Empty(Rows("SELECT Name FROM tblADObjects WHERE Name = 'PC03'"));
         Assert.Equal("OU=Workstations,DC=example,DC=local,Ghent,3f2504e0-4f89-11d3-9a0c-0305e82c3301",
             Rows("SELECT OU, Location, ObjectGUID FROM tblADComputers WHERE AssetID = 1"));
         Assert.Equal("PC01,111111-222222-333333-444444-555555-666666-777777-888888", Rows(
