@@ -150,20 +150,18 @@ namespace System.DirectoryServices
         internal static IEnumerable<DirectoryObject> Search(string rootDn, string filter)
         {
             var root = Normalize(Find(rootDn).Dn);
-            var match = LdapFilter.Parse(string.IsNullOrWhiteSpace(filter) ? "(objectClass=*)" : filter);
+            var match = LdapFilter.Parse(filter);
             return Objects.Where(o => Normalize(o.Dn) == root || Normalize(o.Dn).EndsWith("," + root)).Where(match).ToList();
         }
     }
 
-    /// <summary>LDAP search filters as the service writes them: and (&amp;), equality and presence (=*).</summary>
+    /// <summary>LDAP search filters as the service writes them: and (&amp;) and equality.</summary>
     internal static class LdapFilter
     {
         internal static Func<DirectoryObject, bool> Parse(string filter)
         {
             int position = 0;
             var text = filter.Trim();
-            if (!text.StartsWith("("))
-                text = "(" + text + ")";
             var result = ParseFilter(text, ref position);
             if (position != text.Length)
                 throw new ArgumentException($"The search filter {filter} is invalid.");
@@ -205,8 +203,6 @@ namespace System.DirectoryServices
             if (!m.Success)
                 throw new ArgumentException($"The search filter item {item} is invalid.");
             string attribute = m.Groups[1].Value.Trim(), value = m.Groups[2].Value;
-            if (value == "*")
-                return o => Values(o, attribute).Length > 0;
             return o => Values(o, attribute).Any(v => string.Equals(Text(v), value, StringComparison.OrdinalIgnoreCase)
                 || attribute.Equals("objectCategory", StringComparison.OrdinalIgnoreCase) && Text(v).StartsWith("CN=" + value + ",", StringComparison.OrdinalIgnoreCase));
         }

@@ -18,7 +18,7 @@ namespace System.DirectoryServices
         public DirectorySearcher(DirectoryEntry searchRoot, string filter)
         {
             SearchRoot = searchRoot;
-            Filter = filter ?? "(objectClass=*)";
+            Filter = filter;
         }
 
         /// <summary>Where the search starts (it takes in the whole subtree); none means the domain.</summary>

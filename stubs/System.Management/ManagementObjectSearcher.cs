@@ -202,7 +202,7 @@ internal sealed class Wql
             else
             {
                 var start = i;
-                while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_' || s[i] == '.' || s[i] == '-' || s[i] == '+'))
+                while (i < s.Length && (char.IsLetterOrDigit(s[i]) || s[i] == '_'))
                     i++;
                 if (i == start)
                     throw new FormatException();
@@ -283,8 +283,6 @@ internal sealed class Wql
             return t.Substring(1);
         if (t.Equals("true", StringComparison.OrdinalIgnoreCase))
             return true;
-        if (t.Equals("false", StringComparison.OrdinalIgnoreCase))
-            return false;
         return decimal.Parse(t, NumberStyles.Float, CultureInfo.InvariantCulture);
     }
 
