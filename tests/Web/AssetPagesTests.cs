@@ -134,6 +134,7 @@ INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');";
     {
         using var admin = await host.AdminClient();
         string all = await Get(admin, "Assets.aspx");
+        Assert.Contains("js/main.master.js.aspx?", all);
         Assert.Contains("<option>WIN01</option>", all);
         Assert.Contains("<option value=\"11\">Linux</option>", all);
         Assert.DoesNotContain("<option value=\"210\">", all);

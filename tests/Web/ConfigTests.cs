@@ -99,7 +99,7 @@ public class ConfigTests : IClassFixture<WebHost>
     }
 
     [Fact]
-    public async Task TheCloudLinkDialogAsksForACodeAndRefusesAnUnknownOne()
+    public async Task TheCloudLinkDialogAsksForACodeAndAnswersThatTheCloudCantBeReached()
     {
         using var admin = await host.AdminClient();
         const string link = "configuration/LinkWithCloudSite/LinkWithCloudSiteActions.aspx?action=linkwithcode";

@@ -155,15 +155,6 @@ public partial class FrameTests : IClassFixture<WebHost>
     }
 
     [Fact]
-    public async Task AssetListOpensInTheFrame()
-    {
-        using var admin = await host.AdminClient();
-        string assets = await Get(admin, "Assets.aspx");
-        Assert.Contains("js/main.master.js.aspx?", assets);
-        Assert.Contains("<div id=\"assetfilters\">", assets);
-    }
-
-    [Fact]
     public async Task VisibilityScriptsThatMainMasterNamesAreServed()
     {
         using var client = host.Client();
