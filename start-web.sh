@@ -37,8 +37,8 @@ http {
         listen 127.0.0.1:$port;
         root $root/site;
         location ^~ /javascript/ { alias /usr/share/javascript/; }
-        # The libraries that main.master asks for, in the same versions from Debian (libjs-jquery,
-        # libjs-jquery-ui and its base theme, libjs-jquery-datatables, libjs-moment).
+        # The libraries that main.master asks for, from Debian: libjs-jquery (its 3.6.1 for 3.6.0), and in the
+        # same versions libjs-jquery-ui and its base theme, libjs-jquery-datatables, libjs-moment.
         location = /js/jquery-3.6.0.min.js { alias /usr/share/javascript/jquery/jquery.min.js; }
         location = /js/jquery-ui-1.13.2.min.js { alias /usr/share/javascript/jquery-ui/jquery-ui.min.js; }
         location = /js/dataTables-1.11.5.js { alias /usr/share/javascript/jquery-datatables/jquery.dataTables.js; }
