@@ -86,10 +86,23 @@ public class CleanupTests
         }
 
         var job = new CleanUpJob(PrineMex.DiContainer.GetInstance<ICleanup>());
-        new Thread(() => job.Execute(new JobExecutionResultEventArgs(job))) { IsBackground = true }.Start();
-        for (var i = 0; i < 200 && db.Count("tblWindowsClusterLog") > 0; i++)
+        using (var log = new TestLog())
         {
-            Thread.Sleep(100);
+            // The job's pass, then the wait for its next daily slot, which the test ends.
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    job.Execute(new JobExecutionResultEventArgs(job));
+                }
+                catch (ThreadInterruptedException)
+                {
+                }
+            }) { IsBackground = true };
+            thread.Start();
+            Assert.True(log.WaitFor("Cleanup complete"));
+            thread.Interrupt();
+            thread.Join();
         }
 
         Assert.Equal(1, db.Count("tblBIOShist"));

@@ -1,13 +1,50 @@
 using log4net;
 using log4net.Appender;
+using log4net.Config;
+using log4net.Filter;
 using log4net.Repository.Hierarchy;
 using Microsoft.Data.Sqlite;
+using PrineMex.BL;
 using PrineMex.Config;
+using PrineMex.IBL;
 using PrineMex.Jobs;
 using PrineMex.Utilities.Jobs;
 using Xunit;
 
 namespace Tests.Service;
+
+/// <summary>
+/// The service's log lines of one test: those logged in its flow, by the test and by the tasks and threads that it
+/// starts (they inherit the flow), not what other tests log at the same time.
+/// </summary>
+internal sealed class TestLog : IDisposable
+{
+    private readonly MemoryAppender appender = new();
+
+    public TestLog()
+    {
+        var flow = Guid.NewGuid().ToString();
+        LogicalThreadContext.Properties["test"] = flow;
+        appender.AddFilter(new PropertyFilter { Key = "test", StringToMatch = flow });
+        appender.AddFilter(new DenyAllFilter());
+        BasicConfigurator.Configure(LogManager.GetRepository(typeof(PrineMex.PrineMex).Assembly), appender);
+    }
+
+    public override string ToString() => string.Join("\n", appender.GetEvents().Select(e => e.RenderedMessage));
+
+    /// <summary>Waits (a minute at most) until a line holds the text.</summary>
+    public bool WaitFor(string text) => SpinWait.SpinUntil(() => ToString().Contains(text), TimeSpan.FromMinutes(1));
+
+    public void Dispose()
+    {
+        // A new PrineMex, which reads the service's log configuration, has removed it already.
+        var root = ((Hierarchy)LogManager.GetRepository(typeof(PrineMex.PrineMex).Assembly)).Root;
+        if (root.Appenders.Contains(appender))
+        {
+            root.RemoveAppender(appender);
+        }
+    }
+}
 
 /// <summary>
 /// The scanning service's own start path (PrineMex.Start → ServiceStart) on a new database. Tests
@@ -17,17 +54,6 @@ namespace Tests.Service;
 [Collection("ServiceDatabase")]
 public class StartTests
 {
-    private static MemoryAppender CaptureLog()
-    {
-        var appender = new MemoryAppender();
-        appender.ActivateOptions();
-        ((Hierarchy)LogManager.GetRepository(typeof(PrineMex.PrineMex).Assembly)).Root.AddAppender(appender);
-        return appender;
-    }
-
-    private static string Log(MemoryAppender appender) =>
-        string.Join("\n", appender.GetEvents().Select(e => e.RenderedMessage));
-
     private static object Scalar(string db, string sql)
     {
         using var conn = new SqliteConnection("Data Source=" + db);
@@ -52,24 +78,31 @@ public class StartTests
         Scalar(db, $"INSERT INTO tsysASServers (Servername, Listenport) VALUES ('{server}', {port})");
 
         var service = new PrineMex.PrineMex();
-        var log = CaptureLog();
-        await service.Start();
+        using var log = new TestLog();
+        object installKey;
+        try
+        {
+            await service.Start();
+            Assert.Contains("New database: creating the schema", log.ToString());
+            Assert.Contains("Service started successfully", log.ToString());
+            Assert.Equal(server, Scalar(db, "SELECT Servername FROM tsysASServers"));
+            Assert.Equal(10L, Scalar(db, "SELECT Threads FROM tsysASServers"));
+            Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
+            Assert.DoesNotContain("going to check negotiated terms", log.ToString());
+            installKey = Scalar(db, "SELECT AssetState FROM tsysConfig");
 
-        Assert.Contains("New database: creating the schema", Log(log));
-        Assert.Contains("Service started successfully", Log(log));
-        Assert.Equal(server, Scalar(db, "SELECT Servername FROM tsysASServers"));
-        Assert.Equal(10L, Scalar(db, "SELECT Threads FROM tsysASServers"));
-        Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
-        Assert.DoesNotContain("going to check negotiated terms", Log(log));
-        var installKey = Scalar(db, "SELECT AssetState FROM tsysConfig");
+            // The stop path frees this server's scan slots.
+            Scalar(db, $"INSERT INTO tsysCurrentScans (AssetUnique, ScanServer) VALUES ('a', '{server}')");
+        }
+        finally
+        {
+            Stop(service);
+        }
 
-        // The stop path frees this server's scan slots.
-        Scalar(db, $"INSERT INTO tsysCurrentScans (AssetUnique, ScanServer) VALUES ('a', '{server}')");
-        service.Stop();
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCurrentScans"));
         // Without a licence the first start's scan of this computer is refused at the asset limit.
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblAssets"));
-        Assert.Contains("Stopping service", Log(log));
+        Assert.Contains("Stopping service", log.ToString());
 
         // The next start comes after an upgrade, on an installation with negotiated terms.
         Scalar(db, "UPDATE tsysConfig SET ServiceVersion = '0.9', NegotiatedTerms = 'terms'");
@@ -77,19 +110,36 @@ public class StartTests
         Scalar(db, "INSERT INTO tblDeviceRecognition (MacAddress) VALUES ('00:11:22:33:44:55')");
         Scalar(db, $"INSERT INTO tsysCloudConfiguration (SiteName, SyncServer) VALUES ('site', '{server}')");
         var again = new PrineMex.PrineMex();
-        log = CaptureLog();
-        await again.Start();
-        Assert.Contains("Service started successfully", Log(log));
-        Assert.DoesNotContain("creating the schema", Log(log));
-        Assert.Equal(installKey, Scalar(db, "SELECT AssetState FROM tsysConfig"));
-        Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysASServers"));
-        Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
-        Assert.Equal(0L, Scalar(db, "SELECT EnableAssetRecognition FROM tsysASServers"));
-        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblDeviceRecognition"));
-        Assert.Contains("License does not allow recognition", Log(log));
-        Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCloudConfiguration"));
-        Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
-        again.Stop();
+        using var againLog = new TestLog();
+        try
+        {
+            await again.Start();
+            Assert.Contains("Service started successfully", againLog.ToString());
+            Assert.DoesNotContain("creating the schema", againLog.ToString());
+            Assert.Equal(installKey, Scalar(db, "SELECT AssetState FROM tsysConfig"));
+            Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysASServers"));
+            Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
+            Assert.Equal(0L, Scalar(db, "SELECT EnableAssetRecognition FROM tsysASServers"));
+            Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblDeviceRecognition"));
+            Assert.Contains("License does not allow recognition", againLog.ToString());
+            Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCloudConfiguration"));
+            Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
+        }
+        finally
+        {
+            Stop(again);
+        }
+    }
+
+    /// <summary>
+    /// Stops the service once the dispatch job has taken the scan of this computer that its start queued: the stop
+    /// waits for that scan, so that none is left to run on the next test's database.
+    /// </summary>
+    private static void Stop(PrineMex.PrineMex service)
+    {
+        var queue = (ScanProgressManager)PrineMex.DiContainer.GetInstance<IScanProgressManager>();
+        SpinWait.SpinUntil(() => queue.Count == 0, TimeSpan.FromMinutes(1));
+        service.Stop();
     }
 }
 
@@ -116,10 +166,16 @@ public class ScanningDataApiTests
             return client.Send(request);
         }
 
-        Assert.Equal(System.Net.HttpStatusCode.BadRequest, Get("2.0.0").StatusCode);
-        Assert.Equal(System.Net.HttpStatusCode.NotFound, Get("1.0.0").StatusCode);
+        try
+        {
+            Assert.Equal(System.Net.HttpStatusCode.BadRequest, Get("2.0.0").StatusCode);
+            Assert.Equal(System.Net.HttpStatusCode.NotFound, Get("1.0.0").StatusCode);
+        }
+        finally
+        {
+            await api.StopAsync();
+        }
 
-        await api.StopAsync();
         Assert.ThrowsAny<HttpRequestException>(() => Get("1.0.0"));
     }
 }
