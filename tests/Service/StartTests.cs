@@ -77,12 +77,9 @@ public class StartTests
         Scalar(db, "CREATE TABLE tsysASServers (Servername NVARCHAR(150) NOT NULL PRIMARY KEY, Listenport INT NOT NULL DEFAULT 9524)");
         Scalar(db, $"INSERT INTO tsysASServers (Servername, Listenport) VALUES ('{server}', {port})");
 
-        var service = new PrineMex.PrineMex();
-        using var log = new TestLog();
-        object installKey;
-        try
+        object installKey = null;
+        using var firstLog = await StartCheckAndStop(log =>
         {
-            await service.Start();
             Assert.Contains("New database: creating the schema", log.ToString());
             Assert.Contains("Service started successfully", log.ToString());
             Assert.Equal(server, Scalar(db, "SELECT Servername FROM tsysASServers"));
@@ -93,53 +90,54 @@ public class StartTests
 
             // The stop path frees this server's scan slots.
             Scalar(db, $"INSERT INTO tsysCurrentScans (AssetUnique, ScanServer) VALUES ('a', '{server}')");
-        }
-        finally
-        {
-            Stop(service);
-        }
-
+        });
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCurrentScans"));
         // Without a licence the first start's scan of this computer is refused at the asset limit.
         Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblAssets"));
-        Assert.Contains("Stopping service", log.ToString());
+        Assert.Contains("Stopping service", firstLog.ToString());
 
         // The next start comes after an upgrade, on an installation with negotiated terms.
         Scalar(db, "UPDATE tsysConfig SET ServiceVersion = '0.9', NegotiatedTerms = 'terms'");
         Scalar(db, "UPDATE tsysASServers SET EnableAssetRecognition = 1");
         Scalar(db, "INSERT INTO tblDeviceRecognition (MacAddress) VALUES ('00:11:22:33:44:55')");
         Scalar(db, $"INSERT INTO tsysCloudConfiguration (SiteName, SyncServer) VALUES ('site', '{server}')");
-        var again = new PrineMex.PrineMex();
-        using var againLog = new TestLog();
-        try
+        using var againLog = await StartCheckAndStop(log =>
         {
-            await again.Start();
-            Assert.Contains("Service started successfully", againLog.ToString());
-            Assert.DoesNotContain("creating the schema", againLog.ToString());
+            Assert.Contains("Service started successfully", log.ToString());
+            Assert.DoesNotContain("creating the schema", log.ToString());
             Assert.Equal(installKey, Scalar(db, "SELECT AssetState FROM tsysConfig"));
             Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysASServers"));
             Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
             Assert.Equal(0L, Scalar(db, "SELECT EnableAssetRecognition FROM tsysASServers"));
             Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tblDeviceRecognition"));
-            Assert.Contains("License does not allow recognition", againLog.ToString());
+            Assert.Contains("License does not allow recognition", log.ToString());
             Assert.Equal(0L, Scalar(db, "SELECT COUNT(1) FROM tsysCloudConfiguration"));
             Assert.NotEqual("0.9", Scalar(db, "SELECT ServiceVersion FROM tsysConfig"));
-        }
-        finally
-        {
-            Stop(again);
-        }
+        });
     }
 
     /// <summary>
-    /// Stops the service once the dispatch job has taken the scan of this computer that its start queued: the stop
-    /// waits for that scan, so that none is left to run on the next test's database.
+    /// Starts a service and checks it with its own log lines, then stops it, also when a check fails, once the dispatch
+    /// job has taken the scan of this computer that its start queued: the stop waits for that scan, so that none is
+    /// left to run on the next test's database.
     /// </summary>
-    private static void Stop(PrineMex.PrineMex service)
+    private static async Task<TestLog> StartCheckAndStop(Action<TestLog> checks)
     {
-        var queue = (ScanProgressManager)PrineMex.DiContainer.GetInstance<IScanProgressManager>();
-        SpinWait.SpinUntil(() => queue.Count == 0, TimeSpan.FromMinutes(1));
-        service.Stop();
+        var service = new PrineMex.PrineMex();
+        var log = new TestLog();
+        try
+        {
+            await service.Start();
+            checks(log);
+        }
+        finally
+        {
+            var queue = (ScanProgressManager)PrineMex.DiContainer.GetInstance<IScanProgressManager>();
+            SpinWait.SpinUntil(() => queue.Count == 0, TimeSpan.FromMinutes(1));
+            service.Stop();
+        }
+
+        return log;
     }
 }
 
