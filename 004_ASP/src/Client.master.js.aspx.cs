@@ -91,11 +91,10 @@ namespace ASP
         {
             
             #line 1 "js/Client.master.js.aspx"
-            // Response.Expires is in minutes, so 10080 lets the browser cache this script for 7
-            // days (7 × 24 × 60). Everything written below that depends on the current user or on
-            // feature flags stays in that cached copy until it expires: the user id, date formats,
-            // the agent check and the modernization switches.
-            Response.Expires = 10080;
+            // The browser must not cache this script. Everything written below depends on the
+            // current user or on feature flags: the user id, date formats, the agent check and the
+            // modernization switches.
+            Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
 
             
             #line 2 "js/Client.master.js.aspx"
