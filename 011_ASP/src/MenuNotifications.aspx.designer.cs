@@ -448,7 +448,7 @@ namespace ASP
                         if (LS.Utility.ApplicationProperties.IsUiModernizationEnabled() && Ralvorix.FeatureToggles.FeatureTogglesProvider.IsUiNotificationsEnabled)
                         {
                             __w.Write("\n                                            <td valign=\"top\" title=\"");
-                            __w.Write(unassigned.Priority.Name);
+                            __w.Write(HttpUtility.HtmlEncode(unassigned.Priority.Name));
                             __w.Write("\">\n                                                <span class=\"coloredDot\" style=\"color: ");
                             __w.Write(unassigned.Priority.Color);
                             __w.Write("; background: ");
