@@ -2229,9 +2229,9 @@ internal sealed class CleanupService : ICleanup
 
     private void RemoveExpiredLapsCredentials(int days, IDbConnection conn, bool isLapsEnabled)
     {
-        // The step is skipped only when both the feature toggle and the caller's flag are false.
+        // The step is skipped when either the feature toggle or the caller's flag is false.
         // The caller's flag is true only when DelLapsDays is positive.
-        if (!FeatureTogglesProvider.IsLapsEnabled && !isLapsEnabled)
+        if (!FeatureTogglesProvider.IsLapsEnabled || !isLapsEnabled)
         {
             return;
         }

@@ -85,9 +85,14 @@ public class CleanupTests
             db.Run($"INSERT INTO tblWindowsClusterLog (TimeGenerated) VALUES ('{CleanupDatabase.DaysAgo(days)}')");
         }
 
+        // With LAPS on, a day count of 0 (the default) turns its step off: a credential that expired yesterday stays.
+        db.Run($"INSERT INTO tblLapsCredential (AssetID, ExpirationDate) VALUES ({seenIpAsset}, '{CleanupDatabase.DaysAgo(1)}')");
+        SetAppSetting("IsLapsEnabled", "true");
+
         var job = new CleanUpJob(PrineMex.DiContainer.GetInstance<ICleanup>());
-        using (var log = new TestLog())
+        try
         {
+            using var log = new TestLog();
             // The job's pass, then the wait for its next daily slot, which the test ends.
             var thread = new Thread(() =>
             {
@@ -104,6 +109,10 @@ public class CleanupTests
             thread.Interrupt();
             thread.Join();
         }
+        finally
+        {
+            SetAppSetting("IsLapsEnabled", null);
+        }
 
         Assert.Equal(1, db.Count("tblBIOShist"));
         Assert.Equal(1, db.Count("tblntlog"));
@@ -115,6 +124,7 @@ public class CleanupTests
         Assert.Equal(2, db.Count("tsyserrors"));
         Assert.Equal(1, db.Count("tblNotification"));
         Assert.Equal(0, db.Count("tblWindowsClusterLog"));
+        Assert.Equal(1, db.Count("tblLapsCredential"));
     }
 
     [Fact]
