@@ -260,7 +260,7 @@ internal static class DeploymentWorker
                                 deploymentlog.Errorcode = errorcode;
                                 deploymentlog.Success = resultNoError;
                                 deploymentlog.Errormessage = stringBuilderResult.ToString();
-                                deploymentlog.LastStepID = Convert.ToInt32(laststepid);
+                                deploymentlog.LastStepID = int.TryParse(laststepid?.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var catchStepId) ? catchStepId : (object)DBNull.Value;
                                 deploymentlog.Version = package.Version;
 
                                 DeletePackageDeploymentTask(package, deploymentlog);
@@ -392,7 +392,7 @@ internal static class DeploymentWorker
                         // gathered, because the failure may have happened before anything was
                         // appended.
                         deploymentlog.Errormessage = $"Package timeout reached! Package probably did NOT execute correctly. Verification of deployment needed! Credential: ({package.CredShowName}). ShareCredential: ({package.ShareUserName}).";
-                        deploymentlog.LastStepID = Convert.ToInt32(laststepid);
+                        deploymentlog.LastStepID = int.TryParse(laststepid?.ToString(), NumberStyles.Integer, CultureInfo.InvariantCulture, out var catchStepId) ? catchStepId : (object)DBNull.Value;
                         deploymentlog.Version = package.Version;
 
                         DeletePackageDeploymentTask(package, deploymentlog);

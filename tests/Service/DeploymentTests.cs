@@ -79,22 +79,26 @@ public class DeploymentTests
             "{ \"exits\": true, \"registry\": { \"HKLM\\\\SOFTWARE\\\\ralvorix\\\\Remote Deployment\\\\{1}\": " +
             "{ \"Success\": \"1\", \"Errorcode\": \"0\", \"LastStepID\": \"1\", \"Errormessage\": \"stop(success)\", \"Version\": \"2.0\" } } } } }");
         File.WriteAllText(Path.Combine(folder, "127.0.0.13.json"), "{ " + program + "{ } } }");
+        // .14 reports success with a step that is no number; .15 never reports, and its step is no number either.
+        const string key = "\"registry\": { \"HKLM\\\\SOFTWARE\\\\ralvorix\\\\Remote Deployment\\\\{1}\": ";
+        File.WriteAllText(Path.Combine(folder, "127.0.0.14.json"), "{ " + program + "{ \"exits\": true, " + key + "{ \"Success\": \"1\", \"LastStepID\": \"x\" } } } } }");
+        File.WriteAllText(Path.Combine(folder, "127.0.0.15.json"), "{ " + program + "{ " + key + "{ \"LastStepID\": \"x\" } } } } }");
         var previous = Environment.GetEnvironmentVariable("WINDOWS_STANDIN_DIR");
         Environment.SetEnvironmentVariable("WINDOWS_STANDIN_DIR", folder);
         try
         {
             // .11 reports success, .12 does not answer, .13 never reports (its program keeps running).
-            var db = DatabaseWithOverdueSchedule("127.0.0.11", "127.0.0.12", "127.0.0.13");
+            var db = DatabaseWithOverdueSchedule("127.0.0.11", "127.0.0.12", "127.0.0.13", "127.0.0.14", "127.0.0.15");
             var scanConfig = db.ScanConfig;
             var dateTime = PrineMex.DiContainer.GetInstance<IDateTimeService>();
             var dbAccess = PrineMex.DL.Infrastructure.DB.Instance;
 
             await DeploymentRuleProcessor.ProcessDeploymentRuleScheduleOverdueInternalAsync(dbAccess, scanConfig, dateTime);
-            Assert.Equal(3, scanConfig.PackageDeploymentQueues.PackageScheduleList.Count);
+            Assert.Equal(5, scanConfig.PackageDeploymentQueues.PackageScheduleList.Count);
             Assert.Equal(0L, db.Run("SELECT Enabled FROM tsysPackageSchedule"));
 
             PrineMex.DiContainer.GetInstance<PackageDeployer>().CheckPackageDeployer(dbAccess, scanConfig, new FolderConnecter(), dateTime);
-            for (var i = 0; i < 300 && db.Count("tsysPackageScheduleAssets", "Status = 2") < 3; i++)
+            for (var i = 0; i < 300 && db.Count("tsysPackageScheduleAssets", "Status = 2") < 5; i++)
             {
                 await DeploymentWorker.StartPackageQueueMonitor(dbAccess, scanConfig, dateTime);
                 await Task.Delay(50);
@@ -104,6 +108,8 @@ public class DeploymentTests
             Assert.Equal(1, db.Count("tsysPackageLogs", "Ipaddress = '127.0.0.11' AND Success = 1 AND Version = '2.0' AND LastStepID IS NULL AND Errormessage LIKE '%stop(success)%'"));
             Assert.Equal(1, db.Count("tsysPackageLogs", "Ipaddress = '127.0.0.12' AND Success = 0 AND Errormessage LIKE '%RPC server is unavailable%'"));
             Assert.Equal(1, db.Count("tsysPackageLogs", "Ipaddress = '127.0.0.13' AND Success = 0 AND Errorcode = -1 AND Errormessage LIKE '%Stopping deployment executable: Successful%'"));
+            Assert.Equal(1, db.Count("tsysPackageLogs", "Ipaddress = '127.0.0.14' AND Success = 1 AND LastStepID IS NULL AND Errormessage LIKE '%not in a correct format%'"));
+            Assert.Equal(1, db.Count("tsysPackageLogs", "Ipaddress = '127.0.0.15' AND Success = 0 AND Errorcode = -1 AND LastStepID IS NULL AND Errormessage LIKE 'Package timeout reached!%'"));
             Assert.Equal(0, db.Count("tsysPackageLogs", "Errormessage LIKE '%task couldn''t be removed%'"));
             Assert.Equal(0, scanConfig.DeploymentThreads);
         }
