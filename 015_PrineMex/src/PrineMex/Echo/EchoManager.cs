@@ -148,6 +148,11 @@ namespace PrineMex.Echo
         /// </summary>
         public LsScanInfo SaveEchoFile(byte[] scanFile, Guid assetId, LsAgentScanSource lsAgentScanSource)
         {
+            return SaveEchoFile(scanFile, assetId, lsAgentScanSource, null);
+        }
+
+        private LsScanInfo SaveEchoFile(byte[] scanFile, Guid assetId, LsAgentScanSource lsAgentScanSource, DateTime? scanDate)
+        {
             if (scanFile == null)
                 return null;
             byte[] fileBytes = scanFile;
@@ -165,6 +170,8 @@ namespace PrineMex.Echo
                 AgentScanSource = lsAgentScanSource,
                 AssetId = assetId
             };
+            if (scanDate.HasValue)
+                echoScanInfo.ScanDate = scanDate.Value;
 
             if (IsJson(echoScanInfo.DecompressedData))
             {
@@ -563,7 +570,7 @@ namespace PrineMex.Echo
         public bool ProcessEchoScan(byte[] scanFile, Guid assetId, DateTime scanDate)
         {
             byte[] decompressed = ZippingUtils.Decompress(scanFile);
-            return SaveEchoFile(decompressed, assetId, LsAgentScanSource.Relay) != null;
+            return SaveEchoFile(decompressed, assetId, LsAgentScanSource.Relay, scanDate) != null;
         }
 
         [CLSCompliant(false)]
