@@ -86,6 +86,8 @@ public class StartTests
             Assert.Equal(10L, Scalar(db, "SELECT Threads FROM tsysASServers"));
             Assert.Equal(1L, Scalar(db, "SELECT COUNT(1) FROM tsysEchoRelayConfig"));
             Assert.DoesNotContain("going to check negotiated terms", log.ToString());
+            // The service's outgoing TLS connections refuse a server certificate that fails its checks.
+            Assert.False(System.Net.ServicePointManager.ServerCertificateValidationCallback(null, null, null, System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors));
             installKey = Scalar(db, "SELECT AssetState FROM tsysConfig");
 
             // The stop path frees this server's scan slots.

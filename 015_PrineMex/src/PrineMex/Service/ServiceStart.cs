@@ -955,7 +955,7 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
     {
         try
         {
-            ServicePointManager.ServerCertificateValidationCallback = AcceptAnyCertificate;
+            ServicePointManager.ServerCertificateValidationCallback = AcceptValidCertificate;
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
         }
         catch (Exception ex)
@@ -967,10 +967,10 @@ internal sealed partial class ServiceStart : IServiceStart, IDisposable
         ProcessAppConfig();
     }
 
-    private static bool AcceptAnyCertificate(object sender, X509Certificate? certificate, X509Chain? chain,
+    private static bool AcceptValidCertificate(object sender, X509Certificate? certificate, X509Chain? chain,
         SslPolicyErrors sslPolicyErrors)
     {
-        return true;
+        return sslPolicyErrors == SslPolicyErrors.None;
     }
 
     private static void ProcessAppConfig()
