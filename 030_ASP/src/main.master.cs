@@ -401,7 +401,7 @@ namespace ASP {
                                 __w.Write("\"><div><b class=\"notificationtitle\" style=\"margin-bottom: 4px;\">#");
                                 __w.Write(noti.TicketID);
                                 __w.Write(": ");
-                                __w.Write(HttpUtility.JavaScriptStringEncode(noti.Subject));
+                                __w.Write(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(noti.Subject)));
                                 __w.Write("<\\/b><\\/div><div>\';\r\n                text += makeTicketHistoryItem(noti.TypeID" +
 ", noti.Action, noti.ActionName, noti.Type, noti.IconColor, \'\', \'\', noti.RuleNam" +
 "e);\r\n                text += \'<\\/div><div class=\"notificationhistoryid\">");
@@ -414,7 +414,7 @@ namespace ASP {
                                 __w.Write(@" == historyType.DispatcherRuleApplied ? '' : ' ' + htmlEncode('");
                                 __w.Write(global::LS.Tr.Do("by", global::LS.Tr.TranslationEncoding.JavaScript));
                                 __w.Write("') + ' <b>");
-                                __w.Write(HttpUtility.JavaScriptStringEncode(noti.Name));
+                                __w.Write(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(noti.Name)));
                                 __w.Write("<\\/b>\') + \'<\\/div><div style=\"font-size: 11px;\">@");
                                 // The invariant culture keeps the separators and names fixed by
                                 // the user's DateTimeFormat pattern alone, regardless of the

@@ -35,9 +35,15 @@ public partial class FrameTests : IClassFixture<WebHost>
             using var admin = await host.AdminClient();
             Sql(@"INSERT OR IGNORE INTO tsysASServers (Servername) VALUES ('SCANSERVER1');
                 INSERT INTO tsysWebUsers (Username, PasswordHash, IsAdmin, IsAgent) SELECT 'viewer', PasswordHash, 0, 0 FROM tsysWebUsers WHERE Username = 'admin';
-                INSERT INTO tsysWebUserPermissions (UserId, Permission) SELECT UserId, 'scanning' FROM tsysWebUsers WHERE Username = 'viewer';");
+                INSERT INTO tsysWebUserPermissions (UserId, Permission) SELECT UserId, 'scanning' FROM tsysWebUsers WHERE Username = 'viewer';
+                INSERT INTO tsysWebUsers (Username, IsAdmin) VALUES ('<i>Ann</i>', 0);
+                INSERT INTO htblticket (ticketid, subject, date, agentid) SELECT 91, '<b>Toner</b>', '2026-01-04 10:00:00', UserId FROM tsysWebUsers WHERE Username = 'admin';
+                INSERT INTO htblhistory (ticketid, userid, date, typeid) SELECT 91, UserId, '2026-01-04 10:05:00', 1 FROM tsysWebUsers WHERE Username = '<i>Ann</i>';");
             string framed = await Get(admin, page);
             Assert.Contains("<p id=\"framedcontent\">Framed</p>", framed);
+            // A notification's ticket subject and actor name are shown as text, not markup.
+            Assert.Contains("#91: &lt;b&gt;Toner&lt;/b&gt;", framed);
+            Assert.Contains("<b>&lt;i&gt;Ann&lt;/i&gt;", framed);
             Assert.Contains("js/main.master.js.aspx?canconfigure=1&agent=1", framed);
             Assert.Contains("Your license key with order reference number  is invalid.", framed);
             Assert.Contains("Configuration</span>", framed);
