@@ -1,27 +1,52 @@
-namespace ASP
-{
-    // The part of the compiled page that its first-commit file (019) does not hold: the constructor,
-    // the file dependencies and the control tree. The page writes nothing of its own: its base's
-    // actions write the answer.
-    public partial class helpdesk_helpdeskactions_aspx
-    {
-        private static bool @__initialized;
+#pragma warning disable 1591
 
-        private static object @__fileDependencies;
-
-        public helpdesk_helpdeskactions_aspx()
-        {
-            this.AppRelativeVirtualPath = "~/helpdesk/HelpdeskActions.aspx";
-            if (!@__initialized)
-            {
-                @__fileDependencies = this.GetWrappedFileDependencies(new string[] { "~/helpdesk/HelpdeskActions.aspx" });
-                @__initialized = true;
-            }
+namespace ASP {
+    public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskActions, System.Web.IHttpHandler {
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        protected override void FrameworkInitialize() {
+            // Base initialization runs first so the page is ready before the control tree is built
+            // on top of it.
+            base.FrameworkInitialize();
+            __BuildControlTree(this);
+            // File dependencies are registered after the tree is built, so changes to the listed
+            // source files invalidate this compiled page.
+            this.AddWrappedFileDependencies(@__fileDependencies);
         }
 
-        private void __BuildControlTree(helpdesk_helpdeskactions_aspx __ctrl)
-        {
-            __ctrl.EnableViewState = false;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public override int GetTypeHashCode() {
+
+            // Fixed value; changing it alters the type identity the runtime compares.
+            return 216807023;
+        }
+        
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public override void ProcessRequest(System.Web.HttpContext context) {
+            base.ProcessRequest(context);
         }
     }
 }
+
+namespace __ASP {
+
+
+    internal class FastObjectFactory_app_web_w3rldxgt {
+        /// <summary>
+        /// Private constructor; the class only holds static factory methods.
+        /// </summary>
+        private FastObjectFactory_app_web_w3rldxgt() {}
+#if HELPDESK_PAGE_FACTORY // names two page classes that this code does not hold (see the README)
+        private static object Create_ASP_helpdesk_printpreview_aspx() {
+            return new ASP.helpdesk_printpreview_aspx();
+        }
+        private static object Create_ASP_helpdesk_helpdesk_master() {
+            return new ASP.helpdesk_helpdesk_master();
+        }
+#endif
+        private static object Create_ASP_helpdesk_helpdeskactions_aspx() {
+            return new ASP.helpdesk_helpdeskactions_aspx();
+        }
+    }
+}
+#pragma warning restore 1591
