@@ -84,7 +84,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
         WriteLastTriedForLsTrigger(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
-        fen(asset, "WINDOWSCLUSTERLOG", connection);
+        ScanWindowsClusterLog(asset, "WINDOWSCLUSTERLOG", connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
         if (flag)
@@ -108,7 +108,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
                     if (asset.PortScanner.CheckOpenPortTcp(135))
                     {
                         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "Starting fallback");
-                        ffg(asset, fallBackTarget);
+                        ScanWithFallback(asset, fallBackTarget);
                         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "Fallback done");
                         break;
                     }
@@ -145,7 +145,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
         {
             // IPAddress.Parse throws on a malformed address. The NetBIOS step below uses TryParse
             // instead.
-            var s = LocalIpResolver.faa(IPAddress.Parse(asset.IpAddress), out _, 3, false);
+            var s = LocalIpResolver.GetMacAddress(IPAddress.Parse(asset.IpAddress), out _, 3, false);
             asset.MacAddresses.AddFirst(s);
         }
         // The NetBIOS probe is tried only when the first lookup added no usable MAC.
@@ -160,7 +160,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
         }
         if (!string.IsNullOrWhiteSpace(asset.Mac))
         {
-            asset.Manufacturer = LocalIpResolver.faf(asset.Mac, scanConfig);
+            asset.Manufacturer = LocalIpResolver.GetManufacturer(asset.Mac, scanConfig);
             // The maker is written only when the row has none yet and is not locked, so values
             // that were entered by hand are never overwritten.
             if (asset.Manufacturer != string.Empty)
@@ -170,7 +170,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
                     Database.NewDBParameter("@Manufacturer", asset.Manufacturer), Database.NewDBParameter("@AssetId", asset.AssetID));
         }
         
-        AssetNetworkUpdater.ant(asset, connection, scanConfig);
+        AssetNetworkUpdater.UpdateNetworkInfo(asset, connection, scanConfig);
     }
 	
     private static void ResolveIpAddress(ScanningAsset asset)
@@ -214,7 +214,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "Getting MAC");
-        fev(asset, connection);
+        FillMacAddresses(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
         UpdateAssetMac(asset, connection);
@@ -254,25 +254,25 @@ internal sealed partial class ComputerScanner : IComputerScanning
         asset.SystemDrive = asset.SystemRoot.Substring(0, 1);
         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "Scanning registry and software");
 
-        fdu(asset, connection);
+        ScanRegistryAndSoftware(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
         fdl(asset);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
-        fdt(asset, connection);
+        ScanFileVersions(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
-        fds(asset, connection);
+        ScanIEActiveX(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
-        fdr(asset, connection);
+        ScanIEExtensions(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
-        fdq(asset, connection);
+        ScanIEBars(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
-        fdp(asset, connection);
+        ScanIEBho(asset, connection);
 
         PrineMexLifetime.ThrowIfServiceIsStopping();
         fdo(asset, connection);
@@ -385,7 +385,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
         flag = true;
         WmiScanner.GetWindowsVersion(asset, connection, false);
         FillLastLogon(asset, connection);
-        feu(asset);
+        FillProgramFolders(asset);
 
         return flag;
     }
@@ -398,7 +398,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
         Logger.LogSection(LogSection.ScanningAsset, LogLevel.DEBUG, asset, "Scanning Windows version");
         WmiScanner.GetWindowsVersion(asset, connection, false);
         FillLastLogon(asset, connection);
-        feu(asset);
+        FillProgramFolders(asset);
         return true;
     }
 
@@ -470,7 +470,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
         {
             Logger.LogSection(LogSection.HyperV, LogLevel.DEBUG, asset, "Scanning HyperV");
             if (HyperVScanner.ScanHyperV(asset, connection))
-                feo(asset, "HYPERVLOG", connection);
+                ScanHyperVLog(asset, "HYPERVLOG", connection);
         }
         else
             Logger.LogSection(LogSection.HyperV, LogLevel.DEBUG, asset, "No scanning to be done (no wait time exceeded).");
@@ -542,8 +542,8 @@ internal sealed partial class ComputerScanner : IComputerScanning
     private void ScanMonitorsAndSerialNumber(ScanningAsset asset, IDbConnection connection)
     {
         if (!asset.StopScanning)
-            MonitorScanner.__n1ed62e506f84ad598bb72620(asset, "MONITOR", connection);
+            MonitorScanner.ScanMonitors(asset, "MONITOR", connection);
         if (!asset.StopScanning)
-            SerialNumberScanner.__n3039bdc7a8549154092062a4(asset, "SERIALNUMBER", connection);
+            SerialNumberScanner.ScanLicenseKeys(asset, "SERIALNUMBER", connection);
     }
 }

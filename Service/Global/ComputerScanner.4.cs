@@ -13,9 +13,9 @@ using PrineMex.Interfaces;
 using LogLevel = PrineMex.Logging.LogLevel;
 
 /// <summary>
-/// The fourth piece of ComputerScanner: the members that the three first-commit pieces call and
-/// none of them holds. Obfuscated names are kept as called; those whose callers
-/// and fields show no work are empty (README).
+/// The piece of ComputerScanner with the members that the three first-commit pieces call and
+/// none of them holds. The scrambled names are kept where their callers show no meaning; those
+/// whose callers and fields show no work are empty (README).
 /// </summary>
 internal sealed partial class ComputerScanner : IComputerScanning
 {
@@ -198,7 +198,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
     }
 
     /// <summary>The MAC addresses of the asset's IP-enabled network adapters.</summary>
-    private void fev(ScanningAsset asset, IDbConnection connection)
+    private void FillMacAddresses(ScanningAsset asset, IDbConnection connection)
     {
         try
         {
@@ -219,25 +219,25 @@ internal sealed partial class ComputerScanner : IComputerScanning
     }
 
     /// <summary>The configured registry values and the installed software.</summary>
-    private void fdu(ScanningAsset asset, IDbConnection connection)
+    private void ScanRegistryAndSoftware(ScanningAsset asset, IDbConnection connection)
     {
         RegistryScanner.LSRegistry(asset, "REGISTRY", connection);
         SerialNumberScanner.ScanSoftware(asset, "SOFTWARE", connection);
     }
 
     /// <summary>The versions of the configured files.</summary>
-    private void fdt(ScanningAsset asset, IDbConnection connection) => fileScanning.ScanFileVersions(asset, "FILEVERSIONS", connection);
+    private void ScanFileVersions(ScanningAsset asset, IDbConnection connection) => fileScanning.ScanFileVersions(asset, "FILEVERSIONS", connection);
 
-    private void fds(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEActiveX(asset, "IEACTIVEX", connection);
+    private void ScanIEActiveX(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEActiveX(asset, "IEACTIVEX", connection);
 
-    private void fdr(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEExtensions(asset, "IEEXTENSIONS", connection);
+    private void ScanIEExtensions(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEExtensions(asset, "IEEXTENSIONS", connection);
 
-    private void fdq(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEBars(asset, "IEBARS", connection);
+    private void ScanIEBars(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEBars(asset, "IEBARS", connection);
 
-    private void fdp(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEBHO(asset, "IEBHO", connection);
+    private void ScanIEBho(ScanningAsset asset, IDbConnection connection) => RegistryScanner.LSIEBHO(asset, "IEBHO", connection);
 
     /// <summary>The program folders of the asset, which the file and software scans expand.</summary>
-    private void feu(ScanningAsset asset)
+    private void FillProgramFolders(ScanningAsset asset)
     {
         const string currentVersion = @"SOFTWARE\Microsoft\Windows\CurrentVersion";
         const string profileList = @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList";
@@ -247,12 +247,10 @@ internal sealed partial class ComputerScanner : IComputerScanning
         asset.AllUsersProfile = RegistryScanner.GetRemoteVariable(asset, RegHive.HKEY_LOCAL_MACHINE, profileList, "AllUsersProfile");
     }
 
-    private void ffg(ScanningAsset asset, string target) => ScanWithFallback(asset, target);
-
     // Their callers and the fields around them show no work for these (README).
     private void fft(ScanningAsset asset, IDbConnection connection) { }
-    private void fen(ScanningAsset asset, string section, IDbConnection connection) { }
-    private void feo(ScanningAsset asset, string section, IDbConnection connection) { }
+    private void ScanWindowsClusterLog(ScanningAsset asset, string section, IDbConnection connection) { }
+    private void ScanHyperVLog(ScanningAsset asset, string section, IDbConnection connection) { }
     private void fem(ScanningAsset asset, IDbConnection connection) { }
     private void ffs(ScanningAsset asset, IDbConnection connection) { }
     private void fdv(ScanningAsset asset, IDbConnection connection) { }

@@ -12,8 +12,6 @@ public abstract class SoftwareScanning
     public abstract void ScanSoftware(IScanningAsset myScanningAsset, string section, IDbConnection sqlCon);
 
     public abstract HandleSoftwareResult SavePushedSoftware(IScanningAsset myScanningAsset, IReadOnlyCollection<PushScanningSoftware> pushScanningSoftware, IDbConnection sqlCon);
-
-    public void __n3039bdc7a8549154092062a4(ScanningAsset asset, string section, IDbConnection sqlCon) => ScanLicenseKeys(asset, section, sqlCon);
 }
 
 /// <summary>The file-version scan (implemented by FileVersionScanner).</summary>
@@ -25,6 +23,6 @@ public abstract class FileScanning
 /// <summary>The monitor scan. No monitor scanner is part of this build: the section is logged and left as it is.</summary>
 public partial class MonitorScanning
 {
-    public virtual void __n1ed62e506f84ad598bb72620(ScanningAsset asset, string section, IDbConnection sqlCon) =>
+    public virtual void ScanMonitors(ScanningAsset asset, string section, IDbConnection sqlCon) =>
         Logging.Logger.LogSection(Logging.LogSection.SCANNING, Logging.LogLevel.DEBUG, asset, section + " scanning is not part of this build");
 }

@@ -77,14 +77,9 @@ public static class LocalIpResolver
         return string.Empty;
     }
 
-    public static string faa(IPAddress address, out string interfaceName, int timeoutSeconds, bool ping) =>
-        GetMacAddress(address, out interfaceName, timeoutSeconds, ping);
-
     /// <summary>The maker that the MAC address's vendor prefix names, or an empty string.</summary>
     public static string GetManufacturer(string mac, IScanConfig scanConfig) =>
         !string.IsNullOrWhiteSpace(mac) && Ralvorix.Scanning.MacVendors.TryGetValue(mac, out var vendor) ? vendor : string.Empty;
-
-    public static string faf(string mac, IScanConfig scanConfig) => GetManufacturer(mac, scanConfig);
 
     /// <summary>The maker that the MAC address's prefix belongs to (empty when unknown).</summary>
     public static string LookupMacAddressInDatabase(string mac, IScanConfig scanConfig) =>
@@ -198,6 +193,4 @@ public static class AssetNetworkUpdater
             DB.Instance.NewDBParameter("@mac", asset.Mac ?? string.Empty),
             DB.Instance.NewDBParameter("@assetId", asset.AssetIdNumeric));
     }
-
-    public static void ant(ScanningAsset asset, IDbConnection conn, IScanConfig scanConfig) => UpdateNetworkInfo(asset, conn, scanConfig);
 }
