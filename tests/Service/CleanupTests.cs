@@ -131,8 +131,8 @@ public class CleanupTests
     public void AssetsMissingFromTheirReachableDomainAreRemovedWithTheirLinkedRows()
     {
         var db = new CleanupDatabase();
-        var directory = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(db.Path)!, "ad.json");
-        File.WriteAllText(directory, """
+        var adsiDataFile = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(db.Path)!, "ad.json");
+        File.WriteAllText(adsiDataFile, """
             [ { "distinguishedName": "DC=corp,DC=local", "objectClass": ["top", "domainDNS"] },
               { "distinguishedName": "CN=PC1,CN=Computers,DC=corp,DC=local", "objectClass": "computer", "sAMAccountName": "PC1$" } ]
             """);
@@ -145,7 +145,7 @@ public class CleanupTests
         db.Run("INSERT INTO tblDeviceFingerPrint (MacAddress) VALUES ('AA')");
         var cleanup = PrineMex.DiContainer.GetInstance<ICleanup>();
         var previous = Environment.GetEnvironmentVariable("ADSI_DATA_FILE");
-        Environment.SetEnvironmentVariable("ADSI_DATA_FILE", directory);
+        Environment.SetEnvironmentVariable("ADSI_DATA_FILE", adsiDataFile);
         try
         {
             var unavailable = new Hashtable { ["workgroup"] = string.Empty };

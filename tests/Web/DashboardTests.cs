@@ -19,10 +19,10 @@ public sealed class DashboardHost : IDisposable
 
     public DashboardHost()
     {
-        var port = new TcpListener(IPAddress.Loopback, 0);
-        port.Start();
-        string address = $"http://127.0.0.1:{((IPEndPoint)port.LocalEndpoint).Port}/";
-        port.Stop();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        string address = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}/";
+        listener.Stop();
         Feed.Prefixes.Add(address);
         Feed.Start();
         Task.Run(async () =>

@@ -27,8 +27,7 @@ namespace LS.WS
             {
                 links.Add(new NavigationLinkControl { ID = "export" + type, CssClass = "exportlink", Image = (type == "xls" ? "excel" : type) + ".png", Text = "Export to " + (type == "xls" ? "Excel" : type.ToUpper()), Link = General.PathPrefix() + "export.aspx?export=" + type + "&" + url });
             }
-            var actions = new NavigationFrameControl { Text = "Report options", Links = links.ToArray() };
-            return actions.ToString();
+            return new NavigationFrameControl { Text = "Report options", Links = links.ToArray() }.ToString();
         }
     }
 }
