@@ -255,8 +255,7 @@ internal sealed class CleanupService : ICleanup
             do
             {
                 Thread.Sleep(300000);
-                long nexttime = _schedule.GetNextSchedule(now);
-                time = nexttime;
+                time = _schedule.GetNextSchedule(now);
             } while (time >= _dateTimeService.GetDatabaseDateTime().Ticks);
         }
     }

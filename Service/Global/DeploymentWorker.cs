@@ -558,7 +558,7 @@ internal static class DeploymentWorker
                 // text from FailErrorMsg for that code.
                 if (!string.IsNullOrEmpty(result.ToString().Trim()))
                 {
-                    stringBuilderResult.Append(result.ToString().Replace("\r\n", string.Empty).Replace("{0}", DeploymentConfig.FailErrorMsg(Convert.ToInt32(errorCode)).Replace("\r\n", string.Empty) + ".") + " Credential: (" + package.CredShowName + "). ShareCredential: (" + package.ShareUserName + "). " + (!string.IsNullOrWhiteSpace(stepInfo) && !resultNoError ? "\r\nCommand: " + stepInfo : string.Empty));
+                    stringBuilderResult.Append(result.ToString().Replace("\r\n", string.Empty).Replace("{0}", DeploymentConfig.FailErrorMsg(errorCode).Replace("\r\n", string.Empty) + ".") + " Credential: (" + package.CredShowName + "). ShareCredential: (" + package.ShareUserName + "). " + (!string.IsNullOrWhiteSpace(stepInfo) && !resultNoError ? "\r\nCommand: " + stepInfo : string.Empty));
                 }
 
                 // Messages containing "stop(success)" are the normal ending and are not logged as

@@ -1924,8 +1924,7 @@ internal sealed class PushScanner : IPushScanning
 
     public static WindowsCluster DeserializeWindowsCluster(XmlNode source)
     {
-        WindowsCluster windowsCluster = source.DeserializeXml<WindowsCluster>();
-        return windowsCluster;
+        return source.DeserializeXml<WindowsCluster>();
     }
 
     public static SqlServer DeserializeSqlServer(XmlNode source)

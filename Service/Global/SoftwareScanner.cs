@@ -2045,7 +2045,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
         var lastIndex = productKeyAsByteArray.Length - 1;
         // Bit 3 of the last byte (value 8) marks a key that contains the letter N. It is read here
         // and then cleared on the next line, so the flag does not leak into the base-24 division.
-        var containedNBit = (int)(productKeyAsByteArray[lastIndex] / 8) & 1;
+        var containedNBit = (productKeyAsByteArray[lastIndex] / 8) & 1;
 
         productKeyAsByteArray[lastIndex] = (byte)(productKeyAsByteArray[lastIndex] & 0xf7);
 
