@@ -1542,7 +1542,7 @@ internal sealed class CleanupService : ICleanup
                     {
                         DataRow newRow = assetCustom.NewRow();
                         newRow["AssetID"] = row["AssetID"];
-                        newRow["state"] = 2;
+                        newRow["state"] = (int)AssetCustomStateEnum.NonActive;
                         assetCustom.Rows.Add(newRow);
                         AssetCustomWriter.SaveAssetCustom(adapter, section, assetCustom, conn, false);
                         Logger.DBG(row["AssetName"]?.ToString() + " set to non-active by AD computer cleanup (" + source + ") (new assetcustom row)");
@@ -1556,7 +1556,7 @@ internal sealed class CleanupService : ICleanup
                 }
 
                 // Assets already at state 2 or higher are left unchanged.
-                if (Convert.ToInt32(assetCustom.Rows[0]["state"]) > 1)
+                if (Convert.ToInt32(assetCustom.Rows[0]["state"]) > (int)AssetCustomStateEnum.Active)
                 {
                     return;
                 }
@@ -1564,7 +1564,7 @@ internal sealed class CleanupService : ICleanup
                 try
                 {
                     assetCustom.Rows[0].BeginEdit();
-                    assetCustom.Rows[0]["state"] = 2;
+                    assetCustom.Rows[0]["state"] = (int)AssetCustomStateEnum.NonActive;
                     assetCustom.Rows[0].EndEdit();
                     AssetCustomWriter.SaveAssetCustom(adapter, section, assetCustom, conn, false);
                     Logger.DBG(row["AssetName"]?.ToString() + " set to non-active AD computer cleanup (" + source + ")");

@@ -218,7 +218,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
 
     private void ScanBasicSoftware(IScanningAsset myScanningAsset, IDbConnection sqlCon)
     {
-        Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, "####################################################################################################################");
+        Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, LogSeparator);
         Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, "##  Starting basic Software scan.  ##");
 
         try
@@ -251,7 +251,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
             Logger.LogSection(LogSection.SCANNING, LogLevel.ERROR, myScanningAsset, e, "An error occurred when trying to scan the basic software.");
         }
 
-        Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, "####################################################################################################################");
+        Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, LogSeparator);
         Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, "##  Finished basic Software scan.  ##");
     }
 
@@ -579,7 +579,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
         try
         {
             Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset,
-                "####################################################################################################################");
+                LogSeparator);
             Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, "##  Starting MsStore Apps scan.  ##");
 
             var results = _msStoreScanningManager.ScanMsStoreApps(myScanningAsset.WmiInfo.OmsWMI, myScanningAsset.WmiInfo.Options, myScanningAsset.LoggedOnUserSID,
@@ -607,7 +607,7 @@ internal sealed class SoftwareScanner : SoftwareScanning
         }
 
         Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset,
-            "####################################################################################################################");
+            LogSeparator);
         Logger.LogSection(LogSection.SCANNING, LogLevel.DEBUG, myScanningAsset, "##  Finished MsStore Apps scan.  ##");
     }
 
