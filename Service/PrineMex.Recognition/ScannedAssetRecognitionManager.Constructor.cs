@@ -11,7 +11,7 @@ using Ralvorix.EF.Toolkit;
 
 namespace PrineMex.Recognition;
 
-/// <summary>The constructor and field set-up of the recognition step of a scan (the rest is in 015).</summary>
+/// <summary>The constructor and field set-up of the recognition step of a scan (the rest is in ScannedAssetRecognitionManager.cs).</summary>
 public partial class ScannedAssetRecognitionManager
 {
     public ScannedAssetRecognitionManager(IRecognitionManager recognitionManager, IDateTimeService dateTimeService,

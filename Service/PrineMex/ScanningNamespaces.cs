@@ -1,4 +1,4 @@
-// Namespaces that the computer scanner's files (015 ComputerScanner*.cs, RegistryScanner.cs,
+// Namespaces that the computer scanner's files (Global/ComputerScanner*.cs, RegistryScanner.cs,
 // SoftwareScanner.cs, FileVersionScanner.cs) import but from which they use no type.
 namespace PrineMex.Drivers { }
 namespace PrineMex.Domain.HWProScan { }

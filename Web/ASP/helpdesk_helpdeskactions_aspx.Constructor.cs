@@ -1,6 +1,6 @@
 namespace ASP
 {
-    // The part of the compiled page that its first-commit file (019) does not hold: the constructor,
+    // The part of the compiled page that its first-commit file (helpdesk_helpdeskactions_aspx.cs, from 019) does not hold: the constructor,
     // the file dependencies and the control tree. The page writes nothing of its own: its base's
     // actions write the answer.
     public partial class helpdesk_helpdeskactions_aspx
