@@ -293,39 +293,39 @@ internal static class DeploymentWorker
                         // (600 seconds) the timeout branch runs.
                         date = date.AddSeconds(package.Timeout / 20.0);
                         var taskDelay = date.Ticks;
-                        var temp = iscanconfig.PackageDeploymentQueues;
-                        var tempLock = temp.DeploymentProcessPriorityQueueLock;
+                        var queues = iscanconfig.PackageDeploymentQueues;
+                        var queueLock = queues.DeploymentProcessPriorityQueueLock;
                         var lockTaken = false;
 
                         try
                         {
-                            Monitor.Enter(tempLock, ref lockTaken);
-                            temp.DeploymentProcessPriorityQueue.Add(taskDelay, package);
+                            Monitor.Enter(queueLock, ref lockTaken);
+                            queues.DeploymentProcessPriorityQueue.Add(taskDelay, package);
                         }
                         finally
                         {
                             if (lockTaken)
                             {
-                                Monitor.Exit(tempLock);
+                                Monitor.Exit(queueLock);
                             }
                         }
 
-                        tempLock = temp.PackageProcessListLock;
+                        queueLock = queues.PackageProcessListLock;
                         lockTaken = false;
                         try
                         {
-                            Monitor.Enter(tempLock, ref lockTaken);
+                            Monitor.Enter(queueLock, ref lockTaken);
                             // The list is checked first so a requeued package appears only once.
-                            if (!temp.PackageProcessList.Contains(package))
+                            if (!queues.PackageProcessList.Contains(package))
                             {
-                                temp.PackageProcessList.Add(package);
+                                queues.PackageProcessList.Add(package);
                             }
                         }
                         finally
                         {
                             if (lockTaken)
                             {
-                                Monitor.Exit(tempLock);
+                                Monitor.Exit(queueLock);
                             }
                         }
                     }
@@ -465,37 +465,37 @@ internal static class DeploymentWorker
             var date = iDatetimeService.GetDatabaseDateTime();
             date = date.AddSeconds(thisPackage.Timeout / 20.0);
             var taskDelay = date.Ticks;
-            var temp = iScanConfig.PackageDeploymentQueues;
-            var tempLock = temp.DeploymentProcessPriorityQueueLock;
+            var queues = iScanConfig.PackageDeploymentQueues;
+            var queueLock = queues.DeploymentProcessPriorityQueueLock;
             var lockTaken = false;
 
             try
             {
-                Monitor.Enter(tempLock, ref lockTaken);
-                temp.DeploymentProcessPriorityQueue.Add(taskDelay, thisPackage);
+                Monitor.Enter(queueLock, ref lockTaken);
+                queues.DeploymentProcessPriorityQueue.Add(taskDelay, thisPackage);
             }
             finally
             {
                 if (lockTaken)
                 {
-                    Monitor.Exit(tempLock);
+                    Monitor.Exit(queueLock);
                 }
             }
 
 
-            tempLock = temp.PackageProcessListLock;
+            queueLock = queues.PackageProcessListLock;
             lockTaken = false;
                                 
             try
             {
-                Monitor.Enter(tempLock, ref lockTaken);
-                temp.PackageProcessList.Add(thisPackage);
+                Monitor.Enter(queueLock, ref lockTaken);
+                queues.PackageProcessList.Add(thisPackage);
             }
             finally
             {
                 if (lockTaken)
                 {
-                    Monitor.Exit(tempLock);
+                    Monitor.Exit(queueLock);
                 }
             }
         }
@@ -619,7 +619,7 @@ internal static class DeploymentWorker
     /// </summary>
     public static bool RescanOrShutdownAsset(DeploymentPackage package, DeploymentLogging deploymentLog, IDB iDB, IScanConfig iScanConfig)
     {
-        ManagementBaseObject outParams = null;
+        ManagementBaseObject createParams = null;
 
         try
         {
@@ -655,23 +655,23 @@ internal static class DeploymentWorker
                                    new ManagementScopeDisposer(connection) :
                                    new ManagementScopeDisposer(connection, package.ThisScanningAsset.WmiInfo.Options);
 
-                    var objectGetOptions = new ManagementPath("Win32_Process");
+                    var processClassPath = new ManagementPath("Win32_Process");
 
-                    using (var classInstance = new ManagementClass(mc.Scope, objectGetOptions, null))
+                    using (var classInstance = new ManagementClass(mc.Scope, processClassPath, null))
                     {
-                        using (var inParams = new ManagementClass("Win32_ProcessStartup"))
+                        using (var startupInfo = new ManagementClass("Win32_ProcessStartup"))
                         {
                             // The scope is connected before being assigned so that the startup
                             // class is bound to the asset's namespace.
                             mc.Scope.Connect();
-                            inParams.Scope = mc.Scope;
-                            inParams["CreateFlags"] = 16777216;
+                            startupInfo.Scope = mc.Scope;
+                            startupInfo["CreateFlags"] = 16777216;
 
-                            using (outParams = classInstance.GetMethodParameters("Create"))
+                            using (createParams = classInstance.GetMethodParameters("Create"))
                             {
-                                outParams["CommandLine"] = shutdowncommand;
-                                outParams["ProcessStartupInformation"] = inParams;
-                                classInstance.InvokeMethod("Create", outParams, null)?.Dispose();
+                                createParams["CommandLine"] = shutdowncommand;
+                                createParams["ProcessStartupInformation"] = startupInfo;
+                                classInstance.InvokeMethod("Create", createParams, null)?.Dispose();
                             }
                         }
                     }
@@ -686,7 +686,7 @@ internal static class DeploymentWorker
         }
         finally
         {
-            outParams?.Dispose();
+            createParams?.Dispose();
         }
     }
 
@@ -829,11 +829,11 @@ internal static class DeploymentWorker
 
             // This stays true only when no deployment executable is running. In that case the
             // scheduled task's last result is used to explain the timeout.
-            var test = true;
+            var noDeploymentProcessFound = true;
             foreach (ManagementObject m in foundWmiProcesFullPath.OfType<ManagementObject>())
             {
                 // Terminate the deployment processes whose command line matches the package guid.
-                test = false;
+                noDeploymentProcessFound = false;
                 // The process is queried again by its id to read its command line, using the
                 // Handle value returned by the first query.
                 var checkCommandId = $"SELECT handle, Commandline FROM Win32_Process WHERE ProcessId = {m["Handle"]}";
@@ -863,7 +863,7 @@ internal static class DeploymentWorker
                     Logger.LogSection(LogSection._1410_packages, LogLevel.Error, resultObject.ToString());
                 }
             }
-            if (test)
+            if (noDeploymentProcessFound)
             {
                 var lastResult = GetResultFromErrorState(thisPackage);
                 resultObject.Append("Package timeout reached. " + (string.IsNullOrWhiteSpace(lastResult) ? "Unknown last result" : lastResult) + ". " + "Timeout: (" + thisPackage.Timeout + "Sec). Credential: (" + thisPackage.CredShowName + "). ShareCredential: (" + thisPackage.ShareUserName  + ").");
