@@ -1006,10 +1006,10 @@ internal sealed class RegistryScanner : IRegistryScanning
     }
 
     /// <summary>
-    /// Sets tmp to the registry type code of the configured value, or leaves it as passed in when
+    /// Sets valueType to the registry type code of the configured value, or leaves it as passed in when
     /// the value is not found.
     /// </summary>
-    private ManagementBaseObject? GetRegistryValueType(ScanningAsset scanningAsset, TsysRegistryCachedRow reg, RegHive hive, string path, ManagementBaseObject? mgmtBaseObj, ref int tmp)
+    private ManagementBaseObject? GetRegistryValueType(ScanningAsset scanningAsset, TsysRegistryCachedRow reg, RegHive hive, string path, ManagementBaseObject? mgmtBaseObj, ref int valueType)
     {
         // Without a logged-on user there is no hive to redirect HKEY_CURRENT_USER to, so the
         // lookup is skipped and the entry produces no row.
@@ -1049,7 +1049,7 @@ internal sealed class RegistryScanner : IRegistryScanning
                     {
                         //if the value exists we can set the right type so we can use it in
                         //the next step
-                        tmp = Convert.ToInt32(((Array)mgmtBaseObj["types"]).GetValue(i));
+                        valueType = Convert.ToInt32(((Array)mgmtBaseObj["types"]).GetValue(i));
                         break;
                     }
                 }
@@ -1065,7 +1065,7 @@ internal sealed class RegistryScanner : IRegistryScanning
         {
             //try if it's a string (most common) this will trigger an exception if
             //it's not a string (or it does not exists)
-            tmp = 0;
+            valueType = 0;
 
             //set the parameters we need
             scanningAsset.WmiInfo.MboParamsString["hDefKey"] = hive;
@@ -1073,12 +1073,12 @@ internal sealed class RegistryScanner : IRegistryScanning
             scanningAsset.WmiInfo.MboParamsString["sValueName"] = reg.Value;
             // The probes run in a fixed order and each one that succeeds overwrites the previous
             // result. The last successful probe decides the type.
-            tmp = CheckRegSzValue(scanningAsset, tmp);
-            tmp = CheckRegDwordValue(scanningAsset, tmp);
-            tmp = CheckRegQwordValue(scanningAsset, tmp);
-            tmp = CheckRegExpandSzValue(scanningAsset, tmp);
-            tmp = CheckRegMultiSzValue(scanningAsset, tmp);
-            tmp = CheckRegBinaryValue(scanningAsset, tmp);
+            valueType = CheckRegSzValue(scanningAsset, valueType);
+            valueType = CheckRegDwordValue(scanningAsset, valueType);
+            valueType = CheckRegQwordValue(scanningAsset, valueType);
+            valueType = CheckRegExpandSzValue(scanningAsset, valueType);
+            valueType = CheckRegMultiSzValue(scanningAsset, valueType);
+            valueType = CheckRegBinaryValue(scanningAsset, valueType);
         }
 
         return mgmtBaseObj;
@@ -1095,39 +1095,39 @@ internal sealed class RegistryScanner : IRegistryScanning
         {
             //string (REG_SZ)
             case 1:
-                outOpt = this.AddOneRegistryValue(scanningAsset, hive, path, reg, dr);
+                outOpt = this.AddStringValue(scanningAsset, hive, path, reg, dr);
                 break;
 
             //Expanded string; ex: %SystemRoot% (REG_EXPAND_SZ)
             case 2:
-                outOpt = this.AddTwoValue(scanningAsset, hive, path, reg, dr);
+                outOpt = this.AddExpandedStringValue(scanningAsset, hive, path, reg, dr);
                 break;
 
             //Binary (REG_BINARY)
             case 3:
-                outOpt = this.AddThreeValue(scanningAsset, hive, path, reg, dr);
+                outOpt = this.AddBinaryValue(scanningAsset, hive, path, reg, dr);
                 break;
 
             //An integer (REG_DWORD)
             case 4:
-                outOpt = this.AddFourRegistryValue(scanningAsset, hive, path, reg, dr);
+                outOpt = this.AddDwordValue(scanningAsset, hive, path, reg, dr);
                 break;
 
             //Multiple string REG_MULTI_SZ (7)
             case 7:
-                outOpt = this.AddSevenRegistryValue(scanningAsset, hive, path, reg, dr);
+                outOpt = this.AddMultiStringValue(scanningAsset, hive, path, reg, dr);
                 break;
 
             //Larger then int; QWORD (REG_QWORD)
             case 11:
-                outOpt = this.AddElemenRegistryValue(scanningAsset, hive, path, reg, dr);
+                outOpt = this.AddQwordValue(scanningAsset, hive, path, reg, dr);
                 break;
         }
 
         return outOpt;
     }
 
-    private ManagementBaseObject? AddSevenRegistryValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
+    private ManagementBaseObject? AddMultiStringValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
     {
         var outOpt = default(ManagementBaseObject);
         try
@@ -1156,7 +1156,7 @@ internal sealed class RegistryScanner : IRegistryScanning
         return outOpt;
     }
 
-    private ManagementBaseObject? AddFourRegistryValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
+    private ManagementBaseObject? AddDwordValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
     {
         var outOpt = default(ManagementBaseObject);
         try
@@ -1179,7 +1179,7 @@ internal sealed class RegistryScanner : IRegistryScanning
         return outOpt;
     }
 
-    private ManagementBaseObject? AddElemenRegistryValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
+    private ManagementBaseObject? AddQwordValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
     {
         var outOpt = default(ManagementBaseObject);
         try
@@ -1201,7 +1201,7 @@ internal sealed class RegistryScanner : IRegistryScanning
         return outOpt;
     }
 
-    private ManagementBaseObject? AddThreeValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
+    private ManagementBaseObject? AddBinaryValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
     {
         var outOpt = default(ManagementBaseObject);
         try
@@ -1226,7 +1226,7 @@ internal sealed class RegistryScanner : IRegistryScanning
         return outOpt;
     }
 
-    private ManagementBaseObject? AddTwoValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
+    private ManagementBaseObject? AddExpandedStringValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
     {
         var outOpt = default(ManagementBaseObject);
         try
@@ -1250,7 +1250,7 @@ internal sealed class RegistryScanner : IRegistryScanning
         return outOpt;
     }
 
-    private ManagementBaseObject? AddOneRegistryValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
+    private ManagementBaseObject? AddStringValue(ScanningAsset scanningAsset, RegHive hive, string path, TsysRegistryCachedRow reg, DataRow dr)
     {
         var outOpt = default(ManagementBaseObject);
         try
