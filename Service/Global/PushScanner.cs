@@ -1379,11 +1379,11 @@ internal sealed class PushScanner : IPushScanning
     private (string, double) SaveHyperVGuestAsset(ScanningAsset scanningAsset, IDbConnection sqlConnection)
     {
         var startTime = DateTime.Now;
-        var recipes = new List<HyperVVmInfo>();
+        var guests = new List<HyperVVmInfo>();
 
         // Guests are read back from the database rather than from the XML. Rows that fail to parse
         // are logged and skipped. The asset is updated only when at least one guest was read.
-        using (var testDataTable = new DataTable())
+        using (var guestTable = new DataTable())
         {
             using (var adapter = DB.Instance.NewDbDataAdapter())
             using (var command = DB.Instance.NewDbCommand("select * from tblHyperVGuest where AssetID = @assetid", sqlConnection))
@@ -1391,35 +1391,35 @@ internal sealed class PushScanner : IPushScanning
                 adapter.SelectCommand = command;
                 DB.Instance.AddParameterWithValue(adapter.SelectCommand, "@assetid", scanningAsset.AssetID);
 
-                adapter.Fill(testDataTable);
-                foreach (DataRow guestDataTable in testDataTable.Rows)
+                adapter.Fill(guestTable);
+                foreach (DataRow guestRow in guestTable.Rows)
                 {
                     var hypervinfo = new HyperVVmInfo();
 
                     // DataRow returns DBNull rather than null for empty columns, so this check
                     // passes for null values and they reach the parsing below.
-                    if (guestDataTable["hypervguestID"] == null
-                        || guestDataTable["Name"] == null
-                        || guestDataTable["Memory"] == null)
+                    if (guestRow["hypervguestID"] == null
+                        || guestRow["Name"] == null
+                        || guestRow["Memory"] == null)
                     {
                         continue; // No data to store.
                     }
 
                     try
                     {
-                        string hiperVGuestId = guestDataTable["hypervguestID"].ToString();
-                        hypervinfo.Name = guestDataTable["Name"].ToString();
+                        string hiperVGuestId = guestRow["hypervguestID"].ToString();
+                        hypervinfo.Name = guestRow["Name"].ToString();
                         hypervinfo.TotalMemory = "0";
                         // An unparsable memory value stays "0" instead of discarding the guest.
                         // Enabledstate and Healthstate are not guarded this way, so a bad value
                         // there drops the whole guest.
-                        try { hypervinfo.TotalMemory = int.Parse(guestDataTable["Memory"].ToString()).ToString(); } catch { }
+                        try { hypervinfo.TotalMemory = int.Parse(guestRow["Memory"].ToString()).ToString(); } catch { }
 
 
-                        hypervinfo.Enabledstate = int.Parse(guestDataTable["Enabledstate"].ToString());
-                        hypervinfo.Healthstate = int.Parse(guestDataTable["Healthstate"].ToString());
+                        hypervinfo.Enabledstate = int.Parse(guestRow["Enabledstate"].ToString());
+                        hypervinfo.Healthstate = int.Parse(guestRow["Healthstate"].ToString());
 
-                        hypervinfo.SystemName = guestDataTable["instanceID"].ToString();
+                        hypervinfo.SystemName = guestRow["instanceID"].ToString();
 
                         using var addressDataTable = new DataTable();
                         using var command2 = DB.Instance.NewDbCommand("select MacAddress from TblHyperVGuestNetwork where HyperVGuestID = @hyperVGuestID", sqlConnection);
@@ -1431,7 +1431,7 @@ internal sealed class PushScanner : IPushScanning
                         adapter.Fill(addressDataTable);
 
                         FillMacAddresses(addressDataTable, hypervinfo);
-                        recipes.Add(hypervinfo);
+                        guests.Add(hypervinfo);
                     }
                     catch (Exception e)
                     {
@@ -1440,7 +1440,7 @@ internal sealed class PushScanner : IPushScanning
                 }
             }
 
-            if (recipes.Count > 0)
+            if (guests.Count > 0)
             {
                 DateTime? timestamp = null;
                 // This context is not used. The timestamp comes from the date-time service.
@@ -1449,7 +1449,7 @@ internal sealed class PushScanner : IPushScanning
                     timestamp = _dateTimeService.GetDatabaseDateTime();
                 }
 
-                _hypervScanning.UpdateAsset(scanningAsset, sqlConnection, recipes, timestamp);
+                _hypervScanning.UpdateAsset(scanningAsset, sqlConnection, guests, timestamp);
             }
         }
 
@@ -1483,8 +1483,8 @@ internal sealed class PushScanner : IPushScanning
 
         ExtractXmlEventlogObject extractXmlEventlogObject;
 
-        DataTable testDatatable2 = new DataTable();
-        DbDataAdapter testDataAdapter2 = _db.NewDbDataAdapter();
+        DataTable eventLogTable = new DataTable();
+        DbDataAdapter eventLogAdapter = _db.NewDbDataAdapter();
 
         extractXmlEventlogObject = new ExtractXmlEventlogObject(_db, _dateTimeService);
 
@@ -1510,7 +1510,7 @@ internal sealed class PushScanner : IPushScanning
 
         try
         {
-            DataTableLoader.FillTables(table.ToLowerInvariant(), table.ToLowerInvariant(), ref testDataAdapter2, ref testDatatable2, conn, false);
+            DataTableLoader.FillTables(table.ToLowerInvariant(), table.ToLowerInvariant(), ref eventLogAdapter, ref eventLogTable, conn, false);
 
             // Only the first Details element is read, and only its first child matching the
             // section name, case-insensitively.
@@ -1520,13 +1520,13 @@ internal sealed class PushScanner : IPushScanning
             {
                 if (string.Equals(detailNode.Name, section, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    GetDataXmlEventlog(scanningAsset, extractXmlEventlogObject, detailNode, section, testDatatable2, conn, lsScanInfo);
+                    GetDataXmlEventlog(scanningAsset, extractXmlEventlogObject, detailNode, section, eventLogTable, conn, lsScanInfo);
 
                     break;
                 }
             }
 
-            AssetCustomWriter.UpdateTable(testDataAdapter2, "PUSH" + section, testDatatable2, conn, false);
+            AssetCustomWriter.UpdateTable(eventLogAdapter, "PUSH" + section, eventLogTable, conn, false);
 
             // The section is stamped with the extraction start time, not with the newest event
             // time.
@@ -1545,7 +1545,7 @@ internal sealed class PushScanner : IPushScanning
         }
         finally
         {
-            testDataAdapter2.Dispose();
+            eventLogAdapter.Dispose();
         }
 
         var stopTime = DateTime.Now;
@@ -1553,18 +1553,18 @@ internal sealed class PushScanner : IPushScanning
         return new ValueTuple<string, double>("Eventlog", duration);
     }
 
-    private void GetDataXmlEventlog(ScanningAsset asset, ExtractXmlEventlogObject extractXmlEventlogObject, XmlNode detailNode, string section, DataTable testDatatable2, IDbConnection conn, LsScanInfo lsScanInfo)
+    private void GetDataXmlEventlog(ScanningAsset asset, ExtractXmlEventlogObject extractXmlEventlogObject, XmlNode detailNode, string section, DataTable eventLogTable, IDbConnection conn, LsScanInfo lsScanInfo)
     {
         foreach (XmlNode rowNode in detailNode.ChildNodes)
         {
             try
             {
-                extractXmlEventlogObject.MyRow = testDatatable2.NewRow();
+                extractXmlEventlogObject.MyRow = eventLogTable.NewRow();
                 var alert = new EvAlert();
 
                 extractXmlEventlogObject.MyRow["AssetID"] = asset.AssetID;
 
-                GetDataForAllColumns(asset, rowNode, extractXmlEventlogObject, alert, testDatatable2);
+                GetDataForAllColumns(asset, rowNode, extractXmlEventlogObject, alert, eventLogTable);
 
                 // The lookup ids must be resolved before the row is filtered, because they are
                 // columns of the row added below.
@@ -1583,7 +1583,7 @@ internal sealed class PushScanner : IPushScanning
                             extractXmlEventlogObject.MyRow["eventcode"].FixDbNullInt(),
                             extractXmlEventlogObject.SourceNameString))
                 {
-                    testDatatable2.Rows.Add(extractXmlEventlogObject.MyRow);
+                    eventLogTable.Rows.Add(extractXmlEventlogObject.MyRow);
 
                     // Alerts are checked only when at least one mail configuration has event
                     // alerts turned on.
@@ -1607,13 +1607,13 @@ internal sealed class PushScanner : IPushScanning
     /// on the extraction object to be resolved into ids by SaveAndHashData. Unknown nodes are
     /// ignored.
     /// </summary>
-    private void GetDataForAllColumns(ScanningAsset asset, XmlNode rowNode, ExtractXmlEventlogObject extractXmlEventlogObject, EvAlert alert, System.Data.DataTable testDatatable2)
+    private void GetDataForAllColumns(ScanningAsset asset, XmlNode rowNode, ExtractXmlEventlogObject extractXmlEventlogObject, EvAlert alert, System.Data.DataTable eventLogTable)
     {
         foreach (XmlNode columnNode in rowNode.ChildNodes)
         {
-            if (testDatatable2.Columns[columnNode.Name] != null)
+            if (eventLogTable.Columns[columnNode.Name] != null)
             {
-                switch (Type.GetTypeCode(testDatatable2.Columns[columnNode.Name].DataType))
+                switch (Type.GetTypeCode(eventLogTable.Columns[columnNode.Name].DataType))
                 {
                     case TypeCode.Boolean:
                     {
@@ -1994,7 +1994,7 @@ internal sealed class PushScanner : IPushScanning
         }
         var startTime = DateTime.Now;
 
-        var testDataTable = new DataTable();
+        var storedRows = new DataTable();
         var newlastScanDateTime = new DateTime(0);
 
         var adapter = _db.NewDbDataAdapter();
@@ -2021,7 +2021,7 @@ internal sealed class PushScanner : IPushScanning
                         // Uptime loads its table through the loader instead of by AssetID, and its
                         // window starts at the stored uptime marker, or three months back when
                         // there is none.
-                        DataTableLoader.FillTables(table.ToLowerInvariant(), table.ToLowerInvariant(), ref adapter, ref testDataTable, conn, false);
+                        DataTableLoader.FillTables(table.ToLowerInvariant(), table.ToLowerInvariant(), ref adapter, ref storedRows, conn, false);
 
                         DateTime? lastScan = _scanConfig.GetLastScannedUptime(
                             scanningAsset.AssetIdNumeric, conn, _db);
@@ -2064,12 +2064,12 @@ internal sealed class PushScanner : IPushScanning
             // database, so neither is filled from the adapter.
             if (section.ToUpperInvariant() != "UPTIME" && section.ToUpperInvariant() != "MSSYSTEMINFORMATION")
             {
-                adapter.Fill(testDataTable);
-                if (testDataTable.Columns.Contains("lastchanged"))
+                adapter.Fill(storedRows);
+                if (storedRows.Columns.Contains("lastchanged"))
                 {
                     // NULL is allowed in lastchanged so new rows can be added before the merge
                     // sets it.
-                    testDataTable.Columns["lastchanged"].AllowDBNull = true;
+                    storedRows.Columns["lastchanged"].AllowDBNull = true;
                 }
             }
 
@@ -2080,7 +2080,7 @@ internal sealed class PushScanner : IPushScanning
             var pushscanning = scanningAsset.ScanMethod == ScanMethod.LSPush;
 
             var data = new ExtractedXmlData(section,
-                table, newlastScanDateTime, pushscanning, testDataTable, _dateTimeService);
+                table, newlastScanDateTime, pushscanning, storedRows, _dateTimeService);
 
             GetData(detailNode, conn, data, adapter, scanningAsset);
         }
@@ -3684,10 +3684,10 @@ internal sealed class PushScanner : IPushScanning
             var fileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "import", file.Name);
 
             string decFile = string.Empty;
-            var encryptionErrorOccurred = false;
+            var ioErrorOccurred = false;
             try
             {
-                decFile = ReadCompressedFile(fileName, out encryptionErrorOccurred);
+                decFile = ReadCompressedFile(fileName, out ioErrorOccurred);
             }
             catch (Exception ex)
             {
@@ -3697,7 +3697,7 @@ internal sealed class PushScanner : IPushScanning
             // When an IO error occurs, the file is neither processed nor deleted, so the next
             // import pass tries it again. Any other failure falls through: an empty result deletes
             // the file, and a thrown processing error still deletes it below.
-            if (encryptionErrorOccurred == false)
+            if (ioErrorOccurred == false)
             {
                 if (string.IsNullOrEmpty(decFile))
                 {
