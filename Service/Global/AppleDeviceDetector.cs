@@ -9,7 +9,7 @@ using PrineMex.BaseClasses;
 /// </summary>
 internal sealed class AppleDeviceDetector
 {
-    private const int AppleDnsSdPort = 62078;
+    private const int AppleSyncPort = 62078;
 
     /// <summary>
     /// Rejects early on cheap checks before probing ports; an empty manufacturer does not exclude
@@ -24,6 +24,6 @@ internal sealed class AppleDeviceDetector
             return false; // Max TTL of an Apple device is 64
 
         // Both TCP 62078 and UDP 5353 must be open.
-        return assetInfo.PortScanner.CheckOpenPortTcp(AppleDnsSdPort) && assetInfo.PortScanner.CheckOpenPortUdp(5353, 0);
+        return assetInfo.PortScanner.CheckOpenPortTcp(AppleSyncPort) && assetInfo.PortScanner.CheckOpenPortUdp(5353, 0);
     }
 }

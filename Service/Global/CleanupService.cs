@@ -190,10 +190,10 @@ internal sealed class CleanupService : ICleanup
                         // cutoff is the current UTC time minus 30 days.
                         RemoveOldSccmData(conn, _dateTimeService.GetUtcDateTime().AddDays(-asServerCacheRow.DelSccmDataDays), asServerCacheRow.DELSCCMCOMP, asServerCacheRow.DelSccmDataDays > 0);
                         RemoveMachinesNotSeenForLong(conn, asServerCacheRow);
-                        // Old event rows are removed before DeleteAssetsFromLogEvents, so messages
+                        // Old event rows are removed before RemoveUnreferencedLogMessages, so messages
                         // orphaned by this delete are cleared in the same pass.
                         RemoveOldLogEvents(asServerCacheRow.DELEVENTDAYS, conn, asServerCacheRow.DELEVENTDAYS > 0);
-                        DeleteAssetsFromLogEvents(conn);
+                        RemoveUnreferencedLogMessages(conn);
                         RemoveOldLogErrors(asServerCacheRow.DELSYSLOGDAYS, conn, asServerCacheRow.DELSYSLOGDAYS > 0);
                         RemoveOldUserLogons(asServerCacheRow.DELLOGONINFO, conn, asServerCacheRow.DELLOGONINFO > 0);
                         RemoveOldAssetUptimes(asServerCacheRow.DELUptimeDays, conn, asServerCacheRow.DELUptimeDays > 0);
@@ -983,7 +983,7 @@ internal sealed class CleanupService : ICleanup
     /// Removes message texts that no event, cluster log or Hyper-V log row references. This runs
     /// only when exactly one scan server exists.
     /// </summary>
-    private void DeleteAssetsFromLogEvents(IDbConnection conn)
+    private void RemoveUnreferencedLogMessages(IDbConnection conn)
     {
         try
         {

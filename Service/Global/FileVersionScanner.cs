@@ -73,17 +73,17 @@ internal sealed class FileVersionScanner : FileScanning
                 {
                     try
                     {
-                        var sqlcommand = ExpandPathVariables(row.Path, assetInfo);
+                        var filePath = ExpandPathVariables(row.Path, assetInfo);
                         var newRow = newScanRst.NewRow();
                         newRow["AssetID"] = assetInfo.AssetID;
                         // The full path is stored before escaping, keeping the readable form as
                         // part of the compare key.
-                        newRow["Filepathfull"] = sqlcommand;
+                        newRow["Filepathfull"] = filePath;
 
                         // Backslashes are doubled before quotes are escaped; in the reverse order
                         // the backslash added for a quote would itself be doubled.
-                        sqlcommand = MyStrings.Replace(sqlcommand, "\\", @"\\");
-                        sqlcommand = MyStrings.Replace(sqlcommand, "'", @"\'");
+                        filePath = MyStrings.Replace(filePath, "\\", @"\\");
+                        filePath = MyStrings.Replace(filePath, "'", @"\'");
 
                         using var rst = new ManagementObjectDisposer();
                         var options = ManagementObjectDisposer.DefaultEnumerationSettings;
@@ -92,7 +92,7 @@ internal sealed class FileVersionScanner : FileScanning
                         newRow["Found"] = false;
                         try
                         {
-                            foreach (ManagementObject manObject in rst.Get("Select Version,Manufacturer,Filesize,CreationDate,LastAccessed,LastModified from CIM_Datafile Where Name = '" + sqlcommand + "'", assetInfo.WmiInfo.OmsWMI, options).OfType<ManagementObject>())
+                            foreach (ManagementObject manObject in rst.Get("Select Version,Manufacturer,Filesize,CreationDate,LastAccessed,LastModified from CIM_Datafile Where Name = '" + filePath + "'", assetInfo.WmiInfo.OmsWMI, options).OfType<ManagementObject>())
                             {
                                 newRow["Found"] = true;
                                 newRow["FileVersion"] = manObject["Version"];

@@ -21,7 +21,7 @@ internal sealed class SnmpV3Provider : SnmpProvider
     private readonly IPAddress host;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    private readonly string securitypassword;
+    private readonly string securityName;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     private readonly string authpassword;
@@ -52,8 +52,8 @@ internal sealed class SnmpV3Provider : SnmpProvider
         , PrivacyProtocols privacyProtocol = PrivacyProtocols.None)
         : base(timeout)
     {
-        // The user name is stored in securitypassword and later used as the SNMPv3 security name.
-        securitypassword = user;
+        // The user name is stored in securityName and later used as the SNMPv3 security name.
+        securityName = user;
         authpassword = aPassword;
         privacypassword = pPassword;
         context = cont;
@@ -86,7 +86,7 @@ internal sealed class SnmpV3Provider : SnmpProvider
         {
             vlanCommunityModifier = "vlan-" + vlanCommunityModifier;
         }
-        sap.SecurityName.Set(securitypassword);
+        sap.SecurityName.Set(securityName);
         sap.Authentication = authDigest;
         sap.AuthenticationSecret.Set(authpassword);
         sap.Privacy = privacyProtocol;

@@ -593,7 +593,7 @@ namespace PrineMex.Recognition
             // Only the in-memory scanned type is changed here. It is replaced when the current
             // type is in unStoppableAssetTypes, or when recognition set the type before. A type
             // chosen by another source is kept.
-            if (UnTypableAssetTypes(myDevice.AssetType) || HasBeenUpdatedByRecognition(assetId, AssetField.AssetType))
+            if (IsUnStoppableAssetType(myDevice.AssetType) || HasBeenUpdatedByRecognition(assetId, AssetField.AssetType))
             {
                 myDevice.AssetType = recognise.Type;
             }
@@ -725,7 +725,7 @@ namespace PrineMex.Recognition
             return checks.Any(x => assetChangeTracker.IsAssetFieldUpdatedBySource(assetId, type, x));
         }
 
-        private bool UnTypableAssetTypes(AssetTypes assetType)
+        private bool IsUnStoppableAssetType(AssetTypes assetType)
         {
             return unStoppableAssetTypes.Contains(assetType);
         }
