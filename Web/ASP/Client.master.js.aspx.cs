@@ -283,7 +283,7 @@ namespace ASP
                     @__w.Write("helpdesk/Ticket.aspx?tid=' + this.TicketID + '\"><div><b class=\"notificationtitle\" style=\"margin-bottom: 4px;\">#' + this.TicketID + ': ' + htmlEncode(this.Subject.replace( /'/g , '')) + '<\\/b><\\/div><div>';\n                        text += makeTicketHistoryItem(this.TypeID, this.Action, this.ActionName, this.Type, this.IconColor, '', '', this.RuleName);\n                        text += '<\\/div><div class=\"notificationhistoryid\">' + this.HistoryID + '<\\/div>';\n                        tr.append(text + '<div>' + ((this.TypeID == historyType.DispatcherRuleApplied ? '' : ' ' + htmlEncode('");
             
             #line 147 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("by", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("by", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 147 "js/Client.master.js.aspx"
                     @__w.Write("') + ' <b>' + htmlEncode(this.Name) + '<\\/b>') + '<\\/div><div style=\"font-size: 11px;\">@' + (lastdate == '' ? $.dateFormat.date(this.Date, \"");
@@ -298,7 +298,7 @@ namespace ASP
                     @__w.Write("{\n                        $('#notifications span').hide();\n                        $('#notificationsdiv table tbody').append('<tr><td style=\"padding-left:5px\">' + htmlEncode('");
             
             #line 154 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("No notifications", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("No notifications", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 154 "js/Client.master.js.aspx"
                     @__w.Write("') + '.<\\/td><\\/tr>');\n                    }\n\n                    $('#notifications a img').attr('src', '");
@@ -343,7 +343,7 @@ namespace ASP
                     @__w.Write("{\n                        $('#unassignedtickets span').hide();\n                        table += '<tr><td>' + htmlEncode('");
             
             #line 171 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("No new tickets", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("No new tickets", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 171 "js/Client.master.js.aspx"
                     @__w.Write("') + '.<\\/td><\\/tr>';\n                    }\n                    $('#unassignedticketsdiv').append(table + '<\\/tbody><\\/table><\\/div>');\n\n                    /* filtertabs */\n                    data.TabTicketCount = JSON.stringify(data.TabTicketCount).replace(/\\\"/g,'').replace('{','').replace('}','').split(',');\n                    for(var i = 0; i < data.TabTicketCount.length; i++) ");
@@ -417,13 +417,13 @@ namespace ASP
                     @__w.Write("{\n                                event += '<div style=\"display: inline-block; max-width: 307px;width: 307px;vertical-align: middle\">';\n\n                                event += '<div><b style=\"white-space: nowrap;text-overflow: ellipsis;max-width: 310px;overflow: hidden;display: inline-block;\">' + htmlEncode(data.EventReminders[j].Event.Title) + '</b></div>';\n                                event += '<div style=\"max-width: 307px;\">' + (new moment(data.EventReminders[j].Event.Start).format(nextDateFormat) + (data.EventReminders[j].Event.IsAllDay ? ' (' + htmlEncode('");
             
             #line 205 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("all day", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("all day", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 205 "js/Client.master.js.aspx"
                     @__w.Write("') + ')' : '')) + (data.EventReminders[j].Event.Summary != '' && data.EventReminders[j].Event.Summary != null ? (', ' + htmlEncode(data.EventReminders[j].Event.Summary)) : '') + '</div>';\n                                event += '<div style=\"max-width: 307px;white-space: normal\"><b style=\"color: #334499; font-weight: normal;\">';\n                                event += htmlEncode(data.EventReminders[j].ReminderTypeString) + ' ' + htmlEncode('");
             
             #line 207 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("by", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("by", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 207 "js/Client.master.js.aspx"
                     @__w.Write("') + ' ' + htmlEncode(data.EventReminders[j].User.Name) + '.</b>&nbsp;';\n                                event += '<b style=\"color: #334499; font-weight: normal; font-size: 11px;\">@' + new moment(data.EventReminders[j].ChangeDate).format(\"");
@@ -447,14 +447,14 @@ namespace ASP
                     @__w.Write("{\n                                event += '<b style=\"white-space: nowrap;text-overflow: ellipsis;max-width: 300px;overflow: hidden;display: inline-block;\">' + htmlEncode(data.EventReminders[j].Event.Title) + '</b>';\n                                event += '<div style=\"max-width: 300px;\">' + (new moment(data.EventReminders[j].Date).format(nextDateFormat) + (data.EventReminders[j].Event.IsAllDay ? ' (' + htmlEncode('");
             
             #line 216 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("all day", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("all day", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 216 "js/Client.master.js.aspx"
                     // The due text turns red once the event start is already in the past.
                     @__w.Write("') + ')' : '')) + (data.EventReminders[j].Event.Summary != '' && data.EventReminders[j].Event.Summary != null ? (', ' + htmlEncode(data.EventReminders[j].Event.Summary)) : '') + '</div>';\n                                event += '<div style=\"max-width: 300px;' + (new moment(data.EventReminders[j].Event.Start) < new Date() ? 'color: red;' : '') + '\">' + data.EventReminders[j].DueString + '</div>';\n                                if ($.inArray(5, data.EventReminders[j].ReminderTypes) == -1 && $.inArray(4, data.EventReminders[j].ReminderTypes) == -1) event += '</a>';\n                                event += '<div style=\"width: 380px;\">';\n                                event += '<select class=\"snoozeselect stylish\" style=\"width: 175px; float: left;\">' + $('#snoozeselect').clone().html() + '</select>';\n                                event += '<div style=\"margin-left: 5px;float: left;\" href=\"#\" rel=\"' + data.EventReminders[j].Event.EventID + '\" class=\"snoozeevent btn\"><b style=\"font-weight: normal;\">' + $('<div/>').text('");
             
             #line 221 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("Snooze", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("Snooze", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 221 "js/Client.master.js.aspx"
                     // The snooze options are copied from the page's hidden #snoozeselect. Each row
@@ -463,7 +463,7 @@ namespace ASP
                     @__w.Write("').html() + '</b></div>';\n                                event += '<div style=\"text-align: right; float: right;\">';\n                                event += '<div href=\"#\" rel=\"' + data.EventReminders[j].Event.EventID + '\" class=\"dismissevent btn\"><b style=\"font-weight: normal;\">' + $('<div/>').text('");
             
             #line 223 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("Dismiss", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("Dismiss", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 223 "js/Client.master.js.aspx"
                     @__w.Write("').html() + '</b></div>';\n                                event += '</div>';\n                                event += '</div>';\n                            }\n                            \n                            event += '</td><td><div style=\"width: 10px;\">&nbsp;</div></td></tr>';\n                            \n\t\n\t                        $('#eventremindersdiv > div > table > tbody').append(event);\n\t                        if (new moment(data.EventReminders[j].Date) < new moment()) ");
@@ -711,7 +711,7 @@ namespace ASP
                     @__w.Write("\n            $('#notificationsdiv table tbody').append('<tr><td style=\"padding-left:5px\"><div>");
             
             #line 357 "js/Client.master.js.aspx"
-                    @__w.Write(LS.Tr.Do("No notifications", LS.Tr.TranslationEncoding.Normal));
+                    @__w.Write(LS.Tr.Do("No notifications", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 357 "js/Client.master.js.aspx"
                     @__w.Write(".</div><\\/td><\\/tr>');\n        ");
@@ -777,7 +777,7 @@ namespace ASP
             @__w.Write("helpdesk/HelpdeskActions.aspx?action=jumptoticket', '");
             
             #line 381 "js/Client.master.js.aspx"
-            @__w.Write(LS.Tr.Do("Go to ticket nr", LS.Tr.TranslationEncoding.Normal));
+            @__w.Write(LS.Tr.Do("Go to ticket nr", LS.Tr.TranslationEncoding.JavaScript));
             
             #line 381 "js/Client.master.js.aspx"
             @__w.Write("', function (data) ");

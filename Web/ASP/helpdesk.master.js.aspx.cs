@@ -116,7 +116,7 @@ $(document).ready(function() {
 // Every relative URL is prefixed with PathPrefix so it resolves from the application root.
 __w.Write(LS.General.PathPrefix());
 __w.Write(@"helpdesk/HelpdeskActions.aspx?action=submitemail','");
-__w.Write(LS.Tr.Do("Getting Started"));
+__w.Write(LS.Tr.Do("Getting Started", LS.Tr.TranslationEncoding.JavaScript));
 // The reply is JSON. AddedRows[0][0] of '-1' means the address already exists and '-2' means it
 // belongs to another user; anything else reloads the page.
 __w.Write(@"',function(data){
@@ -125,9 +125,9 @@ __w.Write(@"',function(data){
                 var test;
                 CustomConfirmdialog('");
 // The question is built from two translated pieces joined with ". " and ended with "?".
-__w.Write(LS.Tr.Do("This email-address is already found in the database", LS.Tr.TranslationEncoding.DoNot));
+__w.Write(LS.Tr.Do("This email-address is already found in the database", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(". ");
-__w.Write(LS.Tr.Do("Do you want to ask an administrator to assign it to you"));
+__w.Write(LS.Tr.Do("Do you want to ask an administrator to assign it to you", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@"?', function(conf2) {
                     test = conf2;
                     if (conf2) {
@@ -137,9 +137,9 @@ __w.Write(LS.General.PathPrefix());
 // destroyed and the page reloads.
 __w.Write(@"helpdesk/HelpdeskActions2.aspx?action=asksubmitemail', { email: data.AddedRows[0][1] }, function() {
                             CustomAlert('");
-__w.Write(LS.Tr.Do("A request has been sent"));
+__w.Write(LS.Tr.Do("A request has been sent", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@".', '");
-__w.Write(LS.Tr.Do("Info"));
+__w.Write(LS.Tr.Do("Info", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@"', 'info');
                             $( ""#DialogLoader"" ).dialog( ""destroy"" );
                             window.location.reload();
@@ -150,9 +150,9 @@ __w.Write(@"', 'info');
             } else if (data.AddedRows[0][0] == '-2') {
                 CustomAlert('");
 // This text ends with the "!" written after it.
-__w.Write(LS.Tr.Do("This email-address is already assigned to another user! Please enter another email-address", LS.Tr.TranslationEncoding.DoNot));
+__w.Write(LS.Tr.Do("This email-address is already assigned to another user! Please enter another email-address", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@"!', '");
-__w.Write(LS.Tr.Do("Info"));
+__w.Write(LS.Tr.Do("Info", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@"', 'info');
                 return false;
             }
@@ -376,7 +376,7 @@ __w.Write(@"""];
             row += '<option value="""">' + htmlEncode('");
 // The "None selected" option has an empty value. isFilledIn trims it to "", so a required combobox
 // left on it is flagged.
-__w.Write(LS.Tr.Do("None selected"));
+__w.Write(LS.Tr.Do("None selected", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@"') + '...<\/option>';
                         
             var values = new Array(); 
@@ -398,7 +398,7 @@ __w.Write(@"') + '...<\/option>';
             row += '<option value="""">' + htmlEncode('");
 // This is the same empty placeholder option as the plain combobox, with the same required-field
 // effect.
-__w.Write(LS.Tr.Do("None selected"));
+__w.Write(LS.Tr.Do("None selected", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write(@"') + '...<\/option>';
                         
             var values = new Array(); 
